@@ -1,0 +1,190 @@
+using App;
+using App.Hosting;
+using App.Shared;
+using Configuration;
+using Core;
+using System.ComponentModel;
+using System.Collections.Generic;
+using System;
+
+namespace App.Balance {
+    /// <summary>
+    /// Client for the measuring instrument. Each constructor that takes a container also builds a
+    /// companion DeviceSettings client on the same connection or device and makes
+    /// DefaultSettingsBlock its active group.
+    /// </summary>
+    [System.ComponentModel.ToolboxItem(false)] public class Device2 : DeviceClient {
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly DeviceSettings settings;
+        [System.Runtime.CompilerServices.SpecialName] public static string[] RequiredNames() => new string[] { StringTable.CachedText2057() };
+        public ConfigSection LoadRecords() {
+            return GetTagBrowser().ReadTags(RequiredNames());
+        }
+        public void SendReset() {
+            this.ExchangeByName(StringTable.CachedText2058(), 1);
+        }
+        public void SendStart() {
+            this.ExchangeByName(StringTable.CachedText2059(), 1);
+        }
+        public void SendStop() {
+            this.ExchangeByName(StringTable.CachedText2060(), 1);
+        }
+        public void SendInit() {
+            this.ExchangeByName(StringTable.CachedText2061(), 1);
+        }
+        public uint ReadStatusCode() {
+            var text = this.ExchangeByName(StringTable.CachedText2062(), 1).GetText();
+            // The reply is read as hexadecimal, so "1A" gives 26. A reply that is not valid hex
+            // throws FormatException.
+            return uint.Parse(text, System.Globalization.NumberStyles.HexNumber);
+        }
+        public uint ReadFlags() {
+            var text = this.ExchangeByName(StringTable.CachedText2063(), 1).GetText();
+            return uint.Parse(text, System.Globalization.NumberStyles.HexNumber);
+        }
+        public IReadOnlyList<double> ReadSamples() {
+            return this.ExchangeByName(StringTable.CachedText2064(), 1).GetDoubles();
+        }
+        public IReadOnlyList<double> ReadCalibration() {
+            return this.ExchangeByName(StringTable.CachedText2065(), 1).GetDoubles();
+        }
+        public void SendClear() {
+            this.ExchangeByName(StringTable.CachedText2066(), 1);
+        }
+        public void WriteConfig(Duration config) {
+            // Rejects null before anything is sent, so no partial command reaches the device.
+            if (config == null) throw new ArgumentNullException(StringTable.CachedText2067());
+            this.ExchangeNamed(StringTable.CachedText2068(), config.ToText(), 1);
+        }
+        public Duration ReadConfig() {
+            return Duration.Parse(this.ExchangeByName(StringTable.CachedText2069(), 1).GetText());
+        }
+        public Duration ReadDefaultConfig() {
+            return Duration.Parse(this.ExchangeByName(StringTable.CachedText2070(), 1).GetText());
+        }
+        public void SendSave() {
+            this.ExchangeByName(StringTable.CachedText2071(), 1);
+        }
+        public void SendRestore() {
+            this.ExchangeByName(StringTable.CachedText2072(), 1);
+        }
+        /// <summary>
+        /// The scale goes out as text through NumberFormatter2, so the device sees whatever format
+        /// that formatter produces, not the current culture.
+        /// </summary>
+        public void WriteScale(float scale) {
+            this.ExchangeNamed(StringTable.CachedText2073(), NumberFormatter2.Format(scale), 1);
+        }
+        public void WriteLimits(Duration limits) {
+            if (limits == null) throw new ArgumentNullException(StringTable.CachedText2067());
+            this.ExchangeNamed(StringTable.CachedText2074(), limits.ToText(), 1);
+        }
+        public Duration ReadLimits() {
+            return Duration.Parse(this.ExchangeByName(StringTable.CachedText2075(), 1).GetText());
+        }
+        /// <summary>
+        /// The parameterless constructor leaves settings null, so Settings() returns null and the
+        /// profile and default-settings methods that use it cannot work on an instance built this
+        /// way.
+        /// </summary>
+        public Device2() : base() {
+        }
+        public Device2(IContainer container, string portName, uint interval) : base(container, portName, interval) {
+            // The settings client shares this client's connection, so both talk to the same port.
+            this.settings = new DeviceSettings(container, this.GetConnection());
+            this.Settings().SetActiveGroup(DefaultSettingsBlock());
+        }
+        public Device2(IContainer container, string portName) : base(container, portName, DefaultInterval()) {
+            this.settings = new DeviceSettings(container, this.GetConnection());
+            this.Settings().SetActiveGroup(DefaultSettingsBlock());
+        }
+        public Device2(IContainer container, DeviceInfo device) : base(container, device) {
+            this.settings = new DeviceSettings(container, device);
+            this.Settings().SetActiveGroup(DefaultSettingsBlock());
+        }
+        /// <summary>
+        /// Starts the instrument first, then points the settings client at the active group's code
+        /// with index 1 and starts it.
+        /// </summary>
+        public override void ResetToDefaults() {
+            base.Start();
+            this.ApplyDefaultSettings();
+        }
+        /// <summary>
+        /// Copies only the code of the active group and forces index 1. The settings client gets
+        /// the new group but is not started here, unlike ApplyDefaultSettings.
+        /// </summary>
+        public void ApplyDefaultProfile() {
+            base.Start();
+            var group = new Group(this.GetActiveGroup().GetCode());
+            group.SetIndex(1);
+            this.Settings().SetActiveGroup(group);
+        }
+        /// <summary>
+        /// Discovers every device matching the connection settings and creates one client per
+        /// device on its own port. The clients are either given the default profile or all started,
+        /// then registered. If nothing is found, an empty host is still registered and returned.
+        /// </summary>
+        public static ComponentHost<Device2> CreateDevices(IContainer container, Group group, uint interval, bool flag = false, bool applyProfile = false) {
+            var builder = new ConnectionSettings();
+            builder.Set(ConfigName());
+            builder.Set(interval);
+            builder.Set(group);
+            builder.Set(GroupFlags.Shared);
+            builder.Set(flag);
+            var connection = builder;
+            var devices = DeviceInfo.Discover(connection);
+            var host = new ComponentHost<Device2>();
+            foreach (var device in devices) {
+                // The interval is read back from the builder, so it is the same value that was
+                // passed in.
+                var client = new Device2(container, device.GetPort(), connection.GetInterval());
+                host.Add(client);
+                // The active group is set after the client is added to the host.
+                // ApplyDefaultProfile below reads this group, so these calls must come before it.
+                client.SetActiveGroup(connection.GetGroup());
+            }
+            // With applyProfile, each client is started by ApplyDefaultProfile, so StartAll is
+            // skipped to avoid starting twice.
+            if (applyProfile) {
+                foreach (var item in host) item.ApplyDefaultProfile();
+            }else host.StartAll();
+            host.Register();
+            return host;
+        }
+        public static ComponentHost<Device2> CreateDevicesDefault(IContainer container, Group group, bool flag = false, bool applyProfile = false) => CreateDevices(container, group, DefaultInterval(), flag, applyProfile);
+        public static ComponentHost<Device2> CreateDevicesFlagged(IContainer container, bool flag = false, bool applyProfile = false) => CreateDevicesDefault(container, Group.DefaultGroup(), flag, applyProfile);
+        public static ComponentHost<Device2> CreateDevicesByInterval(IContainer container, uint interval, bool flag = false, bool applyProfile = false) => CreateDevices(container, Group.DefaultGroup(), interval, flag, applyProfile);
+        protected virtual void ApplyDefaultSettings() {
+            var group = new Group(this.GetActiveGroup().GetCode());
+            group.SetIndex(1);
+            Settings().SetActiveGroup(group);
+            Settings().Start();
+        }
+        [System.Runtime.CompilerServices.SpecialName] public static string ConfigName() => StringTable.CachedText2076();
+        /// <summary>
+        /// DeviceSettings.DefaultTimeoutMs uses the same value, 1000000, so both kinds of client
+        /// get matching connection timing by default.
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName] public static uint DefaultInterval() => 1000000;
+        /// <summary>
+        /// Block used as the settings client's initial active group in every container constructor.
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName] public static Group DefaultSettingsBlock() => new Group(0, 1, 0, 0);
+        /// <summary>
+        /// Same settings as CreateDevices uses, but with AnyGroup and no flag, so it is not limited
+        /// to one group.
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName] public static ConnectionSettings BuildDefaultParams() {
+            var parameters = new ConnectionSettings();
+            parameters.Set(ConfigName());
+            parameters.Set(DefaultInterval());
+            parameters.Set(Group.AnyGroup());
+            parameters.Set(GroupFlags.Shared);
+            return parameters;
+        }
+        [System.Runtime.CompilerServices.SpecialName] public DeviceSettings Settings() => this.settings;
+        [System.Runtime.CompilerServices.SpecialName] public ItemState PrimaryTable() => this.GetMemoryMap().FindItem(StringTable.CachedText599());
+        [System.Runtime.CompilerServices.SpecialName] public ItemState SecondaryTable() => this.GetMemoryMap().FindItem(StringTable.CachedText600());
+    }
+}

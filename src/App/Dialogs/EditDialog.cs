@@ -1,0 +1,520 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+using Core;
+using App.Hosting;
+using App.Balance;
+using App.Diagnostics;
+using App.Shared;
+
+namespace App.Dialogs
+{
+    /// <summary>
+    /// Device meta data editing form.
+    /// </summary>
+    public class EditDialog : DialogBase
+    {
+        private TableLayoutPanel mainLayout;
+        private App.Hosting.ActionButton okButton;
+        private App.Hosting.ActionButton cancelButton;
+
+        private LabelControl idLabel;
+        private ValueTextBox captionText;
+        private ValueTextBox idText;
+        private LabelControl captionInfoLabel;
+
+        private LabelControl nameLabel;
+        private LabelControl captionLabel;
+        private ValueTextBox nameText;
+
+        private LabelControl acqTimeLabel;
+        private LabelControl txRateLabel;
+        private LabelControl switchListingLabel;
+        private ValueTextBox acqText;
+        private ValueTextBox txIntervalText;
+
+        private ValueTextBox switchListingText;
+
+        private LabelControl acqTimeInfoLabel;
+        private LabelControl txRateInfoLabel;
+
+        private App.Diagnostics.ActionButton captionErrorButton;
+        private App.Diagnostics.ActionButton acqErrorButton;
+        private App.Diagnostics.ActionButton txErrorButton;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private CatalogEntry _Value;
+
+        /// <summary>
+        /// The meta data object still unedited.
+        /// </summary>
+        public readonly CatalogEntry originalModel;
+
+        private IContainer components = null;
+
+        private string settingsKey = StringTable.EditDialogSettingsKey();
+
+
+        /// <summary>
+        /// Configure an <see cref="EditDialog"/> dialog field.
+        /// </summary>
+        public EditDialog(CatalogEntry original, string infoText)
+        {
+            InitializeComponent();
+            Text = AppBranding.GetProductTitle();
+            Icon = AppBranding.GetProductIcon();
+            // This replaces the "setting" key that InitializeComponent assigns, so it must come
+            // after InitializeComponent.
+            SettingsKey = settingsKey;
+            acqTimeInfoLabel.Text = BuildMinText();
+            txRateInfoLabel.Text = BuildMaxText();
+            // Value must be set before the catalog lookup below, because the lookup uses
+            // Value.GetID().
+            Value = original;
+            // Keep a separate CatalogEntry built from the caller's object. Value still refers to
+            // the caller's instance, so edits change that object directly, and Cancel needs this
+            // second instance to hand back.
+            originalModel = new CatalogEntry(original);
+            EntryBuilder builder = new EntryBuilder();
+            builder.SetDirectory(AppConfig.GetCatalogDirectory());
+            CatalogEntry match = builder.Load(infoText).FindById(Value.GetID());
+            // If the catalog has no entry with this ID, or the entry has no listing, the fixed
+            // string table text is shown instead.
+            Value.SetSwitchListing(match?.GetSwitchListing() ?? StringTable.GetString865());
+            // The error markers stay hidden until ValidateInputs finds a bad field.
+            captionErrorButton.Visible = false;
+            acqErrorButton.Visible = false;
+            txErrorButton.Visible = false;
+            // This runs after the listing is set so the read-only listing box shows the catalog
+            // text rather than the text passed in.
+            OverallSetValue();
+        }
+
+
+        protected override void ResetState()
+        {
+            base.ResetState();
+        }
+
+
+        private void Ok_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
+
+        private void Cancel_Click(object sender, EventArgs e)
+        {
+            // Cancel swaps Value for the unedited instance, so callers reading Value afterwards
+            // get that instance and not the edited one.
+            Value = originalModel;
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+
+
+        private void captionBox_Leave(object sender, EventArgs e)
+        {
+            // The Leave handlers write into Value, and ValidateInputs reads Value rather than the
+            // text boxes. Text that has not left its box yet is not checked.
+            Value.SetCaption(captionText.Text);
+        }
+
+
+        private void acqBox_Leave(object sender, EventArgs e)
+        {
+            // The stored text has one substring replaced before it is saved. The string is saved
+            // even if it does not parse. float.TryParse checks it later.
+            string text = acqText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
+            Value.SetAcqTime(text);
+        }
+
+
+        private void txBox_Leave(object sender, EventArgs e)
+        {
+            string text = txIntervalText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
+            Value.SetTxInterval(text);
+        }
+
+
+        /// <summary>
+        /// Dispose of resources when <see cref="EditDialog"/> closes.
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+
+        private void InitializeComponent()
+        {
+            mainLayout = new TableLayoutPanel();
+            cancelButton = new App.Hosting.ActionButton();
+            idLabel = new LabelControl();
+            idText = new ValueTextBox();
+            nameLabel = new LabelControl();
+            captionLabel = new LabelControl();
+            captionText = new ValueTextBox();
+            nameText = new ValueTextBox();
+            acqTimeLabel = new LabelControl();
+            txRateLabel = new LabelControl();
+            switchListingLabel = new LabelControl();
+            acqText = new ValueTextBox();
+            txIntervalText = new ValueTextBox();
+            switchListingText = new ValueTextBox();
+            captionInfoLabel = new LabelControl();
+            acqTimeInfoLabel = new LabelControl();
+            txRateInfoLabel = new LabelControl();
+            okButton = new App.Hosting.ActionButton();
+            captionErrorButton = new App.Diagnostics.ActionButton();
+            acqErrorButton = new App.Diagnostics.ActionButton();
+            txErrorButton = new App.Diagnostics.ActionButton();
+            mainLayout.SuspendLayout();
+            SuspendLayout();
+            mainLayout.ColumnCount = 8;
+            mainLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 8f));
+            mainLayout.ColumnStyles.Add(new ColumnStyle());
+            mainLayout.ColumnStyles.Add(new ColumnStyle());
+            mainLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 40f));
+            mainLayout.ColumnStyles.Add(new ColumnStyle());
+            mainLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+            mainLayout.ColumnStyles.Add(new ColumnStyle());
+            mainLayout.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 8f));
+            mainLayout.Controls.Add(cancelButton, 1, 9);
+            mainLayout.Controls.Add(idLabel, 1, 1);
+            mainLayout.Controls.Add(idText, 2, 1);
+            mainLayout.Controls.Add(nameLabel, 1, 2);
+            mainLayout.Controls.Add(captionLabel, 1, 3);
+            mainLayout.Controls.Add(captionText, 2, 3);
+            mainLayout.Controls.Add(nameText, 2, 2);
+            mainLayout.Controls.Add(acqTimeLabel, 1, 4);
+            mainLayout.Controls.Add(txRateLabel, 1, 5);
+            mainLayout.Controls.Add(switchListingLabel, 1, 7);
+            mainLayout.Controls.Add(acqText, 2, 4);
+            mainLayout.Controls.Add(txIntervalText, 2, 5);
+            mainLayout.Controls.Add(switchListingText, 2, 7);
+            mainLayout.Controls.Add(captionInfoLabel, 4, 3);
+            mainLayout.Controls.Add(acqTimeInfoLabel, 4, 4);
+            mainLayout.Controls.Add(txRateInfoLabel, 4, 5);
+            mainLayout.Controls.Add(okButton, 6, 9);
+            mainLayout.Controls.Add(captionErrorButton, 3, 3);
+            mainLayout.Controls.Add(acqErrorButton, 3, 4);
+            mainLayout.Controls.Add(txErrorButton, 3, 5);
+            mainLayout.Dock = DockStyle.Fill;
+            mainLayout.Location = new Point(0, 37);
+            mainLayout.Name = "mainLayoutPanel";
+            mainLayout.Padding = new Padding(16, 16, 16, 8);
+            mainLayout.RowCount = 11;
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 10f));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 20f));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 20f));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+            mainLayout.RowStyles.Add(new RowStyle(SizeType.Absolute, 10f));
+            mainLayout.Size = new Size(884, 492);
+            mainLayout.TabIndex = 2;
+            cancelButton.Location = new Point(27, 439);
+            cancelButton.Name = "cancelButton";
+            cancelButton.Size = new Size(140, 32);
+            cancelButton.TabIndex = 4;
+            cancelButton.Text = StringTable.CancelButtonText();
+            cancelButton.Click += Cancel_Click;
+            idLabel.AutoSize = true;
+            idLabel.Location = new Point(27, 29);
+            idLabel.Name = "idLabel";
+            idLabel.Size = new Size(37, 17);
+            idLabel.TabIndex = 8;
+            idLabel.Text = StringTable.CachedText109();
+            idLabel.TextAlign = ContentAlignment.MiddleLeft;
+            idLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            idText.Dock = DockStyle.Left;
+            idText.Location = new Point(173, 29);
+            idText.Margin = new Padding(3);
+            idText.Name = "idBox";
+            idText.Size = new Size(180, 24);
+            idText.TabIndex = 10;
+            idText.TabStop = false;
+            idText.AlignmentKind = ContentAlignmentKind.Field;
+            idText.SizeKind = ControlSize.Medium;
+            idText.Mode = TextBoxMode.Standard;
+            idText.ReadOnlyMode = true;
+            nameLabel.AutoSize = true;
+            nameLabel.Location = new Point(27, 59);
+            nameLabel.Name = "nameLabel";
+            nameLabel.Size = new Size(43, 17);
+            nameLabel.TabIndex = 8;
+            nameLabel.Text = StringTable.CachedText99();
+            nameLabel.TextAlign = ContentAlignment.MiddleLeft;
+            nameLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            captionLabel.AutoSize = true;
+            captionLabel.Location = new Point(27, 89);
+            captionLabel.Name = "acqLabel";
+            captionLabel.Size = new Size(50, 17);
+            captionLabel.TabIndex = 8;
+            captionLabel.Text = StringTable.CachedText103();
+            captionLabel.TextAlign = ContentAlignment.MiddleLeft;
+            captionLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            captionText.AutoValidate = AutoValidate.EnablePreventFocusChange;
+            captionText.Location = new Point(173, 89);
+            captionText.Margin = new Padding(3);
+            captionText.Name = "acqBox";
+            captionText.Size = new Size(180, 24);
+            captionText.TabIndex = 0;
+            captionText.SizeKind = ControlSize.Medium;
+            captionText.Mode = TextBoxMode.Standard;
+            captionText.AddLeaveHandler(captionBox_Leave);
+            nameText.Location = new Point(173, 59);
+            nameText.Margin = new Padding(3);
+            nameText.Name = "nameBox";
+            nameText.Size = new Size(180, 24);
+            nameText.TabIndex = 10;
+            nameText.TabStop = false;
+            nameText.AlignmentKind = ContentAlignmentKind.Field;
+            nameText.SizeKind = ControlSize.Medium;
+            nameText.Mode = TextBoxMode.Standard;
+            nameText.ReadOnlyMode = true;
+            acqTimeLabel.AutoSize = true;
+            acqTimeLabel.Location = new Point(27, 119);
+            acqTimeLabel.Name = "txLabel";
+            acqTimeLabel.Size = new Size(75, 17);
+            acqTimeLabel.TabIndex = 8;
+            acqTimeLabel.Text = StringTable.CachedText105();
+            acqTimeLabel.TextAlign = ContentAlignment.MiddleLeft;
+            acqTimeLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            txRateLabel.AutoSize = true;
+            txRateLabel.Location = new Point(27, 149);
+            txRateLabel.Name = "paraPageLabel";
+            txRateLabel.Size = new Size(88, 17);
+            txRateLabel.TabIndex = 8;
+            txRateLabel.Text = StringTable.CachedText107();
+            txRateLabel.TextAlign = ContentAlignment.MiddleLeft;
+            txRateLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            switchListingLabel.AutoSize = true;
+            switchListingLabel.Location = new Point(27, 199);
+            switchListingLabel.Name = "acqInfoLabel";
+            switchListingLabel.Size = new Size(35, 17);
+            switchListingLabel.TabIndex = 8;
+            switchListingLabel.Text = StringTable.SwitchListingLabelText();
+            switchListingLabel.TextAlign = ContentAlignment.MiddleLeft;
+            switchListingLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            acqText.AutoValidate = AutoValidate.EnablePreventFocusChange;
+            acqText.Location = new Point(173, 119);
+            acqText.Margin = new Padding(3);
+            acqText.Name = "txBox";
+            acqText.Size = new Size(180, 24);
+            acqText.TabIndex = 1;
+            acqText.SizeKind = ControlSize.Medium;
+            acqText.Mode = TextBoxMode.Standard;
+            acqText.AddLeaveHandler(acqBox_Leave);
+            txIntervalText.AutoValidate = AutoValidate.EnablePreventFocusChange;
+            txIntervalText.Location = new Point(173, 149);
+            txIntervalText.Margin = new Padding(3);
+            txIntervalText.Name = StringTable.TxIntervalBoxName();
+            txIntervalText.Size = new Size(180, 24);
+            txIntervalText.TabIndex = 2;
+            txIntervalText.SizeKind = ControlSize.Medium;
+            txIntervalText.Mode = TextBoxMode.Standard;
+            txIntervalText.AddLeaveHandler(txBox_Leave);
+            switchListingText.AutoScroll = true;
+            switchListingText.AutoSize = true;
+            mainLayout.SetColumnSpan(switchListingText, 5);
+            switchListingText.Dock = DockStyle.Fill;
+            switchListingText.Location = new Point(173, 199);
+            switchListingText.Margin = new Padding(3);
+            switchListingText.Name = "editor";
+            switchListingText.ScrollBarMode = ScrollBars.Vertical;
+            switchListingText.Size = new Size(684, 214);
+            switchListingText.TabIndex = 10;
+            switchListingText.TabStop = false;
+            switchListingText.AlignmentKind = ContentAlignmentKind.Field;
+            switchListingText.SizeKind = ControlSize.Medium;
+            switchListingText.Mode = TextBoxMode.Standard;
+            switchListingText.IsMultiline = true;
+            switchListingText.ReadOnlyMode = true;
+            switchListingText.WrapLines = true;
+            captionInfoLabel.AutoSize = true;
+            captionInfoLabel.Location = new Point(399, 89);
+            captionInfoLabel.Name = "acqTimeInfo";
+            captionInfoLabel.Size = new Size(320, 17);
+            captionInfoLabel.TabIndex = 11;
+            captionInfoLabel.Text = "Longer time will increase measurement accuracy.";
+            captionInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
+            captionInfoLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            acqTimeInfoLabel.AutoSize = true;
+            acqTimeInfoLabel.Location = new Point(399, 119);
+            acqTimeInfoLabel.Name = "txRateInfo";
+            acqTimeInfoLabel.Size = new Size(287, 17);
+            acqTimeInfoLabel.TabIndex = 11;
+            acqTimeInfoLabel.Text = "Sampling rate must be equal or less than 50 Hz.";
+            acqTimeInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
+            acqTimeInfoLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            txRateInfoLabel.AutoSize = true;
+            txRateInfoLabel.Location = new Point(399, 149);
+            txRateInfoLabel.Name = "paraPageInfo";
+            txRateInfoLabel.Size = new Size(296, 17);
+            txRateInfoLabel.TabIndex = 11;
+            txRateInfoLabel.Text = "Each line could be at most 15 characters long.";
+            txRateInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
+            txRateInfoLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            okButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            okButton.Location = new Point(717, 439);
+            okButton.Margin = new Padding(3, 3, 3, 2);
+            okButton.Name = "okButton";
+            okButton.Size = new Size(140, 32);
+            okButton.TabIndex = 3;
+            okButton.Text = StringTable.OkButtonText();
+            okButton.Click += Ok_Click;
+            captionErrorButton.Location = new Point(359, 87);
+            captionErrorButton.Name = "acqErrorButton";
+            captionErrorButton.Size = new Size(32, 26);
+            captionErrorButton.TabIndex = 12;
+            captionErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
+            captionErrorButton.IconFont = FontFamilyKind.Symbol;
+            captionErrorButton.IconFontSize = 14f;
+            captionErrorButton.IconFontStyle = FontStyle.Bold;
+            acqErrorButton.Location = new Point(359, 117);
+            acqErrorButton.Name = "txErrorButton";
+            acqErrorButton.Size = new Size(32, 26);
+            acqErrorButton.TabIndex = 12;
+            acqErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
+            acqErrorButton.IconFont = FontFamilyKind.Symbol;
+            acqErrorButton.IconFontSize = 14f;
+            acqErrorButton.IconFontStyle = FontStyle.Bold;
+            txErrorButton.Location = new Point(359, 147);
+            txErrorButton.Name = "paraPageErrorButton";
+            txErrorButton.Size = new Size(32, 26);
+            txErrorButton.TabIndex = 12;
+            txErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
+            txErrorButton.IconFont = FontFamilyKind.Symbol;
+            txErrorButton.IconFontSize = 14f;
+            txErrorButton.IconFontStyle = FontStyle.Bold;
+            AutoScaleMode = AutoScaleMode.Inherit;
+            ClientSize = new Size(884, 561);
+            Controls.Add(mainLayout);
+            SettingsKey = "setting";
+            MaximumSize = new Size(1000, 600);
+            MinimumSize = new Size(720, 500);
+            Name = "settingForm";
+            ShowInTaskbar = false;
+            Text = StringTable.EditDialogTitle();
+            ShowCaptionBar = true;
+            ShowHelpButton = false;
+            Controls.SetChildIndex(mainLayout, 0);
+            mainLayout.ResumeLayout(false);
+            mainLayout.PerformLayout();
+            ResumeLayout(false);
+            PerformLayout();
+        }
+
+
+        /// <summary>
+        /// Do not allow edited device meta values to be returned unless correct.
+        /// </summary>
+        protected override void ValidateInputs()
+        {
+            base.ValidateInputs();
+            bool flag = true;
+
+            // A caption of up to 16 characters passes, so 16 is accepted and 17 is rejected.
+            bool captionOkay = 16 >= Value.GetCaption().Length;
+            captionErrorButton.Visible = !captionOkay;
+
+            float acq;
+            // If parsing fails, acqOkay is already false, so the range result cannot make it true.
+            bool acqOkay = float.TryParse(Value.GetAcqTime(), out acq);
+            // Both numeric fields share the bounds 0.1 and 100 from GetMinValue and GetMaxValue.
+            acqOkay &= RangeChecker.InRange(acq, GetMinValue(), GetMaxValue());
+            acqErrorButton.Visible = !acqOkay;
+
+            float tx;
+            bool txOkay = float.TryParse(Value.GetTxInterval(), out tx);
+            txOkay &= RangeChecker.InRange(tx, GetMinValue(), GetMaxValue());
+            txErrorButton.Visible = !txOkay;
+
+            flag &= captionOkay;
+            flag &= acqOkay;
+            flag &= txOkay;
+
+            // OK can be used only while all three checks pass. Cancel is not affected.
+            okButton.Enabled = flag;
+        }
+
+
+        private void OverallSetValue()
+        {
+            idText.Text = Value.GetID();
+            nameText.Text = Value.GetName();
+            captionText.Text = Value.GetCaption();
+            acqText.Text = Value.GetAcqTime();
+            txIntervalText.Text = Value.GetTxInterval();
+            switchListingText.Text = Value.GetSwitchListing();
+        }
+
+
+        /// <summary>
+        /// The metadata object <see cref="CatalogEntry"/> being edited.
+        /// </summary>
+        public CatalogEntry Value
+        {
+            get
+            {
+                return _Value;
+            }
+            private set
+            {
+                _Value = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Minimum accepted value.
+        /// </summary>
+        public float GetMinValue()
+        {
+            return 0.1f;
+        }
+
+
+        /// <summary>
+        /// Maximum accepted value.
+        /// </summary>
+        public float GetMaxValue()
+        {
+            return 100;
+        }
+
+
+        /// <summary>
+        /// To display a string.
+        /// </summary>
+        public string BuildMinText()
+        {
+            // Both info texts receive the minimum and the maximum. The format string decides which
+            // ones appear.
+            return string.Format(StringTable.MinValueTextFormat(), GetMinValue(), GetMaxValue());
+        }
+         
+
+        /// <summary>
+        /// To display a string.
+        /// </summary>
+        public string BuildMaxText()
+        {
+            return string.Format(StringTable.MaxValueTextFormat(), GetMinValue(), GetMaxValue());
+        }
+    }
+}

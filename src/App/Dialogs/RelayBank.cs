@@ -1,0 +1,104 @@
+using Configuration;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace App.Dialogs
+{
+	/// <summary>
+	/// Drives three digital outputs and compares the first three analog inputs against a fixed
+	/// limit of 2.5; each Turn method sets all three outputs so no earlier state carries over.
+	/// </summary>
+	public class RelayBank : CeboDevice
+	{
+		public void TurnAllOff()
+		{
+			FirstOutput(false);
+			SecondOutput(false);
+			ThirdOutput(false);
+		}
+		public bool NoneOverLimit()
+		{
+			// Ports().koq() runs before the reads so the three limit checks below see fresh input
+			// values.
+			Ports().koq();
+
+			bool logic = true;
+			logic &= !FirstOverLimit();
+			logic &= !SecondOverLimit();
+			logic &= !ThirdOverLimit();
+			return logic;
+		}
+		public void TurnFirstOnly()
+		{
+			FirstOutput(true);
+			SecondOutput(false);
+			ThirdOutput(false);
+		}
+		public bool OnlyFirstOverLimit()
+		{
+			Ports().koq();
+
+			bool logic = true;
+			logic &= FirstOverLimit();
+			logic &= !SecondOverLimit();
+			logic &= !ThirdOverLimit();
+			return logic;
+		}
+		public void TurnFirstTwoOn()
+		{
+			FirstOutput(true);
+			SecondOutput(true);
+			ThirdOutput(false);
+		}
+		public bool FirstTwoOverLimit()
+		{
+			Ports().koq();
+
+			bool logic = true;
+			logic &= FirstOverLimit();
+			logic &= SecondOverLimit();
+			logic &= !ThirdOverLimit();
+			return logic;
+		}
+		public void TurnAllOn()
+		{
+			FirstOutput(true);
+			SecondOutput(true);
+			ThirdOutput(true);
+		}
+		public bool AllOverLimit()
+		{
+			Ports().koq();
+
+			bool logic = true;
+			logic &= FirstOverLimit();
+			logic &= SecondOverLimit();
+			logic &= ThirdOverLimit();
+			return logic;
+		}
+		public bool FirstOutput() => Digital().koi(0);
+		public void FirstOutput(bool value) => Digital().koi(0, value);
+		public bool SecondOutput() => Digital().koi(1);
+		public void SecondOutput(bool value) => Digital().koi(1, value);
+		public bool ThirdOutput() => Digital().koi(2);
+		public void ThirdOutput(bool value) => Digital().koi(2, value);
+		/// <summary>
+		/// The check is true when the reading is below 2.5, because the limit is on the left of the
+		/// greater-than; a reading of exactly 2.5 counts as not over.
+		/// </summary>
+		public bool FirstOverLimit() => ((Limit() > (Ports().kop()).kqr(0).ktl()));
+		public bool SecondOverLimit() => ((Limit() > (Ports().kop()).kqr(1).ktl()));
+		public bool ThirdOverLimit() => ((Limit() > (Ports().kop()).kqr(2).ktl()));
+		private double Limit() => 2.5;
+		public RelayBank() : this(null)
+		{
+		}
+		/// <summary>
+		/// The outputs start closed; the parameterless constructor passes a null container.
+		/// </summary>
+		public RelayBank(IContainer container) : base(container)
+		{
+			IsOpen(false);
+		}
+	}
+}

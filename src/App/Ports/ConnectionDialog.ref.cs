@@ -1,0 +1,41 @@
+namespace App.Ports
+{
+    /// <summary>
+    /// Serial port selection form
+    /// </summary>
+    public partial class ConnectionDialog : App.Balance.DialogBase {
+        protected override void WriteState(App.Shared.SettingsStore store, bool save, string section)
+        {
+            base.WriteState(store, save, section);
+
+            store.Persist(save, section, App.StringTable.OptionOneKey(), optionOneRadio);
+            store.Persist(save, section, App.StringTable.OptionTwoKey(), optionTwoRadio);
+
+            var baudRate = GetFlagOne();
+            store.Persist(save, section, App.StringTable.CachedText68(), ref baudRate);
+            // Pushes the loaded rate back through SetBaudRate so the read-only baud text box
+            // matches the settings, not only the settings object.
+            SetBaudRate(baudRate);
+        }
+
+        private void SetControlsEnabled(bool enabled)
+        {
+            var apply = new global::System.Action(delegate
+            {
+                this.optionsLayout.Enabled = enabled;
+                this.refreshButton.Enabled = enabled;
+                // OK stays disabled while nothing is selected.
+                this.okButton.Enabled = enabled && this.deviceList.SelectedEntry != null;
+                this.progressBar.Visible = !enabled;
+                this.progressBar.Value = 0;
+            });
+
+            // ScanDevices runs on a worker task, so the control updates must be marshalled to the
+            // UI thread.
+            if (InvokeRequired)
+                Invoke(apply);
+            else
+                apply.Invoke();
+        }
+    }
+}

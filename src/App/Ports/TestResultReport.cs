@@ -1,0 +1,104 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using App.Hosting;
+using App.Imaging;
+using App.Shared;
+using Configuration;
+using Core;
+
+namespace App.Ports
+{
+	[ToolboxItem(false)]
+	public class TestResultReport : DocumentBase
+	{
+		public TestResultReport(IContainer container, string fileName)
+			: base(container, fileName, Resources2.LoadFallbackBytes(), false)
+		{
+			kxd(false);
+			kxe(false);
+		}
+
+		private RowTable ResultsTable => kxf().kyd(StringTable.otu());
+
+		private Cell StatusCell => ResultsTable.kxu((object)StringTable.ugz());
+
+		private Color AccentColor => Color.FromArgb(48, 117, 207);
+
+		/// <summary>
+		/// Device must be non-null. The name joins a timestamp with two session values.
+		/// </summary>
+		public static string BuildFilePath(DeviceClient device)
+		{
+			string text = AppBranding.bjh();
+			string path = TimeFormatter.bfi(DateTime.Now) + StringTable.CachedText149() + device.GetSession().hex() + StringTable.GetString927() + device.GetSession().hey() + StringTable.uha();
+			return Path.Combine(text, path);
+		}
+
+		/// <summary>
+		/// Items are written in hmi() order. Any item whose hmw() is true marks the whole report
+		/// failed. An empty catalog leaves the status as passed.
+		/// </summary>
+		public void PopulateResults(ItemCatalog catalog)
+		{
+			RowTable table = ResultsTable;
+			Cell cell = table.kxu((object)StringTable.uhb());
+			Cell statusCell = table.kxu((object)StringTable.sqw());
+			bool failed = false;
+			Color color = Color.DimGray;
+			foreach (Item item in from x in catalog.GetItemsList()
+				orderby x.hmi()
+				select x)
+			{
+				failed |= item.hmw();
+				cell.kwg((object)string.Format(StringTable.uhc(), item.hmi(), item.hmk()));
+				cell.kwg(item.hmw() ? Color.Red : AccentColor);
+				Cell resultCell = table.kxu(cell.kwl(), statusCell.kwm());
+				resultCell.kwg(item.hmw() ? Color.Red : Color.DarkGreen);
+				resultCell.kwg((object)(item.hmw() ? StringTable.uhe() : StringTable.uhd()));
+				cell = cell.kwv();
+				cell.kwg(color);
+				cell.kwg((object)new string[] { StringTable.njy(), StringTable.CachedText84(), item.hmy() });
+				cell = cell.kwv();
+				cell.kwg(color);
+				cell.kwg((object)new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
+				cell = cell.kwv();
+				// The failure line is written only for items whose hmw() is true, so item blocks
+				// differ in height.
+				if (item.hmw())
+				{
+					cell.kwg(Color.Red);
+					cell.kwg((object)new string[] { StringTable.nor(), StringTable.CachedText84(), StringTable.uhg() });
+					cell = cell.kwv();
+				}
+				cell.kwg(color);
+				cell.kwg((object)new string[] { StringTable.CachedText39(), StringTable.CachedText84(), item.hmn() });
+				cell = cell.kwv();
+				cell.kwg(color);
+				cell.kwg((object)new string[] { StringTable.uhh(), StringTable.CachedText84(), item.hmo() });
+				cell = cell.kwv();
+				string label = StringTable.uhi();
+				double width = cell.kwp() - 2.0;
+				string borderStyle = StringTable.CachedText411();
+				foreach (Item.ItemPart part in item.hmx())
+				{
+					cell.kwg(color);
+					Cell mergedCell = cell.kwg(0, 2);
+					mergedCell.kwg(color);
+					mergedCell.kwg(borderStyle);
+					mergedCell.kwg(width);
+					cell.kwg((object)new string[] { label, StringTable.CachedText84(), part.hnl() });
+					cell = cell.kwv();
+					// Only the first part line carries the label.
+					label = string.Empty;
+				}
+				// The extra advance leaves one empty cell between item blocks.
+				cell = cell.kwv();
+			}
+			statusCell.kwg((object)(failed ? StringTable.uhe() : StringTable.uhd()));
+			statusCell.kwg(failed ? Color.Red : Color.DarkGreen);
+		}
+	}
+}

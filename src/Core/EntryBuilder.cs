@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using App;
+using App.Shared;
+using App.Hosting;
+
+namespace Core
+{
+    /// <summary>
+    /// Searchable catalogue of entries. Each filter returns a new builder whose new list holds the
+    /// same entry objects.
+    /// </summary>
+    public class EntryBuilder
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private List<CatalogEntry> records;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string title;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string note;
+        /// <summary>
+        /// SaveToFile and LoadFromFile pass this same key and name to XmlStorage.bmy, so they must
+        /// stay paired.
+        /// </summary>
+        private const uint StorageKey = 637802872u;
+        private const string CheckTag = "chk";
+        public EntryBuilder(List<CatalogEntry> records)
+        {
+            SetRecords(records);
+        }
+        public EntryBuilder()
+        {
+            SetRecords(new List<CatalogEntry>());
+        }
+        public List<CatalogEntry> Records() { return records; }
+        private void SetRecords(List<CatalogEntry> value) { records = value; }
+        public string Title() { return title; }
+        protected void SetTitle(string value) { title = value; }
+        public string Note() { return note; }
+        protected void SetNote(string value) { note = value; }
+        public EntryBuilder FilterByName(string name)
+        {
+            List<CatalogEntry> matches = Records().Where(entry => entry.GetSource() == name).ToList();
+            return new EntryBuilder(matches);
+        }
+        /// <summary>
+        /// Returns null when no entry matches and also when more than one does.
+        /// </summary>
+        public CatalogEntry FindByKey(string key)
+        {
+            List<CatalogEntry> matches = Records().Where(entry => entry.GetDisplay() == key).ToList();
+            if (1 != matches.Count)
+                return null;
+            return matches[0];
+        }
+        /// <summary>
+        /// Case-insensitive match over four fields, skipping null ones. Duplicates by display value
+        /// keep the first in record order, and entries with a null display value collapse into one.
+        /// </summary>
+        public EntryBuilder FilterAnyField(string term)
+        {
+            List<CatalogEntry> matches = Records()
+                .Where(entry => (null != entry.GetDisplay() && TextFormatter.bfs(entry.GetDisplay(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetIdent() && TextFormatter.bfs(entry.GetIdent(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetUnit() && TextFormatter.bfs(entry.GetUnit(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetTag() && TextFormatter.bfs(entry.GetTag(), term, StringComparison.OrdinalIgnoreCase)))
+                .GroupBy(entry => entry.GetDisplay())
+                .Select(group => group.First())
+                .ToList();
+            return new EntryBuilder(matches);
+        }
+        /// <summary>
+        /// A missing title or note element throws from .Value. Records are replaced rather than
+        /// appended, so loading twice does not duplicate entries.
+        /// </summary>
+        private void LoadFromElement(XElement root)
+        {
+            SetTitle(root.Element(StringTable.nle()).Value);
+            SetNote(root.Element(StringTable.GetString1028()).Value);
+
+            SetRecords(new List<CatalogEntry>());
+            List<XElement> elements = root.Elements(StringTable.CachedText43()).ToList();
+            elements.ForEach(AddRecord);
+        }
+        public bool LoadFromFile(string path)
+        {
+            // The flag from bmy is returned only after the document's elements have been loaded.
+            bool loaded = XmlStorage.bmy(path, StringTable.CachedText0(), StorageKey, out XDocument document);
+            XElement root = document.Root;
+
+            LoadFromElement(root);
+            return loaded;
+        }
+        public void LoadFromBytes(byte[] data)
+        {
+            // These bytes are parsed as plain XML and do not go through XmlStorage.
+            MemoryStream stream = new MemoryStream(data);
+            XDocument document = XDocument.Load(stream);
+            XElement root = document.Root;
+            LoadFromElement(root);
+        }
+        public void SaveToFile(string path, string title, DateTime date)
+        {
+            XDocument document = new XDocument();
+            document.Add(
+                new XElement(StringTable.CachedText48(),
+                new XElement(StringTable.nle(), title),
+                new XElement(StringTable.GetString1028(), TimeFormatter.bfn(date)),
+                Records().Select(record => record.ToDetailedXml())
+                )
+            );
+            XmlStorage.bmy(document, path, StringTable.CachedText0(), StorageKey);
+        }
+        private void AddRecord(XElement element)
+        {
+            Records().Add(new CatalogEntry(element));
+        }
+    }
+}

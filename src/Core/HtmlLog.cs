@@ -1,0 +1,252 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+
+using App;
+
+namespace Core
+{
+    /// <summary>
+    /// Adres ve dosya etiketi bilgisini tutar.
+    /// </summary>
+    public class HexAddress
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int value;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string label;
+
+        public HexAddress() { }
+
+        public HexAddress(int header, string text)
+        {
+            SetValue(header);
+            SetLabel(text);
+        }
+
+        public int GetValue() => value;
+        public void SetValue(int newValue) => value = newValue;
+
+        /// <summary>
+        /// Değeri hexadecimal (16) cinsinden döndürür.
+        /// </summary>
+        public string FormatHex()
+        {
+            return StringTable.HexPrefix() + GetValue().ToString(StringTable.HexFormat());
+        }
+
+        /// <summary>
+        /// Değeri hexadecimal (16) cinsinden metinden atar.
+        /// </summary>
+        public void SetValueFromHex(string text)
+        {
+            // Strips the hex prefix before parsing, so input with or without the prefix is
+            // accepted. An input that is still not valid hex throws from int.Parse.
+            var newValue = text.Replace(StringTable.HexPrefix(), StringTable.CachedText84());
+
+            SetValue(int.Parse(newValue, System.Globalization.NumberStyles.HexNumber));
+        }
+
+        public string GetLabel() => label;
+        public void SetLabel(string text) => label = text;
+
+        public bool HasLabel() => !string.IsNullOrEmpty(GetLabel());
+
+        /// <summary>
+        /// A value with no label yields the CachedText84 text, so WriteReport adds no entry for
+        /// empty cells.
+        /// </summary>
+        public string ToDisplayText() => HasLabel() ? ToolRunner.FormatEntry(GetValue(), GetLabel()) : StringTable.CachedText84();
+    }
+
+    /// <summary>
+    /// Harici programı komut satırı argümanları ile çalıştırır.
+    /// </summary>
+    public class ToolRunner : Component
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int exitCode;
+        /// <summary>
+        /// Programın bulunduğu klasör.
+        /// </summary>
+        public readonly string toolDirectory;
+        public readonly string logPrefix;
+        public readonly string logSuffix;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private DataReceivedEventHandler outputHandler = null, errorHandler = null;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string toolFileName = StringTable.DefaultToolFileName();
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int baudRate = 1500000;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private int blockSize = 40;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string flashMode = StringTable.DefaultFlashMode();
+
+        /// <summary>
+        /// Runs the tool synchronously and stores its exit code; the output handlers must be set
+        /// before this call to receive lines.
+        /// </summary>
+        private void RunTool(string str)
+        {
+            using (Process pro = new Process())
+            {
+                pro.StartInfo = new ProcessStartInfo
+                {
+                    FileName = Path.Combine(toolDirectory, GetToolFileName()),
+                    Arguments = str,
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                    CreateNoWindow = true,
+                };
+
+                // Handlers are attached before Start, so no early output lines are missed.
+                if (GetErrorHandler() != null)
+                    pro.ErrorDataReceived += GetErrorHandler();
+
+                if (GetOutputHandler() != null)
+                    pro.OutputDataReceived += GetOutputHandler();
+
+                pro.Start();
+                // Both streams are read asynchronously so that a full stderr or stdout buffer
+                // cannot block the child while WaitForExit waits.
+                pro.BeginOutputReadLine();
+                pro.BeginErrorReadLine();
+                // WaitForExit with no timeout also waits for the redirected streams to drain, so
+                // the handlers have seen every line when the exit code is read.
+                pro.WaitForExit();
+
+                SetExitCode(pro.ExitCode);
+            }
+
+            GC.WaitForPendingFinalizers();
+        }
+
+        /// <summary>
+        /// Program OutputDataReceived event alanı.
+        /// </summary>
+        public DataReceivedEventHandler GetOutputHandler() => outputHandler;
+        public void SetOutputHandler(DataReceivedEventHandler handler) => outputHandler = handler;
+
+        /// <summary>
+        /// Program ErrorDataReceived event alanı.
+        /// </summary>
+        public DataReceivedEventHandler GetErrorHandler() => errorHandler;
+        public void SetErrorHandler(DataReceivedEventHandler handler) => errorHandler = handler;
+
+        /// <summary>
+        /// Programın dosya adı.
+        /// </summary>
+        public string GetToolFileName() => toolFileName;
+        private void SetToolFileName(string value) => toolFileName = value;
+
+        public int GetBaudRate() => baudRate;
+        private void SetBaudRate(int value) => baudRate = value;
+
+        public int GetBlockSize() => blockSize;
+        private void SetBlockSize(int value) => blockSize = value;
+
+        public string GetFlashMode() => flashMode;
+        private void SetFlashMode(string value) => flashMode = value;
+
+        public static string ResolveDefaultRoot() => StringTable.DefaultRootText();
+
+        public static string GetDefaultRoot() => defaultRoot;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private static string defaultRoot = ResolveDefaultRoot();
+
+        private static void SetDefaultRoot(string value) => defaultRoot = value;
+
+        public string FormatBaudRate() => string.Format(StringTable.BaudRateArgFormat(), GetBaudRate());
+
+        public string FormatBlockSize() => string.Format(StringTable.BlockSizeArgFormat(), GetBlockSize());
+
+        public string BuildFlashModeArg() => StringTable.FlashModeArgPrefix() + GetFlashMode() + StringTable.CachedText175();
+
+        public string BuildLogPrefix() => StringTable.LogPrefixArgPrefix() + logPrefix + StringTable.CachedText175();
+
+        public string BuildRootArg() => StringTable.RootArgPrefix() + GetDefaultRoot();
+
+        /// <summary>
+        /// Programın son çıkış kodu.
+        /// </summary>
+        public int GetExitCode() => exitCode;
+
+        private void SetExitCode(int value) => exitCode = value;
+
+        public ToolRunner(IContainer container, string toolDirectory, string logPrefix, string logSuffix)
+        {
+            if (container != null) container.Add((IComponent)this);
+
+            this.toolDirectory = toolDirectory;
+            this.logPrefix = logPrefix;
+            this.logSuffix = logSuffix;
+
+            // -1 marks that the tool has not run yet.
+            SetExitCode(-1);
+        }
+
+        /// <param name="adress">Adres değeridir</param>
+        /// <param name="hour">Adrese yazılacak dosya</param>
+        /// <param name="eCertificate">Önce silme komutunu çalıştırır</param>
+        public void WriteEntry(int adress, string hour, bool eCertificate)
+        {
+            string str;
+
+            // When eCertificate is set, an erase run comes before the write, and its exit code is
+            // overwritten by the write run.
+            if (eCertificate)
+            {
+                str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.EraseArgs();
+
+                RunTool(str);
+            }
+            
+            // The argument order is root, log prefix, baud, write command, flash mode, block size,
+            // options, then the entries; the pieces are joined directly, so each fragment must
+            // carry its own spacing.
+            str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.WriteArgs() + BuildFlashModeArg() + FormatBlockSize() + StringTable.WriteOptionArgs() + FormatEntry(adress, hour);
+
+            RunTool(str);
+        }
+
+        public void WriteReport(CellSet block, bool eCertificate)
+        {
+            string str;
+
+            if (eCertificate)
+            {
+                str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.EraseArgs();
+
+                RunTool(str);
+            }
+
+            str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.WriteArgs() + BuildFlashModeArg() + FormatBlockSize() + StringTable.WriteOptionArgs();
+            // Four address/file pairs are written in a single tool run; cells without a label add
+            // nothing.
+            str += block.First.ToDisplayText();
+            str += block.Second.ToDisplayText();
+            str += block.Third.ToDisplayText();
+            str += block.Fourth.ToDisplayText();
+
+            RunTool(str);
+        }
+
+        /// <param name="adress">Adres değeridir</param>
+        /// <param name="hour">Adrese yazılacak dosya</param>
+        public static string FormatEntry(int adress, string hour)
+        {
+            // The address is written in the same hex format that HexAddress.FormatHex uses.
+            return StringTable.EntryPrefix() + adress.ToString(StringTable.HexFormat()) + StringTable.EntrySeparator() + hour + StringTable.CachedText175();
+        }
+    }
+}
