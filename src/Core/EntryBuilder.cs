@@ -106,7 +106,7 @@ namespace Core
             document.Add(
                 new XElement(StringTable.CachedText48(),
                 new XElement(StringTable.nle(), title),
-                new XElement(StringTable.GetString1028(), TimeFormatter.bfn(date)),
+                new XElement(StringTable.GetString1028(), TimeFormatter.ForLog(date)),
                 Records().Select(record => record.ToDetailedXml())
                 )
             );

@@ -179,7 +179,7 @@ namespace Core
         {
             string sessionText = Owner().GetSession().hex();
             string sessionDetail = Owner().GetSession().hey();
-            string time = TimeFormatter.bfi(DateTime.Now);
+            string time = TimeFormatter.ForFileName(DateTime.Now);
             string name = Path();
             return sessionText + StringTable.CachedText242() + sessionDetail + StringTable.GetString875() + name + StringTable.CachedText242() + time;
         }

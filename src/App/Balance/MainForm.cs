@@ -58,7 +58,7 @@ namespace App.Balance
         protected virtual void RestoreWindowState(SettingsStore store, Boolean save, String name)
         {
             Boolean Maximized = (WindowState == FormWindowState.Maximized);
-            store.bnc(save, name, StringTable.pir(), ref Maximized);
+            store.Exchange(save, name, StringTable.pir(), ref Maximized);
             WindowState = Maximized ? FormWindowState.Maximized : FormWindowState.Normal;
             Point position = Location;
             Size size = Size;
@@ -67,8 +67,8 @@ namespace App.Balance
             if (position.X < 0) position = new Point(0, 0);
             if (position.Y < 0) position = new Point(0, 0);
 
-            store.bnc(save, name, StringTable.pis(), ref position);
-            store.bnc(save, name, StringTable.pit(), ref size);
+            store.Exchange(save, name, StringTable.pis(), ref position);
+            store.Exchange(save, name, StringTable.pit(), ref size);
 
             // Reset to zero if off-screen
             if (position.X < 0) position = new Point(0, 0);
@@ -77,7 +77,7 @@ namespace App.Balance
             Location = position;
             Size = size;
             Boolean RegisterMenuVisible = RegistersMenu.Visible;
-            store.bnc(save, name, StringTable.piu(), ref RegisterMenuVisible);
+            store.Exchange(save, name, StringTable.piu(), ref RegisterMenuVisible);
             RegistersMenu.Visible = RegisterMenuVisible;
         }
 
@@ -124,8 +124,8 @@ namespace App.Balance
         public MainForm()
         {
             InitializeComponent();
-            Icon = AppBranding.bjn();
-            this.Text = AppBranding.bjy();
+            Icon = AppBranding.ApplicationIcon();
+            this.Text = AppBranding.ApplicationTitle();
             Font = FontFactory.dyu(ControlSize.Large);
             ForeColor = ThemeColors.dxz(ContentAlignmentKind.Foreground);
             BackColor = ThemeColors.dxz(ContentAlignmentKind.Background);
@@ -146,7 +146,7 @@ namespace App.Balance
             {
                 // A failure while restoring is logged and the form continues with its designer
                 // size and position.
-                RestoreWindowState(AppBranding.bik(), false, StringTable.piv());
+                RestoreWindowState(AppBranding.Settings, false, StringTable.piv());
             }
             catch (Exception ex)
             {
@@ -206,7 +206,7 @@ namespace App.Balance
             // Save the current workspace
             try
             {
-                RestoreWindowState(AppBranding.bik(), true, StringTable.piv());
+                RestoreWindowState(AppBranding.Settings, true, StringTable.piv());
             }
             catch (Exception ex)
             {

@@ -22,7 +22,7 @@ namespace App.Diagnostics
 		#endregion
 
 		#region **.static.properties
-		public static string ApplicationName => AppBranding.ApplicationName;
+		public static string ApplicationName => AppBranding.GetDataDirectory();
 
 		public static LogWriter PrimarySink
 		{
@@ -83,9 +83,9 @@ namespace App.Diagnostics
 			// or save them when the flag is set.
 			var f = Settings.SaveFile();
 			var e = Settings.Broadcast();
-			k.Log(setting, StringTable.CachedText316(), StringTable.CachedText317(), ref t);
-			k.Log(setting, StringTable.CachedText316(), StringTable.CachedText318(), ref f);
-			k.Log(setting, StringTable.CachedText316(), StringTable.CachedText319(), ref e);
+			k.Exchange(setting, StringTable.CachedText316(), StringTable.CachedText317(), ref t);
+			k.Exchange(setting, StringTable.CachedText316(), StringTable.CachedText318(), ref f);
+			k.Exchange(setting, StringTable.CachedText316(), StringTable.CachedText319(), ref e);
 			// Write the values back because the store may have replaced them through ref while
 			// loading.
 			Settings.Enable(t);

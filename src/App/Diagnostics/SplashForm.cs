@@ -63,8 +63,8 @@ namespace App.Diagnostics
             base.OnLoad(EventArgs);
 
             // Center splash screen in parent window
-            Point ParentLocation = AppBranding.bjo().Location;
-            Size ParentWindowSize = AppBranding.bjo().Size;
+            Point ParentLocation = AppBranding.GetMainWindow().Location;
+            Size ParentWindowSize = AppBranding.GetMainWindow().Size;
             var CenterOfParentX = ParentLocation.X + ParentWindowSize.Width / 2;
             var CenterOFParentY = ParentLocation.Y + ParentWindowSize.Height / 2;
             var WindowSplashX = CenterOfParentX;

@@ -63,8 +63,8 @@ namespace App.Dialogs
         public EditDialog(CatalogEntry original, string infoText)
         {
             InitializeComponent();
-            Text = AppBranding.GetProductTitle();
-            Icon = AppBranding.GetProductIcon();
+            Text = AppBranding.ApplicationTitle();
+            Icon = AppBranding.ApplicationIcon();
             // This replaces the "setting" key that InitializeComponent assigns, so it must come
             // after InitializeComponent.
             SettingsKey = settingsKey;

@@ -24,8 +24,8 @@ namespace App.Dialogs
         {
             InitializeComponent();
 
-            Text = AppBranding.AssemblyTitle();
-            Icon = AppBranding.AppIcon();
+            Text = AppBranding.ApplicationTitle();
+            Icon = AppBranding.ApplicationIcon();
             rowSelectionLimit = maximumDevices;
             strStatus = strSessionPrefix;
             sessionName = strSessionName;

@@ -24,7 +24,7 @@ namespace App.Dialogs
 
         private System.ComponentModel.IContainer components = null;
 
-        public static string LogFolder = Path.Combine(AppBranding.DataDirectory(), StringTable.LogFolderName());
+        public static string LogFolder = Path.Combine(AppBranding.GetDataDirectory(), StringTable.LogFolderName());
 
         private readonly System.ComponentModel.BackgroundWorker _MainLoop = new System.ComponentModel.BackgroundWorker();
         private bool _CancelRequested = false;
@@ -260,7 +260,7 @@ namespace App.Dialogs
                 // for the new choice. Cancelling the dialog therefore leaves the window with no
                 // running session.
                 Device?.Shutdown();
-                DialogResult result = dialog.ShowDialog(AppBranding.MainWindow());
+                DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (result != DialogResult.OK)
                     return;
 
@@ -367,9 +367,9 @@ namespace App.Dialogs
             base.SerializeSettings(settings, save, section);
             // The log folder is a static field, so a loaded or changed folder applies to every
             // instance of this window.
-            settings.Sync(save, SettingsStore.DefaultGroup(), StringTable.LogFolderKey(), ref LogFolder);
-            settings.Sync(save, SettingsStore.DefaultGroup(), StringTable.PlotDataKey(), cbPlotData, StringTable.CheckedKey());
-            settings.Sync(save, SettingsStore.DefaultGroup(), StringTable.LogDataKey(), cbLogData, StringTable.CheckedKey());
+            settings.Exchange(save, SettingsStore.DefaultSection(), StringTable.LogFolderKey(), ref LogFolder);
+            settings.Exchange(save, SettingsStore.DefaultSection(), StringTable.PlotDataKey(), cbPlotData, StringTable.CheckedKey());
+            settings.Exchange(save, SettingsStore.DefaultSection(), StringTable.LogDataKey(), cbLogData, StringTable.CheckedKey());
         }
 
         protected override void OnLoaded()

@@ -228,7 +228,7 @@ namespace App.Dialogs
             base.ApplySettings(store, save, section);
             // The data folder is read from or written to the general settings section, so a folder
             // picked with ChooseFolder persists only through this exchange.
-            store.Exchange(save, SettingsStore.GetGeneralSection(), StringTable.DataFolderKey(), ref DataFolder);
+            store.Exchange(save, SettingsStore.DefaultSection(), StringTable.DataFolderKey(), ref DataFolder);
         }
 
         protected override void RefreshView()

@@ -30,7 +30,7 @@ namespace App.Dialogs
         /// This is static and writable: ChooseDefaultFolder and the settings sync change it for
         /// every instance of the form.
         /// </summary>
-        public static string DefaultFolder = Path.Combine(AppBranding.DataFolder(), StringTable.CachedText4861());
+        public static string DefaultFolder = Path.Combine(AppBranding.GetDataDirectory(), StringTable.CachedText4861());
 
         /// <summary>
         /// The same value must be used by ImportConfiguration and ExportConfiguration, or exported
@@ -313,7 +313,7 @@ namespace App.Dialogs
                     BaseForm.CurrentClient().Shutdown();
                 }
 
-                DialogResult result = dialog.ShowDialog(AppBranding.MainWindow());
+                DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != result) return;
 
                 SessionPort = dialog.Selection().PortName();
@@ -725,7 +725,7 @@ namespace App.Dialogs
                 dialog.Filter = StringTable.CachedText4678();
                 dialog.Title = StringTable.CachedText4679();
                 dialog.InitialDirectory = folder;
-                DialogResult result = dialog.ShowDialog(AppBranding.MainWindow());
+                DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != result) return;
 
                 string fileName = dialog.FileName;
@@ -770,7 +770,7 @@ namespace App.Dialogs
                 dialog.Title = StringTable.CachedText4682();
                 dialog.InitialDirectory = DefaultFolder;
                 dialog.FileName = fileName;
-                DialogResult result = dialog.ShowDialog(AppBranding.MainWindow());
+                DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != result) return;
 
                 string path = dialog.FileName;
@@ -920,7 +920,7 @@ namespace App.Dialogs
         protected override void OnSettingsRestored(SettingsStore store, bool loading, string section)
         {
             RestoreSettings(store, loading, section);
-            store.SyncPath(loading, SettingsStore.DefaultSection(), StringTable.CachedText4686(), ref DefaultFolder);
+            store.Exchange(loading, SettingsStore.DefaultSection(), StringTable.CachedText4686(), ref DefaultFolder);
         }
 
         protected override void OnSettingsReset()

@@ -325,8 +325,8 @@ namespace App.Imaging
 			SetFieldValue(ColumnTitleKey(), Title());
 			SetFieldValue(ColumnSubjectKey(), Subject());
 			SetFieldValue(ColumnOwnerKey(), Owner());
-			SetFieldValue(ColumnStampKey(), TimeFormatter.bfn(DateTime.Now));
-			SetFieldValue(ColumnFooterKey(), AppBranding.bjw() + StringTable.npn() + AppBranding.bjt() + StringTable.nov());
+			SetFieldValue(ColumnStampKey(), TimeFormatter.ForLog(DateTime.Now));
+			SetFieldValue(ColumnFooterKey(), AppBranding.ApplicationTitle() + StringTable.npn() + AppBranding.bjt() + StringTable.nov());
 			if (device != null)
 			{
 				SetFieldValue(ColumnWidthKey(), device.GetSession().hex());

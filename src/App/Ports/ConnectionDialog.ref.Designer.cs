@@ -39,8 +39,8 @@ namespace App.Ports
         {
             InitializeComponent();
 
-            Text = global::App.Shared.AppBranding.GetTitle();
-            Icon = global::App.Shared.AppBranding.GetIcon();
+            Text = global::App.Shared.AppBranding.ApplicationTitle();
+            Icon = global::App.Shared.AppBranding.ApplicationIcon();
 
             SetSettings(connectionSettings);
             optionOneRadio.Checked = Settings().IsFlagOne();

@@ -8,11 +8,11 @@ namespace App.Ports
         {
             base.WriteState(store, save, section);
 
-            store.Persist(save, section, App.StringTable.OptionOneKey(), optionOneRadio);
-            store.Persist(save, section, App.StringTable.OptionTwoKey(), optionTwoRadio);
+            store.Exchange(save, section, App.StringTable.OptionOneKey(), optionOneRadio);
+            store.Exchange(save, section, App.StringTable.OptionTwoKey(), optionTwoRadio);
 
             var baudRate = GetFlagOne();
-            store.Persist(save, section, App.StringTable.CachedText68(), ref baudRate);
+            store.Exchange(save, section, App.StringTable.CachedText68(), ref baudRate);
             // Pushes the loaded rate back through SetBaudRate so the read-only baud text box
             // matches the settings, not only the settings object.
             SetBaudRate(baudRate);

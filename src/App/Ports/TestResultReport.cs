@@ -32,8 +32,8 @@ namespace App.Ports
 		/// </summary>
 		public static string BuildFilePath(DeviceClient device)
 		{
-			string text = AppBranding.bjh();
-			string path = TimeFormatter.bfi(DateTime.Now) + StringTable.CachedText149() + device.GetSession().hex() + StringTable.GetString927() + device.GetSession().hey() + StringTable.uha();
+			string text = AppBranding.GetDataDirectory();
+			string path = TimeFormatter.ForFileName(DateTime.Now) + StringTable.CachedText149() + device.GetSession().hex() + StringTable.GetString927() + device.GetSession().hey() + StringTable.uha();
 			return Path.Combine(text, path);
 		}
 
