@@ -1,0 +1,20 @@
+namespace Core
+{
+	/// <summary>The source named in a document summary: a label and a value.</summary>
+	public class ReportSource
+	{
+		private readonly object label;
+
+		private readonly object value;
+
+		public ReportSource(object label, object value)
+		{
+			this.label = label;
+			this.value = value;
+		}
+
+		public object lww() => label;
+
+		public object lwv() => value;
+	}
+}
