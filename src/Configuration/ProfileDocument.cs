@@ -22,7 +22,7 @@ namespace Configuration
     {
         public bool MatchesPattern(string text, string variableName)
         {
-            string pattern = (string)StringVariables.bvu(variableName);
+            string pattern = (string)StringVariables.GetValue(variableName);
             return Regex.IsMatch(text, pattern);
         }
 
@@ -344,7 +344,7 @@ namespace Configuration
                 {
                     stringName = element.Attribute(StringTable.CachedText39()).Value;
                     stringValue = element.Attribute(StringTable.CachedText280()).Value;
-                    StringVariables.bvu(stringName, stringValue);
+                    StringVariables.SetValue(stringName, stringValue);
                 }
             }
 
@@ -363,7 +363,7 @@ namespace Configuration
                     // A non-numeric or out-of-range value throws and aborts the load, leaving the
                     // sections processed up to this point applied.
                     intValue = int.Parse(intText);
-                    IntVariables.bvu(intName, intValue);
+                    IntVariables.SetValue(intName, intValue);
                 }
             }
 

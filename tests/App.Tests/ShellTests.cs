@@ -1,5 +1,14 @@
+using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using App.Diagnostics;
 using App.Shared;
 using Xunit;
 
@@ -39,6 +48,67 @@ namespace App.Tests
             var value = new Point(3, 4);
             new SettingsStore(TempFile()).Exchange(false, StringTable.piv(), StringTable.pis(), ref value);
             Assert.Equal(new Point(3, 4), value);
+        }
+    
+        [Fact]
+        public void LogRecordsGoToTheFilesAndToTheConfiguredAddress()
+        {
+            Logger.Initialize();
+            try
+            {
+                var marker = Guid.NewGuid().ToString();
+                using (var listener = new UdpClient())
+                {
+                    listener.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                    listener.Client.Bind(new IPEndPoint(IPAddress.Loopback, NetworkDefaults.DefaultPort));
+                    listener.Client.ReceiveTimeout = 5000;
+                    Logger.Error(marker);
+                    var from = new IPEndPoint(IPAddress.Any, 0);
+                    string received;
+                    do received = Encoding.UTF8.GetString(listener.Receive(ref from));
+                    while (!received.Contains(marker));
+                    Assert.Contains(StringTable.CachedText325(), received);
+                }
+                Assert.Contains(marker, File.ReadAllText(Logger.PrimarySink.FilePath));
+                Assert.Contains(marker, File.ReadAllText(Logger.SecondarySink.FilePath));
+            }
+            finally
+            {
+                Logger.Shutdown();
+            }
+        }
+
+        [Fact]
+        public void UnknownLogCategoriesGetTheFallbackStyle()
+        {
+            Assert.Equal(Color.Red, LogStyles.GetColor(StringTable.CachedText325()));
+            Assert.Equal(Color.DimGray, LogStyles.GetColor(Guid.NewGuid().ToString()));
+            Assert.Equal(StringTable.CachedText337(), LogStyles.GetDescription(null));
+            Assert.Equal(string.Empty, LogStyles.GetLabel(null));
+        }
+
+        static void PumpUntil(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void TheSplashShowsOverTheMainWindowAndClosesItself()
+        {
+            using (var main = new Form())
+            {
+                main.Show();
+                SplashForm.ShowSplash(1);
+                var splash = Application.OpenForms.OfType<SplashForm>().Single();
+                Assert.True(splash.Visible);
+                PumpUntil(() => splash.IsDisposed);
+                Assert.True(splash.IsDisposed);
+            }
         }
     }
 }

@@ -126,7 +126,7 @@ namespace App.Balance
             InitializeComponent();
             Icon = AppBranding.ApplicationIcon();
             this.Text = AppBranding.ApplicationTitle();
-            Font = FontFactory.dyu(ControlSize.Large);
+            Font = FontFactory.Create(ControlSize.Large);
             ForeColor = ThemeColors.dxz(ContentAlignmentKind.Foreground);
             BackColor = ThemeColors.dxz(ContentAlignmentKind.Background);
             SiteMenu.urt = this;

@@ -241,7 +241,7 @@ namespace App.Diagnostics
 					foreach (var address1 in endPointList)
 					{
 						var udpClient = new UdpClient();
-						udpClient.JoinMulticastGroup(NetworkDefaults.ServerAddress, address1);
+						if (NetworkDefaults.ServerAddress.GetAddressBytes()[0] >= 224) udpClient.JoinMulticastGroup(NetworkDefaults.ServerAddress, address1);
 						// A TTL of 1 keeps packets on the local subnet.
 						udpClient.Ttl = 1;
 						// Reuse must be set before Bind so several clients or processes can share
@@ -297,7 +297,7 @@ namespace App.Diagnostics
 							// of the adapter it is sent from.
 							logEntry.sourceComputer = ((IPEndPoint)udpClient.Client.LocalEndPoint).Address.ToString();
 							Debug.WriteLine(logEntry.sourceComputer + StringTable.CachedText242() + logEntry.sourceProcess + StringTable.CachedText242() + logEntry.sourceAssembly);
-							var serializedEntry = logEntry.Serialize();
+							var serializedEntry = logEntry.serialize();
 							var maybeBuffer     = Encoding.UTF8.GetBytes(serializedEntry);
 							// The send is not awaited, so its errors are not caught here.
 							udpClient.SendAsync(maybeBuffer, maybeBuffer.Length, iPEndPoint);

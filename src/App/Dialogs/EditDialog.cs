@@ -382,7 +382,7 @@ namespace App.Dialogs
             captionErrorButton.Size = new Size(32, 26);
             captionErrorButton.TabIndex = 12;
             captionErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
-            captionErrorButton.IconFont = FontFamilyKind.Symbol;
+            captionErrorButton.IconFont = FontFamilyKind.Symbols;
             captionErrorButton.IconFontSize = 14f;
             captionErrorButton.IconFontStyle = FontStyle.Bold;
             acqErrorButton.Location = new Point(359, 117);
@@ -390,7 +390,7 @@ namespace App.Dialogs
             acqErrorButton.Size = new Size(32, 26);
             acqErrorButton.TabIndex = 12;
             acqErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
-            acqErrorButton.IconFont = FontFamilyKind.Symbol;
+            acqErrorButton.IconFont = FontFamilyKind.Symbols;
             acqErrorButton.IconFontSize = 14f;
             acqErrorButton.IconFontStyle = FontStyle.Bold;
             txErrorButton.Location = new Point(359, 147);
@@ -398,7 +398,7 @@ namespace App.Dialogs
             txErrorButton.Size = new Size(32, 26);
             txErrorButton.TabIndex = 12;
             txErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
-            txErrorButton.IconFont = FontFamilyKind.Symbol;
+            txErrorButton.IconFont = FontFamilyKind.Symbols;
             txErrorButton.IconFontSize = 14f;
             txErrorButton.IconFontStyle = FontStyle.Bold;
             AutoScaleMode = AutoScaleMode.Inherit;
