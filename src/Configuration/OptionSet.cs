@@ -1,0 +1,14 @@
+using System.Collections.ObjectModel;
+using System.Xml.Linq;
+
+namespace Configuration
+{
+	/// <summary>The child elements of one profile section.</summary>
+	public class OptionSet : Collection<XElement>
+	{
+		public void lgk(XElement element)
+		{
+			foreach (XElement child in element.Elements()) Add(child);
+		}
+	}
+}

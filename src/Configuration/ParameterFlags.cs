@@ -1,0 +1,8 @@
+namespace Configuration
+{
+	public enum ParameterFlags
+	{
+		None,
+		Invalid
+	}
+}

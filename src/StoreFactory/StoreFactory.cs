@@ -1,0 +1,8 @@
+namespace StoreFactory
+{
+	public static class StoreFactory
+	{
+		/// <summary>The store of documents kept in the data folder.</summary>
+		public static Core.EntryStore car() => new Core.EntryStore();
+	}
+}
