@@ -86,7 +86,7 @@ namespace Core
         public bool LoadFromFile(string path)
         {
             // The flag from bmy is returned only after the document's elements have been loaded.
-            bool loaded = XmlStorage.bmy(path, StringTable.CachedText0(), StorageKey, out XDocument document);
+            bool loaded = XmlStorage.TryLoad(path, StringTable.CachedText0(), StorageKey, out XDocument document);
             XElement root = document.Root;
 
             LoadFromElement(root);
@@ -110,7 +110,42 @@ namespace Core
                 Records().Select(record => record.ToDetailedXml())
                 )
             );
-            XmlStorage.bmy(document, path, StringTable.CachedText0(), StorageKey);
+            XmlStorage.Save(document, path, StringTable.CachedText0(), StorageKey);
+        }
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private string directory;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private IDictionary<string, CatalogBase> catalogues = new Dictionary<string, CatalogBase>();
+        public void SetDirectory(string value) { directory = value; }
+        /// <summary>
+        /// The catalogue of a profile: a file of the profile's name in the directory, otherwise
+        /// the built-in catalogue of that profile.
+        /// </summary>
+        public EntryBuilder Load(string name)
+        {
+            string path = Path.Combine(directory, name ?? string.Empty);
+            if (!File.Exists(path))
+            {
+                WithCatalog(AppConfig.GetDefaults());
+                return WithProfile(name);
+            }
+            EntryBuilder loaded = new EntryBuilder();
+            loaded.LoadFromFile(path);
+            return loaded;
+        }
+        /// <summary>
+        /// All built-in entries, each marked with its profile as source, so FilterByName picks a
+        /// profile's entries.
+        /// </summary>
+        public void InitData(IDictionary<string, CatalogBase> defaults)
+        {
+            SetRecords(defaults.SelectMany(pair => pair.Value.Entries().Select(entry => new CatalogEntry(entry.GetDisplay(), entry.GetIdent(), entry.GetFactorPpm(), entry.GetFactorMgm3(), pair.Key, entry.GetUnit()))).ToList());
+        }
+        public void WithCatalog(IDictionary<string, CatalogBase> definitions) { catalogues = definitions; }
+        public EntryBuilder WithProfile(string name)
+        {
+            CatalogBase catalogue;
+            return new EntryBuilder(catalogues.TryGetValue(name ?? string.Empty, out catalogue) ? new List<CatalogEntry>(catalogue.Entries()) : new List<CatalogEntry>());
         }
         private void AddRecord(XElement element)
         {

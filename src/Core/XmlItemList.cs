@@ -41,7 +41,7 @@ namespace Core
 		{
 			foreach (CatalogEntry q in this)
 			{
-				if (q.hwr() == cons.hwr())
+				if (q.GetDisplay() == cons.GetDisplay())
 					return true;
 			}
 
@@ -52,7 +52,7 @@ namespace Core
 		{
 			List<XElement> qlist = new List<XElement>();
 			foreach (CatalogEntry q in this)
-				qlist.Add(q.__n6754f903db2cbd6d16f962a7());
+				qlist.Add(q.ToXml());
 			return qlist;
 		}
 
@@ -61,7 +61,7 @@ namespace Core
 			List<XElement> qlist = new List<XElement>();
 			for (int q = 0; q < Count; q++)
 			{
-				qlist.Add(base[q].hwr(q));
+				qlist.Add(base[q].ToIndexedXml(q));
 			}
 
 			return qlist;
@@ -80,7 +80,7 @@ namespace Core
 		{
 			foreach (CatalogEntry q in this)
 			{
-				if (q.hwr() == ql)
+				if (q.GetDisplay() == ql)
 					return q;
 			}
 
@@ -116,7 +116,7 @@ namespace Core
 
 				foreach (CatalogEntry q in this)
 				{
-					CatalogEntry ql = vl.FindByKey(q.hwr());
+					CatalogEntry ql = vl.FindByKey(q.GetDisplay());
 					if (ql == null)
 						return 1;
 					if (!q.Equals(ql))
@@ -133,7 +133,7 @@ namespace Core
 		{
 			AddRange(list);
 			// Remove all of the duplicates.
-			List<CatalogEntry> vlist = this.GroupBy(q => q.hwr()).Select(q => q.First()).ToList();
+			List<CatalogEntry> vlist = this.GroupBy(q => q.GetDisplay()).Select(q => q.First()).ToList();
 			Clear();
 			AddRange(vlist);
 		}

@@ -71,7 +71,7 @@ namespace App.Dialogs
             acqTimeInfoLabel.Text = BuildMinText();
             txRateInfoLabel.Text = BuildMaxText();
             // Value must be set before the catalog lookup below, because the lookup uses
-            // Value.GetID().
+            // Value.GetDisplay().
             Value = original;
             // Keep a separate CatalogEntry built from the caller's object. Value still refers to
             // the caller's instance, so edits change that object directly, and Cancel needs this
@@ -79,10 +79,10 @@ namespace App.Dialogs
             originalModel = new CatalogEntry(original);
             EntryBuilder builder = new EntryBuilder();
             builder.SetDirectory(AppConfig.GetCatalogDirectory());
-            CatalogEntry match = builder.Load(infoText).FindById(Value.GetID());
+            CatalogEntry match = builder.Load(infoText).FindByKey(Value.GetDisplay());
             // If the catalog has no entry with this ID, or the entry has no listing, the fixed
             // string table text is shown instead.
-            Value.SetSwitchListing(match?.GetSwitchListing() ?? StringTable.GetString865());
+            Value.SetSource(match?.GetSource() ?? StringTable.GetString865());
             // The error markers stay hidden until ValidateInputs finds a bad field.
             captionErrorButton.Visible = false;
             acqErrorButton.Visible = false;
@@ -120,7 +120,7 @@ namespace App.Dialogs
         {
             // The Leave handlers write into Value, and ValidateInputs reads Value rather than the
             // text boxes. Text that has not left its box yet is not checked.
-            Value.SetCaption(captionText.Text);
+            Value.SetIdent(captionText.Text);
         }
 
 
@@ -129,14 +129,14 @@ namespace App.Dialogs
             // The stored text has one substring replaced before it is saved. The string is saved
             // even if it does not parse. float.TryParse checks it later.
             string text = acqText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
-            Value.SetAcqTime(text);
+            Value.SetFactorPpm(text);
         }
 
 
         private void txBox_Leave(object sender, EventArgs e)
         {
             string text = txIntervalText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
-            Value.SetTxInterval(text);
+            Value.SetFactorMgm3(text);
         }
 
 
@@ -429,18 +429,18 @@ namespace App.Dialogs
             bool flag = true;
 
             // A caption of up to 16 characters passes, so 16 is accepted and 17 is rejected.
-            bool captionOkay = 16 >= Value.GetCaption().Length;
+            bool captionOkay = 16 >= Value.GetIdent().Length;
             captionErrorButton.Visible = !captionOkay;
 
             float acq;
             // If parsing fails, acqOkay is already false, so the range result cannot make it true.
-            bool acqOkay = float.TryParse(Value.GetAcqTime(), out acq);
+            bool acqOkay = float.TryParse(Value.GetFactorPpm(), out acq);
             // Both numeric fields share the bounds 0.1 and 100 from GetMinValue and GetMaxValue.
             acqOkay &= RangeChecker.InRange(acq, GetMinValue(), GetMaxValue());
             acqErrorButton.Visible = !acqOkay;
 
             float tx;
-            bool txOkay = float.TryParse(Value.GetTxInterval(), out tx);
+            bool txOkay = float.TryParse(Value.GetFactorMgm3(), out tx);
             txOkay &= RangeChecker.InRange(tx, GetMinValue(), GetMaxValue());
             txErrorButton.Visible = !txOkay;
 
@@ -455,12 +455,12 @@ namespace App.Dialogs
 
         private void OverallSetValue()
         {
-            idText.Text = Value.GetID();
-            nameText.Text = Value.GetName();
-            captionText.Text = Value.GetCaption();
-            acqText.Text = Value.GetAcqTime();
-            txIntervalText.Text = Value.GetTxInterval();
-            switchListingText.Text = Value.GetSwitchListing();
+            idText.Text = Value.GetDisplay();
+            nameText.Text = Value.GetUnit();
+            captionText.Text = Value.GetIdent();
+            acqText.Text = Value.GetFactorPpm();
+            txIntervalText.Text = Value.GetFactorMgm3();
+            switchListingText.Text = Value.GetSource();
         }
 
 

@@ -26,12 +26,12 @@ namespace App.Dialogs
                 EntryBuilder entryLoader = new EntryBuilder();
                 entryLoader.InitData(AppConfig.GetDefaults());
                 GetAllEntries.Entries.Clear();
-                GetAllEntries.Entries.AddRange(entryLoader.getAll());
+                GetAllEntries.Entries.AddRange(entryLoader.Records());
 
                 List<string> menuItems = new List<string>() {
-                    Profile.DefaultProfile().GetName(),
-                    Profile.AlternateProfile().GetName(),
-                    Profile.ExtendedProfile().GetName(),
+                    Profile.DefaultProfile().Title(),
+                    Profile.AlternateProfile().Title(),
+                    Profile.ExtendedProfile().Title(),
                 };
 
                 listViewSessionRows.UseWaitCursor = true;
@@ -43,7 +43,7 @@ namespace App.Dialogs
                 {
                     string tag = (string)((ToolStripMenuItem)sender).Tag;
                     sessionSubmenus.Close();
-                    PopulateListView(entryLoader.LoadSession(tag).getAll(), true);
+                    PopulateListView(entryLoader.FilterByName(tag).Records(), true);
                 };
 
                 //  Menu item to show each profile

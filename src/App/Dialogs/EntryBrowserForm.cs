@@ -38,9 +38,9 @@ namespace App.Dialogs
             // a catalog to load the named session from.
             if (!File.Exists(sessionFile)) sessionDevices.InitData(AppConfig.GetDefaults());
             else
-                sessionDevices.LoadFile(sessionFile);
+                sessionDevices.LoadFromFile(sessionFile);
 
-            List<CatalogEntry> devices = sessionDevices.LoadSession(strSessionName).getAll();
+            List<CatalogEntry> devices = sessionDevices.FilterByName(strSessionName).Records();
 
             //  Create a list of configuration objects found
             GetAllEntries.Entries.Clear();
@@ -89,9 +89,9 @@ namespace App.Dialogs
             // Each filter starts from a fresh builder over the full store, so successive filters
             // do not narrow an already filtered list.
             EntryBuilder allEntries = new EntryBuilder();
-            allEntries.getAll().AddRange(GetAllEntries.Entries);
-            EntryBuilder filtered = allEntries.LoadSession(sessionName).Filter(filterBox.Text);
-            PopulateListView(filtered.getAll(), true);
+            allEntries.Records().AddRange(GetAllEntries.Entries);
+            EntryBuilder filtered = allEntries.FilterByName(sessionName).FilterAnyField(filterBox.Text);
+            PopulateListView(filtered.Records(), true);
         }
 
         private void OnEnter(object sender, EventArgs e)

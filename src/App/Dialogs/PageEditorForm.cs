@@ -137,7 +137,7 @@ namespace App.Dialogs
             get
             {
                 string unusedTag = StringTable.CachedText38();
-                return ConfigurationHelper.PrimaryCache?.Entries?.Count(entry => (string)entry.Tag != unusedTag) ?? 0;
+                return ConfigurationHelper.PrimaryCache?.Entries?.Count(entry => entry.GetTag() != unusedTag) ?? 0;
             }
         }
 
@@ -198,7 +198,7 @@ namespace App.Dialogs
             if (!ConfigurationHelper.HasCachesLoaded) return true;
 
             bool modified = ConfigurationHelper.PrimaryCache.HasChanges;
-            modified |= ConfigurationHelper.ActiveSettings.IsModified;
+            modified |= ConfigurationHelper.ActiveSettings().IsModified();
 
             if (modified)
             {
@@ -213,7 +213,7 @@ namespace App.Dialogs
                 }
                 // Leaving discards: settings and catalogue go back to their loaded state before
                 // the page closes.
-                ConfigurationHelper.ActiveSettings.RevertDocument();
+                ConfigurationHelper.ActiveSettings().RevertDocument();
                 ConfigurationHelper.PrimaryCache.ResetToDefaults();
                 UpdateControls();
                 ShowSettingsValues();
@@ -249,7 +249,7 @@ namespace App.Dialogs
             }
 
             ConfigurationHelper.PrimaryCache = null;
-            ConfigurationHelper.ActiveSettings = null;
+            ConfigurationHelper.ActiveSettings(null);
             RefreshAll();
         }
 
@@ -290,8 +290,8 @@ namespace App.Dialogs
         {
             // Clears the active tag from the previous title before switching, otherwise two
             // entries would show as active.
-            ConfigurationHelper.PrimaryCache.SetEntryValue(ConfigurationHelper.ActiveSettings.Title, null, true);
-            ConfigurationHelper.ActiveSettings.Title = (string)((ToolStripMenuItem)sender).Tag;
+            ConfigurationHelper.PrimaryCache.SetEntryValue(ConfigurationHelper.ActiveSettings().Title(), null, true);
+            ConfigurationHelper.ActiveSettings().SetTitle((string)((ToolStripMenuItem)sender).Tag);
             RefreshList(false);
         }
 
@@ -834,10 +834,10 @@ namespace App.Dialogs
             {
                 // The tag marking a changed entry is set only when the edit differs from the
                 // original, so confirming without changes leaves the entry unmodified.
-                if (!entry.Equals(copy)) entry.Tag = StringTable.CachedText98();
-                entry.DisplayName = copy.DisplayName;
-                entry.Category = copy.Category;
-                entry.Comment = copy.Comment;
+                if (!entry.Equals(copy)) entry.SetTag(StringTable.CachedText98());
+                entry.SetIdent(copy.GetIdent());
+                entry.SetFactorPpm(copy.GetFactorPpm());
+                entry.SetFactorMgm3(copy.GetFactorMgm3());
             }
             RefreshList(false);
         }
@@ -845,8 +845,8 @@ namespace App.Dialogs
         private void AddEntry()
         {
             List<string> names = ConfigurationHelper.PrimaryCache.Entries
-                .Where(entry => entry.Name.StartsWith(StringTable.NewEntryPrefix()))
-                .Select(entry => entry.Name)
+                .Where(entry => entry.GetDisplay().StartsWith(StringTable.NewEntryPrefix()))
+                .Select(entry => entry.GetDisplay())
                 .ToList();
             names.Sort();
 
@@ -881,11 +881,11 @@ namespace App.Dialogs
             foreach (CatalogEntry entry in ConfigurationHelper.PrimaryCache.Entries)
             {
                 // Entries carrying the unused tag are not offered as the active entry.
-                if (StringTable.CachedText38() == (string)entry.Tag) continue;
+                if (StringTable.CachedText38() == entry.GetTag()) continue;
 
                 ToolStripMenuItem item = new ToolStripMenuItem();
-                item.Text = entry.DisplayName + StringTable.CachedText242() + entry.Name + StringTable.MenuCategorySeparator() + entry.Category + StringTable.CachedText243();
-                item.Tag = entry.Name;
+                item.Text = entry.GetIdent() + StringTable.CachedText242() + entry.GetDisplay() + StringTable.MenuCategorySeparator() + entry.GetFactorPpm() + StringTable.CachedText243();
+                item.Tag = entry.GetDisplay();
                 item.Click += new EventHandler(OnEntryMenuItemClick);
                 menu.Items.Add(item);
             }
@@ -909,7 +909,7 @@ namespace App.Dialogs
                 valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.MaximumLevel, out scale);
                 valid &= ConfigurationHelper.IsWithinSecondaryRange(scale);
                 btnAlerteEchelle.Visible = !valid;
-                if (valid) ConfigurationHelper.ActiveSettings.Scale = scale;
+                if (valid) ConfigurationHelper.ActiveSettings().Scale = scale;
             }
             catch (Exception ex)
             {
@@ -922,7 +922,7 @@ namespace App.Dialogs
         {
             try
             {
-                ConfigurationHelper.ActiveSettings.Enabled = chkActiver.Checked;
+                ConfigurationHelper.ActiveSettings().Enabled = chkActiver.Checked;
             }
             catch (Exception ex)
             {
@@ -960,10 +960,10 @@ namespace App.Dialogs
                 double scale;
                 ConfigurationHelper.PrimaryCache.ParseDocument(document, StringTable.CachedText38(), out title, out enabled, out scale, ConfigurationHelper.PrimaryCache.ProfileName);
                 // Files without a title select the default entry.
-                string selected = title ?? ConfigurationHelper.DefaultEntry.Name;
-                ConfigurationHelper.ActiveSettings.Title = selected;
-                ConfigurationHelper.ActiveSettings.Enabled = enabled;
-                ConfigurationHelper.ActiveSettings.Scale = scale;
+                string selected = title ?? ConfigurationHelper.DefaultEntry.GetDisplay();
+                ConfigurationHelper.ActiveSettings().SetTitle(selected);
+                ConfigurationHelper.ActiveSettings().Enabled = enabled;
+                ConfigurationHelper.ActiveSettings().Scale = scale;
 
                 RefreshList(true);
                 UpdateControls();
@@ -995,7 +995,7 @@ namespace App.Dialogs
                 if (DialogResult.OK != answer) return;
 
                 string fileName = dialog.FileName;
-                XDocument document = ConfigurationHelper.PrimaryCache.BuildDocument(ConfigurationHelper.ActiveSettings.Title);
+                XDocument document = ConfigurationHelper.PrimaryCache.BuildDocument(ConfigurationHelper.ActiveSettings().Title());
                 XmlStorage.Save(document, fileName, StringTable.CachedText0(), 117971333u);
                 ShowInfo(StringTable.FileMessagePrefix() + fileName + StringTable.FileSavedSuffix());
             }
@@ -1046,8 +1046,8 @@ namespace App.Dialogs
                 ShowInfo(StringTable.WritingSettingsMessage());
                 // A restart is proposed if either the catalogue or settings with pending changes
                 // were written.
-                restart |= ConfigurationHelper.ActiveSettings.HasPendingChanges;
-                ConfigurationHelper.ActiveSettings.SaveTo(session);
+                restart |= ConfigurationHelper.ActiveSettings().HasPendingChanges();
+                ConfigurationHelper.ActiveSettings().SaveTo(session);
                 RefreshAll();
 
                 if (restart)
@@ -1057,7 +1057,7 @@ namespace App.Dialogs
                     if (UiHelpers.ShowOptionsDialog(session))
                     {
                         BaseForm.Device.Shutdown();
-                        ConfigurationHelper.ActiveSettings = null;
+                        ConfigurationHelper.ActiveSettings(null);
                         ConfigurationHelper.PrimaryCache = null;
                     }
                 }
@@ -1066,7 +1066,7 @@ namespace App.Dialogs
             {
                 // After a failed write the cache contents no longer match the device, so both are
                 // dropped to force a fresh read.
-                ConfigurationHelper.ActiveSettings = null;
+                ConfigurationHelper.ActiveSettings(null);
                 ConfigurationHelper.PrimaryCache = null;
                 Logger.LogException(ex);
                 ShowError(ex.Message);
@@ -1094,17 +1094,17 @@ namespace App.Dialogs
 
                 // Settings are read from the device only when none are held, so that the defaults
                 // below are written over a loaded document.
-                if (ConfigurationHelper.ActiveSettings?.HasDocument != true)
+                if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)
                 {
-                    ConfigurationHelper.ActiveSettings = new ConfigDocument();
-                    ConfigurationHelper.ActiveSettings.LoadFrom(session);
+                    ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                    ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
-                ConfigurationHelper.ActiveSettings.Title = CatalogEntry.Standard.Name;
-                ConfigurationHelper.ActiveSettings.Enabled = EntryStore.IsFeatureEnabled;
-                ConfigurationHelper.ActiveSettings.Scale = EntryStore.DefaultScale;
-                ConfigurationHelper.ActiveSettings.SaveTo(session);
+                ConfigurationHelper.ActiveSettings().SetTitle(CatalogEntry.CreateDefault().GetDisplay());
+                ConfigurationHelper.ActiveSettings().Enabled = EntryStore.IsFeatureEnabled;
+                ConfigurationHelper.ActiveSettings().Scale = EntryStore.DefaultScale;
+                ConfigurationHelper.ActiveSettings().SaveTo(session);
                 // Dropping the settings makes the next refresh reread what the device now holds.
-                ConfigurationHelper.ActiveSettings = null;
+                ConfigurationHelper.ActiveSettings(null);
 
                 ShowInfo(StringTable.ResetDoneMessage());
                 RefreshAll();
@@ -1176,18 +1176,18 @@ namespace App.Dialogs
                     session.GetMemoryMap().Rebuild();
                 }
 
-                if (ConfigurationHelper.ActiveSettings?.HasDocument != true)
+                if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)
                 {
                     ShowInfo(StringTable.ReadingSettingsMessage());
-                    ConfigurationHelper.ActiveSettings = new ConfigDocument();
-                    ConfigurationHelper.ActiveSettings.LoadFrom(session);
+                    ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                    ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
 
-                if (ConfigurationHelper.CurrentSettings?.HasDocument != true)
+                if (ConfigurationHelper.CurrentSettings()?.HasDocument() != true)
                 {
                     ShowInfo(StringTable.ReadingSettingsMessage());
-                    ConfigurationHelper.CurrentSettings = new XmlSettings();
-                    ConfigurationHelper.CurrentSettings.LoadFromConfig(session);
+                    ConfigurationHelper.CurrentSettings(new XmlSettings());
+                    ConfigurationHelper.CurrentSettings().LoadFromConfig(session);
                 }
 
                 if (!ConfigurationHelper.HasCachesLoaded)
@@ -1212,7 +1212,7 @@ namespace App.Dialogs
             catch (Exception ex)
             {
                 // Any failure while reading leaves no half-loaded cache behind.
-                ConfigurationHelper.ActiveSettings = null;
+                ConfigurationHelper.ActiveSettings(null);
                 ConfigurationHelper.PrimaryCache = null;
                 Logger.LogException(ex);
                 ShowError(ex.Message);
@@ -1240,8 +1240,8 @@ namespace App.Dialogs
 
                 Cursor.Current = Cursors.WaitCursor;
                 string importedTag = StringTable.CachedText97();
-                XmlItemList imported = browser.GetSelectedEntries().Entries;
-                imported.ForEach(entry => entry.Tag = importedTag);
+                XmlItemList imported = browser.GetSelectedEntries.Entries;
+                imported.ForEach(entry => entry.SetTag(importedTag));
 
                 // The fallback store is thrown away after the merge, so imported entries are kept
                 // only when a cache is loaded.
@@ -1287,7 +1287,7 @@ namespace App.Dialogs
                     CatalogEntry entry = ConfigurationHelper.PrimaryCache.Entries.FindByKey(name);
                     if (entry == null) continue;
 
-                    string tag = (string)entry.Tag;
+                    string tag = entry.GetTag();
                     // The active entry and the standard entry are never deleted, even when
                     // selected.
                     if (activeTag == tag) continue;
@@ -1297,7 +1297,7 @@ namespace App.Dialogs
                     // outright; any other deleted entry stays in the list, tagged unused, so the
                     // device learns of the deletion on upload.
                     removed |= importedTag == tag;
-                    entry.Tag = unusedTag;
+                    entry.SetTag(unusedTag);
                     count++;
                     // Removing here while iterating SelectedItems is allowed because the loop
                     // walks the list view's items, not the cache collection.
@@ -1325,7 +1325,7 @@ namespace App.Dialogs
         {
             string state = modified ? StringTable.ModifiedState() : StringTable.SavedState();
             string text = string.Format(StringTable.StatusFormat(), state);
-            bool pending = ConfigurationHelper.ActiveSettings?.HasPendingChanges ?? false;
+            bool pending = ConfigurationHelper.ActiveSettings()?.HasPendingChanges() ?? false;
             pending |= ConfigurationHelper.PrimaryCache?.HasChanges ?? false;
             if (pending) text += StringTable.PendingSuffix();
             return text;
@@ -1344,12 +1344,12 @@ namespace App.Dialogs
             bool connected = session != null && session.IsOpen;
             bool loaded = ConfigurationHelper.PrimaryCache != null;
             bool ready = ConfigurationHelper.PrimaryCache?.HasWorkingDocument ?? false;
-            ready &= ConfigurationHelper.ActiveSettings?.HasDocument ?? false;
+            ready &= ConfigurationHelper.ActiveSettings()?.HasDocument() ?? false;
             bool modified = ConfigurationHelper.PrimaryCache?.HasChanges ?? false;
-            modified |= ConfigurationHelper.ActiveSettings?.IsModified ?? false;
+            modified |= ConfigurationHelper.ActiveSettings()?.IsModified() ?? false;
             // While the option is enabled, catalogue editing is locked and only the scale box is
             // editable; with it off the reverse holds.
-            bool enabled = ready && (ConfigurationHelper.ActiveSettings?.Enabled ?? false);
+            bool enabled = ready && (ConfigurationHelper.ActiveSettings()?.Enabled ?? false);
 
             this.SetStatusText(connected ? StringTable.ConnectedStatus() : StringTable.DisconnectedStatus());
             lblStatut.ForeColor = modified ? Color.DarkRed : Color.Black;
@@ -1366,17 +1366,17 @@ namespace App.Dialogs
             bool canAdd = false;
             if (ready)
             {
-                ConfigDocument settings = ConfigurationHelper.ActiveSettings;
-                CatalogEntry entry = ConfigurationHelper.PrimaryCache.Entries.FindByKey(settings.Title);
+                ConfigDocument settings = ConfigurationHelper.ActiveSettings();
+                CatalogEntry entry = ConfigurationHelper.PrimaryCache.Entries.FindByKey(settings.Title());
                 // When the settings name an entry the cache no longer holds, the settings are
                 // silently repointed to the default entry, which marks them modified.
                 if (entry == null)
                 {
-                    settings.Title = ConfigurationHelper.DefaultEntry.Name;
-                    entry = ConfigurationHelper.PrimaryCache.Entries.FindByKey(settings.Title);
+                    settings.SetTitle(ConfigurationHelper.DefaultEntry.GetDisplay());
+                    entry = ConfigurationHelper.PrimaryCache.Entries.FindByKey(settings.Title());
                 }
-                operAjouterIntervalle.Text = string.Concat(new string[] { StringTable.EntryInfoPrefix(), entry.Name, StringTable.EntryInfoSeparator(), entry.Category, StringTable.EntryInfoDetailsSeparator(), entry.Comment });
-                ztbIntervalleValeurs.Text = entry.DisplayName;
+                operAjouterIntervalle.Text = string.Concat(new string[] { StringTable.EntryInfoPrefix(), entry.GetDisplay(), StringTable.EntryInfoSeparator(), entry.GetFactorPpm(), StringTable.EntryInfoDetailsSeparator(), entry.GetFactorMgm3() });
+                ztbIntervalleValeurs.Text = entry.GetIdent();
 
                 XmlItemList unused = ConfigurationHelper.PrimaryCache.FilterEntriesByValue(StringTable.CachedText38());
                 int used = ConfigurationHelper.PrimaryCache.Entries.Count - unused.Count;
@@ -1388,7 +1388,7 @@ namespace App.Dialogs
                 grpListing.Caption = string.Format(StringTable.EntryCountFormat(), count, limit);
                 // Overwritten a few lines below by the enabled flag, which also requires the page
                 // to be ready.
-                ztbAdresseValeurs.Enabled = ConfigurationHelper.ActiveSettings.Enabled;
+                ztbAdresseValeurs.Enabled = ConfigurationHelper.ActiveSettings().Enabled;
             }
 
             fctMemoriserEleve.Enabled = ready && canAdd && !enabled;
@@ -1414,8 +1414,8 @@ namespace App.Dialogs
             // current title; the active tag is set last so it wins when the title is the standard
             // entry.
             ConfigurationHelper.PrimaryCache.FillMissingValues(importedTag, true);
-            ConfigurationHelper.PrimaryCache.SetEntryValue(CatalogEntry.Standard.Name, standardTag, true);
-            ConfigurationHelper.PrimaryCache.SetEntryValue(ConfigurationHelper.ActiveSettings.Title, activeTag, true);
+            ConfigurationHelper.PrimaryCache.SetEntryValue(CatalogEntry.CreateDefault().GetDisplay(), standardTag, true);
+            ConfigurationHelper.PrimaryCache.SetEntryValue(ConfigurationHelper.ActiveSettings().Title(), activeTag, true);
             lstPoints.ShowEntries(ConfigurationHelper.PrimaryCache.Entries, refresh);
             lstPoints.UpdateColumns();
         }
@@ -1425,11 +1425,11 @@ namespace App.Dialogs
             string format = ConfigurationHelper.FormatInvariant(ConfigurationHelper.MaximumLevel);
             // The scale is shown with the invariant culture, matching the decimal separator that
             // the scale box parses.
-            ztbAdresseValeurs.Text = ConfigurationHelper.ActiveSettings.Scale.ToString(format, invariantFormat);
-            chkActiver.Checked = ConfigurationHelper.ActiveSettings.Enabled;
+            ztbAdresseValeurs.Text = ConfigurationHelper.ActiveSettings().Scale.ToString(format, invariantFormat);
+            chkActiver.Checked = ConfigurationHelper.ActiveSettings().Enabled;
 
-            Range<double> range = ConfigurationHelper.CurrentSettings.ToleranceRange;
-            lblSeparateur.Text = range.Minimum.ToString(format, invariantFormat) + StringTable.RangeSeparator() + range.Maximum.ToString(format, invariantFormat);
+            Range<double> range = ConfigurationHelper.CurrentSettings().ToleranceRange;
+            lblSeparateur.Text = range.Minimum().ToString(format, invariantFormat) + StringTable.RangeSeparator() + range.Maximum().ToString(format, invariantFormat);
         }
 
         private void CheckConnection()
@@ -1444,7 +1444,7 @@ namespace App.Dialogs
                 BaseForm.Device?.Shutdown();
                 BaseForm.Device = null;
                 ConfigurationHelper.PrimaryCache = null;
-                ConfigurationHelper.ActiveSettings = null;
+                ConfigurationHelper.ActiveSettings(null);
                 ShowError(StringTable.ConnectionLostMessage());
             }
         }

@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using App.Balance;
 using App.Diagnostics;
+using App.Hosting;
 using App.Ports;
 using Core;
 
@@ -114,21 +115,21 @@ namespace App.Shared
             switch (columnIndex)
             {
                 case 1:
-                    sorted = items.OrderBy(entry => entry.GetTitle()).ToArray();
+                    sorted = items.OrderBy(entry => entry.GetDisplay()).ToArray();
                     break;
                 case 2:
-                    sorted = items.OrderBy(entry => entry.GetOrigin()).ToArray();
+                    sorted = items.OrderBy(entry => entry.GetSource()).ToArray();
                     break;
                 case 3:
-                    sorted = items.OrderBy(entry => entry.GetGroup()).ToArray();
+                    sorted = items.OrderBy(entry => entry.GetIdent()).ToArray();
                     break;
                 case 4:
                     // The numeric columns parse with the invariant format, so an entry whose text
                     // is not a number makes the sort throw.
-                    sorted = items.OrderBy(entry => float.Parse(entry.GetFirstNumber(), numberFormat)).ToArray();
+                    sorted = items.OrderBy(entry => float.Parse(entry.GetFactorPpm(), numberFormat)).ToArray();
                     break;
                 case 5:
-                    sorted = items.OrderBy(entry => float.Parse(entry.GetSecondNumber(), numberFormat)).ToArray();
+                    sorted = items.OrderBy(entry => float.Parse(entry.GetFactorMgm3(), numberFormat)).ToArray();
                     break;
                 default:
                     return;
