@@ -95,10 +95,10 @@ namespace App.Dialogs
         public LoggerForm()
         {
             InitializeComponent();
-            _InControlCollections(false);
-            _SetStreamingCapable(false);
-            _CheckTimeSyncStatus(false);
-            SetStatus(StringTable.LoggingSuspended());
+            SetHeaderVisible(false);
+            SetToolbarVisible(false);
+            SetFooterVisible(false);
+            ShowStatus(StringTable.LoggingSuspended());
             cbPlotData.Checked = true;
             cbLogData.Checked = false;
             cbLogOption.Visible = false;
@@ -163,7 +163,7 @@ namespace App.Dialogs
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                _ReportError(StringTable.LogWriteFailed());
+                ShowError(StringTable.LogWriteFailed());
             }
         }
 
@@ -172,7 +172,7 @@ namespace App.Dialogs
         /// </summary>
         void _UpdateView()
         {
-            SetStatus(tmrLogData.Enabled ? StringTable.LoggingEnabled() : StringTable.LoggingSuspended());
+            ShowStatus(tmrLogData.Enabled ? StringTable.LoggingEnabled() : StringTable.LoggingSuspended());
             // The log box is locked while a session runs, so logging cannot be switched on or off
             // partway through a file.
             cbLogData.Enabled = !IsRunning;
@@ -185,7 +185,7 @@ namespace App.Dialogs
             if (IsRunning)
             {
                 string msg = string.Format(StringTable.LoggingResumedFormat(), dev.SampleCount());
-                _ReportStatus(msg);
+                ShowStatus(msg);
                 plot.StreamAbsorb(cbPlotData.Checked);
                 plot.StreamPause(false);
             }
@@ -214,7 +214,7 @@ namespace App.Dialogs
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                _ReportError(StringTable.ReadFailed());
+                ShowError(StringTable.ReadFailed());
             }
         }
 
@@ -241,7 +241,7 @@ namespace App.Dialogs
         /// <summary>
         /// Starts a new logging session, or stops the running one
         /// </summary>
-        public override void StartLogging()
+        public override void StartNewSession()
         {
             // The same command toggles logging: while a session runs it stops it instead of
             // starting a new one.
@@ -264,22 +264,22 @@ namespace App.Dialogs
                 if (result != DialogResult.OK)
                     return;
 
-                SelectedPort = dialog.Selection().PortName();
-                SelectedRate = dialog.Selection().BaudRate();
+                ConnectionAddress = dialog.Selection().PortName();
+                SessionBaudRate = dialog.Selection().BaudRate();
                 SelectedGroup = settings.Group();
 
                 // create new device
-                Device = new DeviceSession(null, SelectedPort, SelectedRate);
+                Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 Device.SetActiveGroup(SelectedGroup);
                 Device.Start();
                 (Device as DeviceSession).Initialize();
-                _ReportStatus(StringTable.SessionConnected());
+                ShowStatus(StringTable.SessionConnected());
                 OnStarted();
             }
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                _ReportError(ex.Message);
+                ShowError(ex.Message);
                 // A half-started session is shut down and cleared, so later calls see Device as
                 // null instead of a broken session.
                 Device?.Shutdown();
@@ -294,7 +294,7 @@ namespace App.Dialogs
             Device.SetTimeout(LOG_COMM_TIMEOUT_MS);
             plot.StreamReset();
             (Device as DeviceSession).Diagnostics().Clear();
-            _ReportStatus(StringTable.LoggingStarted());
+            ShowStatus(StringTable.LoggingStarted());
             // The background loop starts before the timer, so reads are under way before the first
             // tick. Ticks still wait for _LogReady.
             _StartMainLoop();
@@ -333,7 +333,7 @@ namespace App.Dialogs
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                _ReportError(StringTable.DiagnosticsFailed());
+                ShowError(StringTable.DiagnosticsFailed());
             }
         }
 
@@ -344,7 +344,7 @@ namespace App.Dialogs
         {
             try
             {
-                _ReportStatus(StringTable.LoggingStopping());
+                ShowStatus(StringTable.LoggingStopping());
                 this.Cursor = Cursors.WaitCursor;
                 // The timer stops first so no tick writes while the loop winds down. LogFile is
                 // cleared so the next session starts a new file.
@@ -372,16 +372,16 @@ namespace App.Dialogs
             settings.Exchange(save, SettingsStore.DefaultSection(), StringTable.LogDataKey(), cbLogData, StringTable.CheckedKey());
         }
 
-        protected override void OnLoaded()
+        protected override void RefreshView()
         {
-            base.OnLoaded();
+            base.RefreshView();
             // The running flag is taken from the timer state, since the timer only runs between
             // OnStarted and _StopLogging.
             IsRunning = tmrLogData.Enabled;
             _UpdateView();
         }
 
-        internal protected override void ConfigureItems(Collection<MenuEntry> items) { }
+        internal protected override void OnItemsCollected(Collection<MenuEntry> items) { }
 
         /// <summary>
         /// Main log data timer interval handler
@@ -397,7 +397,7 @@ namespace App.Dialogs
             _WriteLogData();
         }
 
-        protected override void OnConnectionChanged(bool isConnectPoll)
+        protected override void OnSessionVisibleChanged(bool isConnectPoll)
         {
             if (isConnectPoll)
             {
@@ -411,7 +411,7 @@ namespace App.Dialogs
                 // create new device
                 try
                 {
-                    Device = new DeviceSession(null, SelectedPort, SelectedRate);
+                    Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                     Device.SetActiveGroup(SelectedGroup);
                     Device.Start();
                     (Device as DeviceSession).Initialize();
@@ -423,7 +423,7 @@ namespace App.Dialogs
                 {
                     Device?.Shutdown();
                     Device = null;
-                    _ReportError(ex.Message);
+                    ShowError(ex.Message);
                 }
             }
             else
@@ -440,7 +440,7 @@ namespace App.Dialogs
         /// Asks whether a running session may be stopped before closing
         /// </summary>
         /// <returns>true if the window may close</returns>
-        protected override bool ConfirmClose()
+        protected override bool ConfirmDiscardChanges()
         {
             if (!IsRunning)
                 return true;
@@ -453,7 +453,7 @@ namespace App.Dialogs
             // case, and the window may then close. Any other answer keeps the window open.
             if (result == DialogResult.Abort)
             {
-                StartLogging();
+                StartNewSession();
                 return true;
             }
 
@@ -834,7 +834,7 @@ namespace App.Dialogs
             //
             this.Controls.Add(tlpMain);
             this.Name = StringTable.FormId();
-            Caption = StringTable.CaptionText();
+            PageTitle = StringTable.CaptionText();
             this.Controls.SetChildIndex(tlpMain, 0);
             tlpMain.ResumeLayout(false);
             tlpMain.PerformLayout();
@@ -864,7 +864,7 @@ namespace App.Dialogs
             {
                 _CancelRequested = false;
                 Logger.LogException(ex);
-                _ReportError(ex.Message);
+                ShowError(ex.Message);
             }
         }
 
@@ -918,7 +918,7 @@ namespace App.Dialogs
                 catch (Exception ex)
                 {
                     _LogReady = false;
-                    _ReportError(StringTable.MainLoopFailed());
+                    ShowError(StringTable.MainLoopFailed());
                     Logger.LogException(ex);
                     Thread.Sleep(500);
                 }

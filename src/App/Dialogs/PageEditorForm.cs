@@ -77,10 +77,10 @@ namespace App.Dialogs
         {
             this.InitializeComponent();
 
-            this.ShowOpenButton(false);
-            this.ShowSaveButton(false);
-            this.ShowPrintButton(false);
-            this.ShowExportButton(false);
+            this.SetToolbarVisible(false);
+            this.SetToolbarVisible(false);
+            this.SetToolbarVisible(false);
+            this.SetToolbarVisible(false);
             this.fctDupliquerPoint.Enabled = false;
 
             this.lstPoints.SortMode = ListSortMode.ByName;
@@ -162,7 +162,7 @@ namespace App.Dialogs
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
-                    BaseForm.Device = new DeviceSession(null, ConnectionAddress, ConnectionParameters);
+                    BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                     BaseForm.Device.SetTimeout(ConnectionTimeout);
                     BaseForm.Device.Start();
                     (BaseForm.Device as DeviceSession).Connect();
@@ -203,8 +203,8 @@ namespace App.Dialogs
             if (modified)
             {
                 ConfirmDialog dialog = new ConfirmDialog(true);
-                dialog.SetQuestion(StringTable.DiscardQuestion());
-                dialog.SetDetails(StringTable.DiscardDetails());
+                dialog.SetTitle(StringTable.DiscardQuestion());
+                dialog.SetMessage(StringTable.DiscardDetails());
                 DialogResult answer = dialog.ShowDialog();
                 if (DialogResult.OK == answer)
                 {
@@ -223,9 +223,9 @@ namespace App.Dialogs
             return true;
         }
 
-        protected override void ApplySettings(SettingsStore store, bool save, string section)
+        protected override void SerializeSettings(SettingsStore store, bool save, string section)
         {
-            base.ApplySettings(store, save, section);
+            base.SerializeSettings(store, save, section);
             // The data folder is read from or written to the general settings section, so a folder
             // picked with ChooseFolder persists only through this exchange.
             store.Exchange(save, SettingsStore.DefaultSection(), StringTable.DataFolderKey(), ref DataFolder);
@@ -242,8 +242,8 @@ namespace App.Dialogs
             if (ConfigurationHelper.PrimaryCache?.HasChanges ?? false)
             {
                 ConfirmDialog dialog = new ConfirmDialog(true);
-                dialog.SetQuestion(StringTable.ReloadQuestion());
-                dialog.SetDetails(StringTable.ReloadDetails());
+                dialog.SetTitle(StringTable.ReloadQuestion());
+                dialog.SetMessage(StringTable.ReloadDetails());
                 DialogResult answer = dialog.ShowDialog();
                 if (DialogResult.OK != answer) return;
             }
@@ -797,7 +797,7 @@ namespace App.Dialogs
             // 
             this.Controls.Add(this.tlpPage);
             this.Name = StringTable.PageName();
-            this.ShortTitle = StringTable.PageShortTitle();
+            this.PageTitle = StringTable.PageShortTitle();
             this.Controls.SetChildIndex(this.tlpPage, 0);
             this.tlpPage.ResumeLayout(false);
             this.tlpPage.PerformLayout();
@@ -968,7 +968,7 @@ namespace App.Dialogs
                 RefreshList(true);
                 UpdateControls();
                 ShowSettingsValues();
-                ShowInfo(StringTable.FileMessagePrefix() + fileName + StringTable.FileLoadedSuffix());
+                ShowStatus(StringTable.FileMessagePrefix() + fileName + StringTable.FileLoadedSuffix());
             }
             catch (Exception ex)
             {
@@ -997,7 +997,7 @@ namespace App.Dialogs
                 string fileName = dialog.FileName;
                 XDocument document = ConfigurationHelper.PrimaryCache.BuildDocument(ConfigurationHelper.ActiveSettings().Title());
                 XmlStorage.Save(document, fileName, StringTable.CachedText0(), 117971333u);
-                ShowInfo(StringTable.FileMessagePrefix() + fileName + StringTable.FileSavedSuffix());
+                ShowStatus(StringTable.FileMessagePrefix() + fileName + StringTable.FileSavedSuffix());
             }
             catch (Exception ex)
             {
@@ -1036,14 +1036,14 @@ namespace App.Dialogs
                 // step and set back to 10 s in the finally block.
                 if (ConfigurationHelper.PrimaryCache.HasChanges)
                 {
-                    ShowInfo(StringTable.WritingEntriesMessage());
+                    ShowStatus(StringTable.WritingEntriesMessage());
                     restart = true;
                     session.SetTimeout(60000u);
                     ConfigurationHelper.PrimaryCache.WriteDocument(session);
-                    ShowInfo(StringTable.EntriesWrittenMessage());
+                    ShowStatus(StringTable.EntriesWrittenMessage());
                 }
 
-                ShowInfo(StringTable.WritingSettingsMessage());
+                ShowStatus(StringTable.WritingSettingsMessage());
                 // A restart is proposed if either the catalogue or settings with pending changes
                 // were written.
                 restart |= ConfigurationHelper.ActiveSettings().HasPendingChanges();
@@ -1086,7 +1086,7 @@ namespace App.Dialogs
                 BaseForm.Device.SetTimeout(10000u);
                 DeviceSession session = BaseForm.Device as DeviceSession;
 
-                ShowInfo(StringTable.ResettingMessage());
+                ShowStatus(StringTable.ResettingMessage());
                 // The cache is discarded right after clearing so the next refresh reads the reset
                 // catalogue back from the device.
                 ConfigurationHelper.PrimaryCache.ClearPendingState(session);
@@ -1106,7 +1106,7 @@ namespace App.Dialogs
                 // Dropping the settings makes the next refresh reread what the device now holds.
                 ConfigurationHelper.ActiveSettings(null);
 
-                ShowInfo(StringTable.ResetDoneMessage());
+                ShowStatus(StringTable.ResetDoneMessage());
                 RefreshAll();
             }
             catch (Exception ex)
@@ -1137,16 +1137,16 @@ namespace App.Dialogs
                 if (DialogResult.OK != answer) return;
 
                 ConnectionAddress = dialog.GetSelection().Address;
-                ConnectionParameters = dialog.GetSelection().Parameters;
+                SessionBaudRate = dialog.GetSelection().Parameters;
                 // The timeout comes from the previous connection settings, not from the dialog.
                 ConnectionTimeout = settings.Timeout;
 
-                BaseForm.Device = new DeviceSession(null, ConnectionAddress, ConnectionParameters);
+                BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 BaseForm.Device.SetTimeout(ConnectionTimeout);
                 BaseForm.Device.Start();
                 (BaseForm.Device as DeviceSession).Connect();
 
-                ShowInfo(StringTable.ConnectedMessage());
+                ShowStatus(StringTable.ConnectedMessage());
                 RefreshAll();
             }
             catch (Exception ex)
@@ -1165,34 +1165,34 @@ namespace App.Dialogs
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                ShowInfo(StringTable.ReadingDeviceMessage());
+                ShowStatus(StringTable.ReadingDeviceMessage());
                 session.LoadPresets();
 
                 // An empty memory map is rebuilt before any settings or entries are read from the
                 // session.
                 if (session.GetMemoryMap().GetBlocks().Count == 0)
                 {
-                    ShowInfo(StringTable.BuildingMemoryMapMessage());
+                    ShowStatus(StringTable.BuildingMemoryMapMessage());
                     session.GetMemoryMap().Rebuild();
                 }
 
                 if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)
                 {
-                    ShowInfo(StringTable.ReadingSettingsMessage());
+                    ShowStatus(StringTable.ReadingSettingsMessage());
                     ConfigurationHelper.ActiveSettings(new ConfigDocument());
                     ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
 
                 if (ConfigurationHelper.CurrentSettings()?.HasDocument() != true)
                 {
-                    ShowInfo(StringTable.ReadingSettingsMessage());
+                    ShowStatus(StringTable.ReadingSettingsMessage());
                     ConfigurationHelper.CurrentSettings(new XmlSettings());
                     ConfigurationHelper.CurrentSettings().LoadFromConfig(session);
                 }
 
                 if (!ConfigurationHelper.HasCachesLoaded)
                 {
-                    ShowInfo(StringTable.ReadingEntriesMessage());
+                    ShowStatus(StringTable.ReadingEntriesMessage());
                     ConfigurationHelper.PrimaryCache = new EntryStore();
                     ConfigurationHelper.PrimaryCache.LoadDocument(session);
                     ShowStatus(string.Concat(StringTable.EntriesReadPrefix(), ConfigurationHelper.PrimaryCache.Entries.Count.ToString(), StringTable.EntriesReadSuffix()));
@@ -1252,7 +1252,7 @@ namespace App.Dialogs
                 // The second figure is the growth of the collection from the used count before the
                 // merge; it counts unused entries too, so it can exceed the number actually
                 // imported.
-                ShowInfo(string.Format(format, imported.Count, entries.Count - used));
+                ShowStatus(string.Format(format, imported.Count, entries.Count - used));
                 RefreshList(true);
                 if (0 < imported.Count) lstPoints.SelectEntry(imported[imported.Count - 1]);
             }
@@ -1307,8 +1307,8 @@ namespace App.Dialogs
                 // The list is rebuilt from scratch only when an entry left the collection;
                 // otherwise a redraw of the changed tags is enough.
                 RefreshList(removed);
-                if (count == 0) ShowWarning(StringTable.NothingDeletedMessage());
-                else ShowInfo(count.ToString() + StringTable.DeletedSuffix());
+                if (count == 0) ShowError(StringTable.NothingDeletedMessage());
+                else ShowStatus(count.ToString() + StringTable.DeletedSuffix());
             }
             catch (Exception ex)
             {
@@ -1341,7 +1341,7 @@ namespace App.Dialogs
             CheckConnection();
 
             DeviceSession session = BaseForm.Device as DeviceSession;
-            bool connected = session != null && session.IsOpen;
+            bool connected = session != null && session.IsOpen();
             bool loaded = ConfigurationHelper.PrimaryCache != null;
             bool ready = ConfigurationHelper.PrimaryCache?.HasWorkingDocument ?? false;
             ready &= ConfigurationHelper.ActiveSettings()?.HasDocument() ?? false;
@@ -1351,7 +1351,7 @@ namespace App.Dialogs
             // editable; with it off the reverse holds.
             bool enabled = ready && (ConfigurationHelper.ActiveSettings()?.Enabled ?? false);
 
-            this.SetStatusText(connected ? StringTable.ConnectedStatus() : StringTable.DisconnectedStatus());
+            this.ShowStatus(connected ? StringTable.ConnectedStatus() : StringTable.DisconnectedStatus());
             lblStatut.ForeColor = modified ? Color.DarkRed : Color.Black;
             lblStatut.Text = BuildStatusText(modified);
 
@@ -1434,7 +1434,7 @@ namespace App.Dialogs
 
         private void CheckConnection()
         {
-            bool open = BaseForm.Device?.IsOpen ?? false;
+            bool open = BaseForm.Device?.IsOpen() ?? false;
             wasConnected |= open;
             // The connection-lost path runs once per drop: the flag is cleared here and set again
             // only after the device is seen open.

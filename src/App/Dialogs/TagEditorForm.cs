@@ -219,7 +219,7 @@ namespace App.Dialogs
             UpdateState();
         }
 
-        protected internal override void OnItemsChanged(
+        protected internal override void OnItemsCollected(
             Collection<MenuEntry> items)
         {
         }
@@ -228,7 +228,7 @@ namespace App.Dialogs
         /// Runs whenever the page becomes active. The default folder is created only on the first
         /// visit. CreateDirectory does nothing if the folder already exists.
         /// </summary>
-        protected override void OpenSession(bool firstTime)
+        protected override void OnSessionVisibleChanged(bool firstTime)
         {
             if (firstTime)
             {
@@ -237,28 +237,28 @@ namespace App.Dialogs
 
             // With no client yet, the page connects again using the stored port, baud rate and
             // timeout. An existing client is only prepared again.
-            if (BaseForm.CurrentClient() == null)
+            if (BaseForm.Device == null)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 try
                 {
-                    BaseForm.SetCurrentClient(new DeviceSession(null, SessionPort, SessionBaudRate));
-                    BaseForm.CurrentClient().SetTimeout(SessionTimeout);
-                    BaseForm.CurrentClient().Start();
+                    BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
+                    BaseForm.Device.SetTimeout(ConnectionTimeout);
+                    BaseForm.Device.Start();
 
-                    ((DeviceSession) BaseForm.CurrentClient()).Initialize();
+                    ((DeviceSession) BaseForm.Device).Initialize();
 
                     // The connected device must report the same DeviceId as the stored connection
                     // settings. Otherwise the new session is treated as a failure and discarded.
-                    if (DeviceSession.Connection().DeviceId() != BaseForm.CurrentClient().GetSession().DeviceId())
+                    if (DeviceSession.Connection().DeviceId() != BaseForm.Device.GetSession().DeviceId())
                         throw new Exception(StringTable.CachedText4702());
                 }
                 catch (Exception ex)
                 {
                     // On any failure the client is shut down and cleared, so the next visit starts
                     // from no client instead of a half-open one.
-                    BaseForm.CurrentClient()?.Shutdown();
-                    BaseForm.SetCurrentClient(null);
+                    BaseForm.Device?.Shutdown();
+                    BaseForm.Device = null;
                     ShowError(ex.Message);
                 }
                 // This is outside the try block but after the catch, so the cursor is restored on
@@ -267,7 +267,7 @@ namespace App.Dialogs
             }
             else
             {
-                BaseForm.CurrentClient().Prepare();
+                BaseForm.Device.Prepare();
             }
 
             UpdateState();
@@ -279,9 +279,9 @@ namespace App.Dialogs
         /// cancels the close. Any other answer discards the edits with RevertDocument and allows
         /// the close.
         /// </summary>
-        protected override bool ConfirmClose()
+        protected override bool ConfirmDiscardChanges()
         {
-            if (BaseForm.CurrentClient() == null) return true;
+            if (BaseForm.Device == null) return true;
             if (!ConfigurationHelper.HasActiveConfiguration()) return true;
             if (ConfigurationHelper.ActiveSettings().IsModified())
             {
@@ -302,38 +302,38 @@ namespace App.Dialogs
         /// Opens the connection dialog. The current client is shut down before the dialog is shown,
         /// so cancelling leaves the page with a stopped client, not the previous live one.
         /// </summary>
-        public override void ShowNewTagDialog()
+        public override void StartNewSession()
         {
             try
             {
                 ConnectionSettings connection = DeviceSession.Connection();
                 var dialog = new NewSessionDialog(connection);
-                if (BaseForm.CurrentClient() != null)
+                if (BaseForm.Device != null)
                 {
-                    BaseForm.CurrentClient().Shutdown();
+                    BaseForm.Device.Shutdown();
                 }
 
                 DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != result) return;
 
-                SessionPort = dialog.Selection().PortName();
+                ConnectionAddress = dialog.Selection().PortName();
                 SessionBaudRate = dialog.Selection().BaudRate();
                 // The timeout comes from the stored connection settings, not from the dialog
                 // selection.
-                SessionTimeout = connection.Timeout();
-                BaseForm.SetCurrentClient(new DeviceSession(null, SessionPort, SessionBaudRate));
-                BaseForm.CurrentClient().SetTimeout(SessionTimeout);
-                BaseForm.CurrentClient().Start();
-                (BaseForm.CurrentClient() as DeviceSession).Initialize();
+                ConnectionTimeout = connection.Timeout();
+                BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
+                BaseForm.Device.SetTimeout(ConnectionTimeout);
+                BaseForm.Device.Start();
+                (BaseForm.Device as DeviceSession).Initialize();
                 ShowStatus(StringTable.CachedText4191());
-                RefreshPage();
+                RefreshAll();
             }
             catch (Exception ex)
             {
                 Logger.LogException(ex);
                 ShowError(ex.Message);
-                BaseForm.CurrentClient()?.Shutdown();
-                BaseForm.SetCurrentClient(null);
+                BaseForm.Device?.Shutdown();
+                BaseForm.Device = null;
             }
         }
 
@@ -342,12 +342,12 @@ namespace App.Dialogs
         /// editable document. Each step is skipped if its data already exists, so a second reload
         /// after a partial failure does not read the whole device again.
         /// </summary>
-        protected override void ReloadTags()
+        protected override void PrepareSession()
         {
             // This is a longer timeout in milliseconds for the bulk reads. It is not restored
             // afterwards.
-            BaseForm.CurrentClient().SetTimeout(10000);
-            DeviceSession session = BaseForm.CurrentClient() as DeviceSession;
+            BaseForm.Device.SetTimeout(10000);
+            DeviceSession session = BaseForm.Device as DeviceSession;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -372,7 +372,7 @@ namespace App.Dialogs
                     ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
 
-                ShowSuccess(StringTable.CachedText4677());
+                ShowStatus(StringTable.CachedText4677());
                 UpdateState();
                 UpdateFields();
             }
@@ -763,7 +763,7 @@ namespace App.Dialogs
         {
             try
             {
-                string fileName = StringTable.CachedText636() + BaseForm.CurrentClient()?.GetSession().SerialNumber() + StringTable.CachedText4681();
+                string fileName = StringTable.CachedText636() + BaseForm.Device?.GetSession().SerialNumber() + StringTable.CachedText4681();
                 var dialog = new SaveFileDialog();
                 dialog.AddExtension = false;
                 dialog.Filter = StringTable.CachedText4678();
@@ -917,15 +917,15 @@ namespace App.Dialogs
         /// section. It is passed by ref because this is a static field shared by every instance of
         /// the form.
         /// </summary>
-        protected override void OnSettingsRestored(SettingsStore store, bool loading, string section)
+        protected override void SerializeSettings(SettingsStore store, bool loading, string section)
         {
-            RestoreSettings(store, loading, section);
+            base.SerializeSettings(store, loading, section);
             store.Exchange(loading, SettingsStore.DefaultSection(), StringTable.CachedText4686(), ref DefaultFolder);
         }
 
-        protected override void OnSettingsReset()
+        protected override void RefreshView()
         {
-            ResetView();
+            base.RefreshView();
             UpdateState();
         }
 
@@ -952,7 +952,7 @@ namespace App.Dialogs
         private void UpdateState()
         {
             CheckConnection();
-            DeviceSession session = BaseForm.CurrentClient() as DeviceSession;
+            DeviceSession session = BaseForm.Device as DeviceSession;
             var connected = session != null && session.IsOpen();
             var configured = ConfigurationHelper.HasActiveConfiguration();
             var modified = ConfigurationHelper.ActiveSettings()?.IsModified() ?? false;
@@ -1110,7 +1110,7 @@ namespace App.Dialogs
         /// </summary>
         private void CheckConnection()
         {
-            bool connected = BaseForm.CurrentClient()?.IsOpen() ?? false;
+            bool connected = BaseForm.Device?.IsOpen() ?? false;
             // The |= makes the flag sticky: a later closed reading cannot reset it before the
             // check below has seen the change.
             wasConnected |= connected;
@@ -1119,8 +1119,8 @@ namespace App.Dialogs
                 // The flag is cleared before teardown. The next open connection starts a fresh
                 // cycle.
                 wasConnected = false;
-                BaseForm.CurrentClient()?.Shutdown();
-                BaseForm.SetCurrentClient(null);
+                BaseForm.Device?.Shutdown();
+                BaseForm.Device = null;
                 ConfigurationHelper.CurrentSettings(null);
                 ConfigurationHelper.ActiveSettings(null);
                 ShowError(StringTable.CachedText4697());
@@ -1133,7 +1133,7 @@ namespace App.Dialogs
         /// </summary>
         private void ReloadFromDevice()
         {
-            if (BaseForm.CurrentClient() == null) return;
+            if (BaseForm.Device == null) return;
             try
             {
                 if (ConfigurationHelper.ActiveSettings()?.IsModified() ?? false)
@@ -1148,7 +1148,7 @@ namespace App.Dialogs
                 Cursor.Current = Cursors.WaitCursor;
                 ConfigurationHelper.ActiveSettings(null);
                 ConfigurationHelper.CurrentSettings(null);
-                RefreshPage();
+                RefreshAll();
             }
             catch (Exception ex)
             {
@@ -1169,10 +1169,10 @@ namespace App.Dialogs
         /// </summary>
         private void SaveToDevice()
         {
-            if (BaseForm.CurrentClient() == null) return;
+            if (BaseForm.Device == null) return;
             if (!ConfigurationHelper.HasActiveConfiguration()) return;
 
-            var session = BaseForm.CurrentClient() as DeviceSession;
+            var session = BaseForm.Device as DeviceSession;
             if (!ConfigurationHelper.ActiveSettings().IsModified()) return;
             try
             {
@@ -1189,7 +1189,7 @@ namespace App.Dialogs
                     // are cleared. The next UpdateState then shows the page as disconnected.
                     if (UiHelpers.ShowOptionsDialog(session))
                     {
-                        BaseForm.CurrentClient().Shutdown();
+                        BaseForm.Device.Shutdown();
                         ConfigurationHelper.ActiveSettings(null);
                         ConfigurationHelper.CurrentSettings(null);
                     }
@@ -1221,11 +1221,11 @@ namespace App.Dialogs
                 ShowStatus(StringTable.CachedText4701());
                 // A longer timeout in milliseconds for the reset read. It is not restored
                 // afterwards.
-                BaseForm.CurrentClient().SetTimeout(10000);
+                BaseForm.Device.SetTimeout(10000);
 
                 Cursor.Current = Cursors.WaitCursor;
 
-                var session = BaseForm.CurrentClient() as DeviceSession;
+                var session = BaseForm.Device as DeviceSession;
 
                 if (ConfigurationHelper.ActiveSettings() == null)
                 {
@@ -1234,7 +1234,7 @@ namespace App.Dialogs
 
                 ConfigurationHelper.ActiveSettings().ReloadFrom(session);
                 if (UiHelpers.ShowOptionsDialog(session))
-                    BaseForm.CurrentClient().Shutdown();
+                    BaseForm.Device.Shutdown();
 
                 ConfigurationHelper.ActiveSettings(null);
                 ConfigurationHelper.CurrentSettings(null);
