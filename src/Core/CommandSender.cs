@@ -2,7 +2,6 @@ using System.Diagnostics;
 
 using App;
 using App.Hosting;
-using App.Balance;
 using App.Imaging;
 using App.Shared;
 

@@ -30,7 +30,7 @@ namespace Core
         {
             try
             {
-                return Connection().ExchangeByName(StringTable.GetString1021(), attempts).GetText();
+                return Connection().ExchangeByName(StringTable.GetString1021(), attempts).gwr();
             }
             catch
             {
@@ -79,9 +79,9 @@ namespace Core
                 Message response;
                 if (!Connection().TrySendWithRetry(request, out response, 1))
                     return;
-                if (StringTable.GetString865() == response.GetText())
+                if (StringTable.GetString865() == response.gwr())
                     return;
-                entries.Add(response.GetText());
+                entries.Add(response.gwr());
             }
             throw new Exception(StringTable.GetString1025());
         }

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Configuration;
 using App;
 using App.Hosting;
-using App.Balance;
 using App.Imaging;
 
 namespace Core

@@ -17,8 +17,8 @@ namespace App.Dialogs
     public class EditDialog : DialogBase
     {
         private TableLayoutPanel mainLayout;
-        private App.Hosting.ActionButton okButton;
-        private App.Hosting.ActionButton cancelButton;
+        private App.Diagnostics.ActionButton okButton;
+        private App.Diagnostics.ActionButton cancelButton;
 
         private LabelControl idLabel;
         private ValueTextBox captionText;
@@ -93,9 +93,9 @@ namespace App.Dialogs
         }
 
 
-        protected override void ResetState()
+        protected override void OnLoaded()
         {
-            base.ResetState();
+            base.OnLoaded();
         }
 
 
@@ -157,7 +157,7 @@ namespace App.Dialogs
         private void InitializeComponent()
         {
             mainLayout = new TableLayoutPanel();
-            cancelButton = new App.Hosting.ActionButton();
+            cancelButton = new App.Diagnostics.ActionButton();
             idLabel = new LabelControl();
             idText = new ValueTextBox();
             nameLabel = new LabelControl();
@@ -173,7 +173,7 @@ namespace App.Dialogs
             captionInfoLabel = new LabelControl();
             acqTimeInfoLabel = new LabelControl();
             txRateInfoLabel = new LabelControl();
-            okButton = new App.Hosting.ActionButton();
+            okButton = new App.Diagnostics.ActionButton();
             captionErrorButton = new App.Diagnostics.ActionButton();
             acqErrorButton = new App.Diagnostics.ActionButton();
             txErrorButton = new App.Diagnostics.ActionButton();
@@ -239,7 +239,7 @@ namespace App.Dialogs
             idLabel.TabIndex = 8;
             idLabel.Text = StringTable.CachedText109();
             idLabel.TextAlign = ContentAlignment.MiddleLeft;
-            idLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            idLabel.TextKind = ContentAlignmentKind.Caption;
             idText.Dock = DockStyle.Left;
             idText.Location = new Point(173, 29);
             idText.Margin = new Padding(3);
@@ -247,10 +247,10 @@ namespace App.Dialogs
             idText.Size = new Size(180, 24);
             idText.TabIndex = 10;
             idText.TabStop = false;
-            idText.AlignmentKind = ContentAlignmentKind.Field;
-            idText.SizeKind = ControlSize.Medium;
+            idText.TextAlignment = ContentAlignmentKind.Field;
+            idText.TextSize = ControlSize.Medium;
             idText.Mode = TextBoxMode.Standard;
-            idText.ReadOnlyMode = true;
+            idText.IsReadOnly = true;
             nameLabel.AutoSize = true;
             nameLabel.Location = new Point(27, 59);
             nameLabel.Name = "nameLabel";
@@ -258,7 +258,7 @@ namespace App.Dialogs
             nameLabel.TabIndex = 8;
             nameLabel.Text = StringTable.CachedText99();
             nameLabel.TextAlign = ContentAlignment.MiddleLeft;
-            nameLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            nameLabel.TextKind = ContentAlignmentKind.Caption;
             captionLabel.AutoSize = true;
             captionLabel.Location = new Point(27, 89);
             captionLabel.Name = "acqLabel";
@@ -266,26 +266,26 @@ namespace App.Dialogs
             captionLabel.TabIndex = 8;
             captionLabel.Text = StringTable.CachedText103();
             captionLabel.TextAlign = ContentAlignment.MiddleLeft;
-            captionLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            captionLabel.TextKind = ContentAlignmentKind.Caption;
             captionText.AutoValidate = AutoValidate.EnablePreventFocusChange;
             captionText.Location = new Point(173, 89);
             captionText.Margin = new Padding(3);
             captionText.Name = "acqBox";
             captionText.Size = new Size(180, 24);
             captionText.TabIndex = 0;
-            captionText.SizeKind = ControlSize.Medium;
+            captionText.TextSize = ControlSize.Medium;
             captionText.Mode = TextBoxMode.Standard;
-            captionText.AddLeaveHandler(captionBox_Leave);
+            captionText.AddCommitHandler(captionBox_Leave);
             nameText.Location = new Point(173, 59);
             nameText.Margin = new Padding(3);
             nameText.Name = "nameBox";
             nameText.Size = new Size(180, 24);
             nameText.TabIndex = 10;
             nameText.TabStop = false;
-            nameText.AlignmentKind = ContentAlignmentKind.Field;
-            nameText.SizeKind = ControlSize.Medium;
+            nameText.TextAlignment = ContentAlignmentKind.Field;
+            nameText.TextSize = ControlSize.Medium;
             nameText.Mode = TextBoxMode.Standard;
-            nameText.ReadOnlyMode = true;
+            nameText.IsReadOnly = true;
             acqTimeLabel.AutoSize = true;
             acqTimeLabel.Location = new Point(27, 119);
             acqTimeLabel.Name = "txLabel";
@@ -293,7 +293,7 @@ namespace App.Dialogs
             acqTimeLabel.TabIndex = 8;
             acqTimeLabel.Text = StringTable.CachedText105();
             acqTimeLabel.TextAlign = ContentAlignment.MiddleLeft;
-            acqTimeLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            acqTimeLabel.TextKind = ContentAlignmentKind.Caption;
             txRateLabel.AutoSize = true;
             txRateLabel.Location = new Point(27, 149);
             txRateLabel.Name = "paraPageLabel";
@@ -301,7 +301,7 @@ namespace App.Dialogs
             txRateLabel.TabIndex = 8;
             txRateLabel.Text = StringTable.CachedText107();
             txRateLabel.TextAlign = ContentAlignment.MiddleLeft;
-            txRateLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            txRateLabel.TextKind = ContentAlignmentKind.Caption;
             switchListingLabel.AutoSize = true;
             switchListingLabel.Location = new Point(27, 199);
             switchListingLabel.Name = "acqInfoLabel";
@@ -309,25 +309,25 @@ namespace App.Dialogs
             switchListingLabel.TabIndex = 8;
             switchListingLabel.Text = StringTable.SwitchListingLabelText();
             switchListingLabel.TextAlign = ContentAlignment.MiddleLeft;
-            switchListingLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            switchListingLabel.TextKind = ContentAlignmentKind.Caption;
             acqText.AutoValidate = AutoValidate.EnablePreventFocusChange;
             acqText.Location = new Point(173, 119);
             acqText.Margin = new Padding(3);
             acqText.Name = "txBox";
             acqText.Size = new Size(180, 24);
             acqText.TabIndex = 1;
-            acqText.SizeKind = ControlSize.Medium;
+            acqText.TextSize = ControlSize.Medium;
             acqText.Mode = TextBoxMode.Standard;
-            acqText.AddLeaveHandler(acqBox_Leave);
+            acqText.AddCommitHandler(acqBox_Leave);
             txIntervalText.AutoValidate = AutoValidate.EnablePreventFocusChange;
             txIntervalText.Location = new Point(173, 149);
             txIntervalText.Margin = new Padding(3);
             txIntervalText.Name = StringTable.TxIntervalBoxName();
             txIntervalText.Size = new Size(180, 24);
             txIntervalText.TabIndex = 2;
-            txIntervalText.SizeKind = ControlSize.Medium;
+            txIntervalText.TextSize = ControlSize.Medium;
             txIntervalText.Mode = TextBoxMode.Standard;
-            txIntervalText.AddLeaveHandler(txBox_Leave);
+            txIntervalText.AddCommitHandler(txBox_Leave);
             switchListingText.AutoScroll = true;
             switchListingText.AutoSize = true;
             mainLayout.SetColumnSpan(switchListingText, 5);
@@ -339,11 +339,11 @@ namespace App.Dialogs
             switchListingText.Size = new Size(684, 214);
             switchListingText.TabIndex = 10;
             switchListingText.TabStop = false;
-            switchListingText.AlignmentKind = ContentAlignmentKind.Field;
-            switchListingText.SizeKind = ControlSize.Medium;
+            switchListingText.TextAlignment = ContentAlignmentKind.Field;
+            switchListingText.TextSize = ControlSize.Medium;
             switchListingText.Mode = TextBoxMode.Standard;
             switchListingText.IsMultiline = true;
-            switchListingText.ReadOnlyMode = true;
+            switchListingText.IsReadOnly = true;
             switchListingText.WrapLines = true;
             captionInfoLabel.AutoSize = true;
             captionInfoLabel.Location = new Point(399, 89);
@@ -352,7 +352,7 @@ namespace App.Dialogs
             captionInfoLabel.TabIndex = 11;
             captionInfoLabel.Text = "Longer time will increase measurement accuracy.";
             captionInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
-            captionInfoLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            captionInfoLabel.TextKind = ContentAlignmentKind.Caption;
             acqTimeInfoLabel.AutoSize = true;
             acqTimeInfoLabel.Location = new Point(399, 119);
             acqTimeInfoLabel.Name = "txRateInfo";
@@ -360,7 +360,7 @@ namespace App.Dialogs
             acqTimeInfoLabel.TabIndex = 11;
             acqTimeInfoLabel.Text = "Sampling rate must be equal or less than 50 Hz.";
             acqTimeInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
-            acqTimeInfoLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            acqTimeInfoLabel.TextKind = ContentAlignmentKind.Caption;
             txRateInfoLabel.AutoSize = true;
             txRateInfoLabel.Location = new Point(399, 149);
             txRateInfoLabel.Name = "paraPageInfo";
@@ -368,7 +368,7 @@ namespace App.Dialogs
             txRateInfoLabel.TabIndex = 11;
             txRateInfoLabel.Text = "Each line could be at most 15 characters long.";
             txRateInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
-            txRateInfoLabel.AlignmentKind = ContentAlignmentKind.Caption;
+            txRateInfoLabel.TextKind = ContentAlignmentKind.Caption;
             okButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             okButton.Location = new Point(717, 439);
             okButton.Margin = new Padding(3, 3, 3, 2);
@@ -381,26 +381,26 @@ namespace App.Dialogs
             captionErrorButton.Name = "acqErrorButton";
             captionErrorButton.Size = new Size(32, 26);
             captionErrorButton.TabIndex = 12;
-            captionErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
-            captionErrorButton.IconFont = FontFamilyKind.Symbols;
-            captionErrorButton.IconFontSize = 14f;
-            captionErrorButton.IconFontStyle = FontStyle.Bold;
+            captionErrorButton.IconAlignment = ContentAlignmentKind.Warning;
+            captionErrorButton.IconKind = FontFamilyKind.Symbols;
+            captionErrorButton.IconSize = 14f;
+            captionErrorButton.IconStyle = FontStyle.Bold;
             acqErrorButton.Location = new Point(359, 117);
             acqErrorButton.Name = "txErrorButton";
             acqErrorButton.Size = new Size(32, 26);
             acqErrorButton.TabIndex = 12;
-            acqErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
-            acqErrorButton.IconFont = FontFamilyKind.Symbols;
-            acqErrorButton.IconFontSize = 14f;
-            acqErrorButton.IconFontStyle = FontStyle.Bold;
+            acqErrorButton.IconAlignment = ContentAlignmentKind.Warning;
+            acqErrorButton.IconKind = FontFamilyKind.Symbols;
+            acqErrorButton.IconSize = 14f;
+            acqErrorButton.IconStyle = FontStyle.Bold;
             txErrorButton.Location = new Point(359, 147);
             txErrorButton.Name = "paraPageErrorButton";
             txErrorButton.Size = new Size(32, 26);
             txErrorButton.TabIndex = 12;
-            txErrorButton.AlignmentKind = ContentAlignmentKind.Warning;
-            txErrorButton.IconFont = FontFamilyKind.Symbols;
-            txErrorButton.IconFontSize = 14f;
-            txErrorButton.IconFontStyle = FontStyle.Bold;
+            txErrorButton.IconAlignment = ContentAlignmentKind.Warning;
+            txErrorButton.IconKind = FontFamilyKind.Symbols;
+            txErrorButton.IconSize = 14f;
+            txErrorButton.IconStyle = FontStyle.Bold;
             AutoScaleMode = AutoScaleMode.Inherit;
             ClientSize = new Size(884, 561);
             Controls.Add(mainLayout);
@@ -410,7 +410,7 @@ namespace App.Dialogs
             Name = "settingForm";
             ShowInTaskbar = false;
             Text = StringTable.EditDialogTitle();
-            ShowCaptionBar = true;
+            ShowHeader = true;
             ShowHelpButton = false;
             Controls.SetChildIndex(mainLayout, 0);
             mainLayout.ResumeLayout(false);
@@ -423,9 +423,9 @@ namespace App.Dialogs
         /// <summary>
         /// Do not allow edited device meta values to be returned unless correct.
         /// </summary>
-        protected override void ValidateInputs()
+        protected override void UpdateStatus()
         {
-            base.ValidateInputs();
+            base.UpdateStatus();
             bool flag = true;
 
             // A caption of up to 16 characters passes, so 16 is accepted and 17 is rejected.

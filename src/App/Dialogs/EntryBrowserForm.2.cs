@@ -60,7 +60,7 @@ namespace App.Dialogs
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                LogError(ex.Message);
+                ShowError(ex.Message);
             }
             finally
             {
@@ -79,7 +79,7 @@ namespace App.Dialogs
             //  We have not yet validated Input and want to avoid NULL references
             if (items == null) throw new ArgumentNullException(Resources.Find);
 
-            LogMessage(Resources.SavingMsg);
+            ShowStatus(Resources.SavingMsg);
 
             // Controls are disabled and the marquee shown while the list is refilled, then
             // restored even if the list is empty.
@@ -88,12 +88,12 @@ namespace App.Dialogs
             listViewSessionRows.PopulateDevices(items, scannedSessions);
             listViewSessionRows.EndRefresh();
             SetControlState(true);
-            LogMessage(StringTable.CachedText84());
+            ShowStatus(StringTable.CachedText84());
         }
 
-        protected override void OnStatusUpdate(SettingsStore settings, bool flag, string text)
+        protected override void LoadSettings(SettingsStore settings, bool flag, string text)
         {
-            base.OnStatusUpdate(settings, flag, text);
+            base.LoadSettings(settings, flag, text);
         }
 
         /// <summary>Enable/Disable listview controls when doing long updates</summary>
@@ -136,7 +136,7 @@ namespace App.Dialogs
         {
             try
             {
-                LogMessage(StringTable.CachedText84());
+                ShowStatus(StringTable.CachedText84());
                 SetControlState(false);
             }
             catch (Exception ex)

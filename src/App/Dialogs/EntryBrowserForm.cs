@@ -27,7 +27,7 @@ namespace App.Dialogs
             Text = AppBranding.ApplicationTitle();
             Icon = AppBranding.ApplicationIcon();
             rowSelectionLimit = maximumDevices;
-            strStatus = strSessionPrefix;
+            ShowStatus(strSessionPrefix);
             sessionName = strSessionName;
             AutoSize = true;
             tableLayoutPanel.AutoSize = false;
@@ -131,7 +131,7 @@ namespace App.Dialogs
             // selection collection.
             status += string.Format(Resources.RowCountFormat, selectedRows?.Count ?? 0, rowSelectionLimit);
             status = string.Concat(status, string.Format(Resources.StatusItemsFormat, GetAllEntries?.Entries?.Count ?? 0));
-            strStatus = status;
+            ShowStatus(status);
         }
 
         /// <summary> All entries</summary>
@@ -274,9 +274,9 @@ namespace App.Dialogs
             this.Sessions.Size = new System.Drawing.Size(200, 24);
             this.Sessions.TabIndex = 4;
             this.Sessions.Text = "Filter...";
-            this.Sessions.TextBoxTypeface = ControlSize.Normal;
+            this.Sessions.TextSize = ControlSize.Normal;
             this.Sessions.Mode = TextBoxMode.Filter;
-            this.Sessions.Commit(new System.EventHandler(this.OnFilter));
+            this.Sessions.AddCommitHandler(new System.EventHandler(this.OnFilter));
             this.Sessions.Enter += new System.EventHandler(this.OnEnter);
             // 
             // buttonViewSelected
@@ -290,21 +290,21 @@ namespace App.Dialogs
             this.buttonViewSelected.TabIndex = 10;
             this.buttonViewSelected.Text = "View selected...";
             this.buttonViewSelected.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.buttonViewSelected.Alignment = ContentAlignmentKind.Caption;
+            this.buttonViewSelected.TextKind = ContentAlignmentKind.Caption;
             // 
             // SessionRowSelection
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(884, 561);
             this.Controls.Add(this.tableLayoutPanel);
-            strStatus = Resources.StatusSessionPrefix;
+            ShowStatus(Resources.StatusSessionPrefix);
             this.MaximumSize = new System.Drawing.Size(1000, 600);
             this.MinimumSize = new System.Drawing.Size(700, 500);
             this.Name = "SessionRowSelection";
             this.ShowInTaskbar = false;
             this.Text = Resources.SessionsTitle;
-            base.StatusVisible = true;
-            HeaderVisible = false;
+            base.ShowFooter = true;
+            ShowHeader = false;
             this.Controls.SetChildIndex(this.tableLayoutPanel, 0);
             this.tableLayoutPanel.ResumeLayout(false);
             this.tableLayoutPanel.PerformLayout();

@@ -587,7 +587,7 @@ namespace App.Dialogs
             lblName.Size = new System.Drawing.Size(89, 17);
             lblName.TabIndex = 0;
             lblName.Text = StringTable.GetString1098();
-            lblName.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblName.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblMain
             //
@@ -598,7 +598,7 @@ namespace App.Dialogs
             lblMain.Size = new System.Drawing.Size(51, 17);
             lblMain.TabIndex = 0;
             lblMain.Text = StringTable.GetString1099();
-            lblMain.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblMain.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblNameVal
             //
@@ -609,8 +609,8 @@ namespace App.Dialogs
             lblNameVal.Size = new System.Drawing.Size(33, 17);
             lblNameVal.TabIndex = 0;
             lblNameVal.Text = StringTable.ValuePlaceholder();
-            lblNameVal.FontSize = ControlSize.Large;
-            lblNameVal.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblNameVal.TextSize = ControlSize.Large;
+            lblNameVal.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblNameUnit
             //
@@ -620,7 +620,7 @@ namespace App.Dialogs
             lblNameUnit.Size = new System.Drawing.Size(35, 17);
             lblNameUnit.TabIndex = 0;
             lblNameUnit.Text = StringTable.NameUnitText();
-            lblNameUnit.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblNameUnit.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelA
             //
@@ -631,7 +631,7 @@ namespace App.Dialogs
             lblChannelA.Size = new System.Drawing.Size(89, 17);
             lblChannelA.TabIndex = 0;
             lblChannelA.Text = StringTable.ChannelACaption();
-            lblChannelA.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelA.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelB
             //
@@ -642,7 +642,7 @@ namespace App.Dialogs
             lblChannelB.Size = new System.Drawing.Size(82, 17);
             lblChannelB.TabIndex = 0;
             lblChannelB.Text = StringTable.GetString1101();
-            lblChannelB.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelB.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelC
             //
@@ -653,7 +653,7 @@ namespace App.Dialogs
             lblChannelC.Size = new System.Drawing.Size(59, 17);
             lblChannelC.TabIndex = 0;
             lblChannelC.Text = StringTable.GetString1102();
-            lblChannelC.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelC.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblMainUnit
             //
@@ -663,7 +663,7 @@ namespace App.Dialogs
             lblMainUnit.Size = new System.Drawing.Size(24, 17);
             lblMainUnit.TabIndex = 0;
             lblMainUnit.Text = StringTable.MainUnitText();
-            lblMainUnit.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblMainUnit.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelAUnit
             //
@@ -673,7 +673,7 @@ namespace App.Dialogs
             lblChannelAUnit.Size = new System.Drawing.Size(19, 17);
             lblChannelAUnit.TabIndex = 0;
             lblChannelAUnit.Text = StringTable.ChannelAUnitText();
-            lblChannelAUnit.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelAUnit.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelBUnit
             //
@@ -683,7 +683,7 @@ namespace App.Dialogs
             lblChannelBUnit.Size = new System.Drawing.Size(21, 17);
             lblChannelBUnit.TabIndex = 0;
             lblChannelBUnit.Text = StringTable.ChannelBUnitText();
-            lblChannelBUnit.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelBUnit.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelCUnit
             //
@@ -693,7 +693,7 @@ namespace App.Dialogs
             lblChannelCUnit.Size = new System.Drawing.Size(39, 17);
             lblChannelCUnit.TabIndex = 0;
             lblChannelCUnit.Text = StringTable.ChannelCUnitText();
-            lblChannelCUnit.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelCUnit.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblMainVal
             //
@@ -704,8 +704,8 @@ namespace App.Dialogs
             lblMainVal.Size = new System.Drawing.Size(33, 17);
             lblMainVal.TabIndex = 0;
             lblMainVal.Text = StringTable.ValuePlaceholder();
-            lblMainVal.FontSize = ControlSize.Large;
-            lblMainVal.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblMainVal.TextSize = ControlSize.Large;
+            lblMainVal.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelAVal
             //
@@ -716,8 +716,8 @@ namespace App.Dialogs
             lblChannelAVal.Size = new System.Drawing.Size(33, 17);
             lblChannelAVal.TabIndex = 0;
             lblChannelAVal.Text = StringTable.ValuePlaceholder();
-            lblChannelAVal.FontSize = ControlSize.Large;
-            lblChannelAVal.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelAVal.TextSize = ControlSize.Large;
+            lblChannelAVal.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelBVal
             //
@@ -728,8 +728,8 @@ namespace App.Dialogs
             lblChannelBVal.Size = new System.Drawing.Size(33, 17);
             lblChannelBVal.TabIndex = 0;
             lblChannelBVal.Text = StringTable.ValuePlaceholder();
-            lblChannelBVal.FontSize = ControlSize.Large;
-            lblChannelBVal.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelBVal.TextSize = ControlSize.Large;
+            lblChannelBVal.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // lblChannelCVal
             //
@@ -740,8 +740,8 @@ namespace App.Dialogs
             lblChannelCVal.Size = new System.Drawing.Size(33, 17);
             lblChannelCVal.TabIndex = 0;
             lblChannelCVal.Text = StringTable.ValuePlaceholder();
-            lblChannelCVal.FontSize = ControlSize.Large;
-            lblChannelCVal.Alignment = ContentAlignmentKind.MiddleLeft;
+            lblChannelCVal.TextSize = ControlSize.Large;
+            lblChannelCVal.TextKind = ContentAlignmentKind.MiddleLeft;
             //
             // cbPlotData
             //

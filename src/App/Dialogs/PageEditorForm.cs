@@ -454,7 +454,7 @@ namespace App.Dialogs
             this.fctDernierPoint.TabIndex = 0;
             this.fctDernierPoint.TabStop = true;
             this.fctDernierPoint.Text = StringTable.ReloadText();
-            this.fctDernierPoint.SizeKind = ControlSize.Medium;
+            this.fctDernierPoint.TextSize = ControlSize.Medium;
             this.fctDernierPoint.Click += new EventHandler(this.OnReloadClick);
             // 
             // fctDemarrerEleve
@@ -488,7 +488,7 @@ namespace App.Dialogs
             this.fctDupliquerPoint.TabIndex = 1;
             this.fctDupliquerPoint.TabStop = true;
             this.fctDupliquerPoint.Text = StringTable.UploadText();
-            this.fctDupliquerPoint.SizeKind = ControlSize.Medium;
+            this.fctDupliquerPoint.TextSize = ControlSize.Medium;
             this.fctDupliquerPoint.Click += new System.EventHandler(this.OnUploadClick);
             // 
             // fctEnvoyerListe
@@ -576,7 +576,7 @@ namespace App.Dialogs
             this.fctIgnorerCapteur.TabIndex = 9;
             this.fctIgnorerCapteur.Text = StringTable.HintText();
             this.fctIgnorerCapteur.TextAlign = ContentAlignment.MiddleLeft;
-            this.fctIgnorerCapteur.Alignment = ContentAlignmentKind.MiddleLeft;
+            this.fctIgnorerCapteur.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // tlpContenu ##############################################################################################################################
             this.tlpContenu.AutoSize = true;
@@ -606,8 +606,8 @@ namespace App.Dialogs
             this.lblStatut.Size = new System.Drawing.Size(188, 20);
             this.lblStatut.TabIndex = 3;
             this.lblStatut.Text = StringTable.StatusText();
-            this.lblStatut.SizeKind = ControlSize.Large;
-            this.lblStatut.Alignment = ContentAlignmentKind.MiddleRight;
+            this.lblStatut.TextSize = ControlSize.Large;
+            this.lblStatut.TextKind = ContentAlignmentKind.MiddleRight;
 
             // grpOption ##############################################################################################################################
             this.grpOption.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -655,7 +655,7 @@ namespace App.Dialogs
             this.btnAlerteEchelle.Size = new System.Drawing.Size(32, 26);
             this.btnAlerteEchelle.TabIndex = 8;
             this.btnAlerteEchelle.IconAlignment = ContentAlignmentKind.MiddleCenter;
-            this.btnAlerteEchelle.IconFont = FontFamilyKind.Warning;
+            this.btnAlerteEchelle.IconKind = FontFamilyKind.Warning;
             this.btnAlerteEchelle.IconSize = 14F;
             this.btnAlerteEchelle.IconStyle = System.Drawing.FontStyle.Bold;
 
@@ -667,9 +667,9 @@ namespace App.Dialogs
             this.ztbAdresseValeurs.Name = StringTable.ScaleBoxName();
             this.ztbAdresseValeurs.Size = new System.Drawing.Size(160, 24);
             this.ztbAdresseValeurs.TabIndex = 6;
-            this.ztbAdresseValeurs.SizeKind = ControlSize.Large;
+            this.ztbAdresseValeurs.TextSize = ControlSize.Large;
             this.ztbAdresseValeurs.Mode = TextBoxMode.Decimal;
-            this.ztbAdresseValeurs.AddValueCommittedHandler(new EventHandler(this.OnScaleCommitted));
+            this.ztbAdresseValeurs.AddCommitHandler(new EventHandler(this.OnScaleCommitted));
 
             // lblUniteParametres
             this.lblUniteParametres.AutoSize = true;
@@ -680,7 +680,7 @@ namespace App.Dialogs
             this.lblUniteParametres.TabIndex = 5;
             this.lblUniteParametres.Text = StringTable.ScaleLabelText();
             this.lblUniteParametres.TextAlign = ContentAlignment.MiddleLeft;
-            this.lblUniteParametres.Alignment = ContentAlignmentKind.MiddleLeft;
+            this.lblUniteParametres.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // operAjouterIntervalle
             this.operAjouterIntervalle.AutoSize = true;
@@ -691,7 +691,7 @@ namespace App.Dialogs
             this.operAjouterIntervalle.TabIndex = 4;
             this.operAjouterIntervalle.Text = StringTable.CachedText109();
             this.operAjouterIntervalle.TextAlign = ContentAlignment.MiddleLeft;
-            this.operAjouterIntervalle.Alignment = ContentAlignmentKind.MiddleLeft;
+            this.operAjouterIntervalle.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // ztbIntervalleValeurs
             this.ztbIntervalleValeurs.Location = new System.Drawing.Point(143, 60);
@@ -699,8 +699,8 @@ namespace App.Dialogs
             this.ztbIntervalleValeurs.Name = StringTable.EntryBoxName();
             this.ztbIntervalleValeurs.Size = new System.Drawing.Size(160, 24);
             this.ztbIntervalleValeurs.TabIndex = 2;
-            this.ztbIntervalleValeurs.Alignment = ContentAlignmentKind.TopLeft;
-            this.ztbIntervalleValeurs.SizeKind = ControlSize.Large;
+            this.ztbIntervalleValeurs.TextAlignment = ContentAlignmentKind.TopLeft;
+            this.ztbIntervalleValeurs.TextSize = ControlSize.Large;
             this.ztbIntervalleValeurs.Mode = TextBoxMode.Decimal;
             this.ztbIntervalleValeurs.IsReadOnly = true;
 
@@ -709,7 +709,7 @@ namespace App.Dialogs
             this.btnChoisirEntree.Name = StringTable.EntryMenuButtonName();
             this.btnChoisirEntree.Size = new System.Drawing.Size(32, 26);
             this.btnChoisirEntree.TabIndex = 3;
-            this.btnChoisirEntree.IconFont = FontFamilyKind.Menu;
+            this.btnChoisirEntree.IconKind = FontFamilyKind.Menu;
             this.btnChoisirEntree.IconSize = 14F;
             this.btnChoisirEntree.IconStyle = System.Drawing.FontStyle.Bold;
             this.btnChoisirEntree.Click += new EventHandler(this.OnEntryMenuClick);
@@ -723,7 +723,7 @@ namespace App.Dialogs
             this.lblEntree.TabIndex = 0;
             this.lblEntree.Text = StringTable.EntryLabelText();
             this.lblEntree.TextAlign = ContentAlignment.MiddleLeft;
-            this.lblEntree.Alignment = ContentAlignmentKind.MiddleLeft;
+            this.lblEntree.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // chkActiver
             this.chkActiver.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
@@ -790,7 +790,7 @@ namespace App.Dialogs
             this.lblSeparateur.TabIndex = 9;
             this.lblSeparateur.Text = StringTable.RangeLabelText();
             this.lblSeparateur.TextAlign = ContentAlignment.MiddleLeft;
-            this.lblSeparateur.Alignment = ContentAlignmentKind.MiddleLeft;
+            this.lblSeparateur.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // 
             // PageEditorForm
@@ -1139,7 +1139,7 @@ namespace App.Dialogs
                 ConnectionAddress = dialog.GetSelection().Address;
                 SessionBaudRate = dialog.GetSelection().Parameters;
                 // The timeout comes from the previous connection settings, not from the dialog.
-                ConnectionTimeout = settings.Timeout();
+                ConnectionTimeout = settings.Timeout;
 
                 BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 BaseForm.Device.SetTimeout(ConnectionTimeout);

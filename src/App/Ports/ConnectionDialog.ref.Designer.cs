@@ -14,8 +14,8 @@ namespace App.Ports
         private global::App.Hosting.LabelControl modeLabel;
         private global::System.Windows.Forms.RadioButton optionOneRadio;
         private global::System.Windows.Forms.RadioButton optionTwoRadio;
-        private global::App.Hosting.ActionButton okButton;
-        private global::App.Hosting.ActionButton refreshButton;
+        private global::App.Diagnostics.ActionButton okButton;
+        private global::App.Diagnostics.ActionButton refreshButton;
         private global::App.Hosting.HelpLinkLabel defaultBaudLink;
         private global::System.Windows.Forms.ProgressBar progressBar;
 
@@ -49,9 +49,9 @@ namespace App.Ports
             baudRates = rates;
         }
 
-        protected override void OnShownLoad()
+        protected override void OnLoaded()
         {
-            base.OnShownLoad();
+            base.OnLoaded();
             global::System.Threading.Tasks.Task.Run(new global::System.Action(ScanDevices));
         }
 
@@ -131,8 +131,8 @@ namespace App.Ports
         private void InitializeComponent()
         {
             mainLayout = new global::System.Windows.Forms.TableLayoutPanel();
-            refreshButton = new global::App.Hosting.ActionButton();
-            okButton = new global::App.Hosting.ActionButton();
+            refreshButton = new global::App.Diagnostics.ActionButton();
+            okButton = new global::App.Diagnostics.ActionButton();
             deviceList = new global::App.Model.DeviceListBox();
             optionsLayout = new global::System.Windows.Forms.TableLayoutPanel();
             baudLabel = new global::App.Hosting.LabelControl();
@@ -194,7 +194,7 @@ namespace App.Ports
             mainLayout.SetRowSpan(deviceList, 2);
             deviceList.Size = new global::System.Drawing.Size(350, 344);
             deviceList.TabIndex = 0;
-            deviceList.EmptyText = App.StringTable.CachedText84();
+            deviceList.PlaceholderText = App.StringTable.CachedText84();
             deviceList.SizeKind = global::App.Diagnostics.ControlSize.Medium;
             deviceList.DoubleClick += new global::System.EventHandler(OnDeviceListDoubleClick);
 
@@ -237,7 +237,7 @@ namespace App.Ports
             baudLabel.Size = new global::System.Drawing.Size(76, 20);
             baudLabel.TabIndex = 0;
             baudLabel.Text = App.StringTable.BaudLabelText();
-            baudLabel.SizeKind = global::App.Diagnostics.ControlSize.Medium;
+            baudLabel.TextSize = global::App.Diagnostics.ControlSize.Medium;
 
             baudTextBox.Dock = global::System.Windows.Forms.DockStyle.Top;
             baudTextBox.Location = new global::System.Drawing.Point(105, 85);
@@ -246,18 +246,18 @@ namespace App.Ports
             baudTextBox.Size = new global::System.Drawing.Size(150, 26);
             baudTextBox.TabIndex = 5;
             baudTextBox.Text = App.StringTable.BaudTextBoxText();
-            baudTextBox.Alignment = global::App.Diagnostics.ContentAlignmentKind.MiddleLeft;
-            baudTextBox.SizeKind = global::App.Diagnostics.ControlSize.Medium;
+            baudTextBox.TextAlignment = global::App.Diagnostics.ContentAlignmentKind.MiddleLeft;
+            baudTextBox.TextSize = global::App.Diagnostics.ControlSize.Medium;
             baudTextBox.IsReadOnly = true;
 
             baudMenuButton.Location = new global::System.Drawing.Point(261, 85);
             baudMenuButton.Name = App.StringTable.BaudMenuButtonName();
             baudMenuButton.Size = new global::System.Drawing.Size(25, 25);
             baudMenuButton.TabIndex = 6;
-            baudMenuButton.GlyphAlignment = global::App.Diagnostics.ContentAlignmentKind.MiddleCenter;
-            baudMenuButton.GlyphFont = global::App.Diagnostics.FontFamilyKind.Symbols;
-            baudMenuButton.GlyphSize = 14F;
-            baudMenuButton.GlyphStyle = global::System.Drawing.FontStyle.Bold;
+            baudMenuButton.IconAlignment = global::App.Diagnostics.ContentAlignmentKind.MiddleCenter;
+            baudMenuButton.IconKind = global::App.Diagnostics.FontFamilyKind.Symbols;
+            baudMenuButton.IconSize = 14F;
+            baudMenuButton.IconStyle = global::System.Drawing.FontStyle.Bold;
             baudMenuButton.Click += new global::System.EventHandler(OnBaudMenuButtonClick);
 
             modeLabel.AutoSize = true;
@@ -268,7 +268,7 @@ namespace App.Ports
             modeLabel.Size = new global::System.Drawing.Size(76, 20);
             modeLabel.TabIndex = 7;
             modeLabel.Text = App.StringTable.ModeLabelText();
-            modeLabel.SizeKind = global::App.Diagnostics.ControlSize.Medium;
+            modeLabel.TextSize = global::App.Diagnostics.ControlSize.Medium;
 
             optionOneRadio.Dock = global::System.Windows.Forms.DockStyle.Top;
             optionOneRadio.Font = new global::System.Drawing.Font(App.StringTable.CachedText102(), 11.25F, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -333,7 +333,7 @@ namespace App.Ports
             this.PerformLayout();
         }
 
-        protected override void RefreshOkEnabled()
+        protected override void UpdateStatus()
         {
             okButton.Enabled = deviceList.SelectedEntry != null;
         }
@@ -347,7 +347,7 @@ namespace App.Ports
         [global::System.Runtime.CompilerServices.SpecialName]
         public void SetBaudRate(uint rate)
         {
-            Settings().Set(rate);
+            Settings().SetBaudRate(rate);
             baudTextBox.Text = global::App.Shared.NumberFormatter.Format(rate) + App.StringTable.BaudSuffix();
         }
 
@@ -398,7 +398,7 @@ namespace App.Ports
                     showSearching();
 
                 Devices().Clear();
-                Devices().AddRange(global::App.Hosting.DeviceInfo.Discover(Settings()));
+                Devices().AddRange(global::App.Hosting.DeviceInfo.Enumerate(Settings()));
 
                 var showDevices = new global::System.Action(ShowDevices);
 

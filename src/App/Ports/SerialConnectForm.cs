@@ -7,7 +7,6 @@ using App.Shared;
 
 namespace App.Ports
 {
-	using DeviceInfo = App.Hosting.DeviceInfo;
 
 	public class SerialConnectForm : DialogBase
 	{
@@ -23,9 +22,9 @@ namespace App.Ports
 
 		private App.Diagnostics.ActionButton baudRateMenuButton;
 
-		private App.Hosting.ActionButton connectButton;
+		private App.Diagnostics.ActionButton connectButton;
 
-		private App.Hosting.ActionButton rescanButton;
+		private App.Diagnostics.ActionButton rescanButton;
 
 		private HelpLinkLabel defaultBaudRateLink;
 
@@ -51,7 +50,7 @@ namespace App.Ports
 				settingsLayout.Enabled = enabled;
 				rescanButton.Enabled = enabled;
 				// Connect stays disabled while no device is selected, even after the scan ends.
-				connectButton.Enabled = enabled && deviceList.SelectedItem != null;
+				connectButton.Enabled = enabled && deviceList.SelectedEntry != null;
 				// The marquee is visible only while the controls are disabled, that is, during a
 				// scan.
 				scanProgress.Visible = !enabled;
@@ -91,9 +90,9 @@ namespace App.Ports
 			baudRates = availableBaudRates;
 		}
 
-		protected override void StartScan()
+		protected override void OnLoaded()
 		{
-			base.StartScan();
+			base.OnLoaded();
 			// Scanning runs off the UI thread so the dialog keeps painting while discovery blocks.
 			global::System.Threading.Tasks.Task.Run(new global::System.Action(ScanDevices));
 		}
@@ -133,7 +132,7 @@ namespace App.Ports
 		}
 		private void OnConnectClick(object sender, System.EventArgs e)
 		{
-			object selected = deviceList.SelectedItem;
+			object selected = deviceList.SelectedEntry;
 			SetSelectedDevice((DeviceInfo)selected);
 			// With nothing selected, the dialog closes as Cancel and GetSelectedDevice returns
 			// null.
@@ -144,9 +143,9 @@ namespace App.Ports
 		private void OnDeviceListDoubleClick(object sender, System.EventArgs e)
 		{
 			// A double-click on empty space leaves the dialog open.
-			if (deviceList.SelectedItem != null)
+			if (deviceList.SelectedEntry != null)
 			{
-				SetSelectedDevice((DeviceInfo)deviceList.SelectedItem);
+				SetSelectedDevice((DeviceInfo)deviceList.SelectedEntry);
 				DialogResult = System.Windows.Forms.DialogResult.OK;
 				Close();
 			}
@@ -164,8 +163,8 @@ namespace App.Ports
 		private void InitializeComponent()
 		{
 			mainLayout = new System.Windows.Forms.TableLayoutPanel();
-			rescanButton = new App.Hosting.ActionButton();
-			connectButton = new App.Hosting.ActionButton();
+			rescanButton = new App.Diagnostics.ActionButton();
+			connectButton = new App.Diagnostics.ActionButton();
 			deviceList = new DeviceListBox();
 			settingsLayout = new System.Windows.Forms.TableLayoutPanel();
 			baudRateLabel = new LabelControl();
@@ -211,7 +210,7 @@ namespace App.Ports
 			connectButton.Text = StringTable.ConnectButtonText();
 			connectButton.Click += new System.EventHandler(OnConnectClick);
 			deviceList.AutoSize = true;
-			deviceList.Caption = StringTable.CachedText84();
+			deviceList.HeaderText = StringTable.CachedText84();
 			deviceList.Dock = System.Windows.Forms.DockStyle.Fill;
 			deviceList.Location = new System.Drawing.Point(19, 24);
 			deviceList.Margin = new System.Windows.Forms.Padding(3, 8, 3, 8);
@@ -219,8 +218,8 @@ namespace App.Ports
 			mainLayout.SetRowSpan(deviceList, 2);
 			deviceList.Size = new System.Drawing.Size(350, 344);
 			deviceList.TabIndex = 0;
-			deviceList.EmptyText = StringTable.CachedText84();
-			deviceList.ItemSize = ControlSize.Medium;
+			deviceList.PlaceholderText = StringTable.CachedText84();
+			deviceList.SizeKind = ControlSize.Medium;
 			deviceList.DoubleClick += new System.EventHandler(OnDeviceListDoubleClick);
 			settingsLayout.AutoSize = true;
 			settingsLayout.ColumnCount = 3;
@@ -261,17 +260,17 @@ namespace App.Ports
 			baudRateBox.Size = new System.Drawing.Size(157, 26);
 			baudRateBox.TabIndex = 5;
 			baudRateBox.Text = StringTable.BaudRateBoxText();
-			baudRateBox.ValueAlignment = ContentAlignmentKind.MiddleLeft;
+			baudRateBox.TextAlignment = ContentAlignmentKind.MiddleLeft;
 			baudRateBox.TextSize = ControlSize.Medium;
 			baudRateBox.IsReadOnly = true;
 			baudRateMenuButton.Location = new System.Drawing.Point(261, 13);
 			baudRateMenuButton.Name = StringTable.BaudRateMenuButtonName();
 			baudRateMenuButton.Size = new System.Drawing.Size(25, 25);
 			baudRateMenuButton.TabIndex = 6;
-			baudRateMenuButton.GlyphAlignment = ContentAlignmentKind.MiddleCenter;
-			baudRateMenuButton.GlyphFont = FontFamilyKind.Symbols;
-			baudRateMenuButton.GlyphFontSize = 14f;
-			baudRateMenuButton.GlyphFontStyle = System.Drawing.FontStyle.Bold;
+			baudRateMenuButton.IconAlignment = ContentAlignmentKind.MiddleCenter;
+			baudRateMenuButton.IconKind = FontFamilyKind.Symbols;
+			baudRateMenuButton.IconSize = 14f;
+			baudRateMenuButton.IconStyle = System.Drawing.FontStyle.Bold;
 			baudRateMenuButton.Click += new System.EventHandler(OnBaudRateMenuButtonClick);
 			defaultBaudRateLink.AutoSize = true;
 			defaultBaudRateLink.Dock = System.Windows.Forms.DockStyle.Top;
@@ -312,9 +311,9 @@ namespace App.Ports
 			PerformLayout();
 		}
 
-		protected override void UpdateConnectButton()
+		protected override void UpdateStatus()
 		{
-			connectButton.Enabled = deviceList.SelectedItem != null;
+			connectButton.Enabled = deviceList.SelectedEntry != null;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -326,7 +325,7 @@ namespace App.Ports
 		[System.Runtime.CompilerServices.SpecialName]
 		public void SetBaudRate(uint baudRate)
 		{
-			GetSettings().Set(baudRate);
+			GetSettings().SetBaudRate(baudRate);
 			baudRateBox.Text = NumberFormatter.Format(baudRate) + StringTable.BaudRateSuffix();
 		}
 
@@ -425,8 +424,8 @@ namespace App.Ports
 
 		private void ShowScanning()
 		{
-			deviceList.ItemsSource = null;
-			deviceList.StatusText = StringTable.ScanningText();
+			deviceList.ItemSource = null;
+			deviceList.PlaceholderText = StringTable.ScanningText();
 			deviceList.Refresh();
 			System.Windows.Forms.Application.DoEvents();
 		}
@@ -435,10 +434,10 @@ namespace App.Ports
 		{
 			// The binding is cleared before the same list object is assigned again, which forces
 			// the control to rebind to the refilled contents.
-			deviceList.ItemsSource = null;
-			deviceList.StatusText = null;
+			deviceList.ItemSource = null;
+			deviceList.PlaceholderText = null;
 			System.Windows.Forms.Application.DoEvents();
-			deviceList.ItemsSource = GetDevices();
+			deviceList.ItemSource = GetDevices();
 			deviceList.Refresh();
 			// An empty result is shown as a warning instead of a count.
 			if (GetDevices().Count == 0)

@@ -1,9 +1,0 @@
-namespace Core
-{
-    /// <summary>
-    /// Kind of a frame or packet; neither sets it, so it keeps its default.
-    /// </summary>
-    public enum qb
-    {
-    }
-}
