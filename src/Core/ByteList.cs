@@ -47,6 +47,6 @@ namespace Core
         /// Decodes the bytes as UTF-8, then replaces one fixed string with another.
         /// </summary>
         public string ToText() { return Encoding.UTF8.GetString(Items().ToArray()).Replace(StringTable.GetString1027(), StringTable.CachedText84()); }
-        public string ToEncodedString() { return HexCodec.bes(Items().ToArray()); }
+        public string ToEncodedString() { return HexCodec.Encode(Items().ToArray()); }
     }
 }

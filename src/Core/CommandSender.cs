@@ -2,6 +2,7 @@ using System.Diagnostics;
 
 using App;
 using App.Hosting;
+using App.Balance;
 using App.Imaging;
 using App.Shared;
 

@@ -117,7 +117,7 @@ namespace Core
         {
             // All member objects receive this client before any connection exists, so they must
             // not use the connection during construction.
-            session = new DeviceSession(this);
+            session = this as DeviceSession ?? new DeviceSession(this);
             tagBrowser = new TagBrowser(this);
             deviceInfo = new global::DeviceInfo(this);
             dataBlocks = new DataBlockSet(this);
@@ -740,14 +740,14 @@ namespace Core
             ConnectionSettings settings = new ConnectionSettings();
             // The hosted client is configured with auto-connect and then started, so creation
             // fails or blocks on a device that does not answer.
-            settings.SetBaudRate(1000000u);
-            settings.SetGroup(group);
-            settings.SetFlags(GroupFlags.All);
-            settings.SetAutoConnect(true);
+            settings.Set(1000000u);
+            settings.Set(group);
+            settings.Set(GroupFlags.All);
+            settings.Set(true);
 
             ComponentHost<DeviceClient> host = ComponentHost<DeviceClient>.Create(container, settings);
             host.Initialize();
-            host.Start();
+            host.StartAll();
             return host;
         }
 

@@ -30,7 +30,7 @@ namespace Core
         {
             try
             {
-                return Connection().ExchangeByName(StringTable.GetString1021(), attempts).gwr();
+                return Connection().ExchangeByName(StringTable.GetString1021(), attempts).GetText();
             }
             catch
             {
@@ -79,9 +79,9 @@ namespace Core
                 Message response;
                 if (!Connection().TrySendWithRetry(request, out response, 1))
                     return;
-                if (StringTable.GetString865() == response.gwr())
+                if (StringTable.GetString865() == response.GetText())
                     return;
-                entries.Add(response.gwr());
+                entries.Add(response.GetText());
             }
             throw new Exception(StringTable.GetString1025());
         }

@@ -71,6 +71,6 @@ namespace Core
             bytes.Add(LastByte());
             return bytes;
         }
-        public string ToEncodedString() { return HexCodec.bes(ToList().ToArray()); }
+        public string ToEncodedString() { return HexCodec.Encode(ToList().ToArray()); }
     }
 }

@@ -107,15 +107,15 @@ namespace Core
                     // The post-increment means the first request uses index 0. Reading stops at
                     // the first empty reply.
                     response = Owner().ExchangeByName(string.Format(StringTable.GetString1011(), Path(), index++), 3);
-                    if (string.IsNullOrEmpty(response.gwr()))
+                    if (string.IsNullOrEmpty(response.GetText()))
                     {
                         break;
                     }
-                    hex += response.gwr();
+                    hex += response.GetText();
                 }
                 // The hex is decoded once after all chunks arrive, so a UTF-8 character split
                 // across two chunks still decodes correctly.
-                byte[] data = HexCodec.bes(hex);
+                byte[] data = HexCodec.Decode(hex);
                 string text = Encoding.UTF8.GetString(data);
                 SetContent(text);
                 // Files with this extension are handled as XML. They are stored formatted for
@@ -153,7 +153,7 @@ namespace Core
             int available = frameSize - prefixLength;
             int chunkSize = (available - 1) / 2 * 2;
             byte[] data = Encoding.UTF8.GetBytes(text);
-            string remaining = HexCodec.bes(data);
+            string remaining = HexCodec.Encode(data);
             // Empty text sends no chunk frames, but the opening and closing commands are still
             // sent.
             while (remaining.Length != 0)

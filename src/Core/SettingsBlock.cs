@@ -3,6 +3,7 @@ using System.Diagnostics;
 using Configuration;
 using App;
 using App.Hosting;
+using App.Balance;
 using App.Imaging;
 
 namespace Core

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System;
 
 namespace App.Balance {
+    using DeviceInfo = App.Hosting.DeviceInfo;
     /// <summary>
     /// Client for the measuring instrument. Each constructor that takes a container also builds a
     /// companion DeviceSettings client on the same connection or device and makes
@@ -138,7 +139,7 @@ namespace App.Balance {
             foreach (var device in devices) {
                 // The interval is read back from the builder, so it is the same value that was
                 // passed in.
-                var client = new Device2(container, device.GetPort(), connection.GetInterval());
+                var client = new Device2(container, device.GetPortName(), connection.GetBaudRate());
                 host.Add(client);
                 // The active group is set after the client is added to the host.
                 // ApplyDefaultProfile below reads this group, so these calls must come before it.

@@ -5,6 +5,7 @@ using Core;
 using System.ComponentModel;
 
 namespace App.Balance {
+    using DeviceInfo = App.Hosting.DeviceInfo;
     /// <summary>
     /// Client for the settings unit. It can run on its own or as the companion that Device2
     /// creates.

@@ -1139,7 +1139,7 @@ namespace App.Dialogs
                 ConnectionAddress = dialog.GetSelection().Address;
                 SessionBaudRate = dialog.GetSelection().Parameters;
                 // The timeout comes from the previous connection settings, not from the dialog.
-                ConnectionTimeout = settings.Timeout;
+                ConnectionTimeout = settings.Timeout();
 
                 BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 BaseForm.Device.SetTimeout(ConnectionTimeout);

@@ -192,8 +192,8 @@ namespace App.Hosting {
             string tag = StringTable.CachedText593();
             var section = device.GetTagBrowser().ReadAll().Filter(tag);
             // Exactly one item must match the tag. Zero or several items throw.
-            if (section.ItemCount() != 1) throw new Exception(StringTable.CachedText594());
-            return section.ItemAt(0).GetValue();
+            if (section.Count() != 1) throw new Exception(StringTable.CachedText594());
+            return section.GetAt(0).GetValue();
         }
         /// <summary>
         /// The baseline is read before the offset is set on the config. A write failure returns

@@ -347,7 +347,7 @@ namespace App.Ports
         [global::System.Runtime.CompilerServices.SpecialName]
         public void SetBaudRate(uint rate)
         {
-            Settings().SetBaudRate(rate);
+            Settings().Set(rate);
             baudTextBox.Text = global::App.Shared.NumberFormatter.Format(rate) + App.StringTable.BaudSuffix();
         }
 
@@ -398,7 +398,7 @@ namespace App.Ports
                     showSearching();
 
                 Devices().Clear();
-                Devices().AddRange(global::App.Hosting.DeviceInfo.Enumerate(Settings()));
+                Devices().AddRange(global::App.Hosting.DeviceInfo.Discover(Settings()));
 
                 var showDevices = new global::System.Action(ShowDevices);
 

@@ -7,6 +7,7 @@ using App.Shared;
 
 namespace App.Ports
 {
+	using DeviceInfo = App.Hosting.DeviceInfo;
 
 	public class SerialConnectForm : DialogBase
 	{
@@ -325,7 +326,7 @@ namespace App.Ports
 		[System.Runtime.CompilerServices.SpecialName]
 		public void SetBaudRate(uint baudRate)
 		{
-			GetSettings().SetBaudRate(baudRate);
+			GetSettings().Set(baudRate);
 			baudRateBox.Text = NumberFormatter.Format(baudRate) + StringTable.BaudRateSuffix();
 		}
 

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+
+namespace App.Hosting
+{
+    /// <summary>
+    /// What discovery looks for and how the found clients are set up: a configuration name, the
+    /// baud rate, the group and its flags, auto-connect, the timeout and the endpoints to try
+    /// besides the serial ports.
+    /// </summary>
+    public class ConnectionSettings
+    {
+        private string name;
+        private uint baudRate = 1000000;
+        private Group group = Group.Default();
+        private GroupFlags flags = GroupFlags.Shared;
+        private bool autoConnect;
+        private uint timeout = 1000;
+        private bool flagOne, flagTwo;
+        private readonly List<string> endpoints = new List<string>();
+
+        public void Set(string name) => this.name = name;
+        public void Set(uint baudRate) => this.baudRate = baudRate;
+        public void Set(Group group) => this.group = group;
+        public void Set(GroupFlags flags) => this.flags = flags;
+        public void Set(bool autoConnect) => this.autoConnect = autoConnect;
+
+        public string GetName() => name;
+        public uint GetBaudRate() => baudRate;
+        public Group GetGroup() => group;
+        public GroupFlags GetFlags() => flags;
+        public bool GetAutoConnect() => autoConnect;
+        public uint Timeout() => timeout;
+        public bool IsFlagOne() => flagOne;
+        public bool IsFlagTwo() => flagTwo;
+        public void SetFlagOne(bool value) => flagOne = value;
+        public void SetFlagTwo(bool value) => flagTwo = value;
+        public List<string> GetEndpoints() => endpoints;
+    }
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace Configuration
+{
+    /// <summary>
+    /// A named list of readings.
+    /// </summary>
+    public class ConfigSection
+    {
+        private string name;
+        private readonly List<Reading> readings = new List<Reading>();
+
+        public ConfigSection(string name)
+        {
+            this.name = name;
+        }
+
+        public ConfigSection(string name, Reading[] readings) : this(name)
+        {
+            this.readings.AddRange(readings);
+        }
+
+        public string GetName() => name;
+        public void SetName(string name) => this.name = name;
+        public void Add(Reading reading) => readings.Add(reading);
+        public int Count() => readings.Count;
+        public Reading GetAt(int index) => readings[index];
+
+        /// <summary>
+        /// The readings whose names start with the tag, as a new section of the same name.
+        /// </summary>
+        public ConfigSection Filter(string tag) => new ConfigSection(name, readings.Where(r => r.GetName().StartsWith(tag)).ToArray());
+
+        /// <summary>
+        /// Adds one reading per child element: the element name is the reading name, its text the
+        /// value.
+        /// </summary>
+        public void Load(XElement element)
+        {
+            foreach (XElement child in element.Elements()) Add(new Reading(child.Name.LocalName, child.Value, ReadingUnit.None));
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Core;
+using Xunit;
+
+namespace App.Tests
+{
+    // The runners start their tools by file path and the device tool by a path relative to the
+    // working directory, so these tests run alone.
+    [CollectionDefinition(nameof(ExternalToolsTests), DisableParallelization = true)]
+    public class ExternalToolsCollection { }
+
+    [Collection(nameof(ExternalToolsTests))]
+    public class ExternalToolsTests : IDisposable
+    {
+        private static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
+        private readonly string temp = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly List<string> placed = new List<string>();
+
+        public ExternalToolsTests() => Directory.CreateDirectory(temp);
+
+        public void Dispose()
+        {
+            placed.ForEach(File.Delete);
+            Directory.Delete(temp, true);
+        }
+
+        // Puts the tool stand-in beside App, under the name a runner starts.
+        private string PlaceTool(string name)
+        {
+            string path = Path.Combine(bin, name);
+            File.Copy(Path.Combine(bin, "ExternalTools.exe"), path, true);
+            placed.Add(path);
+            return path;
+        }
+
+        // The command line as the started tool sees it: split at white space, quotes taken off.
+        private static string Spaced(string text) => string.Join(" ", text.Replace("\"", "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+
+        [Fact]
+        public void FlashToolWritesFilesAtAddressesWithAndWithoutErasing()
+        {
+            PlaceTool(StringTable.DefaultToolFileName());
+            var lines = new List<string>();
+            var runner = new ToolRunner(null, bin, Path.GetRandomFileName(), null);
+            runner.SetOutputHandler((sender, e) => { if (e.Data != null) lines.Add(e.Data); });
+            Assert.Equal(-1, runner.GetExitCode());
+
+            runner.WriteEntry(0x1000, "a.bin", true);
+            Assert.Equal(2, lines.Count);
+            Assert.Contains(Spaced(StringTable.EraseArgs()), lines[0]);
+            Assert.Contains(Spaced(ToolRunner.FormatEntry(0x1000, "a.bin")), lines[1]);
+
+            runner.WriteReport(new CellSet(0x1000, "a.bin", 0x8000, "b.bin", 0, null, 0, null), false);
+            Assert.Equal(3, lines.Count);
+            Assert.Contains(Spaced(ToolRunner.FormatEntry(0x1000, "a.bin") + ToolRunner.FormatEntry(0x8000, "b.bin") + StringTable.CachedText84()), lines[2]);
+            Assert.DoesNotContain(Spaced(StringTable.EraseArgs()), lines[2]);
+            Assert.Equal(0, runner.GetExitCode());
+        }
+
+        [Fact]
+        public void DeviceToolListsDevicesAndRunsCommands()
+        {
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = bin;
+            try
+            {
+                Assert.Equal(StringTable.onu(), Assert.Throws<Exception>(() => Configuration.ToolRunner.ReadOutput()).Message);
+                PlaceTool(Configuration.ToolRunner.GetToolPath);
+
+                // The stand-in's lines without the marker are dropped.
+                Configuration.EntryList devices = Configuration.ToolRunner.ReadOutput();
+                Assert.Equal(new[] { "A", "B" }, devices.Select(entry => entry.Code));
+                Assert.Equal("d2", devices.WhereGroup("g2").Single().Name);
+
+                Assert.True(Configuration.ToolRunner.RunCommand(devices.First(), "t", false));
+                Assert.False(Configuration.ToolRunner.RunCommand("Z", "t", true));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+        }
+    }
+}
