@@ -99,14 +99,14 @@ namespace Configuration
         public void UpdateEntry(ref ItemState entry)
         {
             // Rejects the entry when these two values differ, before any merge is attempted.
-            if (entry.hst() != entry.hsv()) throw new Exception(StringTable.ouh() + entry.hsv());
-            XElement element = FindElement(entry.hss());
-            if (element == null) throw new Exception(StringTable.oui() + entry.hss() + StringTable.ouj());
-            string content = entry.htg();
+            if (entry.Extension() != entry.EmptyExtension()) throw new Exception(StringTable.ouh() + entry.EmptyExtension());
+            XElement element = FindElement(entry.BaseName());
+            if (element == null) throw new Exception(StringTable.oui() + entry.BaseName() + StringTable.ouj());
+            string content = entry.Payload();
             // Merges the profile element into the entry's text by ref; the merged text is then
             // written back to the entry.
             XmlMerger.bni(ref content, element);
-            entry.hss(content);
+            entry.SetPayload(content);
         }
         
         /// <summary>
@@ -117,7 +117,7 @@ namespace Configuration
         public List<string> ApplyEntries(DeviceClient device, IReadOnlyList<string> names, bool strict = true)
         {
             // Called before any entry is read, so it runs once per call whatever the names hold.
-            device.GetMemoryMap().hlb();
+            device.GetMemoryMap().Load();
             List<string> applied = new List<string>();
             foreach (string name in names)
             {
@@ -128,20 +128,20 @@ namespace Configuration
                 }
                 else
                 {
-                    ItemState entry = device.GetMemoryMap().hkr(name);
+                    ItemState entry = device.GetMemoryMap().FindItem(name);
                     if (entry == null)
                     {
                         if (strict) throw new Exception(StringTable.GetString1012() + name + StringTable.oul());
                     }
                     else if (element.HasElements)
                     {
-                        entry.htj();
+                        entry.Download();
                         // The entry is passed by ref, so UpdateEntry can replace the reference
                         // this loop goes on to use.
                         this.UpdateEntry(ref entry);
-                        if (entry.hti())
+                        if (entry.HasPayloadChanged())
                         {
-                            entry.htk();
+                            entry.Upload();
                             applied.Add(name);
                         }
                     }

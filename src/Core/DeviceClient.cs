@@ -605,6 +605,11 @@ namespace Core
         }
 
         /// <summary>
+        /// Starts the client again; subclasses add their defaults.
+        /// </summary>
+        public virtual void ResetToDefaults() => Start();
+
+        /// <summary>
         /// Try to open the connection. Returns false on fail.
         /// </summary>
         /// <returns></returns>

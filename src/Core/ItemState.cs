@@ -177,8 +177,8 @@ namespace Core
         }
         public string BuildLabel()
         {
-            string sessionText = Owner().GetSession().hex();
-            string sessionDetail = Owner().GetSession().hey();
+            string sessionText = Owner().GetSession().GetName();
+            string sessionDetail = Owner().GetSession().GetSerial();
             string time = TimeFormatter.ForFileName(DateTime.Now);
             string name = Path();
             return sessionText + StringTable.CachedText242() + sessionDetail + StringTable.GetString875() + name + StringTable.CachedText242() + time;

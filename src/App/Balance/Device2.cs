@@ -19,7 +19,7 @@ namespace App.Balance {
         private readonly DeviceSettings settings;
         [System.Runtime.CompilerServices.SpecialName] public static string[] RequiredNames() => new string[] { StringTable.CachedText2057() };
         public ConfigSection LoadRecords() {
-            return GetTagBrowser().ReadTags(RequiredNames());
+            return GetTagBrowser().BrowseByPrefixes(RequiredNames());
         }
         public void SendReset() {
             this.ExchangeByName(StringTable.CachedText2058(), 1);

@@ -144,38 +144,38 @@ namespace App.Hosting {
         }
         public static XElement GetTableXml(this DeviceSettings device) {
             ItemState table = device.GetMemoryMap().GetTable();
-            table.Refresh();
+            table.Download();
             // Each table is refreshed and then parsed again from its own XML text, so the element
             // has no link to the table.
-            return XDocument.Parse(table.ToXml()).Root;
+            return XDocument.Parse(table.Payload()).Root;
         }
         public static XElement GetAuxTableXml(this DeviceSettings device) {
             ItemState table = device.GetMemoryMap().GetAuxTable();
-            table.Refresh();
-            return XDocument.Parse(table.ToXml()).Root;
+            table.Download();
+            return XDocument.Parse(table.Payload()).Root;
         }
         public static XElement GetMainTableXml(this DeviceSettings device) {
             ItemState table = device.GetMemoryMap().GetMainTable();
-            table.Refresh();
-            return XDocument.Parse(table.ToXml()).Root;
+            table.Download();
+            return XDocument.Parse(table.Payload()).Root;
         }
         public static XElement GetPrimaryXml(this DeviceSettings device) {
             ItemState table = TableExtensions.GetPrimaryTable(device);
-            table.Refresh();
-            return XDocument.Parse(table.ToXml()).Root;
+            table.Download();
+            return XDocument.Parse(table.Payload()).Root;
         }
         public static XElement GetSecondaryXml(this DeviceSettings device) {
             ItemState table = TableExtensions.GetSecondaryTable(device);
-            table.Refresh();
-            return XDocument.Parse(table.ToXml()).Root;
+            table.Download();
+            return XDocument.Parse(table.Payload()).Root;
         }
         public static void RefreshTables(this DeviceSettings device) {
             // Loads only when the map is empty, so existing items are not reloaded.
             if (device.GetMemoryMap().Items().Count == 0) device.GetMemoryMap().Load();
-            device.GetMemoryMap().GetTable().Refresh();
-            device.GetMemoryMap().GetStatusTable().Refresh();
-            device.PrimaryTable().Refresh();
-            device.SecondaryTable().Refresh();
+            device.GetMemoryMap().GetTable().Download();
+            device.GetMemoryMap().GetStatusTable().Download();
+            device.PrimaryTable().Download();
+            device.SecondaryTable().Download();
         }
     }
     public static class ReadingHelpers {
@@ -190,7 +190,7 @@ namespace App.Hosting {
         }
         public static double ReadBaseline(Device2 device) {
             string tag = StringTable.CachedText593();
-            var section = device.GetTagBrowser().ReadAll().Filter(tag);
+            var section = device.GetTagBrowser().BrowseByPrefixes().Filter(tag);
             // Exactly one item must match the tag. Zero or several items throw.
             if (section.Count() != 1) throw new Exception(StringTable.CachedText594());
             return section.GetAt(0).GetValue();
@@ -261,9 +261,9 @@ namespace App.Hosting {
             // The map is loaded only when there is no table yet.
             if (device.GetMemoryMap().GetTable() == null) device.GetMemoryMap().Load();
             ItemState table = device.GetMemoryMap().GetTable();
-            table.Refresh();
+            table.Download();
             var format = System.Globalization.NumberFormatInfo.InvariantInfo;
-            var root = XDocument.Parse(table.ToXml()).Root;
+            var root = XDocument.Parse(table.Payload()).Root;
             // Only the main value is parsed with invariant culture. The counts use the current
             // culture, and a missing element throws NullReferenceException.
             double mainValue = double.Parse(root.Element(StringTable.CachedText601()).Value, format);
