@@ -29,6 +29,15 @@ namespace Configuration
         public Reading GetAt(int index) => readings[index];
 
         /// <summary>
+        /// Sets the reading of its name: replaces the one held under that name, or adds it.
+        /// </summary>
+        public void kqs(Reading reading)
+        {
+            int index = readings.FindIndex(r => r.GetName() == reading.GetName());
+            if (index < 0) readings.Add(reading); else readings[index] = reading;
+        }
+
+        /// <summary>
         /// The readings whose names start with the tag, as a new section of the same name.
         /// </summary>
         public ConfigSection Filter(string tag) => new ConfigSection(name, readings.Where(r => r.GetName().StartsWith(tag)).ToArray());

@@ -40,6 +40,56 @@ namespace App.Tests
         private static string Spaced(string text) => string.Join(" ", text.Replace("\"", "").Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
 
         [Fact]
+        public void StickOpensSwitchesBitsAndReadsInputsAndIdentity()
+        {
+            using (var stick = new Configuration.CeboDevice())
+            {
+                Environment.SetEnvironmentVariable("CEBOMSR_NO_STICK", "1");
+                try
+                {
+                    Assert.Equal(StringTable.onv(), Assert.Throws<Exception>(() => stick.Open()).Message);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("CEBOMSR_NO_STICK", null);
+                }
+                stick.Open();
+
+                stick.Digital.SetBit(3, true);
+                Assert.True(stick.Digital.GetBit(3));
+                Assert.False(stick.Digital.GetBit(0));
+
+                // The stand-in's inputs read low while their outputs are on.
+                Configuration.ConfigSection inputs = stick.Ports.Read();
+                Assert.Equal(new[] { StringTable.onz(), StringTable.oob(), StringTable.ooc(), StringTable.ood() }, Enumerable.Range(0, inputs.Count()).Select(i => inputs.GetAt(i).GetName()));
+                Assert.Equal(new[] { 4.5, 4.5, 4.5, 0.5 }, Enumerable.Range(0, 4).Select(i => inputs.GetAt(i).GetValue()));
+
+                Configuration.ConfigSection identity = stick.Info.ToReadings;
+                Assert.Equal(stick.Info.TypeName, identity.GetName());
+                Assert.Equal(stick.Info.FirmwareVersion, identity.GetAt(2).GetText());
+            }
+        }
+
+        [Fact]
+        public void RelaySelfTestChecksEachPatternAgainstTheLimit()
+        {
+            using (var relays = new App.Dialogs.RelayBank())
+            {
+                relays.Open();
+                relays.TurnAllOff();
+                Assert.True(relays.NoneOverLimit());
+                relays.TurnFirstOnly();
+                Assert.True(relays.OnlyFirstOverLimit());
+                Assert.False(relays.NoneOverLimit());
+                relays.TurnFirstTwoOn();
+                Assert.True(relays.FirstTwoOverLimit());
+                relays.TurnAllOn();
+                Assert.True(relays.AllOverLimit());
+                Assert.False(relays.FirstTwoOverLimit());
+            }
+        }
+
+        [Fact]
         public void FlashToolWritesFilesAtAddressesWithAndWithoutErasing()
         {
             PlaceTool(StringTable.DefaultToolFileName());

@@ -20,7 +20,7 @@ namespace App.Dialogs
 		{
 			// Ports().koq() runs before the reads so the three limit checks below see fresh input
 			// values.
-			Ports().koq();
+			Ports.Read();
 
 			bool logic = true;
 			logic &= !FirstOverLimit();
@@ -36,7 +36,7 @@ namespace App.Dialogs
 		}
 		public bool OnlyFirstOverLimit()
 		{
-			Ports().koq();
+			Ports.Read();
 
 			bool logic = true;
 			logic &= FirstOverLimit();
@@ -52,7 +52,7 @@ namespace App.Dialogs
 		}
 		public bool FirstTwoOverLimit()
 		{
-			Ports().koq();
+			Ports.Read();
 
 			bool logic = true;
 			logic &= FirstOverLimit();
@@ -68,7 +68,7 @@ namespace App.Dialogs
 		}
 		public bool AllOverLimit()
 		{
-			Ports().koq();
+			Ports.Read();
 
 			bool logic = true;
 			logic &= FirstOverLimit();
@@ -76,19 +76,19 @@ namespace App.Dialogs
 			logic &= ThirdOverLimit();
 			return logic;
 		}
-		public bool FirstOutput() => Digital().koi(0);
-		public void FirstOutput(bool value) => Digital().koi(0, value);
-		public bool SecondOutput() => Digital().koi(1);
-		public void SecondOutput(bool value) => Digital().koi(1, value);
-		public bool ThirdOutput() => Digital().koi(2);
-		public void ThirdOutput(bool value) => Digital().koi(2, value);
+		public bool FirstOutput() => Digital.GetBit(0);
+		public void FirstOutput(bool value) => Digital.SetBit(0, value);
+		public bool SecondOutput() => Digital.GetBit(1);
+		public void SecondOutput(bool value) => Digital.SetBit(1, value);
+		public bool ThirdOutput() => Digital.GetBit(2);
+		public void ThirdOutput(bool value) => Digital.SetBit(2, value);
 		/// <summary>
 		/// The check is true when the reading is below 2.5, because the limit is on the left of the
 		/// greater-than; a reading of exactly 2.5 counts as not over.
 		/// </summary>
-		public bool FirstOverLimit() => ((Limit() > (Ports().kop()).kqr(0).ktl()));
-		public bool SecondOverLimit() => ((Limit() > (Ports().kop()).kqr(1).ktl()));
-		public bool ThirdOverLimit() => ((Limit() > (Ports().kop()).kqr(2).ktl()));
+		public bool FirstOverLimit() => ((Limit() > Ports.CurrentSample.GetAt(0).GetValue()));
+		public bool SecondOverLimit() => ((Limit() > Ports.CurrentSample.GetAt(1).GetValue()));
+		public bool ThirdOverLimit() => ((Limit() > Ports.CurrentSample.GetAt(2).GetValue()));
 		private double Limit() => 2.5;
 		public RelayBank() : this(null)
 		{
@@ -98,7 +98,7 @@ namespace App.Dialogs
 		/// </summary>
 		public RelayBank(IContainer container) : base(container)
 		{
-			IsOpen(false);
+			IsOpen = false;
 		}
 	}
 }
