@@ -31,7 +31,7 @@ namespace Core
                     try
                     {
                         // Runs hbh only when the check fails, before switching the state.
-                        if (!worker.__n21c067dc6baf8054608a6d16()) worker.hbh();
+                        if (!worker.IsConnected()) worker.Open();
                         worker.SetActive(active);
                     }
                     catch (Exception ex)
@@ -42,7 +42,7 @@ namespace Core
                 finally
                 {
                     // Runs for every worker, including those whose switch threw.
-                    worker.hbi();
+                    worker.Close();
                 }
             }
             if (0 < errors.Count) throw new AggregateException(errors);
@@ -63,8 +63,8 @@ namespace Core
                 {
                     try
                     {
-                        worker.hbh();
-                        worker.hbh(Group.hcj(), false);
+                        worker.Open();
+                        worker.hbh(Group.DefaultGroup(), false);
                         workers.Add(worker);
                     }
                     catch (Exception ex)
@@ -74,7 +74,7 @@ namespace Core
                 }
                 finally
                 {
-                    worker?.hbi();
+                    worker?.Close();
                 }
             }
             return workers;

@@ -425,8 +425,8 @@ namespace Core {
 
 
             double offsetAsInCurrentRawValue = 0;
-            if (readings.krh().Contains(key))
-                offsetAsInCurrentRawValue = readings.kqs(key).First().ktl();
+            if (0 < readings.Filter(key).Count())
+                offsetAsInCurrentRawValue = readings.Filter(key).GetAt(0).GetValue();
 
             if (DateTime.MinValue == dtLastMeasurement)
                 dtLastMeasurement = DateTime.Now;

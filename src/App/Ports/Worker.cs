@@ -22,7 +22,7 @@ namespace App.Ports
             hbh(baudRate == 0U ? 1000000U : baudRate);
         }
         public static string ConfigDirectory => StringTable.uhj();
-        public string Identity => string.Concat(gzv(), StringTable.GetString927(), gzx());
+        public string Identity => string.Concat(GetPortName(), StringTable.GetString927(), gzx());
         public void SetActive(bool active) => gzu().iyq(active);
     }
 }
