@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using App.Diagnostics;
+using App.Shared;
 using Core;
+using nanoFramework.Tools.FirmwareFlasher;
 using Xunit;
 
 namespace App.Tests
@@ -90,6 +93,34 @@ namespace App.Tests
         }
 
         [Fact]
+        public void FlasherUpdatesAndDeploysAndLogsAFailureWithItsExitCode()
+        {
+            string port = Path.Combine(temp, "tty"), firmware = Path.Combine(temp, "a.bin");
+            File.WriteAllText(port, string.Empty);
+            File.WriteAllText(firmware, string.Empty);
+            using (var flasher = new FirmwareFlasher2(null, port, temp))
+            {
+                Assert.Equal(-1, flasher.GetLastExitCode());
+                Assert.True(flasher.UpdateFirmware(port, firmware, true));
+                Assert.True(flasher.DeployApplication(firmware));
+                Assert.Equal(0, flasher.GetLastExitCode());
+
+                Logger.Initialize();
+                try
+                {
+                    Assert.False(flasher.DeployApplication(Path.Combine(temp, "b.bin")));
+                    Assert.NotEqual(0, flasher.GetLastExitCode());
+                    string logged = string.Format(StringTable.DeployFailedFormat(), (ExitCodes)flasher.GetLastExitCode());
+                    Assert.Contains(logged, File.ReadAllText(Logger.PrimarySink.FilePath));
+                }
+                finally
+                {
+                    Logger.Shutdown();
+                }
+            }
+        }
+
+        [Fact]
         public void FlashToolWritesFilesAtAddressesWithAndWithoutErasing()
         {
             PlaceTool(StringTable.DefaultToolFileName());
@@ -132,6 +163,50 @@ namespace App.Tests
             {
                 Environment.CurrentDirectory = cwd;
             }
+        }
+
+        [Fact]
+        public void InstallerRunsOnACopyOfTheInputAndRefusesWrongFiles()
+        {
+            string tool = Path.Combine(bin, "ExternalTools.exe");
+            string input = Path.Combine(temp, Path.GetRandomFileName() + StringTable.olj()), output = Path.Combine(temp, "o" + StringTable.oln());
+            string other = Path.Combine(temp, "x.y"), missing = Path.Combine(temp, "z");
+            File.WriteAllText(input, "x");
+            File.WriteAllText(output, string.Empty);
+            File.WriteAllText(other, string.Empty);
+            placed.Add(Path.Combine(Path.GetTempPath(), Path.GetFileName(input)));
+
+            string before = AppSettings.bgm() ?? string.Empty;
+            AppBranding.Settings.Exchange(true, SettingsStore.DefaultSection(), StringTable.olt(), ref tool);
+            try
+            {
+                ToolRunner2.RunTool(input, output, true);
+                Assert.Equal("x", File.ReadAllText(output));
+            }
+            finally
+            {
+                AppBranding.Settings.Exchange(true, SettingsStore.DefaultSection(), StringTable.olt(), ref before);
+            }
+
+            void Refused(string message, ToolRunSettings settings) => Assert.Equal(message, Assert.ThrowsAny<Exception>(() => ToolRunner2.RunTool(settings)).Message);
+            var info = new ToolRunSettings(tool);
+            Refused(StringTable.olg(), new ToolRunSettings(missing));
+            Refused(StringTable.olh(), info);
+            info.InputPath(missing);
+            Refused(StringTable.oli(), info);
+            info.InputPath(other);
+            Refused(StringTable.olk(), info);
+            info.InputPath(input);
+            Refused(StringTable.oll(), info);
+            info.OutputPath(missing);
+            Refused(StringTable.olm(), info);
+            info.OutputPath(other);
+            Refused(StringTable.olo(), info);
+
+            // The stand-in installer exits with 1 on an empty input.
+            File.WriteAllText(input, string.Empty);
+            info.OutputPath(output);
+            Refused(StringTable.ols() + 1, info);
         }
     }
 }
