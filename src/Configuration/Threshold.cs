@@ -62,8 +62,8 @@ namespace Configuration
 			// invariant culture, so the text must stay readable by that parser.
 			var val = new XElement(ElementName(),
 				new XAttribute(App.StringTable.ove(), Label()),
-				new XAttribute(App.StringTable.ovf(), App.Shared.NumberFormatter2.bfr(LowerBound())),
-				new XAttribute(App.StringTable.ovg(), App.Shared.NumberFormatter2.bfr(value))
+				new XAttribute(App.StringTable.ovf(), App.Shared.NumberFormatter2.Format(LowerBound())),
+				new XAttribute(App.StringTable.ovg(), App.Shared.NumberFormatter2.Format(value))
 				);
 			return val;
 		}

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using App.Model;
+using Configuration;
 using Core;
 using Xunit;
 
@@ -34,6 +35,17 @@ namespace App.Tests
             var composite = new XElement(StringTable.GetString959(), new XAttribute(StringTable.CachedText39(), StringTable.CachedText565()), Setting(StringTable.nor(), StringTable.CachedText566(), 3));
             var values = new ValueList(new ValueList(new XElement(StringTable.GetString958(), composite)).Save());
             Assert.Equal(3, values.Single().Parts.Single().Value);
+
+            var rule = new XElement(StringTable.CachedText280(), new XAttribute(StringTable.CachedText39(), StringTable.CachedText565()), new XAttribute(StringTable.CachedText280(), StringTable.CachedText566()));
+            var rules = new RuleList(new RuleList(new XElement(StringTable.CachedText259(), rule)).Save());
+            Assert.Equal(StringTable.CachedText566(), rules.Single().Name2);
+            Assert.Equal(StringTable.CachedText84(), rules.Single().Value);
+
+            var thresholds = new ThresholdList { new Threshold(StringTable.CachedText565(), 0.5, 2.25) };
+            var read = new ThresholdList(thresholds.ToElement());
+            Assert.Equal(2.25, read.Find(StringTable.CachedText565()).UpperBound());
+            Assert.Equal(0.5, read.Single().LowerBound());
+            Assert.Null(read.Find(StringTable.CachedText566()));
         }
 
         // Job 7: a small monochrome image, its point and bit data, its text renderings, saved again.
