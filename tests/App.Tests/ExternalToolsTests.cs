@@ -148,6 +148,7 @@ namespace App.Tests
             Environment.CurrentDirectory = bin;
             try
             {
+                File.Delete(Configuration.ToolRunner.GetToolPath);
                 Assert.Equal(StringTable.onu(), Assert.Throws<Exception>(() => Configuration.ToolRunner.ReadOutput()).Message);
                 PlaceTool(Configuration.ToolRunner.GetToolPath);
 
