@@ -38,6 +38,14 @@ namespace Configuration
         }
 
         /// <summary>
+        /// The section as a report row: its name and its readings' names lead the row, and each
+        /// record adds its readings' values.
+        /// </summary>
+        public object kqw() => name;
+        public object kqy() => readings.Select(r => r.GetName()).ToArray();
+        public object kqx() => readings.Select(r => r.GetText()).ToArray();
+
+        /// <summary>
         /// The readings whose names start with the tag, as a new section of the same name.
         /// </summary>
         public ConfigSection Filter(string tag) => new ConfigSection(name, readings.Where(r => r.GetName().StartsWith(tag)).ToArray());
