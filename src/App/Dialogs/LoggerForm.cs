@@ -255,7 +255,7 @@ namespace App.Dialogs
             {
                 plot.StreamReset();
                 ConnectionSettings settings = DeviceSession.Settings();
-                NewSessionDialog dialog = new NewSessionDialog(settings);
+                SerialConnectForm dialog = new SerialConnectForm(settings, SerialConnectForm.DefaultBaudRates());
                 // Any open session is shut down before the dialog is shown, so the port is free
                 // for the new choice. Cancelling the dialog therefore leaves the window with no
                 // running session.
@@ -264,9 +264,9 @@ namespace App.Dialogs
                 if (result != DialogResult.OK)
                     return;
 
-                ConnectionAddress = dialog.Selection().PortName();
-                SessionBaudRate = dialog.Selection().BaudRate();
-                SelectedGroup = settings.Group();
+                ConnectionAddress = dialog.GetSelectedDevice().GetPortName();
+                SessionBaudRate = dialog.GetBaudRate();
+                SelectedGroup = settings.GetGroup();
 
                 // create new device
                 Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);

@@ -1125,7 +1125,7 @@ namespace App.Dialogs
             try
             {
                 ConnectionSettings settings = DeviceSession.CurrentConnection;
-                NewSessionDialog dialog = new NewSessionDialog(settings);
+                SerialConnectForm dialog = new SerialConnectForm(settings, SerialConnectForm.DefaultBaudRates());
                 // The current session is closed before the dialog is shown, so a cancelled dialog
                 // leaves the page disconnected.
                 if (BaseForm.Device != null)
@@ -1136,8 +1136,8 @@ namespace App.Dialogs
                 DialogResult answer = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != answer) return;
 
-                ConnectionAddress = dialog.GetSelection().Address;
-                SessionBaudRate = dialog.GetSelection().Parameters;
+                ConnectionAddress = dialog.GetSelectedDevice().GetPortName();
+                SessionBaudRate = dialog.GetBaudRate();
                 // The timeout comes from the previous connection settings, not from the dialog.
                 ConnectionTimeout = settings.Timeout();
 

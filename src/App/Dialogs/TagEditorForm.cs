@@ -307,7 +307,7 @@ namespace App.Dialogs
             try
             {
                 ConnectionSettings connection = DeviceSession.Connection();
-                var dialog = new NewSessionDialog(connection);
+                var dialog = new SerialConnectForm(connection, SerialConnectForm.DefaultBaudRates());
                 if (BaseForm.Device != null)
                 {
                     BaseForm.Device.Shutdown();
@@ -316,8 +316,8 @@ namespace App.Dialogs
                 DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != result) return;
 
-                ConnectionAddress = dialog.Selection().PortName();
-                SessionBaudRate = dialog.Selection().BaudRate();
+                ConnectionAddress = dialog.GetSelectedDevice().GetPortName();
+                SessionBaudRate = dialog.GetBaudRate();
                 // The timeout comes from the stored connection settings, not from the dialog
                 // selection.
                 ConnectionTimeout = connection.Timeout();
