@@ -9,6 +9,7 @@ using App.Shared;
 
 namespace App.Balance
 {
+    using DeviceInfo = App.Hosting.DeviceInfo;
     /// <summary>
     /// A device connection the settings name: they list the port names of each configuration name.
     /// A port name opens a serial port at the set rate, a name of the form address:port a TCP

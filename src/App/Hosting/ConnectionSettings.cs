@@ -1,11 +1,8 @@
-using System.Collections.Generic;
-
 namespace App.Hosting
 {
     /// <summary>
     /// What discovery looks for and how the found clients are set up: a configuration name, the
-    /// baud rate, the group and its flags, auto-connect, the timeout and the endpoints to try
-    /// besides the serial ports.
+    /// baud rate, the group and its flags, auto-connect and the timeout.
     /// </summary>
     public class ConnectionSettings
     {
@@ -16,7 +13,6 @@ namespace App.Hosting
         private bool autoConnect;
         private uint timeout = 1000;
         private bool flagOne, flagTwo;
-        private readonly List<string> endpoints = new List<string>();
 
         public void Set(string name) => this.name = name;
         public void Set(uint baudRate) => this.baudRate = baudRate;
@@ -34,6 +30,5 @@ namespace App.Hosting
         public bool IsFlagTwo() => flagTwo;
         public void SetFlagOne(bool value) => flagOne = value;
         public void SetFlagTwo(bool value) => flagTwo = value;
-        public List<string> GetEndpoints() => endpoints;
     }
 }

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
+using App.Balance;
 using App.Shared;
 using Core;
 
@@ -33,13 +34,13 @@ namespace App.Hosting
         public static DeviceInfo FromPort(string portName, uint baudRate) => portName.Contains(":") ? new SocketSource(portName, baudRate) : new DeviceInfo(portName, baudRate);
 
         /// <summary>
-        /// The serial ports and the endpoints the settings name that answer the identity request
+        /// The serial ports and the endpoints stored for the settings' name (DeviceRegistry) that answer the identity request
         /// (a request with an empty command) within the settings' timeout.
         /// </summary>
         public static IEnumerable<DeviceInfo> Discover(ConnectionSettings settings)
         {
             List<DeviceInfo> found = new List<DeviceInfo>();
-            foreach (string name in SerialPort.GetPortNames().Concat(settings.GetEndpoints()))
+            foreach (string name in SerialPort.GetPortNames().Concat(null == settings.GetName() ? new List<string>() : DeviceRegistry.gzl(settings.GetName())))
             {
                 DeviceInfo device = FromPort(name, settings.GetBaudRate());
                 device.SetTimeout(settings.Timeout());

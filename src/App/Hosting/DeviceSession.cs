@@ -1,0 +1,49 @@
+using System.ComponentModel;
+using System.Linq;
+using System.Xml.Linq;
+using Core;
+
+namespace App.Hosting
+{
+    /// <summary>
+    /// The session of a client: the identity the device reports (name, serial, state, ...), read
+    /// with the identity request, a request with an empty command. Built with a port it is a client
+    /// of its own and its own session.
+    /// </summary>
+    public class DeviceSession : DeviceClient
+    {
+        private readonly DeviceClient owner;
+        private string[] identity = new string[0];
+
+        public DeviceSession(DeviceClient owner)
+        {
+            this.owner = owner;
+        }
+
+        public DeviceSession(IContainer container, string portName, uint baudRate) : base(container, portName, baudRate)
+        {
+            owner = this;
+        }
+
+        /// <summary>
+        /// Reads the identity and returns the name.
+        /// </summary>
+        public string ReadName(int attempts = 1)
+        {
+            identity = owner.ExchangeByName(string.Empty, attempts).GetFields().ToArray();
+            return GetName();
+        }
+
+        public string ReadSerial()
+        {
+            ReadName();
+            return GetSerial();
+        }
+
+        private string Field(int index) => index < identity.Length ? identity[index] : string.Empty;
+        public string GetName() => Field(0);
+        public string GetSerial() => Field(1);
+        public string GetState() => Field(2);
+        public XElement ToXml() => new XElement(StringTable.CachedText591(), GetSerial());
+    }
+}
