@@ -31,12 +31,11 @@ namespace App.Tests
         }
 
         // Puts the tool stand-in beside App, under the name a runner starts.
-        private string PlaceTool(string name)
+        private void PlaceTool(string name)
         {
             string path = Path.Combine(bin, name);
             File.Copy(Path.Combine(bin, "ExternalTools.exe"), path, true);
             placed.Add(path);
-            return path;
         }
 
         // The command line as the started tool sees it: split at white space, quotes taken off.
