@@ -22,6 +22,10 @@ namespace DeviceSimulator
         public static readonly Dictionary<string, Func<Action<Stream>>> Kinds = new Dictionary<string, Func<Action<Stream>>>
         {
             ["link"] = () => new LinkDevice().Serve,
+            ["climate"] = () => new ClimateInstrument().Serve,
+            ["actuator"] = () => new ActuatorInstrument().Serve,
+            ["analyzer"] = () => new AnalyzerInstrument().Serve,
+            ["instrument"] = () => new SerialInstrumentDevice().Serve,
         };
 
         public static void Main(string[] args)
