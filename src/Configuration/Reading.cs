@@ -53,7 +53,5 @@ namespace Configuration
         public string GetName() => name;
         public double GetValue() => value;
         public string GetText() => text;
-        public string GetUnit() => unit;
-        public ReadingUnit GetKind() => kind;
     }
 }

@@ -23,7 +23,6 @@ namespace App.Hosting
         public string GetName() => name;
         public uint GetBaudRate() => baudRate;
         public Group GetGroup() => group;
-        public GroupFlags GetFlags() => flags;
         public bool GetAutoConnect() => autoConnect;
         public uint Timeout() => timeout;
         public bool IsFlagOne() => flagOne;

@@ -66,7 +66,6 @@ namespace App.Hosting
             if (stream != null) stream.ReadTimeout = (int)timeout;
         }
 
-        public bool IsBusy() => busy;
         public void SetBusy(bool value) => busy = value;
         public Message GetLastMessage() => lastMessage;
         public virtual bool IsConnected() => stream != null;
