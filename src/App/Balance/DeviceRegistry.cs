@@ -88,6 +88,14 @@ namespace App.Balance
             return serialPort.BaseStream;
         }
 
+        public override void Flush()
+        {
+            serialPort?.DiscardInBuffer();
+            byte[] buffer = new byte[256];
+            NetworkStream stream = client?.GetStream();
+            while (stream != null && stream.DataAvailable) stream.Read(buffer, 0, buffer.Length);
+        }
+
         public override void Close()
         {
             client?.Close();
