@@ -13,7 +13,7 @@ namespace App.Balance
     /// </summary>
     public class DialogBase : Form
     {
-        private readonly Panel header = new Panel { Dock = DockStyle.Top, Height = 37 };
+        private readonly Panel header = new Panel { Dock = DockStyle.Top, Height = 37, Padding = new Padding(16, 8, 0, 0) };
         private readonly Panel footer = new Panel { Dock = DockStyle.Bottom, Height = 32 };
         private readonly App.Dialogs.HeaderLabel headerLabel = new App.Dialogs.HeaderLabel { Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft };
         private readonly Label statusLabel = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleRight, Padding = new Padding(16, 0, 16, 0) };

@@ -1,0 +1,33 @@
+using System.Windows.Forms;
+using App.Diagnostics;
+using App.Hosting;
+
+namespace App.Model
+{
+    /// <summary>The list of the devices found, under a caption.</summary>
+    public class DeviceListBox : DeviceListBase
+    {
+        private readonly Label header = new Label { Dock = DockStyle.Top, AutoSize = true, Visible = false };
+
+        public DeviceListBox()
+        {
+            Controls.Add(header);
+            list.Format += (s, e) => e.Value = ((DeviceInfo)e.ListItem).GetPortName();
+        }
+
+        public DeviceInfo SelectedEntry
+        {
+            get { return list.SelectedItem as DeviceInfo; }
+        }
+
+        public string HeaderText
+        {
+            set { header.Text = value; header.Visible = !string.IsNullOrEmpty(value); }
+        }
+
+        public ControlSize SizeKind
+        {
+            set { Font = FontFactory.Create(value); }
+        }
+    }
+}
