@@ -12,12 +12,12 @@ namespace App.Model
         public DeviceListBox()
         {
             Controls.Add(header);
-            list.Format += (s, e) => e.Value = ((DeviceInfo)e.ListItem).GetPortName();
+            list.Format += (s, e) => e.Value = ((App.Hosting.DeviceInfo)e.ListItem).GetPortName();
         }
 
-        public DeviceInfo SelectedEntry
+        public App.Hosting.DeviceInfo SelectedEntry
         {
-            get { return list.SelectedItem as DeviceInfo; }
+            get { return list.SelectedItem as App.Hosting.DeviceInfo; }
         }
 
         public string HeaderText
