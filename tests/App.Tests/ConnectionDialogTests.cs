@@ -9,6 +9,9 @@ using System.Threading;
 using System.Windows.Forms;
 using App.Hosting;
 using App.Ports;
+using App.Shared;
+using Core;
+using DeviceSimulator;
 using Xunit;
 
 namespace App.Tests
@@ -19,12 +22,14 @@ namespace App.Tests
 
         static T Find<T>(Form form, string name = null) where T : Control => All(form).OfType<T>().First(c => name == null || c.Name == name);
 
+        // Stands in for the dialog's message loop, which raises Idle whenever it has run dry.
         static void PumpUntil(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 20000)
             {
                 Application.DoEvents();
+                Application.RaiseIdle(EventArgs.Empty);
                 Thread.Sleep(10);
             }
             Assert.True(done());
@@ -45,11 +50,49 @@ namespace App.Tests
 
         static bool Says(Form form, string text) => All(form).OfType<Label>().Any(l => l.Visible && l.Text == text);
 
+        // Discovery tries the endpoints the settings store under the configuration name.
+        static ConnectionSettings Naming(string endpoint, string name)
+        {
+            var settings = new ConnectionSettings();
+            settings.Set(name);
+            AppBranding.Settings.Exchange(true, name, "0", ref endpoint);
+            return settings;
+        }
+
+        [Fact]
+        public void ScanListsTheStandInAndConnectsAtThePickedBaudRate()
+        {
+            using (var device = Simulator.Listen("link", 0))
+            using (var dialog = new SerialConnectForm(Naming(IPAddress.Loopback + ":" + device.Port, nameof(SerialConnectForm)), SerialConnectForm.DefaultBaudRates()))
+            {
+                dialog.Show();
+                var list = Find<ListBox>(dialog);
+                PumpUntil(() => list.Items.Count == 1);
+                Assert.Equal(IPAddress.Loopback + ":" + device.Port, dialog.GetDevices().Single().GetPortName());
+                list.SelectedIndex = 0;
+                var connect = Find<Button>(dialog, StringTable.ConnectButtonName());
+                PumpUntil(() => connect.Enabled);
+
+                Find<Button>(dialog, StringTable.BaudRateMenuButtonName()).PerformClick();
+                var rates = SerialConnectForm.DefaultBaudRates();
+                Call(dialog, "OnBaudRateMenuItemClick", new ToolStripMenuItem { Tag = rates[2] }, EventArgs.Empty);
+                Assert.Equal(rates[2], dialog.GetBaudRate());
+                Call(dialog, "OnDefaultBaudRateLinkClicked", null, null);
+                Assert.Equal(rates.Last(), dialog.GetBaudRate());
+
+                connect.PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                var client = new DeviceClient(dialog.GetSelectedDevice().GetPortName(), dialog.GetBaudRate());
+                client.Start();
+                Assert.True(client.IsOpen());
+                client.Shutdown();
+            }
+        }
+
         [Fact]
         public void WithNothingFoundTheDialogSaysSo()
         {
-            var settings = new ConnectionSettings();
-            settings.GetEndpoints().Add(FreeEndpoint());
+            var settings = Naming(FreeEndpoint(), nameof(ConnectionDialog));
             using (var dialog = new ConnectionDialog(settings, ConnectionDialog.DefaultBaudRates()))
             {
                 dialog.Show();
@@ -74,7 +117,7 @@ namespace App.Tests
             {
                 second.Show();
                 Assert.Equal(rate, settings.GetBaudRate());
-                Assert.StartsWith(App.Shared.NumberFormatter.Format(rate), Find<ValueTextBox>(second).Text);
+                Assert.StartsWith(NumberFormatter.Format(rate), Find<ValueTextBox>(second).Text);
             }
         }
     }
