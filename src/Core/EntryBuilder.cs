@@ -139,7 +139,7 @@ namespace Core
         /// </summary>
         public void InitData(IDictionary<string, CatalogBase> defaults)
         {
-            SetRecords(defaults.SelectMany(pair => pair.Value.Entries().Select(entry => new CatalogEntry(entry.GetDisplay(), entry.GetIdent(), entry.GetFactorPpm(), entry.GetFactorMgm3(), pair.Key, entry.GetUnit()))).ToList());
+            SetRecords(defaults.SelectMany(pair => pair.Value.Entries().Select(entry => new CatalogEntry(entry.GetDisplay(), entry.GetIdent(), entry.GetFactorPpm(), entry.GetFactorMgm3(), pair.Key, entry.GetUnit(), null, string.Empty))).ToList());
         }
         public void WithCatalog(IDictionary<string, CatalogBase> definitions) { catalogues = definitions; }
         public EntryBuilder WithProfile(string name)

@@ -5,7 +5,7 @@ using App.Shared;
 
 namespace Core
 {
-	public class EntryStore
+	public partial class EntryStore
 	{
 		/// <summary>
 		/// The stored documents that match every given filter (null matches anything): key,

@@ -1,6 +1,15 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Linq;
+using App.Balance;
+using App.Diagnostics;
+using App.Dialogs;
+using App.Hosting;
 using App.Shared;
+using Core;
 using Xunit;
 
 namespace App.Tests
@@ -8,6 +17,82 @@ namespace App.Tests
     public class EntryEditorTests
     {
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        /// <summary>Reads a field or runs a method of the form, as its own handlers do.</summary>
+        internal static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
+        internal static void Call(object target, string name, params object[] args)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (method != null) { method.Invoke(target, args); return; }
+            }
+            throw new MissingMethodException(name);
+        }
+
+        [Fact]
+        public void EditDialogKeepsOkOffForALongCaptionOrANumberOutOfRange()
+        {
+            CatalogEntry entry = new CatalogEntry(StringTable.CachedText3(), StringTable.CachedText3(), 1f, 1f, null, null, null, string.Empty);
+            using (EditDialog dialog = new EditDialog(entry, Profile.DefaultProfile().Title()))
+            {
+                Button ok = Field<Button>(dialog, "okButton");
+                Action<string, string, string> edit = (box, handler, text) =>
+                {
+                    Field<Control>(dialog, box).Text = text;
+                    Call(dialog, handler, dialog, EventArgs.Empty);
+                    Call(dialog, "UpdateStatus");
+                };
+                edit("captionText", "captionBox_Leave", StringTable.CachedText1());
+                Assert.True(ok.Enabled);
+                edit("captionText", "captionBox_Leave", StringTable.CachedText1() + StringTable.CachedText1());
+                Assert.False(ok.Enabled);
+                edit("captionText", "captionBox_Leave", (StringTable.CachedText1() + StringTable.CachedText1()).Substring(0, 16));
+                Assert.True(ok.Enabled);
+                edit("acqText", "acqBox_Leave", 100.5.ToString());
+                Assert.False(ok.Enabled);
+                edit("acqText", "acqBox_Leave", 0.1.ToString());
+                edit("txIntervalText", "txBox_Leave", 0.05.ToString());
+                Assert.False(ok.Enabled);
+                edit("txIntervalText", "txBox_Leave", 100.ToString());
+                Assert.True(ok.Enabled);
+                Assert.Equal((StringTable.CachedText1() + StringTable.CachedText1()).Substring(0, 16), entry.GetIdent());
+            }
+        }
+
+        [Fact]
+        public void TemplateBrowserFiltersSortsAndSelectsWithinTheFreeRoom()
+        {
+            string profile = Profile.DefaultProfile().Title();
+            using (EntryBrowserForm browser = new EntryBrowserForm(TempFile(), profile, 2))
+            {
+                browser.Show();
+                ListView rows = Field<ListView>(browser, "listViewSessionRows");
+                XmlItemList catalogue = new ItemCatalog().Entries();
+                Assert.Equal(catalogue.Count, rows.Items.Count);
+
+                Control filter = Field<Control>(browser, "Sessions");
+                filter.Text = catalogue[1].GetDisplay();
+                Call(browser, "OnFilter", filter, EventArgs.Empty);
+                Assert.Contains(rows.Items.Cast<ListViewItem>(), row => row.SubItems[1].Text == catalogue[1].GetDisplay());
+                Assert.True(rows.Items.Count < catalogue.Count);
+
+                filter.Text = string.Empty;
+                Call(browser, "OnFilter", filter, EventArgs.Empty);
+                // Sorting by the name column, descending, as its menu item does.
+                typeof(UiHelpers).GetMethod("SortItems", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { rows, browser.GetAllEntries.Entries, 1, System.Globalization.NumberFormatInfo.InvariantInfo, false });
+                Assert.Equal(catalogue.Select(e => e.GetDisplay()).OrderByDescending(d => d), rows.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text));
+                for (int i = 0; i < 3; i++) rows.Items[i].Selected = true;
+                Call(browser, "UpdateStatus");
+                Assert.False(Field<Button>(browser, "buttonOk").Enabled);
+                rows.Items[0].Selected = false;
+                Call(browser, "UpdateStatus");
+                Assert.True(Field<Button>(browser, "buttonOk").Enabled);
+                Call(browser, "buttonOk_Click", browser, EventArgs.Empty);
+                Assert.Equal(new[] { rows.Items[1].SubItems[1].Text, rows.Items[2].SubItems[1].Text }, browser.GetSelectedEntries.Entries.Select(e => e.GetDisplay()));
+            }
+        }
 
         [Fact]
         public void PageFileReadsBackAndOtherFilesAreRefused()
@@ -24,6 +109,61 @@ namespace App.Tests
             Assert.False(XmlStorage.TryLoad(other, StringTable.CachedText0(), 117971333u, out read));
             File.WriteAllText(other, StringTable.CachedText1());
             Assert.False(XmlStorage.TryLoad(other, StringTable.CachedText0(), 117971333u, out read));
+        }
+
+        [Fact]
+        public void CatalogueFileSavesLoadsFiltersAndMerges()
+        {
+            EntryBuilder all = new EntryBuilder();
+            all.InitData(AppConfig.GetDefaults());
+            EntryBuilder profile = all.FilterByName(Profile.AlternateProfile().Title());
+            Assert.Equal(new ItemCatalog2().Entries().Count, profile.Records().Count);
+
+            string path = TempFile();
+            profile.SaveToFile(path, StringTable.CachedText1(), DateTime.Now);
+            EntryBuilder read = new EntryBuilder();
+            Assert.True(read.LoadFromFile(path));
+            Assert.Equal(StringTable.CachedText1(), read.Title());
+            Assert.Equal(profile.Records(), read.Records());
+
+            CatalogEntry first = read.Records()[0];
+            Assert.Equal(first, read.FilterAnyField(first.GetDisplay().ToUpperInvariant()).Records().Single(e => e.GetDisplay() == first.GetDisplay()));
+
+            // Merging keeps the entry already in the list when both have the same name.
+            XmlItemList list = new XmlItemList(read.Records().Take(2).ToList());
+            XmlItemList imported = new XmlItemList(read.Records().Skip(1).Take(2).ToList());
+            imported[0].SetFactorPpm(StringTable.CachedText2());
+            list.MergeFrom(imported);
+            Assert.Equal(3, list.Count);
+            Assert.Equal(read.Records()[1].GetFactorPpm(), list.FindByKey(read.Records()[1].GetDisplay()).GetFactorPpm());
+        }
+
+        [Fact]
+        public void EntryListAndSettingsSaveToAFileAndOpenAgain()
+        {
+            ConfigDocument settings = new ConfigDocument();
+            settings.ImportDocument(new XDocument(new XElement(StringTable.CachedText48())));
+            settings.Enabled = true;
+            settings.Scale = 2.5;
+            ConfigurationHelper.ActiveSettings(settings);
+            EntryStore store = new EntryStore();
+            store.Entries.Add(CatalogEntry.CreateDefault());
+            store.Entries.Add(new CatalogEntry(StringTable.CachedText3(), StringTable.CachedText3(), 1f, 2f));
+            string path = TempFile();
+            XmlStorage.Save(store.BuildDocument(StringTable.CachedText3()), path, StringTable.CachedText0(), 117971333u);
+
+            EntryStore opened = new EntryStore();
+            opened.Entries.Add(new CatalogEntry(StringTable.CachedText5(), StringTable.CachedText5(), 1f, 1f));
+            Assert.True(XmlStorage.TryLoad(path, StringTable.CachedText0(), 117971333u, out XDocument document));
+            opened.ParseDocument(document, StringTable.CachedText38(), out string title, out bool enabled, out double scale, null);
+            Assert.Equal(StringTable.CachedText3(), title);
+            Assert.True(enabled);
+            Assert.Equal(2.5, scale);
+            // The file's entries replace the list; an entry the file lacks stays, marked unused.
+            Assert.Equal(store.Entries, opened.Entries.Take(2));
+            Assert.Equal(StringTable.CachedText38(), opened.Entries.FindByKey(StringTable.CachedText5()).GetTag());
+            // A file of another device profile is refused.
+            Assert.ThrowsAny<Exception>(() => opened.ParseDocument(document, StringTable.CachedText38(), out title, out enabled, out scale, StringTable.CachedText1()));
         }
     }
 }
