@@ -30,6 +30,7 @@ namespace DeviceSimulator
         private readonly List<KeyValuePair<string, Func<string, string>>> prefixed = new List<KeyValuePair<string, Func<string, string>>>();
         private readonly List<KeyValuePair<Regex, Func<Match, string>>> formatted = new List<KeyValuePair<Regex, Func<Match, string>>>();
         private Dictionary<string, string> saved;
+        private readonly Dictionary<string, string> documents;
         private static int count;
         private readonly int serial = ++count;
         private string state = T("GetString990");
@@ -45,6 +46,7 @@ namespace DeviceSimulator
             foreach (string name in new[] { "0", "1", "2", "3", T("CachedText599"), T("CachedText600"), T("CachedText575"), T("CachedText576") })
                 Files.Add(new[] { name + xml, "100", name == "0" ? table : Element(root, name) });
             Files.Add(new[] { "4" + T("GetString1007") + T("GetString1008") + "." + T("GetString1004"), "100", T("CachedText84") });
+            documents = EditorDocuments.Fill(Files);
             Tags.Add(Reading(T("CachedText593"), "1.25"));
             Tags.Add(Reading(T("CachedText2057") + "0", "3"));
             Tags.Add(Reading(T("CachedText2057") + "1", "4"));
@@ -102,7 +104,7 @@ namespace DeviceSimulator
             prefixed.Add(Prefix("GetString1015", r => { upload = new[] { r, string.Empty }; return string.Empty; }));
             prefixed.Add(Prefix("GetString1016", r => { upload[1] += r.Substring(upload[0].Length + T("CachedText133").Length); return string.Empty; }));
             prefixed.Add(Prefix("GetString1017", r => { string text = Encoding.UTF8.GetString(Decode(upload[1])); string[] file = Find(r); if (file == null) Files.Add(new[] { r, "100", text }); else file[2] = text; return string.Empty; }));
-            prefixed.Add(Prefix("GetString1019", r => { Files.Remove(Find(r)); return string.Empty; }));
+            prefixed.Add(Prefix("GetString1019", r => { if (documents.ContainsKey(r)) Find(r)[2] = documents[r]; else Files.Remove(Find(r)); return string.Empty; }));
 
             formatted.Add(Format("GetString1024", m => Entry(Files.Select(f => f[0] + "," + f[1]).ToList(), m.Groups[1].Value)));
             formatted.Add(Format("GetString1011", m => Chunk(Find(m.Groups[1].Value)[2], int.Parse(m.Groups[2].Value))));

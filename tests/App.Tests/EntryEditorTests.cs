@@ -10,12 +10,62 @@ using App.Dialogs;
 using App.Hosting;
 using App.Shared;
 using Core;
+using DeviceSimulator;
 using Xunit;
 
 namespace App.Tests
 {
-    public class EntryEditorTests
+    public class EntryEditorTests : IDisposable
     {
+        private readonly Listener device = Simulator.Listen("link", 0);
+
+        public void Dispose() => device.Dispose();
+
+        /// <summary>A session on the stand-in with its file list read, as the pages prepare it.</summary>
+        internal static DeviceSession Connect(Listener device)
+        {
+            DeviceSession session = new DeviceSession(null, "127.0.0.1:" + device.Port, 1000000);
+            session.Start();
+            session.GetMemoryMap().Load();
+            return session;
+        }
+
+        [Fact]
+        public void EntriesAndSettingsAreReadWrittenAndResetOnTheDevice()
+        {
+            DeviceSession session = Connect(device);
+            EntryStore store = new EntryStore();
+            store.LoadDocument(session);
+            ConfigDocument settings = new ConfigDocument();
+            settings.LoadFrom(session);
+            Assert.Equal(Profile.DefaultProfile().Title(), store.ProfileName);
+            Assert.Equal(StringTable.CachedText1(), settings.Title());
+            Assert.NotNull(store.Entries.FindByKey(settings.Title()));
+
+            // Marking an entry unused and changing the scale are changes until written.
+            store.Entries[1].SetTag(StringTable.CachedText38());
+            settings.Scale = 2.5;
+            Assert.True(store.HasChanges);
+            Assert.True(settings.IsModified());
+            store.WriteDocument(session);
+            settings.SaveTo(session);
+            Assert.False(store.HasChanges || settings.IsModified());
+
+            EntryStore read = new EntryStore();
+            read.LoadDocument(session);
+            ConfigDocument readSettings = new ConfigDocument();
+            readSettings.LoadFrom(session);
+            Assert.Equal(StringTable.CachedText38(), read.Entries[1].GetTag());
+            Assert.Equal(2.5, readSettings.Scale);
+
+            // A reset brings back what the device held at first.
+            read.ClearPendingState(session);
+            readSettings.ReloadFrom(session);
+            read.LoadDocument(session);
+            Assert.NotEqual(StringTable.CachedText38(), read.Entries[1].GetTag());
+            Assert.Equal(1.0, readSettings.Scale);
+        }
+
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         /// <summary>Reads a field or runs a method of the form, as its own handlers do.</summary>
@@ -69,7 +119,7 @@ namespace App.Tests
             {
                 browser.Show();
                 ListView rows = Field<ListView>(browser, "listViewSessionRows");
-                XmlItemList catalogue = new ItemCatalog().Entries();
+                XmlItemList catalogue = new App.Balance.ItemCatalog().Entries();
                 Assert.Equal(catalogue.Count, rows.Items.Count);
 
                 Control filter = Field<Control>(browser, "Sessions");

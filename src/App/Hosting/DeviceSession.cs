@@ -45,5 +45,15 @@ namespace App.Hosting
         public string GetSerial() => Field(1);
         public string GetState() => Field(2);
         public XElement ToXml() => new XElement(StringTable.CachedText591(), GetSerial());
+
+        /// <summary>
+        /// Restarts the device so that what was written takes effect: reset, then running again
+        /// within the given number of seconds.
+        /// </summary>
+        public void Configure(int attempts)
+        {
+            WaitUntilReset();
+            WaitUntilResumed(attempts);
+        }
     }
 }
