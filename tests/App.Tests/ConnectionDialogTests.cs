@@ -68,7 +68,7 @@ namespace App.Tests
                 dialog.Show();
                 var list = Find<ListBox>(dialog);
                 PumpUntil(() => list.Items.Count == 1);
-                Assert.Equal(IPAddress.Loopback + ":" + device.Port, dialog.GetDevices().Single().GetPortName());
+                Assert.Equal(IPAddress.Loopback + ":" + device.Port, list.GetItemText(list.Items[0]));
                 list.SelectedIndex = 0;
                 var connect = Find<Button>(dialog, StringTable.ConnectButtonName());
                 PumpUntil(() => connect.Enabled);

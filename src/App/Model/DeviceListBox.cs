@@ -12,6 +12,7 @@ namespace App.Model
         public DeviceListBox()
         {
             Controls.Add(header);
+            list.FormattingEnabled = true;
             list.Format += (s, e) => e.Value = ((App.Hosting.DeviceInfo)e.ListItem).GetPortName();
         }
 
