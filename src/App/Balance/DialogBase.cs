@@ -35,14 +35,12 @@ namespace App.Balance
 
         public bool ShowHeader
         {
-            get { return header.Visible; }
             set { header.Visible = value; }
         }
 
         /// <summary>The status line sits in the footer; with the footer hidden it moves into the header.</summary>
         public bool ShowFooter
         {
-            get { return footer.Visible; }
             set
             {
                 footer.Visible = value;
@@ -53,19 +51,16 @@ namespace App.Balance
 
         public string HeaderText
         {
-            get { return headerLabel.Text; }
             set { headerLabel.Text = value; }
         }
 
         public bool ShowHelpButton
         {
-            get { return HelpButton; }
             set { HelpButton = value; }
         }
 
         public string HelpTopic
         {
-            get { return helpTopic; }
             set { helpTopic = value; HelpButton = value != null; }
         }
 

@@ -7,7 +7,6 @@ namespace App.Dialogs
     {
         public string Caption
         {
-            get { return Text; }
             set { Text = value; }
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using App.Diagnostics;
@@ -43,7 +42,6 @@ namespace App.Hosting
 
         private event EventHandler Committed;
 
-        [Browsable(true)]
         public override string Text
         {
             get { return box.Text; }
