@@ -123,7 +123,7 @@ namespace Configuration
 		public bool NeedsUpdateForEnvironment(Core.DeviceClient project)
 		{
 			// A platform mismatch counts as needing an update before any version check.
-			if (Platform() != project.GetSession().hfd()) return true;
+			if (Platform() != project.GetSession().GetState()) return true;
 			return NeedsUpdateForOs(project.GetSession());
 		}
 		public bool IsUpgradeAvailable(App.Hosting.DeviceSession device)

@@ -235,7 +235,7 @@ namespace Configuration
                 long minimum = long.Parse(template.ktm());
                 long maximum = long.Parse(template.kts());
                 // An out-of-range value is still added, only flagged Invalid.
-                ParameterFlags flags = RangeChecker.bxh(value, minimum, maximum) ? ParameterFlags.None : ParameterFlags.Invalid;
+                ParameterFlags flags = RangeChecker.InRange(value, minimum, maximum) ? ParameterFlags.None : ParameterFlags.Invalid;
                 Parameter parameter = new Parameter(template.kty(), value, template.kuc(), minimum, maximum, flags);
                 list.kqs(parameter);
                 return parameter;
@@ -255,7 +255,7 @@ namespace Configuration
                 Parameter template = list.kqs(parameterName).First();
                 double minimum = double.Parse(template.ktm());
                 double maximum = double.Parse(template.kts());
-                ParameterFlags flags = RangeChecker.bxh(value, minimum, maximum) ? ParameterFlags.None : ParameterFlags.Invalid;
+                ParameterFlags flags = RangeChecker.InRange(value, minimum, maximum) ? ParameterFlags.None : ParameterFlags.Invalid;
                 Parameter parameter = new Parameter(template.kty(), value, template.kuc(), minimum, maximum, flags);
                 list.kqs(parameter);
                 return parameter;

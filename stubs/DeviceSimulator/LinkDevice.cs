@@ -1,7 +1,7 @@
 // Stand-in for the device of the program's device link (Core.DeviceClient and its subclasses),
 // speaking the line protocol of App.Hosting.Message: a request is "group<TAB>command<TAB>argument",
 // a reply is one line; a reply starting with NAK reports a failure, a request starting with SYN
-// gets no reply. An empty command asks for the identity (name, serial, state), a number for the
+// gets no reply. An empty command asks for the identity (name, serial, state, version), a number for the
 // item at that index. It keeps what is written and returns it on reads.
 using System;
 using System.Collections.Generic;
@@ -24,6 +24,8 @@ namespace DeviceSimulator
         public readonly List<string[]> Files = new List<string[]>();
         /// <summary>Values by the accessor of the command that reads them.</summary>
         public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+        /// <summary>The running version, the identity's fourth field.</summary>
+        public string Version = "1.2.3";
 
         private readonly object sync = new object();
         private readonly Dictionary<string, Func<string, string>> exact = new Dictionary<string, Func<string, string>>();
@@ -93,7 +95,7 @@ namespace DeviceSimulator
             exact[T("CachedText2079")] = a => Flag(2, true);
             exact[T("CachedText2080")] = a => Flag(2, false);
             exact[T("GetString992")] = a => { state = a; return string.Empty; };
-            exact[string.Empty] = a => T("CachedText2076") + "," + serial + "," + state;
+            exact[string.Empty] = a => T("CachedText2076") + "," + serial + "," + state + "," + Version;
             exact[T("ClearDisplayKey")] = a => { screen = new byte[screen.Length]; return string.Empty; };
             exact[T("BitmapSizeKey")] = a => width + "," + height;
 

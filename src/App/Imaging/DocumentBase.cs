@@ -329,10 +329,10 @@ namespace App.Imaging
 			SetFieldValue(ColumnFooterKey(), AppBranding.ApplicationTitle() + StringTable.npn() + AppBranding.bjt() + StringTable.nov());
 			if (device != null)
 			{
-				SetFieldValue(ColumnWidthKey(), device.GetSession().hex());
+				SetFieldValue(ColumnWidthKey(), device.GetSession().GetName());
 				SetFieldValue(ColumnDepthKey(), device.GetSession().hfa());
 				SetFieldValue(ColumnRegionKey(), device.GetSession().hfb());
-				SetFieldValue(ColumnHeightKey(), device.GetSession().hey());
+				SetFieldValue(ColumnHeightKey(), device.GetSession().GetSerial());
 				SetFieldValue(ColumnPageKey(), device.GetSession().hez());
 				SetFieldValue(ColumnNoteKey(), device.GetSession().hfc());
 				SetFieldValue(ColumnCodeKey(), device.GetSession().hfm());

@@ -33,7 +33,7 @@ namespace App.Ports
 		public static string BuildFilePath(DeviceClient device)
 		{
 			string text = AppBranding.GetDataDirectory();
-			string path = TimeFormatter.ForFileName(DateTime.Now) + StringTable.CachedText149() + device.GetSession().hex() + StringTable.GetString927() + device.GetSession().hey() + StringTable.uha();
+			string path = TimeFormatter.ForFileName(DateTime.Now) + StringTable.CachedText149() + device.GetSession().GetName() + StringTable.GetString927() + device.GetSession().GetSerial() + StringTable.uha();
 			return Path.Combine(text, path);
 		}
 
@@ -53,14 +53,14 @@ namespace App.Ports
 				select x)
 			{
 				failed |= item.hmw();
-				cell.kwg((object)string.Format(StringTable.uhc(), item.hmi(), item.hmk()));
+				cell.kwg((object)string.Format(StringTable.uhc(), item.hmi(), item.GetName()));
 				cell.kwg(item.hmw() ? Color.Red : AccentColor);
 				Cell resultCell = table.kxu(cell.kwl(), statusCell.kwm());
 				resultCell.kwg(item.hmw() ? Color.Red : Color.DarkGreen);
 				resultCell.kwg((object)(item.hmw() ? StringTable.uhe() : StringTable.uhd()));
 				cell = cell.kwv();
 				cell.kwg(color);
-				cell.kwg((object)new string[] { StringTable.njy(), StringTable.CachedText84(), item.hmy() });
+				cell.kwg((object)new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
 				cell = cell.kwv();
 				cell.kwg(color);
 				cell.kwg((object)new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
