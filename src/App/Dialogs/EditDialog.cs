@@ -83,7 +83,7 @@ namespace App.Dialogs
             // If the catalog has no entry with this ID, or the entry has no listing, the fixed
             // string table text is shown instead.
             Value.SetSource(match?.GetSource() ?? StringTable.GetString865());
-            // The error markers stay hidden until ValidateInputs finds a bad field.
+            // The error markers stay hidden until UpdateStatus finds a bad field.
             captionErrorButton.Visible = false;
             acqErrorButton.Visible = false;
             txErrorButton.Visible = false;
@@ -118,7 +118,7 @@ namespace App.Dialogs
 
         private void captionBox_Leave(object sender, EventArgs e)
         {
-            // The Leave handlers write into Value, and ValidateInputs reads Value rather than the
+            // The Leave handlers write into Value, and UpdateStatus reads Value rather than the
             // text boxes. Text that has not left its box yet is not checked.
             Value.SetIdent(captionText.Text);
         }
