@@ -33,6 +33,8 @@ namespace DeviceSimulator
         private readonly List<KeyValuePair<Regex, Func<Match, string>>> formatted = new List<KeyValuePair<Regex, Func<Match, string>>>();
         private Dictionary<string, string> saved;
         private readonly Dictionary<string, string> documents;
+        /// <summary>The device kind it reports in its identity.</summary>
+        public string Kind = T("CachedText2076");
         private static int count;
         private readonly int serial = ++count;
         private string state = T("GetString990");
@@ -95,7 +97,7 @@ namespace DeviceSimulator
             exact[T("CachedText2079")] = a => Flag(2, true);
             exact[T("CachedText2080")] = a => Flag(2, false);
             exact[T("GetString992")] = a => { state = a; return string.Empty; };
-            exact[string.Empty] = a => T("CachedText2076") + "," + serial + "," + state + "," + Version;
+            exact[string.Empty] = a => Kind + "," + serial + "," + state + "," + Version;
             exact[T("ClearDisplayKey")] = a => { screen = new byte[screen.Length]; return string.Empty; };
             exact[T("BitmapSizeKey")] = a => width + "," + height;
 

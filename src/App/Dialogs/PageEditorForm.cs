@@ -1166,14 +1166,14 @@ namespace App.Dialogs
             {
                 Cursor.Current = Cursors.WaitCursor;
                 ShowStatus(StringTable.ReadingDeviceMessage());
-                session.LoadPresets();
+                session.ReadName();
 
                 // An empty memory map is rebuilt before any settings or entries are read from the
                 // session.
-                if (session.GetMemoryMap().GetBlocks().Count == 0)
+                if (session.GetMemoryMap().Items().Count == 0)
                 {
                     ShowStatus(StringTable.BuildingMemoryMapMessage());
-                    session.GetMemoryMap().Rebuild();
+                    session.GetMemoryMap().Load();
                 }
 
                 if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)

@@ -351,7 +351,7 @@ namespace App.Dialogs
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                if (session.GetMemoryMap().Entries().Count == 0)
+                if (session.GetMemoryMap().Items().Count == 0)
                 {
                     ShowStatus(StringTable.CachedText4674());
                     session.GetMemoryMap().Load();
