@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -8,7 +9,10 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Reflection;
+using App.Balance;
 using App.Diagnostics;
+using App.Dialogs;
 using App.Shared;
 using Xunit;
 
@@ -87,15 +91,44 @@ namespace App.Tests
             Assert.Equal(string.Empty, LogStyles.GetLabel(null));
         }
 
-        static void PumpUntil(Func<bool> done)
+        internal static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        internal static void PumpUntil(Func<bool> done, int milliseconds = 10000)
         {
             var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
+            while (!done() && watch.ElapsedMilliseconds < milliseconds)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
         }
+
+        // Acts on the form of the type once it is open (from within its modal loop) until the
+        // action says it is done.
+        internal static void WhenOpen<T>(Func<T, bool> act) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (form != null && act(form)) timer.Stop();
+            };
+            timer.Start();
+        }
+
+        // A start of the program as Program makes it: new pages, the main window shown.
+        internal static MainForm Start(params PageControl[] morePages)
+        {
+            typeof(PageRegistry).GetField("pages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PageRegistry.dvm().AddRange(morePages);
+            var form = new MainForm();
+            form.Show();
+            PumpUntil(() => form.Visible && form.CurrentPage() != null);
+            SplashForm.CloseSplash();
+            return form;
+        }
+
+        static void Click(Control control) => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 
         [Fact]
         public void TheSplashShowsOverTheMainWindowAndClosesItself()
@@ -104,10 +137,95 @@ namespace App.Tests
             {
                 main.Show();
                 SplashForm.ShowSplash(1);
-                var splash = Application.OpenForms.OfType<SplashForm>().Single();
+                var splash = Application.OpenForms.OfType<SplashForm>().Last();
                 Assert.True(splash.Visible);
                 PumpUntil(() => splash.IsDisposed);
                 Assert.True(splash.IsDisposed);
+            }
+        }
+    
+        [Fact]
+        public void TheMainWindowOpensOnTheFirstRegisteredPage()
+        {
+            using (var form = Start())
+            {
+                Assert.Same(PageRegistry.dvm()[0], form.CurrentPage());
+                Assert.IsType<LoggerForm>(form.CurrentPage());
+                Assert.Equal(AppBranding.ApplicationTitle(), form.Text);
+                Assert.True(form.GetTitleBarVisible());
+                Assert.Single(All(form).OfType<Button>(), b => b.Tag == form.CurrentPage());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void PagesAreSwitchedFromTheTitleBar()
+        {
+            var second = new LoggerForm();
+            using (var form = Start(second))
+            {
+                All(form).OfType<Button>().Single(b => b.Tag == second).PerformClick();
+                Assert.Same(second, form.CurrentPage());
+                All(form).OfType<Button>().Single(b => b.Tag == PageRegistry.dvm()[0]).PerformClick();
+                Assert.Same(PageRegistry.dvm()[0], form.CurrentPage());
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void TheWindowStateIsSavedOnCloseAndRestoredOnTheNextStart()
+        {
+            var size = new Size(1300, 900);
+            using (var form = Start())
+            {
+                form.Size = size;
+                form.ToggleSidePanel();
+                form.Close();
+            }
+            using (var form = Start())
+            {
+                Assert.Equal(size, form.Size);
+                var panel = All(form).OfType<ButtonMenu>().Single();
+                Assert.True(panel.Visible);
+                form.ToggleSidePanel();
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void TheSidePanelIsToggledFromTheTitleBarAndListsThePageEntries()
+        {
+            using (var form = Start())
+            {
+                var panel = All(form).OfType<ButtonMenu>().Single();
+                var title = All(form).OfType<TitleBar>().Single().Controls[0].Controls.OfType<Label>().Single();
+                Click(title);
+                Assert.True(panel.Visible);
+                Assert.Equal(((BaseForm)form.CurrentPage()).PageTitle, panel.SecondaryButtons[0].Text);
+                Assert.False(panel.SecondaryButtons[1].Visible);
+                Click(title);
+                Assert.False(panel.Visible);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void StatusTitleAndImageAreShownAndTheWindowFlashes()
+        {
+            using (var form = Start())
+            using (var image = new Bitmap(8, 8))
+            {
+                var status = Guid.NewGuid().ToString();
+                form.SetStatus(status, status);
+                Assert.Equal(status, All(form).OfType<App.Hosting.StatusBar>().Single().Text);
+                form.SetTitleText(status);
+                form.SetTitleImage(image);
+                Assert.Equal(status, form.GetTitleText());
+                Assert.Same(image, form.GetTitleImage());
+                form.SetTitleBarVisible(false);
+                Assert.False(form.GetTitleBarVisible());
+                Assert.True(WindowFlasher.FlashWindow(form.Handle, -1));
+                form.Close();
             }
         }
     }

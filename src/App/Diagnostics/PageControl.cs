@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using App.Balance;
+using App.Dialogs;
 
 namespace App.Diagnostics
 {
@@ -34,6 +35,6 @@ namespace App.Diagnostics
         private static List<PageControl> pages;
 
         // The pages in title bar order, created once; the first is shown at start.
-        public static List<PageControl> dvm() => pages ?? (pages = new List<PageControl>());
+        public static List<PageControl> dvm() => pages ?? (pages = new List<PageControl> { new LoggerForm() });
     }
 }

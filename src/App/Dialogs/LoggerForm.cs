@@ -127,7 +127,7 @@ namespace App.Dialogs
                 if (string.IsNullOrEmpty(LogFile))
                 {
                     string format = StringTable.LogFileNameFormat();
-                    string serial = Device.GetSession().SerialNumber();
+                    string serial = Device.GetSession().GetSerial();
                     string file_name = string.Format(format, serial, TimeFormatter.ForFileName(now));
                     LogFile = Path.Combine(LogFolder, file_name);
                 }
@@ -148,7 +148,7 @@ namespace App.Dialogs
                     string[] data_point_string = new string[]
                     {
                         TimeFormatter.ForLog(now),
-                        session.Identifier(),
+                        session.GetName(),
                         NumberFormatter2.Format(session.MainValue(), StringTable.CachedText24()),
                         NumberFormatter2.Format(session.ChannelA(), StringTable.CachedText49()),
                         NumberFormatter2.Format(session.ChannelB(), StringTable.CachedText49()),
@@ -190,7 +190,7 @@ namespace App.Dialogs
                 plot.StreamPause(false);
             }
 
-            lblNameVal.Text = dev.Identifier();
+            lblNameVal.Text = dev.GetName();
             lblMainVal.Text = NumberFormatter2.Format(dev.MainValue(), StringTable.CachedText24());
             lblChannelAVal.Text = NumberFormatter2.Format(dev.ChannelA(), StringTable.CachedText49());
             lblChannelBVal.Text = NumberFormatter2.Format(dev.ChannelB(), StringTable.CachedText49());
@@ -417,7 +417,7 @@ namespace App.Dialogs
                     (Device as DeviceSession).Initialize();
                     // A newly opened session whose product kind differs from the saved settings is
                     // treated as a failure. The catch block then shuts it down and clears Device.
-                    if (DeviceSession.Settings().ProductKind() != Device.GetSession().ProductKind()) throw new Exception(StringTable.DeviceReassigned());
+                    if (DeviceSession.Settings().GetName() != Device.GetSession().GetName()) throw new Exception(StringTable.DeviceReassigned());
                 }
                 catch (Exception ex)
                 {

@@ -165,11 +165,11 @@ namespace App.Dialogs
                     BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                     BaseForm.Device.SetTimeout(ConnectionTimeout);
                     BaseForm.Device.Start();
-                    (BaseForm.Device as DeviceSession).Connect();
+                    (BaseForm.Device as DeviceSession).Initialize();
 
                     // A device of another type than the saved connection expects is rejected and
                     // the session is torn down in the catch below.
-                    if (DeviceSession.CurrentConnection.DeviceType != BaseForm.Device.GetSession().DeviceType) throw new Exception(StringTable.WrongDeviceMessage());
+                    if (DeviceSession.Settings().GetName() != BaseForm.Device.GetSession().GetName()) throw new Exception(StringTable.WrongDeviceMessage());
                 }
                 catch (Exception ex)
                 {
@@ -983,7 +983,7 @@ namespace App.Dialogs
             {
                 // Without a device session the identifier part is left empty in the suggested
                 // name.
-                string suggestedName = StringTable.ExportFilePrefix() + BaseForm.Device?.GetSession().Identifier + StringTable.ExportFileSeparator() + FileExtension;
+                string suggestedName = StringTable.ExportFilePrefix() + BaseForm.Device?.GetSession().GetName() + StringTable.ExportFileSeparator() + FileExtension;
                 SaveFileDialog dialog = new SaveFileDialog();
                 dialog.AddExtension = false;
                 string filter = StringTable.FileFilterStart() + FileExtension + StringTable.FileFilterMiddle() + FileExtension;
@@ -1124,7 +1124,7 @@ namespace App.Dialogs
         {
             try
             {
-                ConnectionSettings settings = DeviceSession.CurrentConnection;
+                ConnectionSettings settings = DeviceSession.Settings();
                 SerialConnectForm dialog = new SerialConnectForm(settings, SerialConnectForm.DefaultBaudRates());
                 // The current session is closed before the dialog is shown, so a cancelled dialog
                 // leaves the page disconnected.
@@ -1144,7 +1144,7 @@ namespace App.Dialogs
                 BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 BaseForm.Device.SetTimeout(ConnectionTimeout);
                 BaseForm.Device.Start();
-                (BaseForm.Device as DeviceSession).Connect();
+                (BaseForm.Device as DeviceSession).Initialize();
 
                 ShowStatus(StringTable.ConnectedMessage());
                 RefreshAll();

@@ -250,7 +250,7 @@ namespace App.Dialogs
 
                     // The connected device must report the same DeviceId as the stored connection
                     // settings. Otherwise the new session is treated as a failure and discarded.
-                    if (DeviceSession.Connection().DeviceId() != BaseForm.Device.GetSession().DeviceId())
+                    if (DeviceSession.Settings().GetName() != BaseForm.Device.GetSession().GetName())
                         throw new Exception(StringTable.CachedText4702());
                 }
                 catch (Exception ex)
@@ -306,7 +306,7 @@ namespace App.Dialogs
         {
             try
             {
-                ConnectionSettings connection = DeviceSession.Connection();
+                ConnectionSettings connection = DeviceSession.Settings();
                 var dialog = new SerialConnectForm(connection, SerialConnectForm.DefaultBaudRates());
                 if (BaseForm.Device != null)
                 {
@@ -763,7 +763,7 @@ namespace App.Dialogs
         {
             try
             {
-                string fileName = StringTable.CachedText636() + BaseForm.Device?.GetSession().SerialNumber() + StringTable.CachedText4681();
+                string fileName = StringTable.CachedText636() + BaseForm.Device?.GetSession().GetSerial() + StringTable.CachedText4681();
                 var dialog = new SaveFileDialog();
                 dialog.AddExtension = false;
                 dialog.Filter = StringTable.CachedText4678();

@@ -14,6 +14,9 @@ namespace App.Hosting
     {
         private readonly DeviceClient owner;
         private string[] identity = new string[0];
+        private double[] values = new double[0];
+        private uint samples;
+        private readonly DeviceDiagnostics diagnostics = new DeviceDiagnostics();
 
         public DeviceSession(DeviceClient owner)
         {
@@ -69,5 +72,40 @@ namespace App.Hosting
             WaitUntilReset();
             WaitUntilResumed(attempts);
         }
+
+        /// <summary>
+        /// The connection settings the pages' sessions are chosen with: the balance devices'.
+        /// </summary>
+        public static ConnectionSettings Settings() => App.Balance.Device2.BuildDefaultParams();
+
+        /// <summary>
+        /// Reads the identity and starts counting samples anew.
+        /// </summary>
+        public void Initialize()
+        {
+            ReadName();
+            values = new double[0];
+            samples = 0;
+        }
+
+        /// <summary>
+        /// Reads one sample: the reference, the main value and the three channels, in this order
+        /// (a value the device does not send reads as 0).
+        /// </summary>
+        public void Poll()
+        {
+            values = owner.ExchangeByName(StringTable.CachedText2064(), 1).GetDoubles().ToArray();
+            samples++;
+            diagnostics.Add(string.Join(StringTable.CachedText242(), values));
+        }
+
+        private double Value(int index) => index < values.Length ? values[index] : 0;
+        public double ReferenceValue() => Value(0);
+        public double MainValue() => Value(1);
+        public double ChannelA() => Value(2);
+        public double ChannelB() => Value(3);
+        public double ChannelC() => Value(4);
+        public uint SampleCount() => samples;
+        public DeviceDiagnostics Diagnostics() => diagnostics;
     }
 }
