@@ -23,7 +23,6 @@ namespace App.Balance
         {
             MinimizeBox = false;
             MaximizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
             header.Controls.Add(headerLabel);
             footer.Controls.Add(statusLabel);
             Controls.Add(header);
