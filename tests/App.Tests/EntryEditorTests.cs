@@ -30,6 +30,212 @@ namespace App.Tests
             return session;
         }
 
+        /// <summary>
+        /// Answers the next dialog of the type that opens, as its user would: the action runs on
+        /// it, then it closes with the result.
+        /// </summary>
+        internal static void Answer<T>(DialogResult result, Action<T> action = null) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                Application.Idle -= idle;
+                action?.Invoke(form);
+                form.DialogResult = result;
+            };
+            Application.Idle += idle;
+        }
+
+        /// <summary>The entry editor shown in a window, connected to the stand-in and loaded.</summary>
+        private PageEditorForm ShowPage()
+        {
+            BaseForm.Device?.Shutdown();
+            BaseForm.Device = null;
+            ConfigurationHelper.PrimaryCache = null;
+            ConfigurationHelper.ActiveSettings(null);
+            ConfigurationHelper.CurrentSettings(null);
+            PageEditorForm page = new PageEditorForm { ConnectionAddress = "127.0.0.1:" + device.Port, SessionBaudRate = 1000000, ConnectionTimeout = 1000 };
+            Form window = new Form { Size = new System.Drawing.Size(1200, 900) };
+            page.Dock = DockStyle.Fill;
+            window.Controls.Add(page);
+            window.Show();
+            page.egt();
+            page.egv();
+            return page;
+        }
+
+        private static void Close(PageEditorForm page)
+        {
+            page.FindForm().Dispose();
+            BaseForm.Device?.Shutdown();
+            BaseForm.Device = null;
+        }
+
+        private static string[] Tags(PageEditorForm page) => ConfigurationHelper.PrimaryCache.Entries.Select(e => e.GetTag()).ToArray();
+
+        [Fact]
+        public void PageConnectsReadsAndRefusesAnotherDevice()
+        {
+            PageEditorForm page = ShowPage();
+            Assert.NotNull(BaseForm.Device);
+            Assert.Equal(3, ConfigurationHelper.PrimaryCache.Entries.Count);
+            Assert.Equal(StringTable.CachedText90(), ConfigurationHelper.PrimaryCache.Entries[0].GetTag());
+            Assert.Equal(3, Field<ListView>(page, "lstPoints").Items.Count);
+            Close(page);
+
+            ((LinkDevice)device.Device).Kind = StringTable.CachedText2077();
+            page = ShowPage();
+            Assert.Null(BaseForm.Device);
+            Assert.Null(ConfigurationHelper.PrimaryCache);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageReloadsAskingFirstWhenChanged()
+        {
+            PageEditorForm page = ShowPage();
+            EntryStore first = ConfigurationHelper.PrimaryCache;
+            first.Entries[1].SetTag(StringTable.CachedText38());
+            // Keeping the changes (any answer but OK) leaves the list as it is.
+            Answer<ConfirmDialog>(DialogResult.Cancel);
+            Call(page, "OnReloadClick", page, EventArgs.Empty);
+            Assert.Same(first, ConfigurationHelper.PrimaryCache);
+            Answer<ConfirmDialog>(DialogResult.OK);
+            Call(page, "OnReloadClick", page, EventArgs.Empty);
+            Assert.NotSame(first, ConfigurationHelper.PrimaryCache);
+            Assert.False(ConfigurationHelper.PrimaryCache.HasChanges);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageWritesAsksToRestartAndResets()
+        {
+            PageEditorForm page = ShowPage();
+            Field<Control>(page, "ztbAdresseValeurs").Text = 2.5.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Call(page, "ApplyScale");
+            ConfigurationHelper.PrimaryCache.Entries[2].SetTag(StringTable.CachedText38());
+            Call(page, "UpdateControls");
+            Assert.True(Field<Control>(page, "fctDupliquerPoint").Enabled);
+            bool asked = false;
+            Answer<MessageDialog>(DialogResult.Cancel, dialog => asked = true);
+            Call(page, "Upload");
+            Assert.True(asked);
+            ConfigDocument written = new ConfigDocument();
+            written.LoadFrom(BaseForm.Device);
+            Assert.Equal(2.5, written.Scale);
+
+            Call(page, "ResetDevice");
+            written.LoadFrom(BaseForm.Device);
+            Assert.Equal(EntryStore.DefaultScale, written.Scale);
+            Assert.Equal(1.0, ConfigurationHelper.ActiveSettings().Scale);
+            Assert.DoesNotContain(StringTable.CachedText38(), Tags(page));
+            Close(page);
+        }
+
+        [Fact]
+        public void PageScaleIsRoundedAndRangeCheckedAndTheOptionSet()
+        {
+            PageEditorForm page = ShowPage();
+            Control box = Field<Control>(page, "ztbAdresseValeurs");
+            Func<string, bool> scale = text => { box.Text = text; Call(page, "ApplyScale"); return !Field<Control>(page, "btnAlerteEchelle").Visible; };
+            Assert.True(scale(1.25.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal(1.25, ConfigurationHelper.ActiveSettings().Scale);
+            Assert.False(scale(1.2345.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.False(scale(50.ToString()));
+            Assert.True(scale("2,5"));
+            Assert.Equal(2.5, ConfigurationHelper.ActiveSettings().Scale);
+            Field<CheckBox>(page, "chkActiver").Checked = true;
+            Assert.True(ConfigurationHelper.ActiveSettings().Enabled);
+            Close(page);
+        }
+
+        [Fact]
+        public void PagePicksTheActiveEntryAddsWithinTheLimitAndDeletes()
+        {
+            PageEditorForm page = ShowPage();
+            XmlItemList entries = ConfigurationHelper.PrimaryCache.Entries;
+            Call(page, "OnEntryMenuItemClick", new ToolStripMenuItem { Tag = entries[1].GetDisplay() }, EventArgs.Empty);
+            Assert.Equal(entries[1].GetDisplay(), ConfigurationHelper.ActiveSettings().Title());
+            Assert.Equal(new[] { StringTable.CachedText91(), StringTable.CachedText90(), string.Empty }, Tags(page));
+
+            Answer<EditDialog>(DialogResult.OK);
+            Call(page, "AddEntry");
+            Assert.Equal(string.Format(StringTable.NewEntryNameFormat(), 1), entries[3].GetDisplay());
+            Answer<EditDialog>(DialogResult.OK);
+            Call(page, "AddEntry");
+            Assert.Equal(string.Format(StringTable.NewEntryNameFormat(), 2), entries[4].GetDisplay());
+
+            // All rows selected: the active and standard entries stay, the added ones go, the other is marked unused.
+            ListView list = Field<ListView>(page, "lstPoints");
+            foreach (ListViewItem row in list.Items) row.Selected = true;
+            Call(page, "DeleteSelected");
+            Assert.Equal(3, entries.Count);
+            Assert.Equal(new[] { StringTable.CachedText91(), StringTable.CachedText90(), StringTable.CachedText38() }, Tags(page));
+
+            for (int i = 0; entries.Count < 100; i++) entries.Add(new CatalogEntry(StringTable.CachedText5() + i, StringTable.CachedText5(), 1f, 1f, null, null, null, string.Empty));
+            Call(page, "UpdateControls");
+            Assert.True(Field<Control>(page, "fctPresenterVitesseDB").Enabled);
+            entries.Add(new CatalogEntry(StringTable.CachedText6(), StringTable.CachedText6(), 1f, 1f, null, null, null, string.Empty));
+            Call(page, "UpdateControls");
+            Assert.False(Field<Control>(page, "fctPresenterVitesseDB").Enabled);
+            Assert.False(Field<Control>(page, "fctMemoriserEleve").Enabled);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageImportsFromTheTemplateCatalogue()
+        {
+            PageEditorForm page = ShowPage();
+            Answer<EntryBrowserForm>(DialogResult.OK, browser =>
+            {
+                ListView rows = Field<ListView>(browser, "listViewSessionRows");
+                rows.Items[0].Selected = rows.Items[5].Selected = true;
+                Call(browser, "buttonOk_Click", browser, EventArgs.Empty);
+            });
+            Call(page, "ImportFromTemplates");
+            XmlItemList entries = ConfigurationHelper.PrimaryCache.Entries;
+            XmlItemList catalogue = new App.Balance.ItemCatalog().Entries();
+            // The first template entry is on the device already and stays as it is; the other is added.
+            Assert.Equal(4, entries.Count);
+            Assert.Equal(catalogue[5].GetDisplay(), entries[3].GetDisplay());
+            Assert.Equal(StringTable.CachedText97(), entries[3].GetTag());
+            Assert.True(ConfigurationHelper.PrimaryCache.HasChanges);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageAsksBeforeLeavingAndNoticesALostConnection()
+        {
+            PageEditorForm page = ShowPage();
+            ConfigurationHelper.ActiveSettings().Scale = 2;
+            // OK keeps editing; another answer discards the changes and leaves.
+            Answer<ConfirmDialog>(DialogResult.OK);
+            Assert.False(page.egu());
+            Answer<ConfirmDialog>(DialogResult.Cancel);
+            Assert.True(page.egu());
+            Assert.False(ConfigurationHelper.ActiveSettings().IsModified());
+
+            BaseForm.Device.Shutdown();
+            Call(page, "RefreshView");
+            Assert.Null(BaseForm.Device);
+            Assert.Null(ConfigurationHelper.PrimaryCache);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageRemembersTheDataFolder()
+        {
+            PageEditorForm page = ShowPage();
+            string folder = PageEditorForm.DataFolder;
+            page.egw();
+            PageEditorForm.DataFolder = TempFile();
+            page.egr();
+            Assert.Equal(folder, PageEditorForm.DataFolder);
+            Close(page);
+        }
+
         [Fact]
         public void EntriesAndSettingsAreReadWrittenAndResetOnTheDevice()
         {

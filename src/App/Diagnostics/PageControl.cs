@@ -35,6 +35,6 @@ namespace App.Diagnostics
         private static List<PageControl> pages;
 
         // The pages in title bar order, created once; the first is shown at start.
-        public static List<PageControl> dvm() => pages ?? (pages = new List<PageControl> { new LoggerForm() });
+        public static List<PageControl> dvm() => pages ?? (pages = new List<PageControl> { new LoggerForm(), new PageEditorForm(), new TagEditorForm() });
     }
 }
