@@ -57,7 +57,7 @@ namespace App.Tests
             return !Field<Control>(page, marker).Visible;
         }
 
-        private static ContextMenuStrip OpenMenu() => ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+        internal static ContextMenuStrip OpenMenu() => ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
             .Select(w => w.Target).OfType<ContextMenuStrip>().Last(m => m.Visible);
 
         /// <summary>Opens a choice menu of the page and picks the item at the index.</summary>
@@ -123,24 +123,26 @@ namespace App.Tests
         }
 
         [Fact]
-        public void ExportedFileImportsKeepingTheTitleAndOtherFilesAreRefused()
+        public void ExportsImportsKeepingTheTitleAndRefusesOtherFiles()
         {
             Show();
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            string title = Document.Title();
             Document.SetAuthor(StringTable.CachedText5());
-            XmlStorage.Save(Document.ExportDocument(), path, StringTable.CachedText0(), 637802872u);
+            AnswerFile(path);
+            Call(page, "ExportConfiguration");
             Document.SetAuthor(StringTable.CachedText6());
             Document.SetTitle(StringTable.CachedText6());
 
-            Assert.True(XmlStorage.TryLoad(path, StringTable.CachedText0(), 637802872u, out XDocument document));
-            string kept = Document.Title();
-            Document.ImportDocument(document);
-            Document.SetTitle(kept);
+            AnswerFile(path);
+            Call(page, "ImportConfiguration");
             Assert.Equal(StringTable.CachedText5(), Document.Author());
             Assert.Equal(StringTable.CachedText6(), Document.Title());
             // A file of the entry editor is not a configuration file.
-            Assert.False(XmlStorage.TryLoad(path, StringTable.CachedText0(), 117971333u, out document));
+            XmlStorage.Save(Document.ExportDocument(), path, StringTable.CachedText0(), 117971333u);
+            Document.SetAuthor(StringTable.CachedText6());
+            AnswerFile(path);
+            Call(page, "ImportConfiguration");
+            Assert.Equal(StringTable.CachedText6(), Document.Author());
         }
 
         [Fact]

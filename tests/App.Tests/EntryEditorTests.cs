@@ -48,6 +48,22 @@ namespace App.Tests
             Application.Idle += idle;
         }
 
+        /// <summary>Answers the next file dialog with the path, as its user would type it and press its button.</summary>
+        internal static void AnswerFile(string path)
+        {
+            EventHandler idle = null;
+            idle = (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (form == null) return;
+                Application.Idle -= idle;
+                FileDialog dialog = form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Select(f => f.GetValue(form)).OfType<FileDialog>().First();
+                ((Control)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = path;
+                Call(dialog, "OnClickOpenSaveButton", null, EventArgs.Empty);
+            };
+            Application.Idle += idle;
+        }
+
         /// <summary>The entry editor shown in a window, connected to the stand-in and loaded.</summary>
         private PageEditorForm ShowPage()
         {
@@ -131,6 +147,29 @@ namespace App.Tests
             Assert.Equal(EntryStore.DefaultScale, written.Scale);
             Assert.Equal(1.0, ConfigurationHelper.ActiveSettings().Scale);
             Assert.DoesNotContain(StringTable.CachedText38(), Tags(page));
+            Close(page);
+        }
+
+        [Fact]
+        public void PageSavesTheListAndSettingsToAFileOpensItAndRefusesOtherFiles()
+        {
+            PageEditorForm page = ShowPage();
+            ConfigurationHelper.ActiveSettings().Scale = 2.5;
+            string path = TempFile(), other = TempFile();
+            AnswerFile(path);
+            Call(page, "SaveFile");
+            ConfigurationHelper.ActiveSettings().Scale = 1;
+            ConfigurationHelper.PrimaryCache.Entries.RemoveAt(2);
+
+            AnswerFile(path);
+            Call(page, "OpenFile");
+            Assert.Equal(2.5, ConfigurationHelper.ActiveSettings().Scale);
+            Assert.Equal(3, ConfigurationHelper.PrimaryCache.Entries.Count);
+            File.WriteAllText(other, StringTable.CachedText1());
+            AnswerFile(other);
+            ConfigurationHelper.ActiveSettings().Scale = 1;
+            Call(page, "OpenFile");
+            Assert.Equal(1, ConfigurationHelper.ActiveSettings().Scale);
             Close(page);
         }
 
@@ -221,6 +260,26 @@ namespace App.Tests
             Call(page, "RefreshView");
             Assert.Null(BaseForm.Device);
             Assert.Null(ConfigurationHelper.PrimaryCache);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageSortsByAColumnAndReordersByDragAndDrop()
+        {
+            PageEditorForm page = ShowPage();
+            ListView list = Field<ListView>(page, "lstPoints");
+            string[] names = ConfigurationHelper.PrimaryCache.Entries.Select(e => e.GetDisplay()).ToArray();
+            System.Drawing.Rectangle cell = list.Items[0].SubItems[1].Bounds;
+            Call(page, "OnListMouseClick", list, new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
+            ConfigEditorTests.OpenMenu().Items[1].PerformClick();
+            Assert.Equal(names.OrderByDescending(n => n), ConfigurationHelper.PrimaryCache.Entries.Select(e => e.GetDisplay()));
+
+            // The first row dropped on the last one moves there, and the list takes that order.
+            string first = list.Items[0].SubItems[1].Text;
+            System.Drawing.Point target = list.PointToScreen(list.Items[2].Bounds.Location);
+            Call(list, "OnDragDrop", new DragEventArgs(new DataObject(list.Items[0]), 0, target.X + 2, target.Y + 2, DragDropEffects.Move, DragDropEffects.Move));
+            Assert.Equal(first, ConfigurationHelper.PrimaryCache.Entries[2].GetDisplay());
+            Assert.Equal(3, ConfigurationHelper.PrimaryCache.Entries.Count);
             Close(page);
         }
 
@@ -351,23 +410,6 @@ namespace App.Tests
         }
 
         [Fact]
-        public void PageFileReadsBackAndOtherFilesAreRefused()
-        {
-            string path = TempFile(), other = TempFile();
-            XDocument document = new XDocument(new XElement(StringTable.CachedText48(), new XElement(StringTable.nle(), StringTable.CachedText1())));
-            XmlStorage.Save(document, path, StringTable.CachedText0(), 117971333u);
-
-            Assert.True(XmlStorage.TryLoad(path, StringTable.CachedText0(), 117971333u, out XDocument read));
-            Assert.Equal(StringTable.CachedText1(), read.Root.Element(StringTable.nle()).Value);
-            // Another page's key, a plain XML file and a file that is no XML are all refused.
-            Assert.False(XmlStorage.TryLoad(path, StringTable.CachedText0(), 637802872u, out read));
-            document.Save(other);
-            Assert.False(XmlStorage.TryLoad(other, StringTable.CachedText0(), 117971333u, out read));
-            File.WriteAllText(other, StringTable.CachedText1());
-            Assert.False(XmlStorage.TryLoad(other, StringTable.CachedText0(), 117971333u, out read));
-        }
-
-        [Fact]
         public void CatalogueFileSavesLoadsFiltersAndMerges()
         {
             EntryBuilder all = new EntryBuilder();
@@ -395,30 +437,18 @@ namespace App.Tests
         }
 
         [Fact]
-        public void EntryListAndSettingsSaveToAFileAndOpenAgain()
+        public void OpenedFileMarksMissingEntriesUnusedAndAnotherProfileIsRefused()
         {
-            ConfigDocument settings = new ConfigDocument();
-            settings.ImportDocument(new XDocument(new XElement(StringTable.CachedText48())));
-            settings.Enabled = true;
-            settings.Scale = 2.5;
-            ConfigurationHelper.ActiveSettings(settings);
+            ConfigurationHelper.ActiveSettings(null);
             EntryStore store = new EntryStore();
             store.Entries.Add(CatalogEntry.CreateDefault());
-            store.Entries.Add(new CatalogEntry(StringTable.CachedText3(), StringTable.CachedText3(), 1f, 2f));
-            string path = TempFile();
-            XmlStorage.Save(store.BuildDocument(StringTable.CachedText3()), path, StringTable.CachedText0(), 117971333u);
-
+            XDocument document = store.BuildDocument(StringTable.CachedText1());
             EntryStore opened = new EntryStore();
             opened.Entries.Add(new CatalogEntry(StringTable.CachedText5(), StringTable.CachedText5(), 1f, 1f));
-            Assert.True(XmlStorage.TryLoad(path, StringTable.CachedText0(), 117971333u, out XDocument document));
             opened.ParseDocument(document, StringTable.CachedText38(), out string title, out bool enabled, out double scale, null);
-            Assert.Equal(StringTable.CachedText3(), title);
-            Assert.True(enabled);
-            Assert.Equal(2.5, scale);
             // The file's entries replace the list; an entry the file lacks stays, marked unused.
-            Assert.Equal(store.Entries, opened.Entries.Take(2));
+            Assert.Equal(store.Entries[0], opened.Entries[0]);
             Assert.Equal(StringTable.CachedText38(), opened.Entries.FindByKey(StringTable.CachedText5()).GetTag());
-            // A file of another device profile is refused.
             Assert.ThrowsAny<Exception>(() => opened.ParseDocument(document, StringTable.CachedText38(), out title, out enabled, out scale, StringTable.CachedText1()));
         }
     }
