@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,7 @@ using App.Balance;
 using App.Diagnostics;
 using App.Dialogs;
 using App.Hosting;
+using App.Ports;
 using App.Shared;
 using Core;
 using DeviceSimulator;
@@ -107,6 +109,34 @@ namespace App.Tests
             Assert.Null(ConfigurationHelper.PrimaryCache);
             Close(page);
         }
+
+        [Fact]
+        public void PageConnectsToTheDeviceChosenForANewSession()
+        {
+            PageEditorForm page = ShowPage();
+            string endpoint = "127.0.0.1:" + device.Port;
+            AppBranding.Settings.Exchange(true, DeviceSession.Settings().GetName(), "0", ref endpoint);
+            ConfigurationHelper.PrimaryCache = null;
+            // The dialog's user waits for the scan, picks the stand-in and connects.
+            Timer pump = new Timer { Interval = 50, Enabled = true };
+            pump.Tick += (sender, e) =>
+            {
+                SerialConnectForm dialog = Application.OpenForms.OfType<SerialConnectForm>().FirstOrDefault(f => f.Visible);
+                ListBox list = dialog == null ? null : ConnectionControls(dialog).OfType<ListBox>().First();
+                if (list == null || list.Items.Count == 0) return;
+                list.SelectedIndex = 0;
+                Button connect = ConnectionControls(dialog).OfType<Button>().First(b => b.Name == StringTable.ConnectButtonName());
+                Application.RaiseIdle(EventArgs.Empty);
+                if (connect.Enabled) connect.PerformClick();
+            };
+            page.StartNewSession();
+            pump.Dispose();
+            Assert.True(BaseForm.Device.IsOpen());
+            Assert.Equal(3, ConfigurationHelper.PrimaryCache.Entries.Count);
+            Close(page);
+        }
+
+        private static IEnumerable<Control> ConnectionControls(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(ConnectionControls(c)));
 
         [Fact]
         public void PageReloadsAskingFirstWhenChanged()
