@@ -86,6 +86,18 @@ namespace App.Tests
         }
 
         [Fact]
+        public void ConnectsToTheDeviceChosenForANewSession()
+        {
+            string endpoint = "127.0.0.1:" + device.Port;
+            AppBranding.Settings.Exchange(true, DeviceSession.Settings().GetName(), "0", ref endpoint);
+            Timer pump = ConnectWhenListed();
+            page.StartNewSession();
+            pump.Dispose();
+            Assert.True(BaseForm.Device.IsOpen());
+            Assert.True(ConfigurationHelper.HasActiveConfiguration());
+        }
+
+        [Fact]
         public void ReloadsAskingFirstWhenChanged()
         {
             Show();

@@ -117,7 +117,17 @@ namespace App.Tests
             string endpoint = "127.0.0.1:" + device.Port;
             AppBranding.Settings.Exchange(true, DeviceSession.Settings().GetName(), "0", ref endpoint);
             ConfigurationHelper.PrimaryCache = null;
-            // The dialog's user waits for the scan, picks the stand-in and connects.
+            Timer pump = ConnectWhenListed();
+            page.StartNewSession();
+            pump.Dispose();
+            Assert.True(BaseForm.Device.IsOpen());
+            Assert.Equal(3, ConfigurationHelper.PrimaryCache.Entries.Count);
+            Close(page);
+        }
+
+        /// <summary>The connection dialog's user: waits for the scan, picks the first device and connects.</summary>
+        internal static Timer ConnectWhenListed()
+        {
             Timer pump = new Timer { Interval = 50, Enabled = true };
             pump.Tick += (sender, e) =>
             {
@@ -129,11 +139,7 @@ namespace App.Tests
                 Application.RaiseIdle(EventArgs.Empty);
                 if (connect.Enabled) connect.PerformClick();
             };
-            page.StartNewSession();
-            pump.Dispose();
-            Assert.True(BaseForm.Device.IsOpen());
-            Assert.Equal(3, ConfigurationHelper.PrimaryCache.Entries.Count);
-            Close(page);
+            return pump;
         }
 
         private static IEnumerable<Control> ConnectionControls(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(ConnectionControls(c)));
@@ -290,6 +296,23 @@ namespace App.Tests
             Call(page, "RefreshView");
             Assert.Null(BaseForm.Device);
             Assert.Null(ConfigurationHelper.PrimaryCache);
+            Close(page);
+        }
+
+        [Fact]
+        public void PageEditsAnEntryAndMarksItChanged()
+        {
+            PageEditorForm page = ShowPage();
+            CatalogEntry entry = ConfigurationHelper.PrimaryCache.Entries[2];
+            Answer<EditDialog>(DialogResult.OK, dialog =>
+            {
+                Field<Control>(dialog, "captionText").Text = StringTable.CachedText5();
+                Call(dialog, "captionBox_Leave", dialog, EventArgs.Empty);
+            });
+            Call(page, "EditEntry", Field<ListView>(page, "lstPoints").Items[2]);
+            Assert.Equal(StringTable.CachedText5(), entry.GetIdent());
+            Assert.Equal(StringTable.CachedText98(), entry.GetTag());
+            Assert.True(ConfigurationHelper.PrimaryCache.HasChanges);
             Close(page);
         }
 
