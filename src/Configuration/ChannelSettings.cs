@@ -71,8 +71,7 @@ namespace Configuration
 			IsEnabled(bool.Parse(el.Attribute(App.StringTable.ovj()).Value.ToLower()));
 			IsOptional(bool.Parse(el.Attribute(App.StringTable.ovk()).Value.ToLower()));
 			IsLocked(bool.Parse(el.Attribute(App.StringTable.ovl()).Value.ToLower()));
-			// Edition is read from a child element, but ToElement writes it as an attribute.
-			Edition(el.Element(App.StringTable.ovm()).Value);
+			Edition(el.Attribute(App.StringTable.ovm()).Value);
 			if (el.Attribute(App.StringTable.nqh()) != null)
 			{
 				string builderName = el.Attribute(App.StringTable.nqh()).Value;

@@ -58,7 +58,7 @@ namespace Configuration
 		}
 		public XElement ToElement()
 		{
-			// This writes through NumberFormatter2.bfr, while loading uses double.Parse with
+			// This writes through NumberFormatter2.Format, while loading uses double.Parse with
 			// invariant culture, so the text must stay readable by that parser.
 			var val = new XElement(ElementName(),
 				new XAttribute(App.StringTable.ove(), Label()),

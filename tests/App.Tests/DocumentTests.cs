@@ -174,9 +174,9 @@ namespace App.Tests
             XElement entry = new XElement(ChannelSettings.ElementName(),
                 new XAttribute(StringTable.CachedText16(), StringTable.CachedText565()), new XAttribute(StringTable.ovi(), "2.0.0"),
                 new XAttribute(StringTable.ovj(), bool.TrueString), new XAttribute(StringTable.ovk(), bool.FalseString), new XAttribute(StringTable.ovl(), bool.FalseString),
-                new XElement(StringTable.ovm(), StringTable.CachedText566()), new XAttribute(StringTable.nqh(), DeviceClient.GetResumeCommand()));
+                new XAttribute(StringTable.ovm(), StringTable.CachedText566()), new XAttribute(StringTable.nqh(), DeviceClient.GetResumeCommand()));
             var channel = new ChannelSettings(entry);
-            XElement written = channel.ToElement();
+            XElement written = new ChannelSettings(channel.ToElement()).ToElement();
             Assert.Equal(StringTable.CachedText566(), written.Attribute(StringTable.ovm()).Value);
             Assert.Equal("2.0.0", written.Attribute(StringTable.ovi()).Value);
             Assert.False(channel.IsChangedFrom("2.0.0"));
