@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using App.Dialogs;
 using App.Hosting;
+using App.Ports;
 using App.Shared;
 using DeviceSimulator;
 using Xunit;
@@ -15,244 +16,356 @@ using static App.Tests.EntryEditorTests;
 
 namespace App.Tests
 {
+    /// <summary>The configuration editor page on a form of its own, against the device stand-in.</summary>
     public class ConfigEditorTests : IDisposable
     {
+        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
         private readonly Listener device = Simulator.Listen("link", 0);
-        private readonly TagEditorForm page;
+        private readonly Form window = new Form();
+        private readonly TagEditorForm page = new TagEditorForm();
 
         public ConfigEditorTests()
         {
-            BaseForm.Device?.Shutdown();
             BaseForm.Device = null;
             ConfigurationHelper.ActiveSettings(null);
             ConfigurationHelper.CurrentSettings(null);
-            page = new TagEditorForm { ConnectionAddress = "127.0.0.1:" + device.Port, SessionBaudRate = 1000000, ConnectionTimeout = 1000, Dock = DockStyle.Fill };
-            Form window = new Form { Size = new System.Drawing.Size(1400, 1000) };
+            page.ConnectionAddress = IPAddress.Loopback + ":" + device.Port;
+            page.SessionBaudRate = 1000000;
+            page.ConnectionTimeout = 1000;
             window.Controls.Add(page);
             window.Show();
         }
 
         public void Dispose()
         {
-            page.FindForm().Dispose();
+            page.egv();
             BaseForm.Device?.Shutdown();
             BaseForm.Device = null;
+            window.Dispose();
             device.Dispose();
         }
 
-        /// <summary>The page shown: it connects and loads.</summary>
+        private T Get<T>(string field) => Field<T>(page, field);
+
+        private string Footer => ((Label)typeof(BaseForm).GetField("footer", Any).GetValue(page)).Text;
+
+        private static ConfigDocument Document => ConfigurationHelper.ActiveSettings();
+
+        /// <summary>Types the text into the field and commits it, as Enter does; true when its marker shows.</summary>
+        private bool Enter(string box, string text, string marker)
+        {
+            ValueTextBox field = Get<ValueTextBox>(box);
+            field.Text = text;
+            Call(field, "OnCommitted");
+            return Get<Control>(marker).Visible;
+        }
+
+        private void Click(string control) => Call(Get<Control>(control), "OnClick", EventArgs.Empty);
+
+        /// <summary>Answers the first window the page opens that the answer takes, from within its message loop.</summary>
+        private static void AnswerWith(Func<Form, bool> answer)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                if (Application.OpenForms.Cast<Form>().ToList().Any(answer)) timer.Dispose();
+            };
+            timer.Start();
+        }
+
+        /// <summary>The choice menu that is open.</summary>
+        internal static ContextMenuStrip OpenMenu() => ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", Any).GetValue(null))
+            .Select(w => w.Target).OfType<ContextMenuStrip>().Last(m => m.Visible);
+
+        /// <summary>Clicks the entry of the open choice menu at the index.</summary>
+        private static void Choose(int index)
+        {
+            ContextMenuStrip menu = OpenMenu();
+            menu.Items[index].PerformClick();
+            menu.Close();
+        }
+
+        private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        /// <summary>What the page's refresh timer does.</summary>
+        private void Refresh() => Call(page, "RefreshView");
+
+        /// <summary>Shows the page: it connects and loads the configuration.</summary>
         private void Show()
         {
             page.egt();
-            page.egv();
-        }
-
-        private ConfigDocument Document => ConfigurationHelper.ActiveSettings();
-
-        /// <summary>Types into a field and commits it; true when no marker shows for it.</summary>
-        private bool Commit(string box, string marker, string method, object text)
-        {
-            Field<Control>(page, box).Text = Convert.ToString(text, CultureInfo.InvariantCulture);
-            Call(page, method, method == "CommitTextField" ? new object[] { Field<Control>(page, box) } : new object[0]);
-            return !Field<Control>(page, marker).Visible;
-        }
-
-        internal static ContextMenuStrip OpenMenu() => ((List<WeakReference>)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
-            .Select(w => w.Target).OfType<ContextMenuStrip>().Last(m => m.Visible);
-
-        /// <summary>Opens a choice menu of the page and picks the item at the index.</summary>
-        private void Pick(string menu, int index)
-        {
-            Call(page, menu);
-            OpenMenu().Items[index].PerformClick();
+            Assert.True(ConfigurationHelper.HasActiveConfiguration());
         }
 
         [Fact]
-        public void ConnectsLoadsAndRefusesAnotherDevice()
+        public void ShowingThePageConnectsAndLoadsTheConfiguration()
         {
             Show();
-            Assert.True(ConfigurationHelper.HasActiveConfiguration());
-            Assert.Equal(StringTable.CachedText2076(), Field<Control>(page, "titleBox").Text);
-            Assert.Equal(Document.Author(), Field<Control>(page, "authorBox").Text);
-            page.egu();
+            Assert.True(BaseForm.Device.IsOpen());
+            Assert.Equal(ConfigurationHelper.CurrentSettings().Title(), Get<ValueTextBox>("titleBox").Text);
+            Assert.Equal(Document.Level().ToString(), Get<ValueTextBox>("levelBox").Text);
+            Assert.Equal(StringTable.CachedText4677(), Footer);
+            Assert.True(Get<Control>("reloadLink").Enabled);
+            Assert.False(Get<Control>("saveLink").Enabled);
+        }
 
-            BaseForm.Device.Shutdown();
-            BaseForm.Device = null;
-            ConfigurationHelper.ActiveSettings(null);
-            ((LinkDevice)device.Device).Kind = StringTable.CachedText2077();
-            Show();
+        [Fact]
+        public void ADeviceOfAnotherKindIsRefused()
+        {
+            ((LinkDevice)device.Device).Kind = StringTable.CachedText3();
+            page.egt();
             Assert.Null(BaseForm.Device);
             Assert.False(ConfigurationHelper.HasActiveConfiguration());
+            Assert.Equal(StringTable.CachedText4702(), Footer);
         }
 
         [Fact]
-        public void ConnectsToTheDeviceChosenForANewSession()
+        public void ANewSessionConnectsToTheDevicePickedInTheDialog()
         {
-            string endpoint = "127.0.0.1:" + device.Port;
+            string endpoint = IPAddress.Loopback + ":" + device.Port;
             AppBranding.Settings.Exchange(true, DeviceSession.Settings().GetName(), "0", ref endpoint);
             Timer pump = ConnectWhenListed();
             page.StartNewSession();
             pump.Dispose();
+            Assert.Equal(endpoint, page.ConnectionAddress);
             Assert.True(BaseForm.Device.IsOpen());
             Assert.True(ConfigurationHelper.HasActiveConfiguration());
         }
 
         [Fact]
-        public void ReloadsAskingFirstWhenChanged()
+        public void ReloadAsksFirstWhenChangedAndThenReadsTheDeviceAgain()
         {
             Show();
-            ConfigDocument first = Document;
-            first.SetDelay(3);
-            // OK in the question keeps the edits.
+            byte level = Document.Level();
+            Enter("levelBox", "17", "levelError");
+            Assert.True(Document.IsModified());
+
+            // OK keeps the edits.
             Answer<ConfirmDialog>(DialogResult.OK);
-            Call(page, "OnReloadClick", page, EventArgs.Empty);
-            Assert.Same(first, Document);
-            Answer<ConfirmDialog>(DialogResult.Cancel);
-            Call(page, "OnReloadClick", page, EventArgs.Empty);
-            Assert.NotSame(first, Document);
+            Click("reloadLink");
+            Assert.Equal(17, Document.Level());
+
+            Answer<ConfirmDialog>(DialogResult.Abort);
+            Click("reloadLink");
+            Assert.Equal(level, Document.Level());
             Assert.False(Document.IsModified());
+            Assert.Equal(level.ToString(), Get<ValueTextBox>("levelBox").Text);
         }
 
         [Fact]
-        public void SavesAsksToRestartAndResets()
+        public void SaveWritesToTheDeviceThenAsksToRestartIt()
         {
             Show();
-            double volume = Document.Volume();
-            Assert.True(Commit("volumeBox", "volumeError", "CommitVolume", volume + 1));
-            bool asked = false;
-            Answer<MessageDialog>(DialogResult.Cancel, dialog => asked = true);
-            Call(page, "SaveToDevice");
-            Assert.True(asked);
-            ConfigDocument written = new ConfigDocument();
-            written.LoadFrom(BaseForm.Device);
-            Assert.Equal(volume + 1, written.Volume());
+            Enter("delayBox", "3.5", "delayError");
+            Refresh();
+            Assert.True(Get<Control>("saveLink").Enabled);
+
+            // Not restarting keeps the session and the written configuration.
+            Answer<MessageDialog>(DialogResult.Cancel);
+            Click("saveLink");
+            Assert.False(Document.IsModified());
+            ConfigDocument read = new ConfigDocument();
+            read.LoadFrom(BaseForm.Device);
+            Assert.Equal(3.5, read.Delay());
+
+            // Restarting the device ends the session and drops the documents.
+            Enter("delayBox", "4", "delayError");
+            Answer<MessageDialog>(DialogResult.OK);
+            Click("saveLink");
+            Assert.Null(BaseForm.Device);
+            Assert.False(ConfigurationHelper.HasActiveConfiguration());
+        }
+
+        [Fact]
+        public void ResetRestoresTheDeviceConfiguration()
+        {
+            Show();
+            double delay = Document.Delay();
+            Enter("delayBox", "7", "delayError");
+            Answer<MessageDialog>(DialogResult.Cancel);
+            Click("saveLink");
 
             Answer<MessageDialog>(DialogResult.Cancel);
-            Call(page, "ResetDevice");
-            Assert.Null(Document);
-            written.LoadFrom(BaseForm.Device);
-            Assert.Equal(volume, written.Volume());
+            Click("resetLink");
+            Assert.False(ConfigurationHelper.HasActiveConfiguration());
+            Click("reloadLink");
+            Assert.Equal(delay, Document.Delay());
         }
 
         [Fact]
-        public void ExportsImportsKeepingTheTitleAndRefusesOtherFiles()
+        public void ExportedFilesImportAgainKeepingTheTitleAndOthersAreRefused()
         {
             Show();
-            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Document.SetAuthor(StringTable.CachedText5());
+            string title = Document.Title();
+            string path = TempFile();
+            Enter("languageBox", "abcd", "languageError");
+            Document.SetTitle(StringTable.CachedText3());
             AnswerFile(path);
-            Call(page, "ExportConfiguration");
-            Document.SetAuthor(StringTable.CachedText6());
-            Document.SetTitle(StringTable.CachedText6());
+            Click("exportLink");
+            Assert.True(File.Exists(path));
 
+            Document.SetTitle(title);
+            Enter("languageBox", "wxyz", "languageError");
             AnswerFile(path);
-            Call(page, "ImportConfiguration");
-            Assert.Equal(StringTable.CachedText5(), Document.Author());
-            Assert.Equal(StringTable.CachedText6(), Document.Title());
-            // A file of the entry editor is not a configuration file.
-            XmlStorage.Save(Document.ExportDocument(), path, StringTable.CachedText0(), 117971333u);
-            Document.SetAuthor(StringTable.CachedText6());
-            AnswerFile(path);
-            Call(page, "ImportConfiguration");
-            Assert.Equal(StringTable.CachedText6(), Document.Author());
+            Click("importLink");
+            Assert.Equal("abcd", Document.Language());
+            Assert.Equal(title, Document.Title());
+
+            // A file of the entry editor's kind is not a configuration.
+            string other = TempFile();
+            XmlStorage.Save(new XDocument(new XElement(StringTable.CachedText48())), other, StringTable.CachedText0(), 117971333u);
+            AnswerFile(other);
+            Click("importLink");
+            Assert.Equal(StringTable.CachedText4680(), Footer);
+            Assert.Equal("abcd", Document.Language());
         }
 
         [Fact]
-        public void FieldsApplyTheirRulesAndMarkersKeepSaveAndExportOff()
+        public void EachFieldKeepsItsRuleAndAnInvalidValueBlocksSaveAndExport()
         {
             Show();
-            Func<bool> saveOn = () => { Call(page, "UpdateState"); return Field<Control>(page, "saveLink").Enabled && Field<Control>(page, "exportLink").Enabled; };
-            Assert.False(Commit("levelBox", "levelError", "CommitLevel", 248));
+            Assert.False(Enter("levelBox", "247", "levelError"));
+            Assert.True(Enter("levelBox", "248", "levelError"));
             Assert.Equal(0, Document.Level());
-            Assert.False(saveOn());
-            Assert.True(Commit("levelBox", "levelError", "CommitLevel", 12));
-            Assert.Equal(12, Document.Level());
-            Assert.True(saveOn());
+            Refresh();
+            Assert.False(Get<Control>("saveLink").Enabled);
+            Assert.False(Get<Control>("exportLink").Enabled);
+            Assert.False(Enter("levelBox", "5", "levelError"));
 
-            Assert.False(Commit("delayBox", "delayError", "CommitDelay", 1.25));
-            Assert.False(Commit("delayBox", "delayError", "CommitDelay", -1));
-            Assert.True(Commit("delayBox", "delayError", "CommitDelay", 3));
-            Assert.False(Commit("durationBox", "durationError", "CommitDuration", 3.5));
-            Assert.True(Commit("durationBox", "durationError", "CommitDuration", 2.5));
-            Assert.Equal(2.5, Document.Duration());
+            // Duration may not exceed the delay; a new delay judges the duration again.
+            Assert.False(Enter("delayBox", "2.0", "delayError"));
+            Assert.True(Enter("delayBox", "-1", "delayError"));
+            Assert.True(Enter("delayBox", "1.25", "delayError"));
+            Assert.True(Enter("durationBox", "2.5", "durationError"));
+            Assert.False(Enter("durationBox", "2", "durationError"));
+            Enter("delayBox", "1", "delayError");
+            Assert.True(Get<Control>("durationError").Visible);
+            Enter("delayBox", "2", "delayError");
+            Assert.False(Get<Control>("durationError").Visible);
 
-            Assert.False(Commit("authorBox", "authorError", "CommitAuthor", StringTable.CachedText1() + StringTable.CachedText1()));
-            Assert.True(Commit("authorBox", "authorError", "CommitAuthor", StringTable.CachedText1()));
-            Assert.False(Commit("offsetXBox", "offsetXError", "CommitOffsetX", 11));
-            Assert.True(Commit("offsetXBox", "offsetXError", "CommitOffsetX", 1.5));
-            Assert.False(Commit("offsetYBox", "offsetYError", "CommitOffsetY", 6));
-            Assert.True(Commit("offsetYBox", "offsetYError", "CommitOffsetY", -2));
-            Assert.False(Commit("languageBox", "languageError", "CommitLanguage", StringTable.CachedText1().Substring(0, 5)));
-            Assert.True(Commit("languageBox", "languageError", "CommitLanguage", StringTable.CachedText1().Substring(0, 4)));
-            Assert.False(Commit("themeBox", "themeError", "CommitTextField", StringTable.CachedText1()));
-            Assert.True(Commit("localeBox", "localeError", "CommitTextField", StringTable.CachedText1().Substring(0, 8)));
-            Assert.False(saveOn());
-            Assert.True(Commit("themeBox", "themeError", "CommitTextField", StringTable.CachedText2().Substring(0, 3)));
-            Assert.True(Commit("regionBox", "regionError", "CommitTextField", StringTable.CachedText2().Substring(0, 2)));
-            Assert.Equal(StringTable.CachedText2().Substring(0, 2), Document.Region());
-            Assert.True(saveOn());
-            // The volume's marker does not keep Save off.
-            Assert.False(Commit("volumeBox", "volumeError", "CommitVolume", 11));
-            Assert.True(saveOn());
+            // Offsets: X in the primary range, Y in the secondary one and with X in the primary one.
+            Assert.True(Enter("offsetXBox", "10.5", "offsetXError"));
+            Assert.False(Enter("offsetXBox", "8", "offsetXError"));
+            Assert.True(Enter("offsetYBox", "3", "offsetYError"));
+            Assert.False(Enter("offsetYBox", "2", "offsetYError"));
+            Enter("offsetXBox", "9", "offsetXError");
+            Assert.True(Get<Control>("offsetYError").Visible);
+            Enter("offsetXBox", "8", "offsetXError");
+
+            Assert.True(Enter("languageBox", "abc", "languageError"));
+            Assert.False(Enter("languageBox", "abcd", "languageError"));
+            Assert.True(Enter("themeBox", "", "themeError"));
+            Enter("themeBox", "abc", "themeError");
+            Assert.False(Enter("localeBox", "abc", "localeError"));
+            Assert.True(Enter("regionBox", "abcdefghi", "regionError"));
+            Enter("regionBox", "abc", "regionError");
+
+            // The author box takes input only in the extended encoding.
+            Assert.False(Get<Control>("authorBox").Enabled);
+            Assert.True(Enter("authorBox", "a\tb", "authorError"));
+            Assert.False(Enter("authorBox", "ab", "authorError"));
+
+            // An out-of-range volume shows its marker but does not block saving.
+            Assert.True(Enter("volumeBox", "11", "volumeError"));
+            Assert.True(Enter("volumeBox", "2.5", "volumeError"));
+            Refresh();
+            Assert.True(Get<Control>("saveLink").Enabled);
+            Assert.True(Get<Control>("exportLink").Enabled);
+            Assert.False(Enter("volumeBox", "10", "volumeError"));
+            Assert.Equal(10, Document.Volume());
         }
 
         [Fact]
-        public void ChoiceMenusSetTheDocument()
+        public void TheChoiceMenusSetTheirValues()
         {
             Show();
-            Pick("ShowModeMenu", 1);
-            Pick("ShowCategoryMenu", 2);
-            Pick("ShowRevisionMenu", 4);
-            Pick("ShowVisibleMenu", 1);
-            Pick("ShowEncodingMenu", 1);
-            Pick("ShowQualityMenu", 2);
-            Call(page, "OnMutedButtonClick", page, EventArgs.Empty);
-            OpenMenu().Items[0].PerformClick();
-            Call(page, "OnHintsButtonClick", page, EventArgs.Empty);
-            OpenMenu().Items[0].PerformClick();
-            Call(page, "OnWidthButtonClick", page, EventArgs.Empty);
-            OpenMenu().Items[1].PerformClick();
-            Call(page, "OnHeightButtonClick", page, EventArgs.Empty);
-            OpenMenu().Items[1].PerformClick();
+            Click("modeButton");
+            Choose(1);
+            Click("categoryButton");
+            Choose(2);
+            Click("revisionButton");
+            Choose(SerialConnectForm.DefaultBaudRates().Count - 1);
+            Click("visibleButton");
+            Choose(1);
+            Click("encodingButton");
+            Choose(1);
+            Click("qualityButton");
+            Choose(2);
+            Click("mutedButton");
+            Choose(0);
+            Click("hintsButton");
+            Choose(0);
+            Click("widthButton");
+            Choose(1);
+            Click("heightButton");
+            Choose(1);
 
             Assert.Equal(ChannelKind.ElevatorLinearFeedRight, Document.Mode());
             Assert.Equal(CategoryKind.SpoolRight, Document.Category());
-            Assert.Equal(ConfigurationHelper.BaudRates()[4], Document.Revision());
+            Assert.Equal(SerialConnectForm.DefaultBaudRates().Last(), Document.Revision());
             Assert.False(Document.Visible());
             Assert.Equal(EncodingKind.Extended, Document.CurrentState());
             Assert.Equal(QualityKind.High, Document.Quality());
             Assert.True(Document.Muted() && Document.ShowHints());
-            Assert.Equal(ConfigurationHelper.CurrentSettings().ChannelIds()[1], Document.Width());
+            uint id = ConfigurationHelper.CurrentSettings().ChannelIds()[1];
+            Assert.Equal(id, Document.Width());
             Assert.Equal(ConfigurationHelper.CurrentSettings().AlternateChannelIds()[1], Document.Height());
-            Call(page, "UpdateState");
-            Assert.True(Field<Control>(page, "authorBox").Enabled);
+
+            Refresh();
+            Assert.Equal(ChannelFormatter.ToDisplayName(ChannelKind.ElevatorLinearFeedRight).ToUpper(), Get<ValueTextBox>("modeBox").Text);
+            Assert.Equal(string.Format(StringTable.CachedText4685(), Document.Revision()), Get<ValueTextBox>("revisionBox").Text);
+            BoolText.Pair.Split((int)id, out int first, out int second);
+            Assert.Equal(first + StringTable.CachedText149() + second, Get<ValueTextBox>("widthBox").Text);
+            Assert.True(Get<Control>("authorBox").Enabled);
         }
 
         [Fact]
-        public void RemembersTheDefaultFolder()
+        public void TheChosenDefaultFolderIsRememberedAcrossStarts()
         {
-            string folder = TagEditorForm.DefaultFolder;
-            page.egw();
-            TagEditorForm.DefaultFolder = Path.GetTempPath();
-            page.egr();
-            Assert.Equal(folder, TagEditorForm.DefaultFolder);
+            string folder = TagEditorForm.DefaultFolder, chosen = Path.GetTempPath().TrimEnd('/');
+            string settings = TempFile();
+            try
+            {
+                AnswerWith(form =>
+                {
+                    if (!(form.GetType().GetField("owner", Any)?.GetValue(form) is FolderBrowserDialog dialog)) return false;
+                    dialog.SelectedPath = chosen;
+                    form.DialogResult = DialogResult.OK;
+                    return true;
+                });
+                Click("chooseFolderLink");
+                Assert.Equal(chosen, TagEditorForm.DefaultFolder);
+                Call(page, "SerializeSettings", new SettingsStore(settings), true, page.Name);
+
+                TagEditorForm.DefaultFolder = folder;
+                Call(page, "SerializeSettings", new SettingsStore(settings), false, page.Name);
+                Assert.Equal(chosen, TagEditorForm.DefaultFolder);
+            }
+            finally
+            {
+                TagEditorForm.DefaultFolder = folder;
+            }
         }
 
         [Fact]
-        public void AsksBeforeLeavingAndNoticesALostConnection()
+        public void LeavingWithEditsAsksFirstAndALostConnectionIsShown()
         {
             Show();
-            Document.SetDelay(4);
+            Assert.True(page.egu());
+            Enter("levelBox", "9", "levelError");
             Answer<ConfirmDialog>(DialogResult.OK);
             Assert.False(page.egu());
-            Answer<ConfirmDialog>(DialogResult.Cancel);
+            Assert.True(Document.IsModified());
+            Answer<ConfirmDialog>(DialogResult.Abort);
             Assert.True(page.egu());
             Assert.False(Document.IsModified());
 
-            BaseForm.Device.Shutdown();
-            Call(page, "RefreshView");
+            device.Dispose();
+            Click("reloadLink");
+            Refresh();
             Assert.Null(BaseForm.Device);
-            Assert.Null(Document);
+            Assert.False(ConfigurationHelper.HasActiveConfiguration());
+            Assert.Equal(StringTable.CachedText4697(), Footer);
         }
     }
 }

@@ -856,13 +856,13 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// The offered revisions are exactly the list from ConfigurationHelper.BaudRates(). No
+        /// The offered revisions are exactly the list from SerialConnectForm.DefaultBaudRates(). No
         /// other value can be chosen here.
         /// </summary>
         private void ShowRevisionMenu()
         {
             var menu = CreateContextMenu();
-            foreach (uint rate in ConfigurationHelper.BaudRates())
+            foreach (uint rate in SerialConnectForm.DefaultBaudRates())
             {
                 var item = new ToolStripMenuItem()
                 {

@@ -53,8 +53,6 @@ namespace App.Shared
             XmlStorage.Save(store.BuildDocument(DefaultEntry.GetDisplay()), path, StringTable.CachedText0(), 117971333u);
         }
 
-        public static List<uint> BaudRates() => new List<uint> { 9600, 19200, 38400, 57600, 115200 };
-
         public static bool IsWithinSecondaryRange(double value) => currentSettings.ToleranceRange.Contains(value);
 
         public static bool IsNonNegative(double value) => value >= 0;
