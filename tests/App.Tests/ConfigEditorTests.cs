@@ -85,6 +85,9 @@ namespace App.Tests
             menu.Close();
         }
 
+        /// <summary>Letters for the text fields, from the text table.</summary>
+        private static string Text(int length) => StringTable.CachedText1().Substring(0, length);
+
         private static string TempFile() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         /// <summary>What the page's refresh timer does.</summary>
@@ -198,17 +201,17 @@ namespace App.Tests
             Show();
             string title = Document.Title();
             string path = TempFile();
-            Enter("languageBox", "abcd", "languageError");
+            Enter("languageBox", Text(4), "languageError");
             Document.SetTitle(StringTable.CachedText3());
             AnswerFile(path);
             Click("exportLink");
             Assert.True(File.Exists(path));
 
             Document.SetTitle(title);
-            Enter("languageBox", "wxyz", "languageError");
+            Enter("languageBox", StringTable.CachedText2().Substring(0, 4), "languageError");
             AnswerFile(path);
             Click("importLink");
-            Assert.Equal("abcd", Document.Language());
+            Assert.Equal(Text(4), Document.Language());
             Assert.Equal(title, Document.Title());
 
             // A file of the entry editor's kind is not a configuration.
@@ -217,7 +220,7 @@ namespace App.Tests
             AnswerFile(other);
             Click("importLink");
             Assert.Equal(StringTable.CachedText4680(), Footer);
-            Assert.Equal("abcd", Document.Language());
+            Assert.Equal(Text(4), Document.Language());
         }
 
         [Fact]
@@ -252,18 +255,18 @@ namespace App.Tests
             Assert.True(Get<Control>("offsetYError").Visible);
             Enter("offsetXBox", "8", "offsetXError");
 
-            Assert.True(Enter("languageBox", "abc", "languageError"));
-            Assert.False(Enter("languageBox", "abcd", "languageError"));
+            Assert.True(Enter("languageBox", Text(3), "languageError"));
+            Assert.False(Enter("languageBox", Text(4), "languageError"));
             Assert.True(Enter("themeBox", "", "themeError"));
-            Enter("themeBox", "abc", "themeError");
-            Assert.False(Enter("localeBox", "abc", "localeError"));
-            Assert.True(Enter("regionBox", "abcdefghi", "regionError"));
-            Enter("regionBox", "abc", "regionError");
+            Enter("themeBox", Text(3), "themeError");
+            Assert.False(Enter("localeBox", Text(3), "localeError"));
+            Assert.True(Enter("regionBox", Text(9), "regionError"));
+            Enter("regionBox", Text(3), "regionError");
 
             // The author box takes input only in the extended encoding.
             Assert.False(Get<Control>("authorBox").Enabled);
-            Assert.True(Enter("authorBox", "a\tb", "authorError"));
-            Assert.False(Enter("authorBox", "ab", "authorError"));
+            Assert.True(Enter("authorBox", Text(1) + "\t", "authorError"));
+            Assert.False(Enter("authorBox", Text(2), "authorError"));
 
             // An out-of-range volume shows its marker but does not block saving.
             Assert.True(Enter("volumeBox", "11", "volumeError"));
