@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using App.Balance;
+using App.Diagnostics;
 using App.Dialogs;
 using App.Hosting;
 using App.Ports;
@@ -91,11 +92,15 @@ namespace App.Tests
         }
 
         [Fact]
-        public void ClosingWhileLoggingAsksAndOnlyAbortStopsAndCloses()
+        public void LeavingOrClosingWhileLoggingAsksAndOnlyAbortStopsAndCloses()
         {
             using (var form = StartWithFolder())
             {
-                StartLogging((LoggerForm)form.CurrentPage());
+                var page = form.CurrentPage();
+                StartLogging((LoggerForm)page);
+                WhenOpen<ConfirmDialog>(dialog => { dialog.DialogResult = DialogResult.OK; return true; });
+                All(form).OfType<Button>().Single(b => b.Tag == PageRegistry.dvm()[1]).PerformClick();
+                Assert.Same(page, form.CurrentPage());
                 WhenOpen<ConfirmDialog>(dialog => { dialog.DialogResult = DialogResult.OK; return true; });
                 form.Close();
                 Assert.True(form.Visible);
