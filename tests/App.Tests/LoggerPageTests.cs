@@ -19,7 +19,7 @@ namespace App.Tests
     {
         private readonly Listener device = Simulator.Listen("link", 0);
         private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        private readonly string logFolder = LoggerForm.LogFolder;
+        private readonly string logFolder = Path.Combine(AppBranding.GetDataDirectory(), StringTable.LogFolderName());
         private string Endpoint => IPAddress.Loopback + ":" + device.Port;
 
         public LoggerPageTests()
@@ -39,7 +39,9 @@ namespace App.Tests
         {
             BaseForm.Device?.Shutdown();
             BaseForm.Device = null;
+            // The default folder goes back into the settings, which the closes above saved.
             LoggerForm.LogFolder = logFolder;
+            AppBranding.Settings.Exchange(true, SettingsStore.DefaultSection(), StringTable.LogFolderKey(), ref LoggerForm.LogFolder);
             device.Dispose();
         }
 
