@@ -116,7 +116,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void ComingBackToThePageReconnectsWithTheLastPortAndRate()
+        public void ComingBackToThePageReconnectsWithTheLastPortAndRateButRefusesAnotherKind()
         {
             using (var form = StartWithFolder())
             {
@@ -128,6 +128,18 @@ namespace App.Tests
                 page.egt();
                 Assert.True(BaseForm.Device.IsOpen());
                 Assert.Equal(Endpoint, BaseForm.Device.GetPortName());
+
+                // A device that names itself as another kind is refused.
+                using (var other = new Listener(stream => { while (Simulator.ReadLine(stream) != null) Simulator.WriteLine(stream, DeviceSettings.SettingsName()); }, 0))
+                {
+                    page.ConnectionAddress = IPAddress.Loopback + ":" + other.Port;
+                    BaseForm.Device.Shutdown();
+                    BaseForm.Device = null;
+                    page.egv();
+                    page.egt();
+                    Assert.Null(BaseForm.Device);
+                    Assert.Equal(StringTable.DeviceReassigned(), All(form).OfType<App.Hosting.StatusBar>().Single().Text);
+                }
                 form.Close();
             }
         }

@@ -21,7 +21,7 @@ namespace App.Dialogs
         private readonly FlowLayoutPanel toolbar = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Top };
         private readonly Label footer = new Label { AutoSize = true, Dock = DockStyle.Bottom };
         private readonly Timer refreshTimer = new Timer { Interval = 1000 };
-        private string connectionCaption;
+        private string message, connectionCaption;
         private bool shown;
 
         public BaseForm()
@@ -52,32 +52,25 @@ namespace App.Dialogs
         public void SetToolbarVisible(bool value) => toolbar.Visible = value;
         public void SetFooterVisible(bool value) => footer.Visible = value;
 
-        // Shown on the right of the main window's status bar.
-        public void SetConnectionCaption(string text) => connectionCaption = text;
+        // The page's state, shown on the right of the main window's status bar; messages and
+        // errors on the left.
+        public void SetConnectionCaption(string text) => Show(message, text);
 
-        public void ShowStatus(string text)
-        {
-            Post(() =>
-            {
-                footer.Text = text;
-                urn?.SetStatus(text, connectionCaption);
-            });
-        }
+        public void ShowStatus(string text) => Show(text, connectionCaption);
 
-        public void ShowError(string text)
-        {
-            Post(() =>
-            {
-                footer.Text = text;
-                urn?.SetStatus(text, connectionCaption);
-            });
-        }
+        public void ShowError(string text) => Show(text, connectionCaption);
 
         // Messages may come from a worker thread.
-        private void Post(Action action)
+        private void Show(string text, string caption)
         {
-            if (InvokeRequired) BeginInvoke(action);
-            else action();
+            Action show = () =>
+            {
+                footer.Text = message = text;
+                connectionCaption = caption;
+                urn?.SetStatus(text, caption);
+            };
+            if (InvokeRequired) BeginInvoke(show);
+            else show();
         }
 
         public ContextMenuStrip CreateContextMenu() => new ContextMenuStrip();

@@ -98,7 +98,7 @@ namespace App.Dialogs
             SetHeaderVisible(false);
             SetToolbarVisible(false);
             SetFooterVisible(false);
-            ShowStatus(StringTable.LoggingSuspended());
+            SetConnectionCaption(StringTable.LoggingSuspended());
             cbPlotData.Checked = true;
             cbLogData.Checked = false;
             cbLogOption.Visible = false;
@@ -172,7 +172,7 @@ namespace App.Dialogs
         /// </summary>
         void _UpdateView()
         {
-            ShowStatus(tmrLogData.Enabled ? StringTable.LoggingEnabled() : StringTable.LoggingSuspended());
+            SetConnectionCaption(tmrLogData.Enabled ? StringTable.LoggingEnabled() : StringTable.LoggingSuspended());
             // The log box is locked while a session runs, so logging cannot be switched on or off
             // partway through a file.
             cbLogData.Enabled = !IsRunning;

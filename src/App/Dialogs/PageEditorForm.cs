@@ -1351,7 +1351,7 @@ namespace App.Dialogs
             // editable; with it off the reverse holds.
             bool enabled = ready && (ConfigurationHelper.ActiveSettings()?.Enabled ?? false);
 
-            this.ShowStatus(connected ? StringTable.ConnectedStatus() : StringTable.DisconnectedStatus());
+            this.SetConnectionCaption(connected ? StringTable.ConnectedStatus() : StringTable.DisconnectedStatus());
             lblStatut.ForeColor = modified ? Color.DarkRed : Color.Black;
             lblStatut.Text = BuildStatusText(modified);
 
