@@ -30,12 +30,27 @@ namespace DeviceSimulator
 
         public static void Main(string[] args)
         {
+            int links = 0;
             foreach (string arg in args)
             {
                 string[] parts = arg.Split(':');
                 Listen(parts[0], int.Parse(parts[1]));
+                if (parts[0] == "link") Register(links++, "127.0.0.1:" + parts[1]);
             }
             Thread.Sleep(Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// Stores the endpoint in the program's settings under the balance devices' configuration
+        /// name, where the connection dialogs' discovery looks for endpoints.
+        /// </summary>
+        private static void Register(int index, string endpoint)
+        {
+            Assembly app = StringTable.Assembly;
+            object settings = app.GetType("App.Shared.AppBranding").GetProperty("Settings").GetValue(null);
+            string section = (string)app.GetType("App.Balance.Device2").GetMethod("ConfigName").Invoke(null, null);
+            settings.GetType().GetMethods().First(m => m.Name == "Exchange" && m.IsGenericMethod).MakeGenericMethod(typeof(string))
+                .Invoke(settings, new object[] { true, section, index.ToString(), endpoint });
         }
 
         /// <summary>
