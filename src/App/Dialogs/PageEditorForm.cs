@@ -1201,7 +1201,7 @@ namespace App.Dialogs
                 // Entry definitions for the device profile are applied on every preparation,
                 // including when the caches were already loaded.
                 EntryBuilder builder = new EntryBuilder();
-                builder.WithCatalog(AppConfig.GetEntryDefinitions());
+                builder.WithCatalog(AppConfig.GetDefaults());
                 ConfigurationHelper.PrimaryCache.ApplyLookup(builder.WithProfile(ConfigurationHelper.PrimaryCache.ProfileName));
 
                 lstPoints.Reset();

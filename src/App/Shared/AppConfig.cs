@@ -17,7 +17,5 @@ namespace App.Shared
             [Profile.AlternateProfile().Title()] = new ItemCatalog2(),
             [Profile.ExtendedProfile().Title()] = new BalanceTable(),
         };
-
-        public static IDictionary<string, CatalogBase> GetEntryDefinitions() => GetDefaults();
     }
 }
