@@ -7,10 +7,6 @@ namespace Core
         private string note;
         private XmlItemList entries = new XmlItemList();
 
-        public string Title() => title;
-
-        public string Note() => note;
-
         public XmlItemList Entries() => entries;
 
         protected void hxp(string text) => title = text;
