@@ -61,8 +61,6 @@ namespace Configuration
 
 		public string kty() => name;
 
-		public string Value() => value;
-
 		public string kuc() => unit;
 
 		public string ktm() => minimum;
