@@ -10,27 +10,21 @@ namespace App.Dialogs
     /// </summary>
     public class ConfirmDialog : Form
     {
-        private readonly Label title = new Label { AutoSize = true, Dock = DockStyle.Top, Padding = new Padding(0, 0, 0, 8) };
-        private readonly Label message = new Label { AutoSize = true, Dock = DockStyle.Top };
+        private readonly Label title = new Label { AutoSize = true, Location = new Point(16, 16) };
+        private readonly Label message = new Label { AutoSize = true, Location = new Point(16, 52) };
 
         public ConfirmDialog(bool withAbort)
         {
-            var buttons = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft };
-            var ok = new Button { AutoSize = true, DialogResult = DialogResult.OK, Text = DialogResult.OK.ToString() };
-            var abort = new Button { AutoSize = true, DialogResult = DialogResult.Abort, Text = DialogResult.Abort.ToString(), Visible = withAbort };
-            buttons.Controls.Add(ok);
-            buttons.Controls.Add(abort);
+            Font = FontFactory.Create(ControlSize.Normal);
+            ClientSize = new Size(420, 140);
+            var ok = new Button { Size = new Size(96, 30), Location = new Point(308, 94), Anchor = AnchorStyles.Bottom | AnchorStyles.Right, DialogResult = DialogResult.OK, Text = DialogResult.OK.ToString() };
+            var abort = new Button { Size = ok.Size, Location = new Point(204, 94), Anchor = ok.Anchor, DialogResult = DialogResult.Abort, Text = DialogResult.Abort.ToString(), Visible = withAbort };
             title.Font = new Font(FontFactory.Create(ControlSize.Large), FontStyle.Bold);
-            Controls.Add(message);
-            Controls.Add(title);
-            Controls.Add(buttons);
+            Controls.AddRange(new Control[] { title, message, ok, abort });
             AcceptButton = ok;
             AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            Font = FontFactory.Create(ControlSize.Normal);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
-            Padding = new Padding(16);
             StartPosition = FormStartPosition.CenterParent;
         }
 
