@@ -83,10 +83,8 @@ namespace Configuration {
 				FirmwareVersion = App.StringTable.GetString865();
 			} else {
 				Identifier = Owner.device.Identifier;
-				// The serial number goes into DeviceType and the type name into SerialNumber; both
-				// ToReadings and TypeName read these fields.
-				DeviceType = Owner.device.SerialNumber;
-				SerialNumber = Owner.device.DeviceType.Name;
+				DeviceType = Owner.device.DeviceType.Name;
+				SerialNumber = Owner.device.SerialNumber;
 				FirmwareVersion = Owner.device.FirmwareVersion;
 			}
 		}

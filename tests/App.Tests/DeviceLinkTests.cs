@@ -54,6 +54,8 @@ namespace App.Tests
                 client.SetTimeout(200);
                 Assert.Throws<PortException>(() => client.Start());
                 Assert.False(client.TryStart());
+                // So does a client before any port has been chosen.
+                Assert.Throws<PortException>(() => new DeviceClient(null, 1000000).Start());
             }
             finally { silent.Stop(); }
         }

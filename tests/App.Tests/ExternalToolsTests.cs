@@ -67,7 +67,8 @@ namespace App.Tests
                 Assert.Equal(new[] { 4.5, 4.5, 4.5, 0.5 }, Enumerable.Range(0, 4).Select(i => inputs.GetAt(i).GetValue()));
 
                 Configuration.ConfigSection identity = stick.Info.ToReadings;
-                Assert.Equal(stick.Info.TypeName, identity.GetName());
+                Assert.Equal(CeboMsrNet.DeviceType.CeboStick.Name, identity.GetName());
+                Assert.Equal(CeboMsrNet.LibraryInterface.Enumerate(CeboMsrNet.DeviceType.CeboStick)[0].SerialNumber, identity.GetAt(0).GetText());
                 Assert.Equal(stick.Info.FirmwareVersion, identity.GetAt(2).GetText());
             }
         }

@@ -64,7 +64,8 @@ namespace App.Tests
                 using (var listener = new UdpClient())
                 {
                     listener.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-                    listener.Client.Bind(new IPEndPoint(IPAddress.Loopback, NetworkDefaults.DefaultPort));
+                    listener.Client.Bind(new IPEndPoint(IPAddress.Any, NetworkDefaults.DefaultPort));
+                    listener.JoinMulticastGroup(NetworkDefaults.ServerAddress);
                     listener.Client.ReceiveTimeout = 5000;
                     Logger.Error(marker);
                     var from = new IPEndPoint(IPAddress.Any, 0);
@@ -198,7 +199,9 @@ namespace App.Tests
             using (var form = Start())
             {
                 var panel = All(form).OfType<ButtonMenu>().Single();
-                var title = All(form).OfType<TitleBar>().Single().Controls[0].Controls.OfType<Label>().Single();
+                // The title's image is the part of the title that can be seen.
+                var title = All(form).OfType<TitleBar>().Single().Controls[0].Controls.OfType<PictureBox>().Single();
+                Assert.True(title.Width > 0 && title.Height > 0 && title.Image != null);
                 Click(title);
                 Assert.True(panel.Visible);
                 Assert.Equal(((BaseForm)form.CurrentPage()).PageTitle, panel.SecondaryButtons[0].Text);

@@ -110,7 +110,7 @@ namespace App.Diagnostics
 		{
 			get
 			{
-				var address = IPAddress.Loopback.ToString();
+				var address = "239.255.52.38";
 				AppBranding.Settings.Exchange(false, StringTable.CachedText316(), nameof(ServerAddress), ref address);
 				return IPAddress.Parse(address);
 			}

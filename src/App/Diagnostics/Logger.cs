@@ -241,7 +241,7 @@ namespace App.Diagnostics
 					foreach (var address1 in endPointList)
 					{
 						var udpClient = new UdpClient();
-						if (NetworkDefaults.ServerAddress.GetAddressBytes()[0] >= 224) udpClient.JoinMulticastGroup(NetworkDefaults.ServerAddress, address1);
+						udpClient.JoinMulticastGroup(NetworkDefaults.ServerAddress, address1);
 						// A TTL of 1 keeps packets on the local subnet.
 						udpClient.Ttl = 1;
 						// Reuse must be set before Bind so several clients or processes can share

@@ -31,7 +31,7 @@ namespace App.Hosting
             this.baudRate = baudRate;
         }
 
-        public static DeviceInfo FromPort(string portName, uint baudRate) => portName.Contains(":") ? new SocketSource(portName, baudRate) : new DeviceInfo(portName, baudRate);
+        public static DeviceInfo FromPort(string portName, uint baudRate) => portName?.Contains(":") == true ? new SocketSource(portName, baudRate) : new DeviceInfo(portName, baudRate);
 
         /// <summary>
         /// The serial ports and the endpoints stored for the settings' name (DeviceRegistry) that answer the identity request
