@@ -363,9 +363,9 @@ namespace App.Tests
             Assert.True(page.egu());
             Assert.False(Document.IsModified());
 
+            // The page's own once-a-second check sees the stand-in stop.
             device.Dispose();
-            Click("reloadLink");
-            Refresh();
+            ShellTests.PumpUntil(() => BaseForm.Device == null, 5000);
             Assert.Null(BaseForm.Device);
             Assert.False(ConfigurationHelper.HasActiveConfiguration());
             Assert.Equal(StringTable.CachedText4697(), Footer);

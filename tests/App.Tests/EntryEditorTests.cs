@@ -111,6 +111,17 @@ namespace App.Tests
         }
 
         [Fact]
+        public void OptionsGroupKeepsToItsContentOverLayoutPasses()
+        {
+            PageEditorForm page = ShowPage();
+            OptionGroupBox group = Field<OptionGroupBox>(page, "grpOption");
+            int content = Field<TableLayoutPanel>(page, "tlpOption").PreferredSize.Height;
+            for (int pass = 0; pass < 5; pass++) group.Parent.PerformLayout();
+            Assert.InRange(group.Height, content, content + 40);
+            Close(page);
+        }
+
+        [Fact]
         public void PageConnectsToTheDeviceChosenForANewSession()
         {
             PageEditorForm page = ShowPage();
@@ -171,7 +182,9 @@ namespace App.Tests
             Call(page, "UpdateControls");
             Assert.True(Field<Control>(page, "fctDupliquerPoint").Enabled);
             bool asked = false;
-            Answer<MessageDialog>(DialogResult.Cancel, dialog => asked = true);
+            // The question is asked with its two buttons inside the dialog.
+            Answer<MessageDialog>(DialogResult.Cancel, dialog => asked = dialog.GetButtons().Count(b => b.Visible &&
+                dialog.ClientRectangle.Contains(dialog.RectangleToClient(b.RectangleToScreen(b.ClientRectangle)))) == 2);
             Call(page, "Upload");
             Assert.True(asked);
             ConfigDocument written = new ConfigDocument();
@@ -275,6 +288,8 @@ namespace App.Tests
             // The first template entry is on the device already and stays as it is; the other is added.
             Assert.Equal(4, entries.Count);
             Assert.Equal(catalogue[5].GetDisplay(), entries[3].GetDisplay());
+            // Its factor (0.8 in the catalogue) goes to the device and the files as written there.
+            Assert.Equal("0.8", entries[3].GetFactorPpm());
             Assert.Equal(StringTable.CachedText97(), entries[3].GetTag());
             Assert.True(ConfigurationHelper.PrimaryCache.HasChanges);
             Close(page);

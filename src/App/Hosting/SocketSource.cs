@@ -21,7 +21,8 @@ namespace App.Hosting
 
         public IPEndPoint GetEndPoint() => endPoint;
 
-        public override bool IsConnected() => base.IsConnected() && client.Connected;
+        // A peer that has closed leaves the socket readable with nothing to read.
+        public override bool IsConnected() => base.IsConnected() && client.Connected && !(client.Client.Poll(0, SelectMode.SelectRead) && client.Available == 0);
 
         protected override Stream OpenStream()
         {

@@ -9,10 +9,10 @@ namespace App.Shared
     /// </summary>
     public class MessageDialog : Form
     {
-        private readonly PictureBox icon = new PictureBox { SizeMode = PictureBoxSizeMode.AutoSize, Dock = DockStyle.Left };
-        private readonly Label caption = new Label { AutoSize = true, Dock = DockStyle.Top, Font = new Font(Control.DefaultFont, FontStyle.Bold) };
-        private readonly Label message = new Label { AutoSize = true, Dock = DockStyle.Top };
-        private readonly Label details = new Label { AutoSize = true, Dock = DockStyle.Top };
+        private readonly PictureBox icon = new PictureBox { SizeMode = PictureBoxSizeMode.AutoSize, Location = new Point(16, 16) };
+        private readonly Label caption = new Label { AutoSize = true, Location = new Point(64, 16), Font = new Font(Control.DefaultFont, FontStyle.Bold) };
+        private readonly Label message = new Label { AutoSize = true, Location = new Point(64, 44) };
+        private readonly Label details = new Label { AutoSize = true, Location = new Point(64, 68) };
         private readonly Button[] buttons = new Button[4];
 
         public MessageDialog()
@@ -21,19 +21,15 @@ namespace App.Shared
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = MaximizeBox = ShowInTaskbar = false;
             AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
+            ClientSize = new Size(440, 150);
+            FlowLayoutPanel buttonPanel = new FlowLayoutPanel { Location = new Point(16, 104), Size = new Size(408, 36), Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right, FlowDirection = FlowDirection.RightToLeft };
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i] = new Button { AutoSize = true, Visible = false };
+                buttons[i] = new Button { Size = new Size(96, 30), Visible = false };
                 buttons[i].Click += (sender, e) => DialogResult = (DialogResult)((Button)sender).Tag;
                 buttonPanel.Controls.Add(buttons[i]);
             }
-            Controls.Add(details);
-            Controls.Add(message);
-            Controls.Add(caption);
-            Controls.Add(icon);
-            Controls.Add(buttonPanel);
+            Controls.AddRange(new Control[] { icon, caption, message, details, buttonPanel });
         }
 
         public void SetIcon(MessageIcon kind) => icon.Image = kind == MessageIcon.Question ? SystemIcons.Question.ToBitmap() : null;

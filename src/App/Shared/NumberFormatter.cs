@@ -17,6 +17,7 @@ namespace App.Shared
     public static class NumberFormatter2
     {
         public static string Format(double value) => value.ToString("R", CultureInfo.InvariantCulture);
+        public static string Format(float value) => value.ToString("R", CultureInfo.InvariantCulture);
         public static string Format(double value, string format) => value.ToString(format, CultureInfo.CurrentCulture);
     }
 }
