@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -276,6 +277,14 @@ namespace App.Tests
             Assert.True(Get<Control>("exportLink").Enabled);
             Assert.False(Enter("volumeBox", "10", "volumeError"));
             Assert.Equal(10, Document.Volume());
+
+            // At the main window's default size the last group can be scrolled into view.
+            window.ClientSize = new Size(1184, 761);
+            page.Dock = DockStyle.Fill;
+            TableLayoutPanel content = Get<TableLayoutPanel>("contentLayout");
+            Control last = Get<Control>("localeGroup");
+            content.ScrollControlIntoView(last);
+            Assert.InRange(last.Bottom, 0, content.ClientSize.Height);
         }
 
         [Fact]

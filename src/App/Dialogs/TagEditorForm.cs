@@ -2923,6 +2923,7 @@ namespace App.Dialogs
             // the form runs after all children are resumed, so the sizes it sees are final.
             ResumeLayout(false);
             PerformLayout();
+            contentLayout.AutoScrollMinSize = new Size(0, contentLayout.PreferredSize.Height);
         }
 
         #endregion
