@@ -269,12 +269,13 @@ namespace App.Tests
             Assert.True(Enter("authorBox", Text(1) + "\t", "authorError"));
             Assert.False(Enter("authorBox", Text(2), "authorError"));
 
-            // An out-of-range volume shows its marker but does not block saving.
+            // The volume marker starts hidden, and an invalid volume blocks Save and Export too.
+            Assert.False(Get<Control>("volumeError").Visible);
             Assert.True(Enter("volumeBox", "11", "volumeError"));
             Assert.True(Enter("volumeBox", "2.5", "volumeError"));
             Refresh();
-            Assert.True(Get<Control>("saveLink").Enabled);
-            Assert.True(Get<Control>("exportLink").Enabled);
+            Assert.False(Get<Control>("saveLink").Enabled);
+            Assert.False(Get<Control>("exportLink").Enabled);
             Assert.False(Enter("volumeBox", "10", "volumeError"));
             Assert.Equal(10, Document.Volume());
 

@@ -215,6 +215,7 @@ namespace App.Dialogs
             themeError.Visible = false;
             localeError.Visible = false;
             regionError.Visible = false;
+            volumeError.Visible = false;
             
             UpdateState();
         }
@@ -1082,8 +1083,6 @@ namespace App.Dialogs
         {
             if (!ConfigurationHelper.HasActiveConfiguration()) return;
 
-            // volumeError is not in this list, so an out-of-range volume does not block Save or
-            // Export.
             var hasErrors = false;
 
             hasErrors |= delayError.Visible;
@@ -1097,6 +1096,7 @@ namespace App.Dialogs
             hasErrors |= themeError.Visible;
             hasErrors |= localeError.Visible;
             hasErrors |= regionError.Visible;
+            hasErrors |= volumeError.Visible;
 
             saveLink.Enabled = saveLink.Enabled && !hasErrors;
             exportLink.Enabled = exportLink.Enabled && !hasErrors;
