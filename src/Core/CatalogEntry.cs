@@ -125,9 +125,7 @@ namespace Core
                 hash = hash * 23 + (GetIdent()?.GetHashCode() ?? 0);
                 hash = hash * 23 + (GetFactorPpm()?.GetHashCode() ?? 0);
                 hash = hash * 23 + (GetFactorMgm3()?.GetHashCode() ?? 0);
-                hash = hash * 23 + (GetUnit()?.GetHashCode() ?? 0);
-                if (!String.IsNullOrEmpty(GetUnit())) hash = hash * 23 + GetUnit().GetHashCode();
-                if (!String.IsNullOrEmpty(GetTag())) hash = hash * 23 + GetTag().GetHashCode();
+                // Unit and tag are left out, as Equals lets an empty one match any other.
                 if (GetPayload() != null) hash = hash * 23 + (GetPayload()?.GetHashCode() ?? 0); // wild guess, but potentially a unique identifier
                 return hash;
             }
@@ -199,7 +197,7 @@ namespace Core
             if (String.IsNullOrEmpty(GetSource())) throw new Exception(App.StringTable.GetString1036());
             result.SetAttributeValue(App.StringTable.GetString1037(), this.GetSource());
             // The tag is stored as the element's text, so ReadXml reads it back through xml.Value.
-            result.Value = GetTag();
+            result.Value = GetTag() ?? String.Empty;
             return result;
         }
 

@@ -85,8 +85,9 @@ namespace Core
         }
         public bool LoadFromFile(string path)
         {
-            // The flag from bmy is returned only after the document's elements have been loaded.
+            // A failed load returns false at once; a good one only after its elements are loaded.
             bool loaded = XmlStorage.TryLoad(path, StringTable.CachedText0(), StorageKey, out XDocument document);
+            if (!loaded) return false;
             XElement root = document.Root;
 
             LoadFromElement(root);

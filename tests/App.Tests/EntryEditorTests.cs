@@ -502,6 +502,16 @@ namespace App.Tests
             list.MergeFrom(imported);
             Assert.Equal(3, list.Count);
             Assert.Equal(read.Records()[1].GetFactorPpm(), list.FindByKey(read.Records()[1].GetDisplay()).GetFactorPpm());
+
+            // An entry equal but for its tag is found in a set; one without a tag saves; no file loads.
+            CatalogEntry tagged = new CatalogEntry(first);
+            tagged.SetTag(StringTable.CachedText38());
+            Assert.Contains(tagged, new HashSet<CatalogEntry>(read.Records()));
+            EntryBuilder untagged = new EntryBuilder(new List<CatalogEntry> { CatalogEntry.CreateWithComment() });
+            untagged.SaveToFile(path, StringTable.CachedText1(), DateTime.Now);
+            Assert.True(read.LoadFromFile(path));
+            Assert.Equal(untagged.Records(), read.Records());
+            Assert.False(new EntryBuilder().LoadFromFile(TempFile()));
         }
 
         [Fact]
