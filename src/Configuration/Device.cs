@@ -58,6 +58,10 @@ namespace Configuration {
 		/// Last written output bits; writes are built from this, not from a read of the port.
 		/// </summary>
 		private int outputState = 0;
+		/// <summary>
+		/// Bits written so far, high or low; each stays enabled as an output.
+		/// </summary>
+		private int drivenBits = 0;
 		internal DigitalPorts(CeboDevice owner) {
 			Owner = owner;
 		}
@@ -75,8 +79,8 @@ namespace Configuration {
 			device.SetupOutputFrame(outputs);
 			int mask = 1 << bit;
 			if (value) outputState |= mask; else outputState &= ~mask;
-			// Only the bits set high are enabled as outputs.
-			device.DigitalPorts[0].OutputEnableMask = outputState;
+			// Every bit written so far is enabled as an output, so a cleared bit is driven low.
+			device.DigitalPorts[0].OutputEnableMask = drivenBits |= mask;
 			CeboMsrNet.OutputFrame frame = device.CreateOutputFrame();
 			frame.SetDigitalPort(0, outputState);
 			device.WriteFrame(frame);

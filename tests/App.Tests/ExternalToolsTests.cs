@@ -70,6 +70,10 @@ namespace App.Tests
                 Assert.Equal(CeboMsrNet.DeviceType.CeboStick.Name, identity.GetName());
                 Assert.Equal(CeboMsrNet.LibraryInterface.Enumerate(CeboMsrNet.DeviceType.CeboStick)[0].SerialNumber, identity.GetAt(0).GetText());
                 Assert.Equal(stick.Info.FirmwareVersion, identity.GetAt(2).GetText());
+
+                // A cleared bit stays an output, driven low rather than left floating.
+                stick.Digital.SetBit(3, false);
+                Assert.Equal(8, CeboMsrNet.LibraryInterface.Enumerate(CeboMsrNet.DeviceType.CeboStick)[0].DigitalPorts[0].OutputEnableMask);
             }
         }
 
