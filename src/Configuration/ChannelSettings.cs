@@ -107,8 +107,8 @@ namespace Configuration
 		}
 		public bool IsChangedFrom(string value)
 		{
-			// A disabled entry always reports a change, whatever the versions.
-			if (!IsEnabled()) return true;
+			// A disabled entry never reports a change, whatever the versions.
+			if (!IsEnabled()) return false;
 
 			return value != Version();
 		}

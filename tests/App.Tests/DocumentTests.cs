@@ -190,6 +190,9 @@ namespace App.Tests
                 client.GetSession().ReadName();
                 Assert.False(channel.NeedsUpdateForEnvironment(client));
             }
+            // A disabled entry reports no change.
+            entry.SetAttributeValue(StringTable.ovj(), bool.FalseString);
+            Assert.False(new ChannelSettings(entry).IsChangedFrom("1.0.0"));
             // A platform that is not one of the device's two modes is refused.
             entry.SetAttributeValue(StringTable.nqh(), StringTable.CachedText567());
             Assert.Throws<Exception>(() => new ChannelSettings(entry));
