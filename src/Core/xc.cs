@@ -178,7 +178,7 @@ namespace Core
 
 		public static PixelMatrix LoadFromFile(string path)
 		{
-			Bitmap bitmap = (Bitmap)Image.FromFile(path);
+			using Bitmap bitmap = (Bitmap)Image.FromFile(path);
 			int width = bitmap.Width;
 			int height = bitmap.Height;
 			// The size check runs before any pixel is read.
@@ -210,7 +210,7 @@ namespace Core
 		public void SaveImage(string path, ImageFormat format)
 		{
 			// Points outside Width x Height make SetPixel throw.
-			Bitmap bitmap = new Bitmap(Width(), Height());
+			using Bitmap bitmap = new Bitmap(Width(), Height());
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
 				graphics.Clear(BackgroundColor());
@@ -221,10 +221,9 @@ namespace Core
 				Point point = array[i];
 				bitmap.SetPixel(point.X, point.Y, ForegroundColor());
 			}
-			// The path must include a directory; an empty directory name makes CreateDirectory
-			// throw.
+			// A bare file name has an empty directory name and is saved in the current directory.
 			string directoryName = Path.GetDirectoryName(path);
-			Directory.CreateDirectory(directoryName);
+			if (!string.IsNullOrEmpty(directoryName)) Directory.CreateDirectory(directoryName);
 			using (MemoryStream memoryStream = new MemoryStream())
 			{
 				// Encoding to memory first means the file is created only after encoding succeeds.
