@@ -65,7 +65,7 @@ namespace Configuration {
 		public string Tag { get; private set; }
 		public bool TryParse(string line) {
 			// Needs a non-empty line containing the marker text; the line must then hold at least
-			// three comma fields, the first having a colon, or indexing throws.
+			// three comma fields, the first having a colon, or it is refused.
 			if (string.IsNullOrEmpty(value: line)) return false; else if (!line.Contains(value: App.StringTable.ono())) return false; else {
 				line = line.Trim();
 				string[] fields = line.Split(new char[] {
@@ -74,6 +74,7 @@ namespace Configuration {
 				string[] head = fields[0].Split(new char[] {
 					':'
 				});
+				if (fields.Length < 3 || head.Length < 2) return false;
 				// Code keeps only the last character before the colon.
 				Code = head[0].Substring(startIndex: head[0].Length - 1);
 				Name = head[1].Trim();

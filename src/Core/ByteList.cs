@@ -10,8 +10,8 @@ using App.Shared;
 namespace Core
 {
     /// <summary>
-    /// Byte list whose Add refuses to grow past MaxCount, so a count taken from it fits in one
-    /// byte, as FrameHeader writes it.
+    /// Byte list whose Add and Insert refuse to grow past MaxCount, so a count taken from it fits
+    /// in one byte, as FrameHeader writes it.
     /// </summary>
     public class ByteList :
         IList<byte>
@@ -39,7 +39,12 @@ namespace Core
         public void CopyTo(byte[] array, int arrayIndex) => Items().CopyTo(array, arrayIndex);
         public IEnumerator<byte> GetEnumerator() => Items().GetEnumerator();
         public int IndexOf(byte item) => Items().IndexOf(item);
-        public void Insert(int index, byte item) => Items().Insert(index, item);
+        public void Insert(int index, byte item)
+        {
+            if (MaxCount() == Count)
+                throw new Exception(string.Format(StringTable.GetString1026(), MaxCount()));
+            Items().Insert(index, item);
+        }
         public bool Remove(byte item) => Items().Remove(item);
         public void RemoveAt(int index) => Items().RemoveAt(index);
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => Items().GetEnumerator();

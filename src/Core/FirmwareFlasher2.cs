@@ -167,6 +167,7 @@ namespace Core
             }
 
             GC.WaitForPendingFinalizers();
+            base.Dispose(disposing);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Core {
             if (!File.Exists(info.InputPath()))
                 throw new FileNotFoundException(StringTable.oli(), info.InputPath());
 
-            if (StringTable.olj() != Path.GetExtension(info.InputPath()))
+            if (!string.Equals(StringTable.olj(), Path.GetExtension(info.InputPath()), StringComparison.OrdinalIgnoreCase))
                 throw new FileNotFoundException(StringTable.olk(), info.InputPath());
 
             if (string.IsNullOrEmpty(info.OutputPath()))
@@ -36,7 +36,7 @@ namespace Core {
             if (!File.Exists(info.OutputPath()))
                 throw new FileNotFoundException(StringTable.olm(), info.OutputPath());
 
-            if (StringTable.oln() != Path.GetExtension(info.OutputPath()))
+            if (!string.Equals(StringTable.oln(), Path.GetExtension(info.OutputPath()), StringComparison.OrdinalIgnoreCase))
                 throw new FileNotFoundException(StringTable.olo(), info.OutputPath());
 
             string logging = StringTable.olp();
@@ -55,7 +55,7 @@ namespace Core {
 
             string command = StringTable.olr();
             string arguments = string.Format(command, tempMsi, info.OutputPath(), logging);
-            Process msiInstaller = Process.Start(info.ExecutablePath(), arguments);
+            using Process msiInstaller = Process.Start(info.ExecutablePath(), arguments);
             // Blocks the calling thread with no timeout until the tool exits.
             msiInstaller.WaitForExit();
 
