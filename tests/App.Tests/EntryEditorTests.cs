@@ -127,6 +127,13 @@ namespace App.Tests
             PageEditorForm page = ShowPage();
             string endpoint = "127.0.0.1:" + device.Port;
             AppBranding.Settings.Exchange(true, DeviceSession.Settings().GetName(), "0", ref endpoint);
+            // A cancelled dialog keeps the session and the loaded list.
+            EntryStore loaded = ConfigurationHelper.PrimaryCache;
+            Answer<SerialConnectForm>(DialogResult.Cancel);
+            page.StartNewSession();
+            Call(page, "RefreshView");
+            Assert.True(BaseForm.Device.IsOpen());
+            Assert.Same(loaded, ConfigurationHelper.PrimaryCache);
             ConfigurationHelper.PrimaryCache = null;
             Timer pump = ConnectWhenListed();
             page.StartNewSession();
@@ -254,6 +261,11 @@ namespace App.Tests
             Answer<EditDialog>(DialogResult.OK);
             Call(page, "AddEntry");
             Assert.Equal(string.Format(StringTable.NewEntryNameFormat(), 2), entries[4].GetDisplay());
+            // The next number follows the highest one, also past nine.
+            for (int n = 3; n <= 10; n++) entries.Add(new CatalogEntry(string.Format(StringTable.NewEntryNameFormat(), n), StringTable.CachedText5(), 1f, 1f, null, null, null, null));
+            Answer<EditDialog>(DialogResult.OK);
+            Call(page, "AddEntry");
+            Assert.Equal(string.Format(StringTable.NewEntryNameFormat(), 11), entries.Last().GetDisplay());
 
             // All rows selected: the active and standard entries stay, the added ones go, the other is marked unused.
             ListView list = Field<ListView>(page, "lstPoints");
@@ -341,6 +353,12 @@ namespace App.Tests
             Call(page, "OnListMouseClick", list, new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
             ConfigEditorTests.OpenMenu().Items[1].PerformClick();
             Assert.Equal(names.OrderByDescending(n => n), ConfigurationHelper.PrimaryCache.Entries.Select(e => e.GetDisplay()));
+            // A factor that is no number sorts first.
+            ConfigurationHelper.PrimaryCache.Entries[0].SetFactorPpm(string.Empty);
+            cell = list.Items[0].SubItems[4].Bounds;
+            Call(page, "OnListMouseClick", list, new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
+            ConfigEditorTests.OpenMenu().Items[0].PerformClick();
+            Assert.Equal(string.Empty, ConfigurationHelper.PrimaryCache.Entries[0].GetFactorPpm());
 
             // The first row dropped on the last one moves there, and the list takes that order.
             string first = list.Items[0].SubItems[1].Text;
@@ -360,6 +378,11 @@ namespace App.Tests
             PageEditorForm.DataFolder = TempFile();
             page.egr();
             Assert.Equal(folder, PageEditorForm.DataFolder);
+            // The settings file goes into a newly chosen folder.
+            PageEditorForm.DataFolder = TempFile();
+            Call(page, "OnSessionVisibleChanged", true);
+            Assert.Single(Directory.GetFiles(PageEditorForm.DataFolder));
+            PageEditorForm.DataFolder = folder;
             Close(page);
         }
 

@@ -94,6 +94,22 @@ namespace App.Tests
         }
 
         [Fact]
+        public void NoRowIsLoggedWhileTheReadingsFail()
+        {
+            using (var form = StartWithFolder())
+            {
+                var page = (LoggerForm)form.CurrentPage();
+                Named<CheckBoxControl>(page, StringTable.LogCheckId()).Checked = true;
+                ((LinkDevice)device.Device).Values["CachedText2064"] = StringTable.CachedText1();
+                StartLogging(page);
+                PumpUntil(() => false, 2500);
+                page.StartNewSession();
+                Assert.Empty(Directory.GetFiles(folder));
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void LeavingOrClosingWhileLoggingAsksAndOnlyAbortStopsAndCloses()
         {
             using (var form = StartWithFolder())

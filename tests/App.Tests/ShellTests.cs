@@ -160,6 +160,24 @@ namespace App.Tests
         }
 
         [Fact]
+        public void TheWindowClosesWhenTheFirstPageRefusedToBeShown()
+        {
+            var pages = typeof(PageRegistry).GetField("pages", BindingFlags.NonPublic | BindingFlags.Static);
+            pages.SetValue(null, new List<PageControl> { new RefusingPage() });
+            using (var form = new MainForm())
+            {
+                form.Show();
+                PumpUntil(() => form.Visible);
+                SplashForm.CloseSplash();
+                form.Close();
+                Assert.True(form.IsDisposed);
+            }
+            pages.SetValue(null, null);
+        }
+
+        class RefusingPage : PageControl { public override bool egs() => false; }
+
+        [Fact]
         public void PagesAreSwitchedFromTheTitleBar()
         {
             var second = new LoggerForm();

@@ -187,7 +187,7 @@ namespace App.Balance
             base.OnClosing(EventArgs);
 
             // Check for possibility to close
-            if (this.CurrentPage().egu()) return;
+            if (this.CurrentPage()?.egu() ?? true) return;
             EventArgs.Cancel = true;
         }
 
@@ -197,7 +197,7 @@ namespace App.Balance
 
             // The current page gets its leave call before every page gets its cleanup call. The
             // workspace is saved after both.
-            this.CurrentPage().egv();
+            this.CurrentPage()?.egv();
 
             // Give all pages the opportunity to clean up
             foreach (PageControl ctrl in PageRegistry.dvm())

@@ -215,6 +215,7 @@ namespace App.Dialogs
             {
                 Logger.LogException(ex);
                 ShowError(StringTable.ReadFailed());
+                throw;
             }
         }
 

@@ -26,8 +26,8 @@ namespace App.Dialogs
     public class PageEditorForm : BaseForm
     {
         public static string DataFolder = Path.Combine(AppBranding.GetDataDirectory(), StringTable.DataFolderName());
-        public static string SettingsPath = Path.Combine(DataFolder, string.Concat(StringTable.SettingsFileName(), FileExtension));
-        public static string TemplatePath = Path.Combine(DataFolder, StringTable.TemplateFolderName());
+        public static string SettingsPath => Path.Combine(DataFolder, string.Concat(StringTable.SettingsFileName(), FileExtension));
+        public static string TemplatePath => Path.Combine(DataFolder, StringTable.TemplateFolderName());
 
         private TableLayoutPanel tlpPage;
         private TableLayoutPanel tlpPointsOutils;
@@ -848,7 +848,6 @@ namespace App.Dialogs
                 .Where(entry => entry.GetDisplay().StartsWith(StringTable.NewEntryPrefix()))
                 .Select(entry => entry.GetDisplay())
                 .ToList();
-            names.Sort();
 
             // First candidate name uses number 1; it is used only when no existing entry starts
             // with the new-entry prefix.
@@ -856,11 +855,9 @@ namespace App.Dialogs
             int last;
             if (0 < names.Count)
             {
-                // Takes the token after the first space of the alphabetically last prefixed name
-                // as its number; names are compared as text, so with ten or more entries the last
-                // name sorted may not hold the highest number, and a name without a space or a
-                // number there makes this throw.
-                last = int.Parse(names[names.Count - 1].Split(new char[] { ' ' })[1]);
+                // Takes the highest of the numbers after the first space of the prefixed names; a
+                // name without a space or a number there makes this throw.
+                last = names.Max(n => int.Parse(n.Split(new char[] { ' ' })[1]));
                 name = string.Format(StringTable.NewEntryNameFormat(), last + 1);
             }
 
@@ -1126,15 +1123,19 @@ namespace App.Dialogs
             {
                 ConnectionSettings settings = DeviceSession.Settings();
                 SerialConnectForm dialog = new SerialConnectForm(settings, SerialConnectForm.DefaultBaudRates());
-                // The current session is closed before the dialog is shown, so a cancelled dialog
-                // leaves the page disconnected.
+                // The current session is closed before the dialog is shown, so the port is free
+                // for the scan; a cancelled dialog opens it again.
                 if (BaseForm.Device != null)
                 {
                     BaseForm.Device.Shutdown();
                 }
 
                 DialogResult answer = dialog.ShowDialog(AppBranding.GetMainWindow());
-                if (DialogResult.OK != answer) return;
+                if (DialogResult.OK != answer)
+                {
+                    BaseForm.Device?.Prepare();
+                    return;
+                }
 
                 ConnectionAddress = dialog.GetSelectedDevice().GetPortName();
                 SessionBaudRate = dialog.GetBaudRate();

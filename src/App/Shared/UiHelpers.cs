@@ -124,12 +124,12 @@ namespace App.Shared
                     sorted = items.OrderBy(entry => entry.GetIdent()).ToArray();
                     break;
                 case 4:
-                    // The numeric columns parse with the invariant format, so an entry whose text
-                    // is not a number makes the sort throw.
-                    sorted = items.OrderBy(entry => float.Parse(entry.GetFactorPpm(), numberFormat)).ToArray();
+                    // The numeric columns parse with the invariant format; an entry whose text is
+                    // not a number sorts before every number.
+                    sorted = items.OrderBy(entry => float.TryParse(entry.GetFactorPpm(), NumberStyles.Float | NumberStyles.AllowThousands, numberFormat, out float value) ? value : float.MinValue).ToArray();
                     break;
                 case 5:
-                    sorted = items.OrderBy(entry => float.Parse(entry.GetFactorMgm3(), numberFormat)).ToArray();
+                    sorted = items.OrderBy(entry => float.TryParse(entry.GetFactorMgm3(), NumberStyles.Float | NumberStyles.AllowThousands, numberFormat, out float value) ? value : float.MinValue).ToArray();
                     break;
                 default:
                     return;
