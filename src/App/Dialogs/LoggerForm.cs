@@ -256,7 +256,7 @@ namespace App.Dialogs
             {
                 plot.StreamReset();
                 ConnectionSettings settings = DeviceSession.Settings();
-                SerialConnectForm dialog = new SerialConnectForm(settings, SerialConnectForm.DefaultBaudRates());
+                using SerialConnectForm dialog = new SerialConnectForm(settings, SerialConnectForm.DefaultBaudRates());
                 // Any open session is shut down before the dialog is shown, so the port is free
                 // for the new choice. Cancelling the dialog therefore leaves the window with no
                 // running session.
@@ -309,7 +309,7 @@ namespace App.Dialogs
 
         void _SelectLogFolder()
         {
-            FolderBrowserDialog fdlg = new FolderBrowserDialog();
+            using FolderBrowserDialog fdlg = new FolderBrowserDialog();
             fdlg.SelectedPath = LogFolder;
             if (fdlg.ShowDialog() == DialogResult.OK)
             {
@@ -446,7 +446,7 @@ namespace App.Dialogs
             if (!IsRunning)
                 return true;
 
-            ConfirmDialog dialog = new ConfirmDialog(true);
+            using ConfirmDialog dialog = new ConfirmDialog(true);
             dialog.SetTitle(StringTable.ConfirmStopTitle());
             dialog.SetMessage(StringTable.ConfirmStopMessage());
             DialogResult result = dialog.ShowDialog();
@@ -855,8 +855,9 @@ namespace App.Dialogs
                 if (!_MainLoop.IsBusy)
                 {
                     _CancelRequested = false;
-                    // The handler is added on every start that finds the worker idle, so each
-                    // later start attaches one more copy of the loop handler to the same worker.
+                    // The handler is removed before it is added, so the worker holds one copy of
+                    // it however often logging starts.
+                    _MainLoop.DoWork -= new System.ComponentModel.DoWorkEventHandler(this._OnBwMainLoop_DoWork);
                     _MainLoop.DoWork += new System.ComponentModel.DoWorkEventHandler(this._OnBwMainLoop_DoWork);
                     _MainLoop.RunWorkerAsync();
                 }

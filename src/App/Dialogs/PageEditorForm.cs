@@ -239,7 +239,7 @@ namespace App.Dialogs
 
         private void OnReloadClick(object sender, EventArgs e)
         {
-            if (ConfigurationHelper.PrimaryCache?.HasChanges ?? false)
+            if ((ConfigurationHelper.PrimaryCache?.HasChanges ?? false) || (ConfigurationHelper.ActiveSettings()?.IsModified() ?? false))
             {
                 ConfirmDialog dialog = new ConfirmDialog(true);
                 dialog.SetTitle(StringTable.ReloadQuestion());
@@ -1250,10 +1250,9 @@ namespace App.Dialogs
                 entries.MergeFrom(imported);
 
                 string format = StringTable.ImportedMessageFormat();
-                // The second figure is the growth of the collection from the used count before the
-                // merge; it counts unused entries too, so it can exceed the number actually
-                // imported.
-                ShowStatus(string.Format(format, imported.Count, entries.Count - used));
+                // The second figure is the growth of the used count from before the merge; entries
+                // tagged unused are not counted.
+                ShowStatus(string.Format(format, imported.Count, UsedEntryCount - used));
                 RefreshList(true);
                 if (0 < imported.Count) lstPoints.SelectEntry(imported[imported.Count - 1]);
             }

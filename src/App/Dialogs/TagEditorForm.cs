@@ -627,8 +627,8 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// Offset Y is parsed at MinimumLevel precision, while offset X uses DefaultLevel. The
-        /// range check pairs it with the stored X.
+        /// Offset Y is parsed at DefaultLevel precision, like offset X and as UpdateFields shows it.
+        /// The range check pairs it with the stored X.
         /// </summary>
         private void CommitOffsetY()
         {
@@ -637,7 +637,7 @@ namespace App.Dialogs
                 bool valid = true;
                 string text = offsetYBox.Text;
                 double value;
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.MinimumLevel(), out value);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.DefaultLevel(), out value);
                 valid &= ConfigurationHelper.IsWithinOffsetRange(value, ConfigurationHelper.ActiveSettings().OffsetX());
                 offsetYError.Visible = !valid;
 
@@ -2557,7 +2557,6 @@ namespace App.Dialogs
             widthBox.TextSize = ControlSize.Large;
             widthBox.Mode = TextBoxMode.Default;
             widthBox.IsReadOnly = true;
-            widthBox.AddCommitHandler(new EventHandler(OnAuthorChanged));
             //
             // mutedHint
             //

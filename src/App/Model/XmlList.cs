@@ -20,9 +20,9 @@ namespace App.Model
         public XmlList(string name)
         {
             items = new List<T0>();
-            // Stays empty until a subclass calls SetElementName, so the base Load matches no
-            // children until then.
-            elementName = string.Empty;
+            // Stays unset (null) until a subclass calls SetElementName, so the base Load matches
+            // no children until then.
+            elementName = null;
             Name = name;
         }
         public List<T0> Items => items;

@@ -61,7 +61,7 @@ namespace App.Shared
         public static bool ShowOptionsDialog(DeviceSession session)
         {
             if (session == null) throw new ArgumentNullException(StringTable.CachedText16());
-            MessageDialog dialog = new MessageDialog();
+            using MessageDialog dialog = new MessageDialog();
             dialog.SetIcon(MessageIcon.Question);
             dialog.SetCaption(StringTable.CachedText111());
             dialog.SetMessage(StringTable.CachedText112());
@@ -106,6 +106,8 @@ namespace App.Shared
             ToolStripMenuItem descending = new ToolStripMenuItem { Text = StringTable.CachedText115() + heading + StringTable.CachedText117(), Tag = false };
             descending.Click += onSort;
             menu.Items.Add(descending);
+            // The menu and its font are released once it has closed and its click is handled.
+            menu.Closed += (sender, args) => listView.BeginInvoke(new Action(() => { menu.Font.Dispose(); menu.Dispose(); }));
             menu.Show(listView, e.Location, ToolStripDropDownDirection.BelowRight);
         }
 
