@@ -89,6 +89,37 @@ namespace App.Tests
             }
         }
 
+        // The dialog's loop stands still for a while as the rescan starts; the list must show only listed devices.
+        static void RescanOnlyListsTheFreshDevices(Form dialog, Func<IEnumerable<object>> devices, string rescan)
+        {
+            dialog.Show();
+            var list = Find<ListBox>(dialog);
+            var progress = Find<ProgressBar>(dialog);
+            PumpUntil(() => list.Items.Count == 1 && !progress.Visible);
+            bool? stale = null;
+            progress.VisibleChanged += (s, e) => dialog.BeginInvoke(new Action(() =>
+            {
+                Thread.Sleep(500);
+                stale = stale ?? list.Items.Cast<object>().Any(shown => !devices().Any(d => ReferenceEquals(d, shown)));
+            }));
+            Find<Button>(dialog, rescan).PerformClick();
+            PumpUntil(() => stale != null && list.Items.Count == 1 && !progress.Visible);
+            Assert.False(stale);
+        }
+
+        [Fact]
+        public void ARescanNeverChangesTheDevicesTheListShows()
+        {
+            using (var device = Simulator.Listen("link", 0))
+            {
+                var endpoint = IPAddress.Loopback + ":" + device.Port;
+                using (var dialog = new SerialConnectForm(Naming(endpoint, nameof(SerialConnectForm)), SerialConnectForm.DefaultBaudRates()))
+                    RescanOnlyListsTheFreshDevices(dialog, dialog.GetDevices, StringTable.RescanButtonName());
+                using (var dialog = new ConnectionDialog(Naming(endpoint, nameof(ConnectionDialog)), ConnectionDialog.DefaultBaudRates()))
+                    RescanOnlyListsTheFreshDevices(dialog, dialog.Devices, StringTable.RefreshButtonName());
+            }
+        }
+
         [Fact]
         public void WithNothingFoundTheDialogSaysSo()
         {

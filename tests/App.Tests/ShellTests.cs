@@ -75,7 +75,10 @@ namespace App.Tests
                     Assert.Contains(StringTable.CachedText325(), received);
                 }
                 Assert.Contains(marker, File.ReadAllText(Logger.PrimarySink.FilePath));
-                Assert.Contains(marker, File.ReadAllText(Logger.SecondarySink.FilePath));
+                var call = Guid.NewGuid().ToString();
+                Logger.LogCall(call, 1, null);
+                Assert.Contains(call, File.ReadAllText(Logger.SecondarySink.FilePath));
+                Assert.DoesNotContain(marker, File.ReadAllText(Logger.SecondarySink.FilePath));
             }
             finally
             {

@@ -72,7 +72,7 @@ namespace App.Diagnostics
                 dims.SetCachedMinimumSize(ctrl.MinimumSize);
                 dims.SetCachedMaximumSize(ctrl.MaximumSize);
                 // The font is always cached as null, so the font branch of ScaleControl never runs
-                // and fonts are left to the AutoScaleMode set in the constructor.
+                // and fonts, sized in points, follow the DPI by themselves.
                 dims.SetCachedFont(null);
 
                 // A control is recorded only the first time it is seen, which keeps the first
@@ -110,9 +110,8 @@ namespace App.Diagnostics
             // Handle TreeView
             else if (control is TreeView tv)
             {
-                // These type-specific scalers multiply current values, not cached ones, so each
-                // further call compounds: two passes at 1.5 turn an ItemHeight of 16 into 24 and
-                // then 36.
+                // These type-specific scalers multiply current values, not cached ones, so
+                // ScaleChildControls runs them only once for each control.
                 tv.ItemHeight = (int)(tv.ItemHeight * scaleFactor);
             }
             // Handle ToolStrip
@@ -194,11 +193,14 @@ namespace App.Diagnostics
         // Store original control dimensions and properties
         private Dictionary<Control, ControlLayoutInfo> originalDimensions = new Dictionary<Control, ControlLayoutInfo>();
 
+        // Controls whose type-specific values have been scaled already
+        private HashSet<Control> speciallyScaled = new HashSet<Control>();
+
         public DpiScaleForm()
         {
-            // AutoScaleMode.Dpi with 96x96 dimensions tells Windows Forms the layout was designed
-            // at 96 DPI.
-            AutoScaleMode = AutoScaleMode.Dpi;
+            // The layout is designed at 96 DPI and OnLoad scales it itself, so Windows Forms'
+            // own autoscaling stays off; with both, every size would be scaled twice.
+            AutoScaleMode = AutoScaleMode.None;
             AutoScaleDimensions = new SizeF(96f, 96f);
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             SetStyle(ControlStyles.UserPaint, true);
@@ -314,9 +316,13 @@ namespace App.Diagnostics
             float dpi = currentDpi / designDpi;
             if (Math.Abs(dpi - 1f) < 0.01f) return;
 
-            // ScaleControl indexes the cached originals directly, so the control passed here must
-            // have been present when the form first loaded.
-            ScaleControl(ctrl, dpi);
+            // Controls added after load are recorded here, before they are scaled, with the control
+            // itself when it already has a parent; one without a parent keeps its own size.
+            SaveControlDimensions(ctrl.Parent ?? ctrl);
+            if (originalDimensions.ContainsKey(ctrl))
+            {
+                ScaleControl(ctrl, dpi);
+            }
             ScaleChildControls(ctrl, dpi);
         }
 
@@ -325,15 +331,19 @@ namespace App.Diagnostics
         {
             foreach (Control ctrl in container.Controls)
             {
-                // Controls added after load have no cached originals and get only the
-                // type-specific scaling.
+                // Only controls with cached originals are resized; ScaleSubtree records those
+                // added after load before it gets here.
                 if (originalDimensions.ContainsKey(ctrl))
                 {
                     ScaleControl(ctrl, dpi);
                 }
 
-                // Special handling for specific control types
-                ScaleSpecialControl(ctrl, dpi);
+                // Special handling for specific control types, once per control, as it multiplies
+                // current values
+                if (speciallyScaled.Add(ctrl))
+                {
+                    ScaleSpecialControl(ctrl, dpi);
+                }
 
                 if (ctrl.HasChildren)
                 {

@@ -112,7 +112,7 @@ namespace App.Diagnostics
 				// save entry
 				if (StringTable.CachedText325() == category) PrimarySink?.Append(logEntry);
 				if (StringTable.CachedText326() == category) PrimarySink?.Append(logEntry);
-				if (StringTable.CachedText324() != category) SecondarySink?.Append(logEntry);
+				if (StringTable.CachedText324() == category) SecondarySink?.Append(logEntry);
 				// Every accepted category is broadcast, including those that reach no file.
 				MulticastBroadcaster.Broadcast(logEntry);
 			}
@@ -241,16 +241,24 @@ namespace App.Diagnostics
 					foreach (var address1 in endPointList)
 					{
 						var udpClient = new UdpClient();
-						udpClient.JoinMulticastGroup(NetworkDefaults.ServerAddress, address1);
-						// A TTL of 1 keeps packets on the local subnet.
-						udpClient.Ttl = 1;
-						// Reuse must be set before Bind so several clients or processes can share
-						// the port.
-						udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-						udpClient.MulticastLoopback = true;
-						// One client is bound per adapter address, so each record leaves once on
-						// every network.
-						udpClient.Client.Bind(new IPEndPoint(address1, NetworkDefaults.DefaultPort));
+						try
+						{
+							// A TTL of 1 keeps packets on the local subnet.
+							udpClient.Ttl = 1;
+							// Reuse must be set before Bind so several clients or processes can share
+							// the port.
+							udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+							udpClient.MulticastLoopback = true;
+							// One client is bound per adapter address, so each record leaves once on
+							// every network. The group is joined once the socket is bound.
+							udpClient.Client.Bind(new IPEndPoint(address1, NetworkDefaults.DefaultPort));
+							udpClient.JoinMulticastGroup(NetworkDefaults.ServerAddress, address1);
+						}
+						catch
+						{
+							udpClient.Close();
+							throw;
+						}
 						lUdp.Add(udpClient);
 					}
 				}
@@ -271,9 +279,10 @@ namespace App.Diagnostics
 				{
 					lUdp.ForEach(udpClient =>
 								 {
-									 // A failure on one client stops the loop and skips Clear, so
-									 // the rest stay open and listed.
-									 udpClient.Client.Shutdown(SocketShutdown.Both);
+									 // A datagram socket that never connected refuses Shutdown; it
+									 // is closed all the same, and so are the rest.
+									 try { udpClient.Client.Shutdown(SocketShutdown.Both); }
+									 catch (SocketException ex) { Trace.WriteLine(ex.Message); }
 									 udpClient.Close();
 								 });
 					lUdp.Clear();

@@ -393,7 +393,7 @@ namespace App.Ports
                 var showSearching = new global::System.Action(ShowSearching);
 
                 if (deviceList.InvokeRequired)
-                    deviceList.BeginInvoke(showSearching);
+                    deviceList.Invoke(showSearching);
                 else
                     showSearching();
 

@@ -383,11 +383,11 @@ namespace App.Ports
 				ShowStatus(StringTable.CachedText84());
 				SetUiEnabled(false);
 				global::System.Action showScanning = new global::System.Action(ShowScanning);
-				// BeginInvoke does not wait, so discovery starts while the list is still being
-				// switched to its scanning state.
+				// Invoke waits until the list has left the previous scan's devices, so they are not
+				// cleared and refilled while the list still shows them.
 				if (deviceList.InvokeRequired)
 				{
-					deviceList.BeginInvoke(showScanning);
+					deviceList.Invoke(showScanning);
 				}
 				else
 				{
