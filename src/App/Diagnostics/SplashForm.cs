@@ -34,6 +34,8 @@ namespace App.Diagnostics
             timer.Interval = GetDelaySeconds() * 1000;
             timer.Tick += this.OnSplashTimeout;
             timer.Enabled = true;
+            // The timer goes with the form, however the form is closed.
+            Disposed += delegate { timer.Dispose(); };
         }
 
         private static SplashForm Instance() => instance;

@@ -149,6 +149,7 @@ namespace App.Imaging
                         }
                     }
                 }
+                fillBrush.Dispose();
 
                 if (!border) return image;
 
@@ -163,10 +164,11 @@ namespace App.Imaging
 
                     // Width-1 and height-1 keep the one-pixel outline inside the bitmap's bounds.
                     Rectangle r = new Rectangle(0, 0, borderImage.Width - 1, borderImage.Height - 1);
-                    Pen p = new Pen(magnColor);
-                    g.DrawRectangle(p, r);
+                    using (Pen p = new Pen(magnColor))
+                        g.DrawRectangle(p, r);
                     g.DrawImage(image, Thick, Thick);
                 }
+                image.Dispose();
                 return borderImage;
             }
 

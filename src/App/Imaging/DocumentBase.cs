@@ -367,6 +367,7 @@ namespace App.Imaging
 			Stream manifestResourceStream = assembly.GetManifestResourceStream(path);
 			byte[] array = new byte[manifestResourceStream.Length];
 			manifestResourceStream.Read(array, 0, array.Length);
+			manifestResourceStream.Dispose();
 			string directoryName = Path.GetDirectoryName(targetPath);
 			Directory.CreateDirectory(directoryName);
 			// Overwrites any existing file at targetPath.

@@ -77,6 +77,9 @@ namespace App.Ports
                 menu.Items.Add(item);
             }
 
+            // Once closed, after its click is handled, the menu goes, and its font with it.
+            menu.Closed += (s, a) => BeginInvoke(new global::System.Action(() => { menu.Dispose(); menu.Font.Dispose(); }));
+
             var position = new global::System.Drawing.Point(baudMenuButton.Width, baudMenuButton.Height + 4);
             menu.Show(baudMenuButton, position, global::System.Windows.Forms.ToolStripDropDownDirection.BelowLeft);
         }
@@ -410,6 +413,8 @@ namespace App.Ports
             catch (global::System.Exception ex)
             {
                 global::App.Diagnostics.Logger.LogException(ex);
+                // The list leaves its searching state and shows what was found before the failure.
+                deviceList.BeginInvoke(new global::System.Action(ShowDevices));
             }
             finally
             {

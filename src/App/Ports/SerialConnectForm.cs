@@ -116,6 +116,8 @@ namespace App.Ports
 				item.Click += new System.EventHandler(OnBaudRateMenuItemClick);
 				menu.Items.Add(item);
 			}
+			// Once closed, after its click is handled, the menu goes, and its font with it.
+			menu.Closed += (s, a) => BeginInvoke(new System.Action(() => { menu.Dispose(); menu.Font.Dispose(); }));
 			// This anchors the menu at the button's bottom-right corner, 4 px lower, and opens it
 			// leftward beneath the button.
 			System.Drawing.Point location = new System.Drawing.Point(baudRateMenuButton.Width, baudRateMenuButton.Height + 4);
@@ -410,6 +412,8 @@ namespace App.Ports
 				// The exception is logged, not rethrown, because nothing observes this background
 				// task.
 				Logger.LogException(ex);
+				// The list leaves its scanning state and shows what was found before the failure.
+				deviceList.BeginInvoke(new global::System.Action(ShowDevices));
 			}
 			finally
 			{
