@@ -78,7 +78,7 @@ namespace App.Ports
             }
 
             // Once closed, after its click is handled, the menu goes, and its font with it.
-            menu.Closed += (s, a) => BeginInvoke(new global::System.Action(() => { menu.Dispose(); menu.Font.Dispose(); }));
+            menu.Closed += (s, a) => BeginInvoke(new global::System.Action(() => { menu.Font.Dispose(); menu.Dispose(); }));
 
             var position = new global::System.Drawing.Point(baudMenuButton.Width, baudMenuButton.Height + 4);
             menu.Show(baudMenuButton, position, global::System.Windows.Forms.ToolStripDropDownDirection.BelowLeft);
