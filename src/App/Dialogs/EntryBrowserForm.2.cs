@@ -55,8 +55,7 @@ namespace App.Dialogs
                     sessionSubmenus.Items.Add(submenuOption);
                 }
 
-                // The menu and its font are released once it has closed and its click is handled.
-                sessionSubmenus.Closed += (sender, e) => BeginInvoke(new Action(() => { sessionSubmenus.Font.Dispose(); sessionSubmenus.Dispose(); }));
+                UiHelpers.ReleaseWhenClosed(sessionSubmenus, this);
                 ShowMenuBelow(sessionSubmenus, buttonCancel);
             }
             catch (Exception ex)

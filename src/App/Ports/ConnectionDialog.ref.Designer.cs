@@ -77,8 +77,7 @@ namespace App.Ports
                 menu.Items.Add(item);
             }
 
-            // Once closed, after its click is handled, the menu goes, and its font with it.
-            menu.Closed += (s, a) => BeginInvoke(new global::System.Action(() => { menu.Font.Dispose(); menu.Dispose(); }));
+            global::App.Shared.UiHelpers.ReleaseWhenClosed(menu, this);
 
             var position = new global::System.Drawing.Point(baudMenuButton.Width, baudMenuButton.Height + 4);
             menu.Show(baudMenuButton, position, global::System.Windows.Forms.ToolStripDropDownDirection.BelowLeft);

@@ -116,8 +116,7 @@ namespace App.Ports
 				item.Click += new System.EventHandler(OnBaudRateMenuItemClick);
 				menu.Items.Add(item);
 			}
-			// Once closed, after its click is handled, the menu goes, and its font with it.
-			menu.Closed += (s, a) => BeginInvoke(new System.Action(() => { menu.Font.Dispose(); menu.Dispose(); }));
+			UiHelpers.ReleaseWhenClosed(menu, this);
 			// This anchors the menu at the button's bottom-right corner, 4 px lower, and opens it
 			// leftward beneath the button.
 			System.Drawing.Point location = new System.Drawing.Point(baudRateMenuButton.Width, baudRateMenuButton.Height + 4);

@@ -106,13 +106,19 @@ namespace App.Shared
             ToolStripMenuItem descending = new ToolStripMenuItem { Text = StringTable.CachedText115() + heading + StringTable.CachedText117(), Tag = false };
             descending.Click += onSort;
             menu.Items.Add(descending);
-            // The menu and its font are released once it has closed and its click is handled.
-            menu.Closed += (sender, args) => listView.BeginInvoke(new Action(() => { menu.Font.Dispose(); menu.Dispose(); }));
+            ReleaseWhenClosed(menu, listView);
             menu.Show(listView, e.Location, ToolStripDropDownDirection.BelowRight);
         }
 
+        /// <summary>Releases a menu and its font once it has closed and its click is handled</summary>
+        public static void ReleaseWhenClosed(ContextMenuStrip menu, Control owner) =>
+            menu.Closed += (sender, args) => owner.BeginInvoke(new Action(() => { menu.Font.Dispose(); menu.Dispose(); }));
+
         private static void SortItems(EntryListView listView, XmlItemList items, int columnIndex, NumberFormatInfo numberFormat, bool ascending)
         {
+            // The numeric columns parse with the invariant format; an entry whose text is not a
+            // number sorts before every number.
+            float SortValue(string text) => float.TryParse(text, NumberStyles.Float | NumberStyles.AllowThousands, numberFormat, out float value) ? value : float.MinValue;
             CatalogEntry[] sorted;
             switch (columnIndex)
             {
@@ -126,12 +132,10 @@ namespace App.Shared
                     sorted = items.OrderBy(entry => entry.GetIdent()).ToArray();
                     break;
                 case 4:
-                    // The numeric columns parse with the invariant format; an entry whose text is
-                    // not a number sorts before every number.
-                    sorted = items.OrderBy(entry => float.TryParse(entry.GetFactorPpm(), NumberStyles.Float | NumberStyles.AllowThousands, numberFormat, out float value) ? value : float.MinValue).ToArray();
+                    sorted = items.OrderBy(entry => SortValue(entry.GetFactorPpm())).ToArray();
                     break;
                 case 5:
-                    sorted = items.OrderBy(entry => float.TryParse(entry.GetFactorMgm3(), NumberStyles.Float | NumberStyles.AllowThousands, numberFormat, out float value) ? value : float.MinValue).ToArray();
+                    sorted = items.OrderBy(entry => SortValue(entry.GetFactorMgm3())).ToArray();
                     break;
                 default:
                     return;
