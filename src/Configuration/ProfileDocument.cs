@@ -28,7 +28,7 @@ namespace Configuration
 
         public static string ResolveValue(string name)
         {
-            EntryStore store = StoreFactory.StoreFactory.car();
+            EntryStore store = StoreFactory.StoreFactory.Create();
             string category = StringTable.oxd();
             IReadOnlyList<SearchEntry> entries = store.ccg(name, null, null, null, null, null, category, null, null);
             string message;
@@ -67,7 +67,7 @@ namespace Configuration
             // previous one.
             Key = key;
             if (string.IsNullOrEmpty(Key)) throw new Exception(StringTable.owe());
-            EntryStore store = StoreFactory.StoreFactory.car();
+            EntryStore store = StoreFactory.StoreFactory.Create();
             SearchEntry entry = new SearchEntry();
             entry.cbx(Key);
             entry.cby(DefaultName);

@@ -96,7 +96,7 @@ namespace Core {
         /// empty string passes this check and fails later in RunTool's File.Exists check.
         /// </summary>
         public ToolRunSettings() {
-            string toolBoxPath = AppSettings.bgm();
+            string toolBoxPath = AppSettings.InstallerPath();
 
             if (null == toolBoxPath)
                 throw new Exception(StringTable.olv());

@@ -3,6 +3,6 @@ namespace StoreFactory
 	public static class StoreFactory
 	{
 		/// <summary>The store of documents kept in the data folder.</summary>
-		public static Core.EntryStore car() => new Core.EntryStore();
+		public static Core.EntryStore Create() => new Core.EntryStore();
 	}
 }

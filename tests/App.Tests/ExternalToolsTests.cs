@@ -181,7 +181,7 @@ namespace App.Tests
             File.WriteAllText(other, string.Empty);
             placed.Add(Path.Combine(Path.GetTempPath(), Path.GetFileName(input)));
 
-            string before = AppSettings.bgm() ?? string.Empty;
+            string before = AppSettings.InstallerPath() ?? string.Empty;
             AppBranding.Settings.Exchange(true, SettingsStore.DefaultSection(), StringTable.olt(), ref tool);
             try
             {

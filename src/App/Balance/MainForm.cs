@@ -155,7 +155,7 @@ namespace App.Balance
             Application.DoEvents();
 
             // check splash
-            if (AppBranding.bid())
+            if (AppBranding.SplashEnabled())
                 SplashForm.ShowSplash(2);
 
             // Initialize all pages

@@ -326,7 +326,7 @@ namespace App.Imaging
 			SetFieldValue(ColumnSubjectKey(), Subject());
 			SetFieldValue(ColumnOwnerKey(), Owner());
 			SetFieldValue(ColumnStampKey(), TimeFormatter.ForLog(DateTime.Now));
-			SetFieldValue(ColumnFooterKey(), AppBranding.ApplicationTitle() + StringTable.npn() + AppBranding.bjt() + StringTable.nov());
+			SetFieldValue(ColumnFooterKey(), AppBranding.ApplicationTitle() + StringTable.npn() + AppBranding.ApplicationVersion() + StringTable.nov());
 			if (device != null)
 			{
 				SetFieldValue(ColumnWidthKey(), device.GetSession().GetName());

@@ -30,7 +30,7 @@ namespace App.Shared
 
         public static string ApplicationTitle() => assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
 
-        public static string bjt() => assembly.GetName().Version.ToString();
+        public static string ApplicationVersion() => assembly.GetName().Version.ToString();
 
         public static Icon ApplicationIcon() => SystemIcons.Application;
 
@@ -40,6 +40,6 @@ namespace App.Shared
         public static string GetDataDirectory() => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), AssemblyName);
 
         // Show the splash while the main window starts.
-        public static bool bid() => true;
+        public static bool SplashEnabled() => true;
     }
 }

@@ -9,7 +9,7 @@ namespace App.Shared
         /// Path of the installer tool, kept in the settings store under the tool's own name; null
         /// while none is set.
         /// </summary>
-        public static string bgm()
+        public static string InstallerPath()
         {
             string path = null;
             AppBranding.Settings.Exchange(false, SettingsStore.DefaultSection(), StringTable.olt(), ref path);
