@@ -273,8 +273,8 @@ namespace Configuration
             {
                 ParameterList list = Parameters.kva(listName);
                 Parameter template = list.kqs(parameterName).First();
-                bool minimum = BoolConverter.ben(template.ktm());
-                bool maximum = BoolConverter.ben(template.kts());
+                bool minimum = BoolConverter.Parse(template.ktm());
+                bool maximum = BoolConverter.Parse(template.kts());
                 bool valid = true;
                 // Both checks must hold, so a bool value is valid only when the template's minimum
                 // and maximum are equal and the value matches both. With minimum false and maximum

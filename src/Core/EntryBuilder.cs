@@ -64,7 +64,7 @@ namespace Core
         public EntryBuilder FilterAnyField(string term)
         {
             List<CatalogEntry> matches = Records()
-                .Where(entry => (null != entry.GetDisplay() && TextFormatter.bfs(entry.GetDisplay(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetIdent() && TextFormatter.bfs(entry.GetIdent(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetUnit() && TextFormatter.bfs(entry.GetUnit(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetTag() && TextFormatter.bfs(entry.GetTag(), term, StringComparison.OrdinalIgnoreCase)))
+                .Where(entry => (null != entry.GetDisplay() && TextFormatter.Contains(entry.GetDisplay(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetIdent() && TextFormatter.Contains(entry.GetIdent(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetUnit() && TextFormatter.Contains(entry.GetUnit(), term, StringComparison.OrdinalIgnoreCase)) || (null != entry.GetTag() && TextFormatter.Contains(entry.GetTag(), term, StringComparison.OrdinalIgnoreCase)))
                 .GroupBy(entry => entry.GetDisplay())
                 .Select(group => group.First())
                 .ToList();

@@ -139,9 +139,9 @@ namespace Core
             string text = Payload();
             if (EmptyExtension() == Extension())
                 text = XmlFormatter.ToCompactXml(text);
-            // Refuses the upload when the value bga derives from the text is greater than this
+            // Refuses the upload when the value FirstNumber derives from the text is greater than this
             // item's version.
-            if (Version() < TextFormatter.bga(text))
+            if (Version() < TextFormatter.FirstNumber(text))
                 throw new InvalidOperationException(string.Format(StringTable.GetString1014(), Path(), Version()));
             Owner().ExchangeByName(StringTable.GetString1015() + Path(), 3);
             string prefix = StringTable.GetString1016() + Path() + StringTable.CachedText133();

@@ -51,7 +51,7 @@ namespace App.Hosting
         public IReadOnlyList<string> GetFields() => GetText().Split(ListSeparator);
         public double GetDouble() => double.Parse(GetText(), CultureInfo.InvariantCulture);
         public long GetLong() => long.Parse(GetText(), CultureInfo.InvariantCulture);
-        public bool GetBool() => BoolConverter.ben(GetText());
+        public bool GetBool() => BoolConverter.Parse(GetText());
         public IReadOnlyList<double> GetDoubles() => GetFields().Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToList();
         public List<int> GetIntegers() => GetFields().Select(f => int.Parse(f, CultureInfo.InvariantCulture)).ToList();
 

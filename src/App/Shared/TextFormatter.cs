@@ -13,10 +13,10 @@ namespace App.Shared
         // Letters and digits only.
         public static bool IsValidCode(string text) => text != null && text.All(char.IsLetterOrDigit);
 
-        public static bool bfs(string text, string term, StringComparison comparison) => text.IndexOf(term, comparison) >= 0;
+        public static bool Contains(string text, string term, StringComparison comparison) => text.IndexOf(term, comparison) >= 0;
 
         // The first number in the text, 0 if it has none.
-        public static uint bga(string text)
+        public static uint FirstNumber(string text)
         {
             var digits = new string(text.SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).ToArray());
             return digits.Length == 0 ? 0 : uint.Parse(digits);
