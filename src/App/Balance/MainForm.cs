@@ -86,7 +86,7 @@ namespace App.Balance
         // Show text in the status bar
         public void SetStatus(String item, String name)
         {
-            StatusStrip.fuz(item, name);
+            StatusStrip.SetStatus(item, name);
         }
 
         public Boolean GetTitleBarVisible()

@@ -15,7 +15,7 @@ namespace App.Hosting
             DoubleBuffered = true;
         }
 
-        public void fuz(string item, string name)
+        public void SetStatus(string item, string name)
         {
             Text = item;
             this.name = name;
