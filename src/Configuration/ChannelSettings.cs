@@ -115,8 +115,8 @@ namespace Configuration
 		public bool NeedsUpdateForOs(App.Hosting.DeviceSession device)
 		{
 			// When the version matches the pattern it is compared against hfe(), otherwise against
-			// hfa().
-			string value = Regex.IsMatch(Version(), VersionPattern()) ? device.hfe() : device.hfa();
+			// GetRunningVersion().
+			string value = Regex.IsMatch(Version(), VersionPattern()) ? device.hfe() : device.GetRunningVersion();
 			return IsChangedFrom(value);
 		}
 		public bool NeedsUpdateForEnvironment(Core.DeviceClient project)
@@ -142,9 +142,9 @@ namespace Configuration
 			else
 				myVersion = new Version(Version());
 
-			// The running version from hfa() is always compared here, even when the pattern branch
+			// The running version from GetRunningVersion() is always compared here, even when the pattern branch
 			// was used above.
-			Version runningVersion = new Version(device.hfa());
+			Version runningVersion = new Version(device.GetRunningVersion());
 			if (runningVersion > myVersion) return true;
 			// When the running version is not newer, this returns true only if NeedsUpdateForOs
 			// finds no change.

@@ -188,7 +188,7 @@ namespace Configuration
             XElement element = RootElement.Element(elementName);
             if (element == null) throw new Exception(StringTable.oxk() + elementName + StringTable.oxl());
             string value = element.Value;
-            device.GetSession().hfn(value);
+            device.GetSession().SetHardware(value);
             return value;
         }
 
@@ -198,7 +198,7 @@ namespace Configuration
             XElement element = RootElement.Element(elementName);
             if (element == null) throw new Exception(StringTable.oxk() + elementName + StringTable.oxl());
             string value = element.Value;
-            device.GetSession().hfo(value);
+            device.GetSession().SetVariant(value);
             return value;
         }
 
@@ -212,7 +212,7 @@ namespace Configuration
             XElement element = RootElement.Element(elementName);
             if (element == null) throw new Exception(StringTable.oxk() + elementName + StringTable.oxl());
             string value = element.Value;
-            device.GetSession().hfu(value);
+            device.GetSession().SetAccident(value);
             return value;
         }
 

@@ -50,7 +50,7 @@ namespace App.Hosting
         public XElement ToXml() => new XElement(StringTable.CachedText591(), GetSerial());
 
         // Further identity fields, in the order the device lists them: the running version first.
-        public string hfa() => Field(3);
+        public string GetRunningVersion() => Field(3);
         public string hfe() => Field(4);
         public string hez() => Field(5);
         public string hfb() => Field(6);
@@ -59,9 +59,9 @@ namespace App.Hosting
 
         // Hardware, variant and accident read from a device profile.
         private string hardware, variant, accident;
-        public void hfn(string value) => hardware = value;
-        public void hfo(string value) => variant = value;
-        public void hfu(string value) => accident = value;
+        public void SetHardware(string value) => hardware = value;
+        public void SetVariant(string value) => variant = value;
+        public void SetAccident(string value) => accident = value;
 
         /// <summary>
         /// Restarts the device so that what was written takes effect: reset, then running again

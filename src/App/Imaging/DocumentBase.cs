@@ -330,7 +330,7 @@ namespace App.Imaging
 			if (device != null)
 			{
 				SetFieldValue(ColumnWidthKey(), device.GetSession().GetName());
-				SetFieldValue(ColumnDepthKey(), device.GetSession().hfa());
+				SetFieldValue(ColumnDepthKey(), device.GetSession().GetRunningVersion());
 				SetFieldValue(ColumnRegionKey(), device.GetSession().hfb());
 				SetFieldValue(ColumnHeightKey(), device.GetSession().GetSerial());
 				SetFieldValue(ColumnPageKey(), device.GetSession().hez());
