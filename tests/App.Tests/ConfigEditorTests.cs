@@ -28,8 +28,8 @@ namespace App.Tests
         public ConfigEditorTests()
         {
             BaseForm.Device = null;
-            ConfigurationHelper.ActiveSettings(null);
-            ConfigurationHelper.CurrentSettings(null);
+            ConfigurationHelper.SetActiveSettings(null);
+            ConfigurationHelper.SetCurrentSettings(null);
             page.ConnectionAddress = IPAddress.Loopback + ":" + device.Port;
             page.SessionBaudRate = 1000000;
             page.ConnectionTimeout = 1000;

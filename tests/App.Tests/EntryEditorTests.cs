@@ -72,8 +72,8 @@ namespace App.Tests
             BaseForm.Device?.Shutdown();
             BaseForm.Device = null;
             ConfigurationHelper.PrimaryCache = null;
-            ConfigurationHelper.ActiveSettings(null);
-            ConfigurationHelper.CurrentSettings(null);
+            ConfigurationHelper.SetActiveSettings(null);
+            ConfigurationHelper.SetCurrentSettings(null);
             PageEditorForm page = new PageEditorForm { ConnectionAddress = "127.0.0.1:" + device.Port, SessionBaudRate = 1000000, ConnectionTimeout = 1000 };
             Form window = new Form { Size = new System.Drawing.Size(1200, 900) };
             page.Dock = DockStyle.Fill;
@@ -540,7 +540,7 @@ namespace App.Tests
         [Fact]
         public void OpenedFileMarksMissingEntriesUnusedAndAnotherProfileIsRefused()
         {
-            ConfigurationHelper.ActiveSettings(null);
+            ConfigurationHelper.SetActiveSettings(null);
             EntryStore store = new EntryStore();
             store.Entries.Add(CatalogEntry.CreateDefault());
             XDocument document = store.BuildDocument(StringTable.CachedText1());

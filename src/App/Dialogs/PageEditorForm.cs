@@ -249,7 +249,7 @@ namespace App.Dialogs
             }
 
             ConfigurationHelper.PrimaryCache = null;
-            ConfigurationHelper.ActiveSettings(null);
+            ConfigurationHelper.SetActiveSettings(null);
             RefreshAll();
         }
 
@@ -903,8 +903,8 @@ namespace App.Dialogs
                 // The scale is accepted only if it parses, rounded to the allowed number of
                 // decimals, and lies in the secondary range; otherwise the warning button shows
                 // and the stored value is left unchanged.
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.MaximumLevel, out scale);
-                valid &= ConfigurationHelper.IsWithinSecondaryRange(scale);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.ScaleDecimals, out scale);
+                valid &= ConfigurationHelper.IsWithinToleranceRange(scale);
                 btnAlerteEchelle.Visible = !valid;
                 if (valid) ConfigurationHelper.ActiveSettings().Scale = scale;
             }
@@ -1054,7 +1054,7 @@ namespace App.Dialogs
                     if (UiHelpers.ShowOptionsDialog(session))
                     {
                         BaseForm.Device.Shutdown();
-                        ConfigurationHelper.ActiveSettings(null);
+                        ConfigurationHelper.SetActiveSettings(null);
                         ConfigurationHelper.PrimaryCache = null;
                     }
                 }
@@ -1063,7 +1063,7 @@ namespace App.Dialogs
             {
                 // After a failed write the cache contents no longer match the device, so both are
                 // dropped to force a fresh read.
-                ConfigurationHelper.ActiveSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
                 ConfigurationHelper.PrimaryCache = null;
                 Logger.LogException(ex);
                 ShowError(ex.Message);
@@ -1093,7 +1093,7 @@ namespace App.Dialogs
                 // below are written over a loaded document.
                 if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)
                 {
-                    ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                    ConfigurationHelper.SetActiveSettings(new ConfigDocument());
                     ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
                 ConfigurationHelper.ActiveSettings().SetTitle(CatalogEntry.CreateDefault().GetDisplay());
@@ -1101,7 +1101,7 @@ namespace App.Dialogs
                 ConfigurationHelper.ActiveSettings().Scale = EntryStore.DefaultScale;
                 ConfigurationHelper.ActiveSettings().SaveTo(session);
                 // Dropping the settings makes the next refresh reread what the device now holds.
-                ConfigurationHelper.ActiveSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
 
                 ShowStatus(StringTable.ResetDoneMessage());
                 RefreshAll();
@@ -1180,14 +1180,14 @@ namespace App.Dialogs
                 if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)
                 {
                     ShowStatus(StringTable.ReadingSettingsMessage());
-                    ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                    ConfigurationHelper.SetActiveSettings(new ConfigDocument());
                     ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
 
                 if (ConfigurationHelper.CurrentSettings()?.HasDocument() != true)
                 {
                     ShowStatus(StringTable.ReadingSettingsMessage());
-                    ConfigurationHelper.CurrentSettings(new XmlSettings());
+                    ConfigurationHelper.SetCurrentSettings(new XmlSettings());
                     ConfigurationHelper.CurrentSettings().LoadFromConfig(session);
                 }
 
@@ -1213,7 +1213,7 @@ namespace App.Dialogs
             catch (Exception ex)
             {
                 // Any failure while reading leaves no half-loaded cache behind.
-                ConfigurationHelper.ActiveSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
                 ConfigurationHelper.PrimaryCache = null;
                 Logger.LogException(ex);
                 ShowError(ex.Message);
@@ -1422,7 +1422,7 @@ namespace App.Dialogs
 
         private void ShowSettingsValues()
         {
-            string format = ConfigurationHelper.FormatInvariant(ConfigurationHelper.MaximumLevel);
+            string format = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.ScaleDecimals);
             // The scale is shown with the invariant culture, matching the decimal separator that
             // the scale box parses.
             ztbAdresseValeurs.Text = ConfigurationHelper.ActiveSettings().Scale.ToString(format, invariantFormat);
@@ -1444,7 +1444,7 @@ namespace App.Dialogs
                 BaseForm.Device?.Shutdown();
                 BaseForm.Device = null;
                 ConfigurationHelper.PrimaryCache = null;
-                ConfigurationHelper.ActiveSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
                 ShowError(StringTable.ConnectionLostMessage());
             }
         }

@@ -362,14 +362,14 @@ namespace App.Dialogs
                 if (ConfigurationHelper.CurrentSettings()?.HasDocument() != true)
                 {
                     ShowStatus(StringTable.CachedText4675());
-                    ConfigurationHelper.CurrentSettings(new XmlSettings());
+                    ConfigurationHelper.SetCurrentSettings(new XmlSettings());
                     ConfigurationHelper.CurrentSettings().LoadFromConfig(session);
                 }
 
                 if (ConfigurationHelper.ActiveSettings()?.HasDocument() != true)
                 {
                     ShowStatus(StringTable.CachedText4676());
-                    ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                    ConfigurationHelper.SetActiveSettings(new ConfigDocument());
                     ConfigurationHelper.ActiveSettings().LoadFrom(session);
                 }
 
@@ -381,8 +381,8 @@ namespace App.Dialogs
             {
                 // On failure both documents are cleared together, so the page never shows an
                 // editable document paired with missing or old device settings.
-                ConfigurationHelper.ActiveSettings(null);
-                ConfigurationHelper.CurrentSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
+                ConfigurationHelper.SetCurrentSettings(null);
                 Logger.LogException(ex);
                 ShowError(ex.Message);
             }
@@ -521,9 +521,9 @@ namespace App.Dialogs
                 bool valid = true;
                 string text = delayBox.Text;
                 double value;
-                // TryParseRounded rounds to the MinimumLevel precision, the same one UpdateFields
+                // TryParseRounded rounds to the TimingDecimals precision, the same one UpdateFields
                 // uses to display delay and duration.
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.MinimumLevel(), out value);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.TimingDecimals(), out value);
                 valid &= ConfigurationHelper.IsNonNegative(value);
                 delayError.Visible = !valid;
 
@@ -551,7 +551,7 @@ namespace App.Dialogs
                 bool valid = true;
                 string text = durationBox.Text;
                 double value;
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.MinimumLevel(), out value);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.TimingDecimals(), out value);
                 valid &= ConfigurationHelper.IsBelowWithTolerance(value, ConfigurationHelper.ActiveSettings().Delay());
                 durationError.Visible = !valid;
 
@@ -601,7 +601,7 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// Offset X is parsed at DefaultLevel precision and checked against the allowed range. As
+        /// Offset X is parsed at OffsetDecimals precision and checked against the allowed range. As
         /// with delay, offset Y is only valid relative to X, so the Y marker is recomputed after
         /// every X edit.
         /// </summary>
@@ -612,7 +612,7 @@ namespace App.Dialogs
                 bool valid = true;
                 string text = offsetXBox.Text;
                 double value;
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.DefaultLevel(), out value);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.OffsetDecimals(), out value);
                 valid &= ConfigurationHelper.IsWithinAllowedRange(value);
                 offsetXError.Visible = !valid;
 
@@ -627,7 +627,7 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// Offset Y is parsed at DefaultLevel precision, like offset X and as UpdateFields shows it.
+        /// Offset Y is parsed at OffsetDecimals precision, like offset X and as UpdateFields shows it.
         /// The range check pairs it with the stored X.
         /// </summary>
         private void CommitOffsetY()
@@ -637,7 +637,7 @@ namespace App.Dialogs
                 bool valid = true;
                 string text = offsetYBox.Text;
                 double value;
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.DefaultLevel(), out value);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.OffsetDecimals(), out value);
                 valid &= ConfigurationHelper.IsWithinOffsetRange(value, ConfigurationHelper.ActiveSettings().OffsetX());
                 offsetYError.Visible = !valid;
 
@@ -738,7 +738,7 @@ namespace App.Dialogs
                 }
 
                 // Import works without a loaded configuration by creating an empty document first.
-                if (ConfigurationHelper.ActiveSettings() == null) ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                if (ConfigurationHelper.ActiveSettings() == null) ConfigurationHelper.SetActiveSettings(new ConfigDocument());
                 // The title already in the document is saved before the import and put back
                 // afterwards, so importing a file does not change the title shown for the
                 // connected device. When there was no document, the imported title is kept.
@@ -807,7 +807,7 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// Volume is parsed at StartLevel precision and checked against the configured range that
+        /// Volume is parsed at VolumeDecimals precision and checked against the configured range that
         /// UpdateRanges shows next to the box.
         /// </summary>
         private void CommitVolume()
@@ -817,7 +817,7 @@ namespace App.Dialogs
                 bool valid = true;
                 string text = volumeBox.Text;
                 double value;
-                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.StartLevel(), out value);
+                valid &= UiHelpers.TryParseRounded(text, ConfigurationHelper.VolumeDecimals(), out value);
                 valid &= ConfigurationHelper.IsWithinConfiguredRange(value);
                 volumeError.Visible = !valid;
 
@@ -1031,14 +1031,14 @@ namespace App.Dialogs
             // Each group uses its own decimal count from a ConfigurationHelper level. These must
             // match the rounding used by the matching Commit method, or a value read back and
             // committed again would change.
-            string offsetFormat = ConfigurationHelper.FormatInvariant(ConfigurationHelper.DefaultLevel());
+            string offsetFormat = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.OffsetDecimals());
             offsetXBox.Text = document.OffsetX().ToString(offsetFormat, numberFormat);
             offsetYBox.Text = document.OffsetY().ToString(offsetFormat, numberFormat);
             levelBox.Text = document.Level().ToString();
-            string timingFormat = ConfigurationHelper.FormatInvariant(ConfigurationHelper.MinimumLevel());
+            string timingFormat = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.TimingDecimals());
             delayBox.Text = document.Delay().ToString(timingFormat, numberFormat);
             durationBox.Text = document.Duration().ToString(timingFormat, numberFormat);
-            string volumeFormat = ConfigurationHelper.FormatInvariant(ConfigurationHelper.StartLevel());
+            string volumeFormat = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.VolumeDecimals());
             volumeBox.Text = document.Volume().ToString(volumeFormat, numberFormat);
             authorBox.Text = document.Author();
             languageBox.Text = document.Language();
@@ -1049,14 +1049,14 @@ namespace App.Dialogs
 
         /// <summary>
         /// Builds the caption with the allowed minimum and maximum next to each offset box and the
-        /// volume box. The offsets use the DefaultLevel format and the volume uses the StartLevel
+        /// volume box. The offsets use the OffsetDecimals format and the volume uses the VolumeDecimals
         /// format, matching UpdateFields.
         /// </summary>
         private void UpdateRanges()
         {
             if (!ConfigurationHelper.HasActiveConfiguration()) return;
 
-            string format = ConfigurationHelper.FormatInvariant(ConfigurationHelper.DefaultLevel());
+            string format = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.OffsetDecimals());
             var primary = ConfigurationHelper.CurrentSettings().PrimaryRange();
             string primaryText = StringTable.CachedText4693() + primary.Minimum().ToString(format, numberFormat)
                                      + StringTable.CachedText4694() + primary.Maximum().ToString(format, numberFormat);
@@ -1066,7 +1066,7 @@ namespace App.Dialogs
                                      + StringTable.CachedText4694() + secondary.Maximum().ToString(format, numberFormat);
             offsetYRange.Text = secondaryText;
 
-            var volumeFormat = ConfigurationHelper.FormatInvariant(ConfigurationHelper.StartLevel());
+            var volumeFormat = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.VolumeDecimals());
             var configured = ConfigurationHelper.CurrentSettings().ConfiguredRange();
             string configuredText = StringTable.CachedText4696() + configured.Minimum().ToString(volumeFormat, numberFormat)
                                      + StringTable.CachedText4694() + configured.Maximum().ToString(volumeFormat, numberFormat);
@@ -1121,8 +1121,8 @@ namespace App.Dialogs
                 wasConnected = false;
                 BaseForm.Device?.Shutdown();
                 BaseForm.Device = null;
-                ConfigurationHelper.CurrentSettings(null);
-                ConfigurationHelper.ActiveSettings(null);
+                ConfigurationHelper.SetCurrentSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
                 ShowError(StringTable.CachedText4697());
             }
         }
@@ -1146,14 +1146,14 @@ namespace App.Dialogs
                 }
 
                 Cursor.Current = Cursors.WaitCursor;
-                ConfigurationHelper.ActiveSettings(null);
-                ConfigurationHelper.CurrentSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
+                ConfigurationHelper.SetCurrentSettings(null);
                 RefreshAll();
             }
             catch (Exception ex)
             {
-                ConfigurationHelper.ActiveSettings(null);
-                ConfigurationHelper.CurrentSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
+                ConfigurationHelper.SetCurrentSettings(null);
                 Logger.LogException(ex);
                 ShowError(ex.Message);
             }
@@ -1190,8 +1190,8 @@ namespace App.Dialogs
                     if (UiHelpers.ShowOptionsDialog(session))
                     {
                         BaseForm.Device.Shutdown();
-                        ConfigurationHelper.ActiveSettings(null);
-                        ConfigurationHelper.CurrentSettings(null);
+                        ConfigurationHelper.SetActiveSettings(null);
+                        ConfigurationHelper.SetCurrentSettings(null);
                     }
                 }
 
@@ -1229,15 +1229,15 @@ namespace App.Dialogs
 
                 if (ConfigurationHelper.ActiveSettings() == null)
                 {
-                    ConfigurationHelper.ActiveSettings(new ConfigDocument());
+                    ConfigurationHelper.SetActiveSettings(new ConfigDocument());
                 }
 
                 ConfigurationHelper.ActiveSettings().ReloadFrom(session);
                 if (UiHelpers.ShowOptionsDialog(session))
                     BaseForm.Device.Shutdown();
 
-                ConfigurationHelper.ActiveSettings(null);
-                ConfigurationHelper.CurrentSettings(null);
+                ConfigurationHelper.SetActiveSettings(null);
+                ConfigurationHelper.SetCurrentSettings(null);
                 UpdateState();
                 UpdateFields();
             }

@@ -17,11 +17,11 @@ namespace App.Shared
 
         public static ConfigDocument ActiveSettings() => activeSettings;
 
-        public static void ActiveSettings(ConfigDocument value) => activeSettings = value;
+        public static void SetActiveSettings(ConfigDocument value) => activeSettings = value;
 
         public static XmlSettings CurrentSettings() => currentSettings;
 
-        public static void CurrentSettings(XmlSettings value) => currentSettings = value;
+        public static void SetCurrentSettings(XmlSettings value) => currentSettings = value;
 
         public static EntryStore PrimaryCache { get; set; }
 
@@ -32,18 +32,18 @@ namespace App.Shared
         public static CatalogEntry DefaultEntry => CatalogEntry.CreateDefault();
 
         /// <summary>Decimals of the scale value.</summary>
-        public static int MaximumLevel => 3;
+        public static int ScaleDecimals => 3;
 
         /// <summary>Decimals of the offsets.</summary>
-        public static int DefaultLevel() => 2;
+        public static int OffsetDecimals() => 2;
 
         /// <summary>Decimals of delay and duration.</summary>
-        public static int MinimumLevel() => 1;
+        public static int TimingDecimals() => 1;
 
         /// <summary>Decimals of the volume.</summary>
-        public static int StartLevel() => 0;
+        public static int VolumeDecimals() => 0;
 
-        public static string FormatInvariant(int decimals) => "F" + decimals;
+        public static string FixedPointFormat(int decimals) => "F" + decimals;
 
         /// <summary>Writes a settings file holding the default entry, in the entry editor's file form.</summary>
         public static void SaveDocument(string path)
@@ -53,12 +53,12 @@ namespace App.Shared
             XmlStorage.Save(store.BuildDocument(DefaultEntry.GetDisplay()), path, StringTable.CachedText0(), 117971333u);
         }
 
-        public static bool IsWithinSecondaryRange(double value) => currentSettings.ToleranceRange.Contains(value);
+        public static bool IsWithinToleranceRange(double value) => currentSettings.ToleranceRange.Contains(value);
 
         public static bool IsNonNegative(double value) => value >= 0;
 
         /// <summary>At most the limit, allowing half a step of the timing decimals.</summary>
-        public static bool IsBelowWithTolerance(double value, double limit) => value <= limit + 0.5 * Math.Pow(10, -MinimumLevel());
+        public static bool IsBelowWithTolerance(double value, double limit) => value <= limit + 0.5 * Math.Pow(10, -TimingDecimals());
 
         public static bool IsValidLabel(string text) => text.Length <= 16;
 
