@@ -70,12 +70,12 @@ namespace App.Balance
 
         public void ShowWarning(string text)
         {
-            SetStatus(text, ThemeColors.dxz(ContentAlignmentKind.Warning));
+            SetStatus(text, ThemeColors.ForRole(ContentAlignmentKind.Warning));
         }
 
         public void ShowError(string text)
         {
-            SetStatus(text, ThemeColors.dxz(ContentAlignmentKind.Warning));
+            SetStatus(text, ThemeColors.ForRole(ContentAlignmentKind.Warning));
         }
 
         private void SetStatus(string text, Color color)

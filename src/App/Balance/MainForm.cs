@@ -127,11 +127,11 @@ namespace App.Balance
             Icon = AppBranding.ApplicationIcon();
             this.Text = AppBranding.ApplicationTitle();
             Font = FontFactory.Create(ControlSize.Large);
-            ForeColor = ThemeColors.dxz(ContentAlignmentKind.Foreground);
-            BackColor = ThemeColors.dxz(ContentAlignmentKind.Background);
+            ForeColor = ThemeColors.ForRole(ContentAlignmentKind.Foreground);
+            BackColor = ThemeColors.ForRole(ContentAlignmentKind.Background);
             SiteMenu.urt = this;
             RegistersMenu.Navigator = this;
-            ContentContainer.BackColor = ThemeColors.dxz(ContentAlignmentKind.Background);
+            ContentContainer.BackColor = ThemeColors.ForRole(ContentAlignmentKind.Background);
         }
 
         protected override void OnLoad(EventArgs EventArgs)

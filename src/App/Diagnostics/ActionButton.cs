@@ -43,7 +43,7 @@ namespace App.Diagnostics
             if (!iconKind.HasValue)
                 return;
             float s = iconSize * e.Graphics.DpiY / 72f;
-            Color color = App.Hosting.LabelControl.ToAlignment(iconAlignment).HasValue ? ForeColor : ThemeColors.dxz(iconAlignment);
+            Color color = App.Hosting.LabelControl.ToAlignment(iconAlignment).HasValue ? ForeColor : ThemeColors.ForRole(iconAlignment);
             float cx = Width / 2f, cy = Height / 2f;
             float h = s / 2;
             e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

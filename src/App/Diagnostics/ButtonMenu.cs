@@ -34,7 +34,7 @@ namespace App.Diagnostics
         {
             get
             {
-                return hh.hp.ead();
+                return SidePanelColors.Current.ForeColor();
             }
         }
 
@@ -44,7 +44,7 @@ namespace App.Diagnostics
         {
             get
             {
-                return hh.hp.eaf();
+                return SidePanelColors.Current.BackColor();
             }
         }
 

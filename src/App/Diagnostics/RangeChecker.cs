@@ -10,6 +10,6 @@ namespace App.Diagnostics
         /// <summary>
         /// The value limited to the bounds.
         /// </summary>
-        public static double bxg(double value, double minimum, double maximum) => value < minimum ? minimum : (value > maximum ? maximum : value);
+        public static double Clamp(double value, double minimum, double maximum) => value < minimum ? minimum : (value > maximum ? maximum : value);
     }
 }

@@ -100,7 +100,7 @@ namespace App.Diagnostics
             // splashPicture
             // 
             splashPicture.Dock = DockStyle.Fill;
-            splashPicture.Image = (Image)ResourceLoader.ech();
+            splashPicture.Image = (Image)ResourceLoader.SplashImage();
             splashPicture.Location = new Point(0, 0);
             splashPicture.Margin = new Padding(0);
             splashPicture.Name = StringTable.nba();

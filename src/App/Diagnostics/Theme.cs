@@ -46,7 +46,7 @@ namespace App.Diagnostics
 
     public static class ThemeColors
     {
-        public static Color dxz(ContentAlignmentKind role)
+        public static Color ForRole(ContentAlignmentKind role)
         {
             switch (role)
             {
@@ -61,19 +61,19 @@ namespace App.Diagnostics
     /// <summary>
     /// Colours of the side button panel.
     /// </summary>
-    public class hh
+    public class SidePanelColors
     {
-        public static hh hp { get; } = new hh();
+        public static SidePanelColors Current { get; } = new SidePanelColors();
 
-        public Color ead() => ThemeColors.dxz(ContentAlignmentKind.Foreground);
+        public Color ForeColor() => ThemeColors.ForRole(ContentAlignmentKind.Foreground);
 
-        public Color eaf() => Color.FromArgb(232, 238, 244);
+        public Color BackColor() => Color.FromArgb(232, 238, 244);
     }
 
     public static class ResourceLoader
     {
         // The splash image: a blank placeholder of the splash size.
-        public static object ech() => new Bitmap(500, 300);
+        public static object SplashImage() => new Bitmap(500, 300);
     }
 
     public static class WindowFlasher

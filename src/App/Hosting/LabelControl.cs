@@ -16,7 +16,7 @@ namespace App.Hosting
                 if (align.HasValue)
                     TextAlign = align.Value;
                 else
-                    ForeColor = ThemeColors.dxz(value);
+                    ForeColor = ThemeColors.ForRole(value);
             }
         }
 

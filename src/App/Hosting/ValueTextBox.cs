@@ -55,7 +55,7 @@ namespace App.Hosting
             {
                 ContentAlignment? align = LabelControl.ToAlignment(value);
                 if (!align.HasValue)
-                    box.ForeColor = ThemeColors.dxz(value);
+                    box.ForeColor = ThemeColors.ForRole(value);
                 else if (align == ContentAlignment.MiddleCenter)
                     box.TextAlign = HorizontalAlignment.Center;
                 else if (align == ContentAlignment.MiddleRight)

@@ -62,7 +62,7 @@ namespace App.Imaging {
 		public double ReadBounded(int channel, double maximum, int timeout = 1000) {
 			double value = ReadAlternateChannels(channel, timeout);
 			// Clamps the read value between 0 and maximum.
-			return App.Diagnostics.RangeChecker.bxg(value, 0.0, maximum);
+			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
 		public double ReadAfterAlternate(int channel, int timeout = 1000) {
 			lock (syncLock) {
@@ -72,7 +72,7 @@ namespace App.Imaging {
 		}
 		public double ReadMidBounded(int channel, double maximum, int timeout = 1000) {
 			double value = ReadAfterAlternate(channel, timeout);
-			return App.Diagnostics.RangeChecker.bxg(value, 0.0, maximum);
+			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
 		public void SetScaleMode(int channel, ScaleMode mode = ScaleMode.Slow) {
 			if (kcy()) return;
