@@ -91,33 +91,33 @@ namespace App.Balance
 
         public Boolean GetTitleBarVisible()
         {
-            return SiteMenu.eiv();
+            return SiteMenu.TitleVisible();
         }
 
         public void SetTitleBarVisible(Boolean value)
         {
-            SiteMenu.eiu(value);
+            SiteMenu.SetTitleVisible(value);
             SiteMenu.Refresh();
         }
 
         public String GetTitleText()
         {
-            return SiteMenu.eiw();
+            return SiteMenu.TitleText();
         }
 
         public void SetTitleText(String value)
         {
-            SiteMenu.eiu(value);
+            SiteMenu.SetTitleText(value);
         }
 
         public Image GetTitleImage()
         {
-            return SiteMenu.eix();
+            return SiteMenu.TitleImage();
         }
 
         public void SetTitleImage(Image value)
         {
-            SiteMenu.eiu(value);
+            SiteMenu.SetTitleImage(value);
         }
 
         private IContainer components = null;
@@ -129,7 +129,7 @@ namespace App.Balance
             Font = FontFactory.Create(ControlSize.Large);
             ForeColor = ThemeColors.ForRole(ContentAlignmentKind.Foreground);
             BackColor = ThemeColors.ForRole(ContentAlignmentKind.Background);
-            SiteMenu.urt = this;
+            SiteMenu.Navigator = this;
             RegistersMenu.Navigator = this;
             ContentContainer.BackColor = ThemeColors.ForRole(ContentAlignmentKind.Background);
         }
@@ -161,7 +161,7 @@ namespace App.Balance
             // Initialize all pages
             foreach (PageControl ctrl in PageRegistry.dvm())
             {
-                SiteMenu.eiu(ctrl);
+                SiteMenu.AddPage(ctrl);
                 ctrl.urn = this;
                 ctrl.egr();
             }
@@ -267,19 +267,19 @@ namespace App.Balance
             this.SiteMenu.AutoSize = true;
             this.SiteMenu.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.SiteMenu.BackColor = System.Drawing.Color.FromArgb(68, 126, 183);
-            this.SiteMenu.eiu(true);
+            this.SiteMenu.SetTitleVisible(true);
             this.SiteMenu.Dock = System.Windows.Forms.DockStyle.Top;
             this.SiteMenu.Font = new System.Drawing.Font(StringTable.CachedText102(), 11.25F);
             this.SiteMenu.ForeColor = System.Drawing.Color.White;
             this.SiteMenu.Location = new System.Drawing.Point(0, 0);
-            this.SiteMenu.eiu((System.Drawing.Image)(resources.GetObject(StringTable.pix())));
+            this.SiteMenu.SetTitleImage((System.Drawing.Image)(resources.GetObject(StringTable.pix())));
             this.SiteMenu.Margin = new Padding(0);
             this.SiteMenu.Name = StringTable.ndo();
             this.SiteMenu.Padding = new Padding(8, 4, 8, 0);
             this.SiteMenu.Size = new System.Drawing.Size(1184, 43);
             this.SiteMenu.TabIndex = 3;
             this.SiteMenu.TabStop = false;
-            this.SiteMenu.eiu(StringTable.CachedText84());
+            this.SiteMenu.SetTitleText(StringTable.CachedText84());
             // 
             // StatusStrip
             // 
@@ -367,7 +367,7 @@ namespace App.Balance
                 ContentContainer.Controls.Clear();
                 ContentContainer.Controls.Add(Control);
 
-                SiteMenu.eiv(Control);
+                SiteMenu.MarkShownPage(Control);
                 RegistersMenu.RefreshItems();
                 Application.DoEvents();
                 Control.egt();

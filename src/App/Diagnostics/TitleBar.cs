@@ -18,38 +18,38 @@ namespace App.Diagnostics
 
         public TitleBar()
         {
-            picture.Click += (sender, e) => urt.ToggleSidePanel();
-            title.Click += (sender, e) => urt.ToggleSidePanel();
+            picture.Click += (sender, e) => Navigator.ToggleSidePanel();
+            title.Click += (sender, e) => Navigator.ToggleSidePanel();
             layout.Controls.Add(picture);
             layout.Controls.Add(title);
             Controls.Add(layout);
         }
 
-        public MainForm urt { get; set; }
+        public MainForm Navigator { get; set; }
 
-        public string eiw() => title.Text;
+        public string TitleText() => title.Text;
 
-        public void eiu(string text) => title.Text = text;
+        public void SetTitleText(string text) => title.Text = text;
 
-        public Image eix() => picture.Image;
+        public Image TitleImage() => picture.Image;
 
-        public void eiu(Image image) => picture.Image = image;
+        public void SetTitleImage(Image image) => picture.Image = image;
 
         // Whether the title image and text are shown.
-        public bool eiv() => titleVisible;
+        public bool TitleVisible() => titleVisible;
 
-        public void eiu(bool visible) => picture.Visible = title.Visible = titleVisible = visible;
+        public void SetTitleVisible(bool visible) => picture.Visible = title.Visible = titleVisible = visible;
 
-        public void eiu(PageControl page)
+        public void AddPage(PageControl page)
         {
             var button = new Button { AutoSize = true, FlatStyle = FlatStyle.Flat, Tag = page, Text = page.Text };
             button.FlatAppearance.BorderSize = 0;
-            button.Click += (sender, e) => urt.ShowPage(page);
+            button.Click += (sender, e) => Navigator.ShowPage(page);
             layout.Controls.Add(button);
         }
 
         // Marks the button of the shown page.
-        public void eiv(PageControl page)
+        public void MarkShownPage(PageControl page)
         {
             foreach (var button in layout.Controls.OfType<Button>())
                 button.FlatAppearance.BorderSize = button.Tag == page ? 1 : 0;
