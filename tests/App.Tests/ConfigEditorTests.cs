@@ -39,7 +39,7 @@ namespace App.Tests
 
         public void Dispose()
         {
-            page.egv();
+            page.LeavePage();
             BaseForm.Device?.Shutdown();
             BaseForm.Device = null;
             window.Dispose();
@@ -97,7 +97,7 @@ namespace App.Tests
         /// <summary>Shows the page: it connects and loads the configuration.</summary>
         private void Show()
         {
-            page.egt();
+            page.PageShown();
             Assert.True(ConfigurationHelper.HasActiveConfiguration());
         }
 
@@ -117,7 +117,7 @@ namespace App.Tests
         public void ADeviceOfAnotherKindIsRefused()
         {
             ((LinkDevice)device.Device).Kind = StringTable.CachedText3();
-            page.egt();
+            page.PageShown();
             Assert.Null(BaseForm.Device);
             Assert.False(ConfigurationHelper.HasActiveConfiguration());
             Assert.Equal(StringTable.CachedText4702(), Footer);
@@ -364,13 +364,13 @@ namespace App.Tests
         public void LeavingWithEditsAsksFirstAndALostConnectionIsShown()
         {
             Show();
-            Assert.True(page.egu());
+            Assert.True(page.CanLeavePage());
             Enter("levelBox", "9", "levelError");
             Answer<ConfirmDialog>(DialogResult.OK);
-            Assert.False(page.egu());
+            Assert.False(page.CanLeavePage());
             Assert.True(Document.IsModified());
             Answer<ConfirmDialog>(DialogResult.Abort);
-            Assert.True(page.egu());
+            Assert.True(page.CanLeavePage());
             Assert.False(Document.IsModified());
 
             // The page's own once-a-second check sees the stand-in stop.

@@ -79,8 +79,8 @@ namespace App.Tests
             page.Dock = DockStyle.Fill;
             window.Controls.Add(page);
             window.Show();
-            page.egt();
-            page.egv();
+            page.PageShown();
+            page.LeavePage();
             return page;
         }
 
@@ -314,9 +314,9 @@ namespace App.Tests
             ConfigurationHelper.ActiveSettings().Scale = 2;
             // OK keeps editing; another answer discards the changes and leaves.
             Answer<ConfirmDialog>(DialogResult.OK);
-            Assert.False(page.egu());
+            Assert.False(page.CanLeavePage());
             Answer<ConfirmDialog>(DialogResult.Cancel);
-            Assert.True(page.egu());
+            Assert.True(page.CanLeavePage());
             Assert.False(ConfigurationHelper.ActiveSettings().IsModified());
 
             BaseForm.Device.Shutdown();
@@ -374,9 +374,9 @@ namespace App.Tests
         {
             PageEditorForm page = ShowPage();
             string folder = PageEditorForm.DataFolder;
-            page.egw();
+            page.CleanUpPage();
             PageEditorForm.DataFolder = TempFile();
-            page.egr();
+            page.InitializePage();
             Assert.Equal(folder, PageEditorForm.DataFolder);
             // The settings file goes into a newly chosen folder.
             PageEditorForm.DataFolder = TempFile();

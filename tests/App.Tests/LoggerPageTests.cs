@@ -117,7 +117,7 @@ namespace App.Tests
                 var page = form.CurrentPage();
                 StartLogging((LoggerForm)page);
                 WhenOpen<ConfirmDialog>(dialog => { dialog.DialogResult = DialogResult.OK; return true; });
-                All(form).OfType<Button>().Single(b => b.Tag == PageRegistry.dvm()[1]).PerformClick();
+                All(form).OfType<Button>().Single(b => b.Tag == PageRegistry.Pages()[1]).PerformClick();
                 Assert.Same(page, form.CurrentPage());
                 WhenOpen<ConfirmDialog>(dialog => { dialog.DialogResult = DialogResult.OK; return true; });
                 form.Close();
@@ -140,8 +140,8 @@ namespace App.Tests
                 StartLogging(page);
                 page.StartNewSession();
                 BaseForm.Device = null;
-                page.egv();
-                page.egt();
+                page.LeavePage();
+                page.PageShown();
                 Assert.True(BaseForm.Device.IsOpen());
                 Assert.Equal(Endpoint, BaseForm.Device.GetPortName());
 
@@ -151,8 +151,8 @@ namespace App.Tests
                     page.ConnectionAddress = IPAddress.Loopback + ":" + other.Port;
                     BaseForm.Device.Shutdown();
                     BaseForm.Device = null;
-                    page.egv();
-                    page.egt();
+                    page.LeavePage();
+                    page.PageShown();
                     Assert.Null(BaseForm.Device);
                     Assert.Equal(StringTable.DeviceReassigned(), All(form).OfType<App.Hosting.StatusBar>().Single().Text);
                 }

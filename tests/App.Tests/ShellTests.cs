@@ -124,7 +124,7 @@ namespace App.Tests
         internal static MainForm Start(params PageControl[] morePages)
         {
             typeof(PageRegistry).GetField("pages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            PageRegistry.dvm().AddRange(morePages);
+            PageRegistry.Pages().AddRange(morePages);
             var form = new MainForm();
             form.Show();
             PumpUntil(() => form.Visible && form.CurrentPage() != null);
@@ -153,7 +153,7 @@ namespace App.Tests
         {
             using (var form = Start())
             {
-                Assert.Same(PageRegistry.dvm()[0], form.CurrentPage());
+                Assert.Same(PageRegistry.Pages()[0], form.CurrentPage());
                 Assert.IsType<LoggerForm>(form.CurrentPage());
                 Assert.Equal(AppBranding.ApplicationTitle(), form.Text);
                 Assert.True(form.GetTitleBarVisible());
@@ -178,7 +178,7 @@ namespace App.Tests
             pages.SetValue(null, null);
         }
 
-        class RefusingPage : PageControl { public override bool egs() => false; }
+        class RefusingPage : PageControl { public override bool CanShowPage() => false; }
 
         [Fact]
         public void PagesAreSwitchedFromTheTitleBar()
@@ -188,8 +188,8 @@ namespace App.Tests
             {
                 All(form).OfType<Button>().Single(b => b.Tag == second).PerformClick();
                 Assert.Same(second, form.CurrentPage());
-                All(form).OfType<Button>().Single(b => b.Tag == PageRegistry.dvm()[0]).PerformClick();
-                Assert.Same(PageRegistry.dvm()[0], form.CurrentPage());
+                All(form).OfType<Button>().Single(b => b.Tag == PageRegistry.Pages()[0]).PerformClick();
+                Assert.Same(PageRegistry.Pages()[0], form.CurrentPage());
                 form.Close();
             }
         }

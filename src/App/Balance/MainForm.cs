@@ -159,24 +159,24 @@ namespace App.Balance
                 SplashForm.ShowSplash(2);
 
             // Initialize all pages
-            foreach (PageControl ctrl in PageRegistry.dvm())
+            foreach (PageControl ctrl in PageRegistry.Pages())
             {
                 SiteMenu.AddPage(ctrl);
-                ctrl.urn = this;
-                ctrl.egr();
+                ctrl.Navigator = this;
+                ctrl.InitializePage();
             }
 
             // Set the default visible page
             ContentContainer.Focus();
             // The first registered page is the default. An empty registry would throw here.
-            this.ShowPage(PageRegistry.dvm()[0]);
+            this.ShowPage(PageRegistry.Pages()[0]);
 
             // The base OnLoad runs DpiScaleForm's capture and scaling. Pages are scaled after it
             // because ScaleSubtree does nothing before that capture.
             base.OnLoad(EventArgs);
 
             // Scale all pages
-            PageRegistry.dvm().ForEach(ApplyScaling);
+            PageRegistry.Pages().ForEach(ApplyScaling);
 
             // Show the MainForm
             this.SetVisibleCore(true);
@@ -187,7 +187,7 @@ namespace App.Balance
             base.OnClosing(EventArgs);
 
             // Check for possibility to close
-            if (this.CurrentPage()?.egu() ?? true) return;
+            if (this.CurrentPage()?.CanLeavePage() ?? true) return;
             EventArgs.Cancel = true;
         }
 
@@ -197,11 +197,11 @@ namespace App.Balance
 
             // The current page gets its leave call before every page gets its cleanup call. The
             // workspace is saved after both.
-            this.CurrentPage()?.egv();
+            this.CurrentPage()?.LeavePage();
 
             // Give all pages the opportunity to clean up
-            foreach (PageControl ctrl in PageRegistry.dvm())
-                ctrl.egw();
+            foreach (PageControl ctrl in PageRegistry.Pages())
+                ctrl.CleanUpPage();
 
             // Save the current workspace
             try
@@ -341,7 +341,7 @@ namespace App.Balance
             // Showing the page that is already shown does nothing, and the page itself can refuse
             // to be shown.
             if (Control == CurrentPage()) return;
-            if (!Control.egs()) return;
+            if (!Control.CanShowPage()) return;
 
             try
             {
@@ -350,11 +350,11 @@ namespace App.Balance
                 // A switch happens only if the active page agrees. Otherwise the method returns
                 // and the current page stays.
                 if (ContentContainer.Controls.Count != 0)
-                    if ((PageControl)(ContentContainer.Controls[0]) is var activeControl && activeControl.egu())
+                    if ((PageControl)(ContentContainer.Controls[0]) is var activeControl && activeControl.CanLeavePage())
                     {
                         // A failure while leaving the old page is logged and does not stop the
                         // switch.
-                        try { activeControl.egv(); }
+                        try { activeControl.LeavePage(); }
                         catch (Exception ex) { Logger.LogException(ex); }
                         activeControl.Visible = false;
                     }
@@ -370,7 +370,7 @@ namespace App.Balance
                 SiteMenu.MarkShownPage(Control);
                 RegistersMenu.RefreshItems();
                 Application.DoEvents();
-                Control.egt();
+                Control.PageShown();
             }
             catch (Exception ex) { Logger.LogException(ex); }
         }

@@ -159,7 +159,7 @@ namespace App.Diagnostics
                 if (navigator.CurrentPage() != null)
                 {
                     System.Collections.ObjectModel.Collection<MenuEntry> pageEntries = new System.Collections.ObjectModel.Collection<MenuEntry>();
-                    navigator.CurrentPage().egn(pageEntries);
+                    navigator.CurrentPage().CollectMenuEntries(pageEntries);
                     for (int index = 0; index < SecondaryButtons.Length; index++)
                     {
                         Button button = SecondaryButtons[index];

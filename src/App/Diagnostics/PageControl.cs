@@ -7,27 +7,28 @@ using App.Dialogs;
 namespace App.Diagnostics
 {
     /// <summary>
-    /// A page of the main window. The main window calls egr once at start, egs before showing the
-    /// page (false refuses), egt once shown, egu before leaving or closing (false refuses), egv on
-    /// leaving, egw at the end, and egn to collect the page's entries of the side panel.
+    /// A page of the main window. The main window calls InitializePage once at start, CanShowPage
+    /// before showing the page (false refuses), PageShown once shown, CanLeavePage before leaving or
+    /// closing (false refuses), LeavePage on leaving, CleanUpPage at the end, and CollectMenuEntries
+    /// to collect the page's entries of the side panel.
     /// </summary>
     public class PageControl : UserControl
     {
-        public MainForm urn { get; set; }
+        public MainForm Navigator { get; set; }
 
-        public virtual void egr() { }
+        public virtual void InitializePage() { }
 
-        public virtual bool egs() => true;
+        public virtual bool CanShowPage() => true;
 
-        public virtual void egt() { }
+        public virtual void PageShown() { }
 
-        public virtual bool egu() => true;
+        public virtual bool CanLeavePage() => true;
 
-        public virtual void egv() { }
+        public virtual void LeavePage() { }
 
-        public virtual void egw() { }
+        public virtual void CleanUpPage() { }
 
-        public virtual void egn(Collection<MenuEntry> items) { }
+        public virtual void CollectMenuEntries(Collection<MenuEntry> items) { }
     }
 
     public static class PageRegistry
@@ -35,6 +36,6 @@ namespace App.Diagnostics
         private static List<PageControl> pages;
 
         // The pages in title bar order, created once; the first is shown at start.
-        public static List<PageControl> dvm() => pages ?? (pages = new List<PageControl> { new LoggerForm(), new PageEditorForm(), new TagEditorForm() });
+        public static List<PageControl> Pages() => pages ?? (pages = new List<PageControl> { new LoggerForm(), new PageEditorForm(), new TagEditorForm() });
     }
 }

@@ -67,7 +67,7 @@ namespace App.Dialogs
             {
                 footer.Text = message = text;
                 connectionCaption = caption;
-                urn?.SetStatus(text, caption);
+                Navigator?.SetStatus(text, caption);
             };
             if (InvokeRequired) BeginInvoke(show);
             else show();
@@ -95,9 +95,9 @@ namespace App.Dialogs
         protected virtual void SerializeSettings(SettingsStore store, bool save, string section) { }
         protected internal virtual void OnItemsCollected(Collection<MenuEntry> items) { }
 
-        public override void egr() => SerializeSettings(AppBranding.Settings, false, Name);
+        public override void InitializePage() => SerializeSettings(AppBranding.Settings, false, Name);
 
-        public override void egt()
+        public override void PageShown()
         {
             OnSessionVisibleChanged(!shown);
             shown = true;
@@ -105,13 +105,13 @@ namespace App.Dialogs
             refreshTimer.Start();
         }
 
-        public override bool egu() => ConfirmDiscardChanges();
+        public override bool CanLeavePage() => ConfirmDiscardChanges();
 
-        public override void egv() => refreshTimer.Stop();
+        public override void LeavePage() => refreshTimer.Stop();
 
-        public override void egw() => SerializeSettings(AppBranding.Settings, true, Name);
+        public override void CleanUpPage() => SerializeSettings(AppBranding.Settings, true, Name);
 
-        public override void egn(Collection<MenuEntry> items)
+        public override void CollectMenuEntries(Collection<MenuEntry> items)
         {
             var entry = new MenuEntry();
             entry.SetCaption(PageTitle);
