@@ -341,7 +341,7 @@ namespace App.Ports
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public uint GetFlagOne()
+        public uint GetBaudRate()
         {
             return Settings().GetBaudRate();
         }

@@ -11,7 +11,7 @@ namespace App.Ports
             store.Exchange(save, section, App.StringTable.OptionOneKey(), optionOneRadio);
             store.Exchange(save, section, App.StringTable.OptionTwoKey(), optionTwoRadio);
 
-            var baudRate = GetFlagOne();
+            var baudRate = GetBaudRate();
             store.Exchange(save, section, App.StringTable.CachedText68(), ref baudRate);
             // Pushes the loaded rate back through SetBaudRate so the read-only baud text box
             // matches the settings, not only the settings object.
