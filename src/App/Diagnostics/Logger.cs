@@ -49,7 +49,7 @@ namespace App.Diagnostics
 
 			// Loads the stored options before joining the groups, because JoinGroups does nothing
 			// unless Enable is set.
-			notes(AppBranding.Settings, false);
+			ExchangeSettings(AppBranding.Settings, false);
 
 			MulticastBroadcaster.JoinGroups();
 		}
@@ -59,7 +59,7 @@ namespace App.Diagnostics
 			MulticastBroadcaster.LeaveGroups();
 			// Saves the options after leaving the groups, so the stored values are the ones in
 			// effect at shutdown.
-			notes(AppBranding.Settings, true);
+			ExchangeSettings(AppBranding.Settings, true);
 		}
 
 		public static bool IsProcessAllowed(Process process)
@@ -75,22 +75,22 @@ namespace App.Diagnostics
 		/// <summary>
 		///   Set trace message flags
 		/// </summary>
-		private static void notes(SettingsStore k, bool setting)
+		private static void ExchangeSettings(SettingsStore store, bool save)
 		{
 			// enter the settings with a default value
-			var t = Settings.Enable();
+			var enable = Settings.Enable();
 			// Snapshot the current options so the settings store can overwrite them when loading,
 			// or save them when the flag is set.
-			var f = Settings.SaveFile();
-			var e = Settings.Broadcast();
-			k.Exchange(setting, StringTable.CachedText316(), StringTable.CachedText317(), ref t);
-			k.Exchange(setting, StringTable.CachedText316(), StringTable.CachedText318(), ref f);
-			k.Exchange(setting, StringTable.CachedText316(), StringTable.CachedText319(), ref e);
+			var saveFile = Settings.SaveFile();
+			var broadcast = Settings.Broadcast();
+			store.Exchange(save, StringTable.CachedText316(), StringTable.CachedText317(), ref enable);
+			store.Exchange(save, StringTable.CachedText316(), StringTable.CachedText318(), ref saveFile);
+			store.Exchange(save, StringTable.CachedText316(), StringTable.CachedText319(), ref broadcast);
 			// Write the values back because the store may have replaced them through ref while
 			// loading.
-			Settings.Enable(t);
-			Settings.SaveFile(f);
-			Settings.Broadcast(e);
+			Settings.Enable(enable);
+			Settings.SaveFile(saveFile);
+			Settings.Broadcast(broadcast);
 		}
 
 		/// <summary>
