@@ -211,7 +211,7 @@ namespace App.Diagnostics
 		public static void LogFlag(string tag, bool value) => write(StringTable.CachedText336(), new LogField(tag, value).ToString(), SinkProvider.Collect());
 
 		[Conditional("TRACE")]
-		public static void LogNumber(string tag, int value, string unit) => write(StringTable.CachedText336(), new LogField(tag, (long)value, unit).ToString(), SinkProvider.Collect());
+		public static void LogNumber(string tag, int value, string unit) => write(StringTable.CachedText336(), new LogField(tag, value, unit).ToString(), SinkProvider.Collect());
 
 		[Conditional("TRACE")]
 		public static void LogMeasure(string tag, double value, string unit) => write(StringTable.CachedText336(), new LogField(tag, value, unit).ToString(), SinkProvider.Collect());

@@ -192,7 +192,7 @@ namespace App.Imaging {
             : base(container, name) {
 
             // The actuator runs at 9600 baud.
-            this.__nabfbd10daf8965c8860b3582((uint)9600);
+            this.__nabfbd10daf8965c8860b3582(9600);
 
             channels = new ActuatorChannels(this);
 

@@ -87,7 +87,7 @@ namespace App.Imaging {
             : base(container, name) {
             // Passes 19200 to the base class; the other devices pass 38400 and 9600 through the
             // same call.
-            this.__nabfbd10daf8965c8860b3582((uint)19200);
+            this.__nabfbd10daf8965c8860b3582(19200);
             channels = new AnalyzerChannels(this);
 
             this.kcx().kcb(StringTable.sso() + kcv());

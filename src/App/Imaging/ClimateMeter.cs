@@ -155,7 +155,7 @@ namespace App.Imaging {
         public ClimateMeter(System.ComponentModel.IContainer container, string name)
             : base(container, name) {
             // The meter runs at 38400 baud.
-            this.__nabfbd10daf8965c8860b3582((uint)38400);
+            this.__nabfbd10daf8965c8860b3582(38400);
 
             channels = new ClimateChannels(this);
 

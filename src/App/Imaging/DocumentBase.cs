@@ -198,14 +198,14 @@ namespace App.Imaging
 			if (!recordCells.ContainsKey(key))
 			{
 				cell = kxf().kyd(key).kxu(StringTable.ofy());
-				cell.kwg((object)section.kqw());
+				cell.kwg(section.kqw());
 				cell = cell.kwv();
-				cell.kwg((object)section.kqy());
+				cell.kwg(section.kqy());
 				cell = cell.kwv();
 				recordCells.Add(key, cell);
 			}
 			Cell current = recordCells[key];
-			current.kwg((object)section.kqx());
+			current.kwg(section.kqx());
 			current = current.kwv();
 			recordCells[key] = current;
 		}
@@ -225,12 +225,12 @@ namespace App.Imaging
 			if (currentRecordCell == null)
 			{
 				currentRecordCell = GetRecordTable().kxu(StringTable.ofy());
-				currentRecordCell.kwg((object)section.kqw());
+				currentRecordCell.kwg(section.kqw());
 				currentRecordCell = currentRecordCell.kwv();
-				currentRecordCell.kwg((object)section.kqy());
+				currentRecordCell.kwg(section.kqy());
 				currentRecordCell = currentRecordCell.kwv();
 			}
-			currentRecordCell.kwg((object)section.kqx());
+			currentRecordCell.kwg(section.kqx());
 			currentRecordCell = currentRecordCell.kwv();
 		}
 
@@ -240,7 +240,7 @@ namespace App.Imaging
 		/// </summary>
 		public virtual void StartRecord(string key)
 		{
-			currentRecordCell = GetRecordTable().kxu((object)key);
+			currentRecordCell = GetRecordTable().kxu(key);
 		}
 
 		[CompilerGenerated]
@@ -259,16 +259,16 @@ namespace App.Imaging
 			if (currentDetailCell == null)
 			{
 				currentDetailCell = GetDetailTable().kxu(StringTable.ofy());
-				currentDetailCell.kwg((object)section.kqw());
+				currentDetailCell.kwg(section.kqw());
 				currentDetailCell = currentDetailCell.kwv();
-				currentDetailCell.kwg((object)section.kqy());
+				currentDetailCell.kwg(section.kqy());
 				currentDetailCell = currentDetailCell.kwv();
 				detailTotalCell = currentDetailCell;
 				currentDetailCell = currentDetailCell.kwv();
 			}
-			currentDetailCell.kwg((object)section.kqx());
+			currentDetailCell.kwg(section.kqx());
 			currentDetailCell = currentDetailCell.kwv();
-			detailTotalCell.kwg((object)section.kqx());
+			detailTotalCell.kwg(section.kqx());
 		}
 
 		public virtual void AddRows(params ConfigSection[] rows)
@@ -283,19 +283,19 @@ namespace App.Imaging
 				currentDetailCell = GetDetailTable().kxu(StringTable.ofy());
 				// Leading values come from the first row only; later rows add just their kqx()
 				// value.
-				currentDetailCell.kwg((object)rows[0].kqw());
+				currentDetailCell.kwg(rows[0].kqw());
 				currentDetailCell = currentDetailCell.kwv();
-				currentDetailCell.kwg((object)rows[0].kqy());
+				currentDetailCell.kwg(rows[0].kqy());
 				currentDetailCell = currentDetailCell.kwv();
 				detailTotalCell = currentDetailCell;
 				currentDetailCell = currentDetailCell.kwv();
 			}
 			foreach (ConfigSection row in rows)
 			{
-				currentDetailCell.kwg((object)row.kqx());
+				currentDetailCell.kwg(row.kqx());
 				currentDetailCell = currentDetailCell.kwv();
 			}
-			detailTotalCell.kwg((object)rows[rows.Length - 1].kqx());
+			detailTotalCell.kwg(rows[rows.Length - 1].kqx());
 		}
 
 		[CompilerGenerated]
@@ -354,7 +354,7 @@ namespace App.Imaging
 			// TDocument needs a constructor taking only an IContainer, or Activator throws
 			// MissingMethodException.
 			TDocument result = (TDocument)Activator.CreateInstance(typeof(TDocument), container);
-			((ComponentBase)result).kxd(((ComponentBase)result).kxh().__n52971bcba71a75792dbd36ac(fileName));
+			result.kxd(result.kxh().__n52971bcba71a75792dbd36ac(fileName));
 			return result;
 		}
 
@@ -373,7 +373,7 @@ namespace App.Imaging
 			// Overwrites any existing file at targetPath.
 			File.WriteAllBytes(targetPath, array);
 			TDocument result = (TDocument)Activator.CreateInstance(typeof(TDocument), container);
-			((ComponentBase)result).kxd(((ComponentBase)result).kxh().__n52971bcba71a75792dbd36ac(targetPath));
+			result.kxd(result.kxh().__n52971bcba71a75792dbd36ac(targetPath));
 			return result;
 		}
 
@@ -476,7 +476,7 @@ namespace App.Imaging
 			{
 				foreach (string name in ColumnNames())
 				{
-					Cell cell = table.kxu((object)name);
+					Cell cell = table.kxu(name);
 					if (cell == null)
 					{
 						continue;

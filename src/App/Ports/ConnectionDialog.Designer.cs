@@ -97,7 +97,7 @@ namespace App.Ports
         private void OnOkClick(object sender, global::System.EventArgs e)
         {
             var selected = deviceList.SelectedEntry;
-            SetSelectedDevice(selected == null ? null : (global::App.Hosting.DeviceInfo)selected);
+            SetSelectedDevice(selected);
             DialogResult = selected == null ? global::System.Windows.Forms.DialogResult.Cancel : global::System.Windows.Forms.DialogResult.OK;
             Close();
         }
@@ -106,7 +106,7 @@ namespace App.Ports
         {
             if (deviceList.SelectedEntry != null)
             {
-                SetSelectedDevice((global::App.Hosting.DeviceInfo)deviceList.SelectedEntry);
+                SetSelectedDevice(deviceList.SelectedEntry);
                 DialogResult = global::System.Windows.Forms.DialogResult.OK;
                 Close();
             }
@@ -428,7 +428,7 @@ namespace App.Ports
 
         private void ShowSearching()
         {
-            ((global::App.Hosting.DeviceListBase)deviceList).ItemSource = null;
+            deviceList.ItemSource = null;
             deviceList.PlaceholderText = App.StringTable.SearchingText();
             deviceList.Refresh();
             global::System.Windows.Forms.Application.DoEvents();
@@ -436,8 +436,8 @@ namespace App.Ports
 
         private void ShowDevices()
         {
-            ((global::App.Hosting.DeviceListBase)deviceList).ItemSource = null;
-            ((global::App.Hosting.DeviceListBase)deviceList).PlaceholderText = null;
+            deviceList.ItemSource = null;
+            deviceList.PlaceholderText = null;
             global::System.Windows.Forms.Application.DoEvents();
 
             deviceList.ItemSource = Devices();

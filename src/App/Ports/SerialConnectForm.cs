@@ -134,8 +134,8 @@ namespace App.Ports
 		}
 		private void OnConnectClick(object sender, System.EventArgs e)
 		{
-			object selected = deviceList.SelectedEntry;
-			SetSelectedDevice((DeviceInfo)selected);
+			DeviceInfo selected = deviceList.SelectedEntry;
+			SetSelectedDevice(selected);
 			// With nothing selected, the dialog closes as Cancel and GetSelectedDevice returns
 			// null.
 			DialogResult = ((selected != null) ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.Cancel);
@@ -147,7 +147,7 @@ namespace App.Ports
 			// A double-click on empty space leaves the dialog open.
 			if (deviceList.SelectedEntry != null)
 			{
-				SetSelectedDevice((DeviceInfo)deviceList.SelectedEntry);
+				SetSelectedDevice(deviceList.SelectedEntry);
 				DialogResult = System.Windows.Forms.DialogResult.OK;
 				Close();
 			}

@@ -23,7 +23,7 @@ namespace App.Ports
 
 		private RowTable ResultsTable => kxf().kyd(StringTable.otu());
 
-		private Cell StatusCell => ResultsTable.kxu((object)StringTable.ugz());
+		private Cell StatusCell => ResultsTable.kxu(StringTable.ugz());
 
 		private Color AccentColor => Color.FromArgb(48, 117, 207);
 
@@ -44,8 +44,8 @@ namespace App.Ports
 		public void PopulateResults(ItemCatalog catalog)
 		{
 			RowTable table = ResultsTable;
-			Cell cell = table.kxu((object)StringTable.uhb());
-			Cell statusCell = table.kxu((object)StringTable.sqw());
+			Cell cell = table.kxu(StringTable.uhb());
+			Cell statusCell = table.kxu(StringTable.sqw());
 			bool failed = false;
 			Color color = Color.DimGray;
 			foreach (Item item in from x in catalog.GetItemsList()
@@ -60,24 +60,24 @@ namespace App.Ports
 				resultCell.kwg((object)(item.hmw() ? StringTable.uhe() : StringTable.uhd()));
 				cell = cell.kwv();
 				cell.kwg(color);
-				cell.kwg((object)new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
+				cell.kwg(new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
 				cell = cell.kwv();
 				cell.kwg(color);
-				cell.kwg((object)new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
+				cell.kwg(new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
 				cell = cell.kwv();
 				// The failure line is written only for items whose hmw() is true, so item blocks
 				// differ in height.
 				if (item.hmw())
 				{
 					cell.kwg(Color.Red);
-					cell.kwg((object)new string[] { StringTable.nor(), StringTable.CachedText84(), StringTable.uhg() });
+					cell.kwg(new string[] { StringTable.nor(), StringTable.CachedText84(), StringTable.uhg() });
 					cell = cell.kwv();
 				}
 				cell.kwg(color);
-				cell.kwg((object)new string[] { StringTable.CachedText39(), StringTable.CachedText84(), item.hmn() });
+				cell.kwg(new string[] { StringTable.CachedText39(), StringTable.CachedText84(), item.hmn() });
 				cell = cell.kwv();
 				cell.kwg(color);
-				cell.kwg((object)new string[] { StringTable.uhh(), StringTable.CachedText84(), item.hmo() });
+				cell.kwg(new string[] { StringTable.uhh(), StringTable.CachedText84(), item.hmo() });
 				cell = cell.kwv();
 				string label = StringTable.uhi();
 				double width = cell.kwp() - 2.0;
@@ -89,7 +89,7 @@ namespace App.Ports
 					mergedCell.kwg(color);
 					mergedCell.kwg(borderStyle);
 					mergedCell.kwg(width);
-					cell.kwg((object)new string[] { label, StringTable.CachedText84(), part.hnl() });
+					cell.kwg(new string[] { label, StringTable.CachedText84(), part.hnl() });
 					cell = cell.kwv();
 					// Only the first part line carries the label.
 					label = string.Empty;
