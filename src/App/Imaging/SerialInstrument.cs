@@ -2,19 +2,19 @@ namespace App.Imaging {
 	[System.ComponentModel.ToolboxItem(false)]
 	public class SerialInstrument: Core.DeviceBase {
 		public const int DefaultTimeoutMs = 1000;
-		public double ReadLowFilter(int channel, int timeout = 1000) {
+		public double ReadLowFilter(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetLowFilter(channel);
 				return ReadValue(timeout);
 			}
 		}
-		public double ReadMidFilter(int channel, int timeout = 1000) {
+		public double ReadMidFilter(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetMidFilter(channel);
 				return ReadValue(timeout);
 			}
 		}
-		public double ReadHighFilter(int channel, int timeout = 1000) {
+		public double ReadHighFilter(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetHighFilter(channel);
 				return ReadValue(timeout);
@@ -53,24 +53,24 @@ namespace App.Imaging {
 			SendChannelCommand(App.StringTable.svl(), channel);
 			ExpectOk();
 		}
-		public double ReadAlternateChannels(int channel, int timeout = 1000) {
+		public double ReadAlternateChannels(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetBothChannels(channel);
 				return ReadValue(timeout);
 			}
 		}
-		public double ReadBounded(int channel, double maximum, int timeout = 1000) {
+		public double ReadBounded(int channel, double maximum, int timeout = DefaultTimeoutMs) {
 			double value = ReadAlternateChannels(channel, timeout);
 			// Clamps the read value between 0 and maximum.
 			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
-		public double ReadAfterAlternate(int channel, int timeout = 1000) {
+		public double ReadAfterAlternate(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetAlternateChannels(channel);
 				return ReadValue(timeout);
 			}
 		}
-		public double ReadMidBounded(int channel, double maximum, int timeout = 1000) {
+		public double ReadMidBounded(int channel, double maximum, int timeout = DefaultTimeoutMs) {
 			double value = ReadAfterAlternate(channel, timeout);
 			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
@@ -83,7 +83,7 @@ namespace App.Imaging {
 			SendChannelCommand(second, channel);
 			ExpectOk();
 		}
-		public double ReadWithScaleMode(int channel, ScaleMode mode = ScaleMode.Slow, int timeout = 1000) {
+		public double ReadWithScaleMode(int channel, ScaleMode mode = ScaleMode.Slow, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetScaleMode(channel, mode);
 				return ReadValue(timeout);
@@ -98,7 +98,7 @@ namespace App.Imaging {
 			SendChannelCommand(second, channel);
 			ExpectOk();
 		}
-		public double ReadWithAltScaleMode(int channel, ScaleMode mode = ScaleMode.Slow, int timeout = 1000) {
+		public double ReadWithAltScaleMode(int channel, ScaleMode mode = ScaleMode.Slow, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetAltScaleMode(channel, mode);
 				return ReadValue(timeout);
@@ -117,7 +117,7 @@ namespace App.Imaging {
 		}
 		public void ExpectOk() {
 			if (kcy()) return;
-			Query(App.StringTable.svs(), out string reply, 1000);
+			Query(App.StringTable.svs(), out string reply, DefaultTimeoutMs);
 			// Succeeds when the reply contains the acknowledgement text; otherwise the reply is
 			// included in the thrown message.
 			if (reply.Contains(value: App.StringTable.svt())) return;
@@ -127,7 +127,7 @@ namespace App.Imaging {
 		public void Reset() {
 			SendCommand(App.StringTable.svv());
 		}
-		public double ReadValue(int timeout = 1000) {
+		public double ReadValue(int timeout = DefaultTimeoutMs) {
 			if (kcy()) return 0.0;
 			Query(App.StringTable.svw(), out string reply, timeout);
 			System.Globalization.NumberFormatInfo format = System.Globalization.NumberFormatInfo.InvariantInfo;
@@ -151,7 +151,7 @@ namespace App.Imaging {
 			}
 			string pattern = App.StringTable.svz();
 			string command = string.Format(pattern, channel, name);
-			Query(command, out string reply, 1000);
+			Query(command, out string reply, DefaultTimeoutMs);
 			System.Globalization.NumberFormatInfo format = System.Globalization.NumberFormatInfo.InvariantInfo;
 			double value = double.Parse(s: reply, provider: format);
 			ExpectOk();
@@ -166,7 +166,7 @@ namespace App.Imaging {
 			string text = command + Terminator;
 			kcu().idj(text);
 		}
-		public void Query(string command, out string reply, int timeout = 1000) {
+		public void Query(string command, out string reply, int timeout = DefaultTimeoutMs) {
 			try {
 				// Clears pending input before the command so an old reply is not taken as this
 				// one.
