@@ -91,7 +91,7 @@ namespace App.Diagnostics
 
             // Array order defines the slot index used by RefreshItems. Reordering these changes
             // which entry each button shows.
-            Button[] buttonArray = new Button[5]
+            primaryButtons = new Button[5]
             {
                 primaryButton1,
                 primaryButton2,
@@ -99,9 +99,8 @@ namespace App.Diagnostics
                 primaryButton4,
                 primaryButton5
             };
-            primaryButtons = buttonArray;
 
-            Button[] buttonArray2 = new Button[10]
+            secondaryButtons = new Button[10]
             {
                 secondaryButton1,
                 secondaryButton2,
@@ -114,7 +113,6 @@ namespace App.Diagnostics
                 secondaryButton9,
                 secondaryButton10
             };
-            secondaryButtons = buttonArray2;
         }
 
         /// <summary>

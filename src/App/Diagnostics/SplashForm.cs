@@ -69,12 +69,10 @@ namespace App.Diagnostics
             Size ParentWindowSize = AppBranding.GetMainWindow().Size;
             var CenterOfParentX = ParentLocation.X + ParentWindowSize.Width / 2;
             var CenterOFParentY = ParentLocation.Y + ParentWindowSize.Height / 2;
-            var WindowSplashX = CenterOfParentX;
-            var WindowSplashY = CenterOFParentY;
             // The splash's center is placed on the parent's center, e.g. a parent at X 100 with
             // width 1200 has its center at 700, so a 500-wide splash goes to X 450.
-            WindowSplashX = CenterOfParentX - (Size.Width / 2);
-            WindowSplashY = CenterOFParentY - (Size.Height / 2);
+            var WindowSplashX = CenterOfParentX - (Size.Width / 2);
+            var WindowSplashY = CenterOFParentY - (Size.Height / 2);
             Location = new Point(WindowSplashX, WindowSplashY);
 
             // Make sure the splash window gets fully painted

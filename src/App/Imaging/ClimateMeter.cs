@@ -79,8 +79,7 @@ namespace App.Imaging {
                 return;
 
             NumberFormatInfo nfi = NumberFormatInfo.InvariantInfo;
-            string temp = string.Format(nfi, StringTable.ste(), degreeCelsius);
-            string command = temp;
+            string command = string.Format(nfi, StringTable.ste(), degreeCelsius);
             string response;
             this.Query(command, out response);
 
@@ -91,8 +90,7 @@ namespace App.Imaging {
                 return;
 
             NumberFormatInfo nfi = NumberFormatInfo.InvariantInfo;
-            string temp = string.Format(nfi, StringTable.stf(), degreeMax);
-            string command = temp;
+            string command = string.Format(nfi, StringTable.stf(), degreeMax);
             string response;
             this.Query(command, out response);
 
