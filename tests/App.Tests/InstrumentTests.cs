@@ -113,7 +113,7 @@ namespace App.Tests
         [Fact]
         public void SerialInstrumentSetsFiltersChannelsAndModesAndReadsValues()
         {
-            using (Start("instrument", SerialInstrument.GetDeviceName))
+            using (Start("instrument", SerialInstrument.DefaultConfigName))
             using (SerialInstrument instrument = SerialInstrument.Create(null))
             {
                 instrument.Initialize();
@@ -131,7 +131,7 @@ namespace App.Tests
         [Fact]
         public void SerialInstrumentRefusesUnknownQuantityAndFailsWithoutAcknowledgement()
         {
-            using (Start("instrument", SerialInstrument.GetDeviceName))
+            using (Start("instrument", SerialInstrument.DefaultConfigName))
             using (SerialInstrument instrument = SerialInstrument.Create(null))
             {
                 instrument.Initialize();

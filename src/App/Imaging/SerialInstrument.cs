@@ -104,11 +104,11 @@ namespace App.Imaging {
 				return ReadValue(timeout);
 			}
 		}
-		public static string GetDeviceName => App.StringTable.GetString979();
+		public static string DefaultConfigName => App.StringTable.GetString979();
 		public string Terminator => App.StringTable.nfg();
 		public static SerialInstrument Create(System.ComponentModel.IContainer container) {
-			System.Collections.Generic.List<string> ports = App.Balance.DeviceRegistry.gzl(GetDeviceName);
-			if (ports.Count == 0) throw new System.Exception(message: App.StringTable.ssn() + GetDeviceName);
+			System.Collections.Generic.List<string> ports = App.Balance.DeviceRegistry.gzl(DefaultConfigName);
+			if (ports.Count == 0) throw new System.Exception(message: App.StringTable.ssn() + DefaultConfigName);
 			string port = ports[0];
 			Core.DeviceCatalog.DeviceDescriptor descriptor = Core.DeviceCatalog.iyt(port);
 			SerialInstrument instrument = new SerialInstrument(container, port);
