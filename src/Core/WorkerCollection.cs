@@ -30,7 +30,7 @@ namespace Core
                 {
                     try
                     {
-                        // Runs hbh only when the check fails, before switching the state.
+                        // Runs Open only when the check fails, before switching the state.
                         if (!worker.IsConnected()) worker.Open();
                         worker.SetActive(active);
                     }
@@ -54,7 +54,7 @@ namespace Core
         public static WorkerCollection Load()
         {
             var workers = new WorkerCollection();
-            List<string> names = DeviceRegistry.gzl(Worker.ConfigDirectory);
+            List<string> names = DeviceRegistry.StoredPortNames(Worker.ConfigDirectory);
             foreach (var name in names)
             {
                 // Uses 1000000 baud for every discovered device.
@@ -64,7 +64,7 @@ namespace Core
                     try
                     {
                         worker.Open();
-                        worker.hbh(Group.DefaultGroup(), false);
+                        worker.SetGroupActive(Group.DefaultGroup(), false);
                         workers.Add(worker);
                     }
                     catch (Exception ex)

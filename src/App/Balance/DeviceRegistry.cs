@@ -33,7 +33,7 @@ namespace App.Balance
         /// The port names stored in the settings section of the configuration name under the keys
         /// 0, 1, 2 and so on, up to the first key not stored.
         /// </summary>
-        public static List<string> gzl(string configName)
+        public static List<string> StoredPortNames(string configName)
         {
             List<string> names = new List<string>();
             while (true)
@@ -61,19 +61,19 @@ namespace App.Balance
             }
         }
 
-        public void hbh(uint baudRate) => this.baudRate = baudRate;
+        public void SetBaudRate(uint baudRate) => this.baudRate = baudRate;
 
         /// <summary>
         /// Addresses the group and starts or stops it.
         /// </summary>
-        public void hbh(Group group, bool active)
+        public void SetGroupActive(Group group, bool active)
         {
             unit.group = group;
-            unit.iyq(active);
+            unit.SetActive(active);
         }
 
-        public string gzx() => unit.group.ToString();
-        public Unit gzu() => unit;
+        public string GetGroupName() => unit.group.ToString();
+        public Unit GetUnit() => unit;
 
         protected override Stream OpenStream()
         {
@@ -119,7 +119,7 @@ namespace App.Balance
                 this.owner = owner;
             }
 
-            public void iyq(bool active) => owner.Exchange(new Message(group, active ? StringTable.CachedText2059() : StringTable.CachedText2060()), out _);
+            public void SetActive(bool active) => owner.Exchange(new Message(group, active ? StringTable.CachedText2059() : StringTable.CachedText2060()), out _);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace App.Hosting
         public static IEnumerable<DeviceInfo> Discover(ConnectionSettings settings)
         {
             List<DeviceInfo> found = new List<DeviceInfo>();
-            foreach (string name in SerialPort.GetPortNames().Concat(null == settings.GetName() ? new List<string>() : DeviceRegistry.gzl(settings.GetName())))
+            foreach (string name in SerialPort.GetPortNames().Concat(null == settings.GetName() ? new List<string>() : DeviceRegistry.StoredPortNames(settings.GetName())))
             {
                 DeviceInfo device = FromPort(name, settings.GetBaudRate());
                 device.SetTimeout(settings.Timeout());

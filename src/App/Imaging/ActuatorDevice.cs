@@ -23,7 +23,7 @@ namespace App.Imaging {
 
         public static ActuatorDevice Create(System.ComponentModel.IContainer container) {
 
-            List<string> lstPorts = DeviceRegistry.gzl(DefaultConfigName());
+            List<string> lstPorts = DeviceRegistry.StoredPortNames(DefaultConfigName());
 
             if (0 == lstPorts.Count)
                 throw new Exception(StringTable.ssn() + DefaultConfigName());

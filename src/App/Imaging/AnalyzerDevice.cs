@@ -30,7 +30,7 @@ namespace App.Imaging {
         /// </summary>
         public static AnalyzerDevice Create(IContainer container) {
 
-            List<string> lstPorts = DeviceRegistry.gzl(DefaultConfigName());
+            List<string> lstPorts = DeviceRegistry.StoredPortNames(DefaultConfigName());
 
             // An empty port list is an error rather than a null device; the message ends with the
             // config name that was looked up.

@@ -114,7 +114,7 @@ namespace App.Imaging {
 
         public static ClimateMeter Create(System.ComponentModel.IContainer container) {
 
-            List<string> lstPorts = DeviceRegistry.gzl(DefaultConfigName());
+            List<string> lstPorts = DeviceRegistry.StoredPortNames(DefaultConfigName());
 
             if (0 == lstPorts.Count)
                 throw new Exception(StringTable.ssn() + DefaultConfigName());

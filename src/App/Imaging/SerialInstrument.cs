@@ -107,7 +107,7 @@ namespace App.Imaging {
 		public static string DefaultConfigName => App.StringTable.GetString979();
 		public string Terminator => App.StringTable.nfg();
 		public static SerialInstrument Create(System.ComponentModel.IContainer container) {
-			System.Collections.Generic.List<string> ports = App.Balance.DeviceRegistry.gzl(DefaultConfigName);
+			System.Collections.Generic.List<string> ports = App.Balance.DeviceRegistry.StoredPortNames(DefaultConfigName);
 			if (ports.Count == 0) throw new System.Exception(message: App.StringTable.ssn() + DefaultConfigName);
 			string port = ports[0];
 			Core.DeviceCatalog.DeviceDescriptor descriptor = Core.DeviceCatalog.iyt(port);
