@@ -122,7 +122,7 @@ namespace App.Tests
         [Fact]
         public void SettingsUnitSwitchesAndKeepsItsValues()
         {
-            var unit = new DeviceSettings(null, Port, DeviceSettings.DefaultTimeoutMs());
+            var unit = new DeviceSettings(null, Port, DeviceSettings.DefaultBaudRate());
             unit.Start();
             unit.SendPowerOn();
             unit.SendLock();

@@ -90,12 +90,12 @@ namespace App.Balance {
         /// </summary>
         public Device2() : base() {
         }
-        public Device2(IContainer container, string portName, uint interval) : base(container, portName, interval) {
+        public Device2(IContainer container, string portName, uint baudRate) : base(container, portName, baudRate) {
             // The settings client shares this client's connection, so both talk to the same port.
             this.settings = new DeviceSettings(container, this.GetConnection());
             this.Settings().SetActiveGroup(DefaultSettingsBlock());
         }
-        public Device2(IContainer container, string portName) : base(container, portName, DefaultInterval()) {
+        public Device2(IContainer container, string portName) : base(container, portName, DefaultBaudRate()) {
             this.settings = new DeviceSettings(container, this.GetConnection());
             this.Settings().SetActiveGroup(DefaultSettingsBlock());
         }
@@ -126,24 +126,23 @@ namespace App.Balance {
         /// device on its own port. The clients are either given the default profile or all started,
         /// then registered. If nothing is found, an empty host is still registered and returned.
         /// </summary>
-        public static ComponentHost<Device2> CreateDevices(IContainer container, Group group, uint interval, bool flag = false, bool applyProfile = false) {
+        public static ComponentHost<Device2> CreateDevices(IContainer container, Group group, uint baudRate, bool autoConnect = false, bool applyProfile = false) {
             var builder = new ConnectionSettings();
             builder.Set(ConfigName());
-            builder.Set(interval);
+            builder.Set(baudRate);
             builder.Set(group);
             builder.Set(GroupFlags.Shared);
-            builder.Set(flag);
-            var connection = builder;
-            var devices = DeviceInfo.Discover(connection);
+            builder.Set(autoConnect);
+            var devices = DeviceInfo.Discover(builder);
             var host = new ComponentHost<Device2>();
             foreach (var device in devices) {
-                // The interval is read back from the builder, so it is the same value that was
+                // The baud rate is read back from the builder, so it is the same value that was
                 // passed in.
-                var client = new Device2(container, device.GetPortName(), connection.GetBaudRate());
+                var client = new Device2(container, device.GetPortName(), builder.GetBaudRate());
                 host.Add(client);
                 // The active group is set after the client is added to the host.
                 // ApplyDefaultProfile below reads this group, so these calls must come before it.
-                client.SetActiveGroup(connection.GetGroup());
+                client.SetActiveGroup(builder.GetGroup());
             }
             // With applyProfile, each client is started by ApplyDefaultProfile, so StartAll is
             // skipped to avoid starting twice.
@@ -153,9 +152,9 @@ namespace App.Balance {
             host.Register();
             return host;
         }
-        public static ComponentHost<Device2> CreateDevicesDefault(IContainer container, Group group, bool flag = false, bool applyProfile = false) => CreateDevices(container, group, DefaultInterval(), flag, applyProfile);
-        public static ComponentHost<Device2> CreateDevicesFlagged(IContainer container, bool flag = false, bool applyProfile = false) => CreateDevicesDefault(container, Group.DefaultGroup(), flag, applyProfile);
-        public static ComponentHost<Device2> CreateDevicesByInterval(IContainer container, uint interval, bool flag = false, bool applyProfile = false) => CreateDevices(container, Group.DefaultGroup(), interval, flag, applyProfile);
+        public static ComponentHost<Device2> CreateDevicesDefault(IContainer container, Group group, bool autoConnect = false, bool applyProfile = false) => CreateDevices(container, group, DefaultBaudRate(), autoConnect, applyProfile);
+        public static ComponentHost<Device2> CreateDevicesFlagged(IContainer container, bool autoConnect = false, bool applyProfile = false) => CreateDevicesDefault(container, Group.DefaultGroup(), autoConnect, applyProfile);
+        public static ComponentHost<Device2> CreateDevicesByBaudRate(IContainer container, uint baudRate, bool autoConnect = false, bool applyProfile = false) => CreateDevices(container, Group.DefaultGroup(), baudRate, autoConnect, applyProfile);
         protected virtual void ApplyDefaultSettings() {
             var group = new Group(this.GetActiveGroup().GetCode());
             group.SetIndex(1);
@@ -164,10 +163,10 @@ namespace App.Balance {
         }
         [System.Runtime.CompilerServices.SpecialName] public static string ConfigName() => StringTable.CachedText2076();
         /// <summary>
-        /// DeviceSettings.DefaultTimeoutMs uses the same value, 1000000, so both kinds of client
+        /// DeviceSettings.DefaultBaudRate uses the same value, 1000000, so both kinds of client
         /// get matching connection timing by default.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName] public static uint DefaultInterval() => 1000000;
+        [System.Runtime.CompilerServices.SpecialName] public static uint DefaultBaudRate() => 1000000;
         /// <summary>
         /// Block used as the settings client's initial active group in every container constructor.
         /// </summary>
@@ -179,7 +178,7 @@ namespace App.Balance {
         [System.Runtime.CompilerServices.SpecialName] public static ConnectionSettings BuildDefaultParams() {
             var parameters = new ConnectionSettings();
             parameters.Set(ConfigName());
-            parameters.Set(DefaultInterval());
+            parameters.Set(DefaultBaudRate());
             parameters.Set(Group.AnyGroup());
             parameters.Set(GroupFlags.Shared);
             return parameters;

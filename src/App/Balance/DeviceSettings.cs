@@ -60,20 +60,19 @@ namespace App.Balance {
         }
         public DeviceSettings() : base() {
         }
-        public DeviceSettings(IContainer container, string portName, uint interval) : base(container, portName, interval) {
+        public DeviceSettings(IContainer container, string portName, uint baudRate) : base(container, portName, baudRate) {
         }
         public DeviceSettings(IContainer container, DeviceInfo device) : base(container, device) {
         }
         public static ComponentHost<DeviceSettings> CreateSettingsList(IContainer container, Group group) {
             var builder = new ConnectionSettings();
             builder.Set(SettingsName());
-            builder.Set(DefaultTimeoutMs());
+            builder.Set(DefaultBaudRate());
             builder.Set(group);
             builder.Set(GroupFlags.Shared);
-            var connection = builder;
             // Unlike Device2.CreateDevices, discovery and client creation are left to
             // ComponentHost.Create, and every client is started before registering.
-            var host = ComponentHost<DeviceSettings>.Create(container, connection);
+            var host = ComponentHost<DeviceSettings>.Create(container, builder);
             host.StartAll();
             host.Register();
             return host;
@@ -81,13 +80,13 @@ namespace App.Balance {
         public static ComponentHost<DeviceSettings> CreateSettingsDefault(IContainer container) => CreateSettingsList(container, Group.DefaultGroup());
         [System.Runtime.CompilerServices.SpecialName] public static string SettingsName() => StringTable.CachedText2088();
         /// <summary>
-        /// The name says milliseconds, but this is the same number Device2 passes as its interval.
+        /// The same number Device2 passes as its baud rate.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName] public static uint DefaultTimeoutMs() => 1000000;
+        [System.Runtime.CompilerServices.SpecialName] public static uint DefaultBaudRate() => 1000000;
         [System.Runtime.CompilerServices.SpecialName] public static ConnectionSettings BuildParams() {
             var parameters = new ConnectionSettings();
             parameters.Set(SettingsName());
-            parameters.Set(DefaultTimeoutMs());
+            parameters.Set(DefaultBaudRate());
             parameters.Set(Group.AnyGroup());
             parameters.Set(GroupFlags.Shared);
             return parameters;
