@@ -84,15 +84,15 @@ namespace App.Tests
             {
                 relays.Open();
                 relays.TurnAllOff();
-                Assert.True(relays.NoneOverLimit());
+                Assert.True(relays.NoneBelowLimit());
                 relays.TurnFirstOnly();
-                Assert.True(relays.OnlyFirstOverLimit());
-                Assert.False(relays.NoneOverLimit());
+                Assert.True(relays.OnlyFirstBelowLimit());
+                Assert.False(relays.NoneBelowLimit());
                 relays.TurnFirstTwoOn();
-                Assert.True(relays.FirstTwoOverLimit());
+                Assert.True(relays.FirstTwoBelowLimit());
                 relays.TurnAllOn();
-                Assert.True(relays.AllOverLimit());
-                Assert.False(relays.FirstTwoOverLimit());
+                Assert.True(relays.AllBelowLimit());
+                Assert.False(relays.FirstTwoBelowLimit());
             }
         }
 

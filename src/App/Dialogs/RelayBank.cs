@@ -16,16 +16,16 @@ namespace App.Dialogs
 			SecondOutput(false);
 			ThirdOutput(false);
 		}
-		public bool NoneOverLimit()
+		public bool NoneBelowLimit()
 		{
-			// Ports().koq() runs before the reads so the three limit checks below see fresh input
+			// Ports.Read() runs before the reads so the three limit checks below see fresh input
 			// values.
 			Ports.Read();
 
 			bool logic = true;
-			logic &= !FirstOverLimit();
-			logic &= !SecondOverLimit();
-			logic &= !ThirdOverLimit();
+			logic &= !FirstBelowLimit();
+			logic &= !SecondBelowLimit();
+			logic &= !ThirdBelowLimit();
 			return logic;
 		}
 		public void TurnFirstOnly()
@@ -34,14 +34,14 @@ namespace App.Dialogs
 			SecondOutput(false);
 			ThirdOutput(false);
 		}
-		public bool OnlyFirstOverLimit()
+		public bool OnlyFirstBelowLimit()
 		{
 			Ports.Read();
 
 			bool logic = true;
-			logic &= FirstOverLimit();
-			logic &= !SecondOverLimit();
-			logic &= !ThirdOverLimit();
+			logic &= FirstBelowLimit();
+			logic &= !SecondBelowLimit();
+			logic &= !ThirdBelowLimit();
 			return logic;
 		}
 		public void TurnFirstTwoOn()
@@ -50,14 +50,14 @@ namespace App.Dialogs
 			SecondOutput(true);
 			ThirdOutput(false);
 		}
-		public bool FirstTwoOverLimit()
+		public bool FirstTwoBelowLimit()
 		{
 			Ports.Read();
 
 			bool logic = true;
-			logic &= FirstOverLimit();
-			logic &= SecondOverLimit();
-			logic &= !ThirdOverLimit();
+			logic &= FirstBelowLimit();
+			logic &= SecondBelowLimit();
+			logic &= !ThirdBelowLimit();
 			return logic;
 		}
 		public void TurnAllOn()
@@ -66,14 +66,14 @@ namespace App.Dialogs
 			SecondOutput(true);
 			ThirdOutput(true);
 		}
-		public bool AllOverLimit()
+		public bool AllBelowLimit()
 		{
 			Ports.Read();
 
 			bool logic = true;
-			logic &= FirstOverLimit();
-			logic &= SecondOverLimit();
-			logic &= ThirdOverLimit();
+			logic &= FirstBelowLimit();
+			logic &= SecondBelowLimit();
+			logic &= ThirdBelowLimit();
 			return logic;
 		}
 		public bool FirstOutput() => Digital.GetBit(0);
@@ -84,11 +84,11 @@ namespace App.Dialogs
 		public void ThirdOutput(bool value) => Digital.SetBit(2, value);
 		/// <summary>
 		/// The check is true when the reading is below 2.5, because the limit is on the left of the
-		/// greater-than; a reading of exactly 2.5 counts as not over.
+		/// greater-than; a reading of exactly 2.5 counts as not below.
 		/// </summary>
-		public bool FirstOverLimit() => ((Limit() > Ports.CurrentSample.GetAt(0).GetValue()));
-		public bool SecondOverLimit() => ((Limit() > Ports.CurrentSample.GetAt(1).GetValue()));
-		public bool ThirdOverLimit() => ((Limit() > Ports.CurrentSample.GetAt(2).GetValue()));
+		public bool FirstBelowLimit() => ((Limit() > Ports.CurrentSample.GetAt(0).GetValue()));
+		public bool SecondBelowLimit() => ((Limit() > Ports.CurrentSample.GetAt(1).GetValue()));
+		public bool ThirdBelowLimit() => ((Limit() > Ports.CurrentSample.GetAt(2).GetValue()));
 		private double Limit() => 2.5;
 		public RelayBank() : this(null)
 		{
