@@ -144,7 +144,7 @@ namespace App.Dialogs
                         writer.WriteLine(_LogHeader);
                     }
 
-                    DeviceSession session = Device as DeviceSession;
+                    DeviceSession session = Device;
                     string[] data_point_string = new string[]
                     {
                         TimeFormatter.ForLog(now),
@@ -178,7 +178,7 @@ namespace App.Dialogs
             cbLogData.Enabled = !IsRunning;
             cbLogOption.Enabled = cbLogData.Enabled && cbLogData.Checked;
 
-            DeviceSession dev = Device as DeviceSession;
+            DeviceSession dev = Device;
             if (dev == null)
                 return;
 
@@ -208,8 +208,7 @@ namespace App.Dialogs
             {
                 if (Device == null) return;
                 if (!Device.IsOpen()) return;
-                DeviceSession dev = Device as DeviceSession;
-                dev.Poll();
+                Device.Poll();
             }
             catch (Exception ex)
             {
@@ -227,7 +226,7 @@ namespace App.Dialogs
             if (Device == null) return;
             if (!Device.IsOpen()) return;
 
-            DeviceSession dev = Device as DeviceSession;
+            DeviceSession dev = Device;
             DateTime now = DateTime.Now;
             double reference = dev.ReferenceValue();
             double main = dev.MainValue();
@@ -273,7 +272,7 @@ namespace App.Dialogs
                 Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 Device.SetActiveGroup(SelectedGroup);
                 Device.Start();
-                (Device as DeviceSession).Initialize();
+                Device.Initialize();
                 ShowStatus(StringTable.SessionConnected());
                 OnStarted();
             }
@@ -294,7 +293,7 @@ namespace App.Dialogs
             // it.
             Device.SetTimeout(LOG_COMM_TIMEOUT_MS);
             plot.StreamReset();
-            (Device as DeviceSession).Diagnostics().Clear();
+            Device.Diagnostics().Clear();
             ShowStatus(StringTable.LoggingStarted());
             // The background loop starts before the timer, so reads are under way before the first
             // tick. Ticks still wait for _LogReady.
@@ -328,8 +327,7 @@ namespace App.Dialogs
             {
                 if (Device == null) return;
                 if (!Device.IsOpen()) return;
-                DeviceSession dev = Device as DeviceSession;
-                dev.Diagnostics().Show();
+                Device.Diagnostics().Show();
             }
             catch (Exception ex)
             {
@@ -415,7 +413,7 @@ namespace App.Dialogs
                     Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                     Device.SetActiveGroup(SelectedGroup);
                     Device.Start();
-                    (Device as DeviceSession).Initialize();
+                    Device.Initialize();
                     // A newly opened session whose product kind differs from the saved settings is
                     // treated as a failure. The catch block then shuts it down and clears Device.
                     if (DeviceSession.Settings().GetName() != Device.GetSession().GetName()) throw new Exception(StringTable.DeviceReassigned());

@@ -165,7 +165,7 @@ namespace App.Dialogs
                     BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                     BaseForm.Device.SetTimeout(ConnectionTimeout);
                     BaseForm.Device.Start();
-                    (BaseForm.Device as DeviceSession).Initialize();
+                    BaseForm.Device.Initialize();
 
                     // A device of another type than the saved connection expects is rejected and
                     // the session is torn down in the catch below.
@@ -1024,7 +1024,7 @@ namespace App.Dialogs
             if (ConfigurationHelper.PrimaryCache == null) return;
 
             BaseForm.Device.SetTimeout(10000u);
-            DeviceSession session = BaseForm.Device as DeviceSession;
+            DeviceSession session = BaseForm.Device;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -1081,7 +1081,7 @@ namespace App.Dialogs
             {
                 Cursor.Current = Cursors.WaitCursor;
                 BaseForm.Device.SetTimeout(10000u);
-                DeviceSession session = BaseForm.Device as DeviceSession;
+                DeviceSession session = BaseForm.Device;
 
                 ShowStatus(StringTable.ResettingMessage());
                 // The cache is discarded right after clearing so the next refresh reads the reset
@@ -1145,7 +1145,7 @@ namespace App.Dialogs
                 BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 BaseForm.Device.SetTimeout(ConnectionTimeout);
                 BaseForm.Device.Start();
-                (BaseForm.Device as DeviceSession).Initialize();
+                BaseForm.Device.Initialize();
 
                 ShowStatus(StringTable.ConnectedMessage());
                 RefreshAll();
@@ -1162,7 +1162,7 @@ namespace App.Dialogs
         protected override void PrepareSession()
         {
             BaseForm.Device.SetTimeout(10000u);
-            DeviceSession session = BaseForm.Device as DeviceSession;
+            DeviceSession session = BaseForm.Device;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -1340,7 +1340,7 @@ namespace App.Dialogs
             // computed from them.
             CheckConnection();
 
-            DeviceSession session = BaseForm.Device as DeviceSession;
+            DeviceSession session = BaseForm.Device;
             bool connected = session != null && session.IsOpen();
             bool loaded = ConfigurationHelper.PrimaryCache != null;
             bool ready = ConfigurationHelper.PrimaryCache?.HasWorkingDocument ?? false;

@@ -247,7 +247,7 @@ namespace App.Dialogs
                     BaseForm.Device.SetTimeout(ConnectionTimeout);
                     BaseForm.Device.Start();
 
-                    ((DeviceSession) BaseForm.Device).Initialize();
+                    BaseForm.Device.Initialize();
 
                     // The connected device must report the same DeviceId as the stored connection
                     // settings. Otherwise the new session is treated as a failure and discarded.
@@ -325,7 +325,7 @@ namespace App.Dialogs
                 BaseForm.Device = new DeviceSession(null, ConnectionAddress, SessionBaudRate);
                 BaseForm.Device.SetTimeout(ConnectionTimeout);
                 BaseForm.Device.Start();
-                (BaseForm.Device as DeviceSession).Initialize();
+                BaseForm.Device.Initialize();
                 ShowStatus(StringTable.CachedText4191());
                 RefreshAll();
             }
@@ -348,7 +348,7 @@ namespace App.Dialogs
             // This is a longer timeout in milliseconds for the bulk reads. It is not restored
             // afterwards.
             BaseForm.Device.SetTimeout(10000);
-            DeviceSession session = BaseForm.Device as DeviceSession;
+            DeviceSession session = BaseForm.Device;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -953,7 +953,7 @@ namespace App.Dialogs
         private void UpdateState()
         {
             CheckConnection();
-            DeviceSession session = BaseForm.Device as DeviceSession;
+            DeviceSession session = BaseForm.Device;
             var connected = session != null && session.IsOpen();
             var configured = ConfigurationHelper.HasActiveConfiguration();
             var modified = ConfigurationHelper.ActiveSettings()?.IsModified() ?? false;
@@ -1172,7 +1172,7 @@ namespace App.Dialogs
             if (BaseForm.Device == null) return;
             if (!ConfigurationHelper.HasActiveConfiguration()) return;
 
-            var session = BaseForm.Device as DeviceSession;
+            var session = BaseForm.Device;
             if (!ConfigurationHelper.ActiveSettings().IsModified()) return;
             try
             {
@@ -1225,7 +1225,7 @@ namespace App.Dialogs
 
                 Cursor.Current = Cursors.WaitCursor;
 
-                var session = BaseForm.Device as DeviceSession;
+                var session = BaseForm.Device;
 
                 if (ConfigurationHelper.ActiveSettings() == null)
                 {
