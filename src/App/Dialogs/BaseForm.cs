@@ -88,7 +88,7 @@ namespace App.Dialogs
 
         public virtual void StartNewSession() { }
         protected virtual void OnStarted() { }
-        protected virtual void OnSessionVisibleChanged(bool isCreate) { }
+        protected virtual void OnSessionVisibleChanged(bool firstTime) { }
         protected virtual void PrepareSession() { }
         protected virtual void RefreshView() { }
         protected virtual bool ConfirmDiscardChanges() => true;

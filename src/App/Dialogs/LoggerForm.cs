@@ -396,9 +396,9 @@ namespace App.Dialogs
             _WriteLogData();
         }
 
-        protected override void OnSessionVisibleChanged(bool isConnectPoll)
+        protected override void OnSessionVisibleChanged(bool firstTime)
         {
-            if (isConnectPoll)
+            if (firstTime)
             {
                 // setup log directory
                 Directory.CreateDirectory(LogFolder); // only will apply if it doesn't already exist
@@ -448,7 +448,7 @@ namespace App.Dialogs
             dialog.SetTitle(StringTable.ConfirmStopTitle());
             dialog.SetMessage(StringTable.ConfirmStopMessage());
             DialogResult result = dialog.ShowDialog();
-            // Abort means the user agreed to stop. StartLogging stops the running session in that
+            // Abort means the user agreed to stop. StartNewSession stops the running session in that
             // case, and the window may then close. Any other answer keeps the window open.
             if (result == DialogResult.Abort)
             {

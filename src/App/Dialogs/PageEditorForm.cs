@@ -145,11 +145,11 @@ namespace App.Dialogs
         {
         }
 
-        protected override void OnSessionVisibleChanged(bool isCreate)
+        protected override void OnSessionVisibleChanged(bool firstTime)
         {
             Cursor.Current = Cursors.WaitCursor;
 
-            if (isCreate)
+            if (firstTime)
             {
                 Directory.CreateDirectory(DataFolder);
 

@@ -793,7 +793,7 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// Only changes DefaultFolder for this run. OnSettingsRestored stores it through SyncPath
+        /// Only changes DefaultFolder for this run. SerializeSettings stores it through Exchange
         /// when settings are saved.
         /// </summary>
         private void ChooseDefaultFolder()
@@ -914,14 +914,14 @@ namespace App.Dialogs
         }
 
         /// <summary>
-        /// SyncPath reads DefaultFolder when loading and writes it when saving, under the default
+        /// Exchange reads DefaultFolder when loading and writes it when saving, under the default
         /// section. It is passed by ref because this is a static field shared by every instance of
         /// the form.
         /// </summary>
-        protected override void SerializeSettings(SettingsStore store, bool loading, string section)
+        protected override void SerializeSettings(SettingsStore store, bool save, string section)
         {
-            base.SerializeSettings(store, loading, section);
-            store.Exchange(loading, SettingsStore.DefaultSection(), StringTable.CachedText4686(), ref DefaultFolder);
+            base.SerializeSettings(store, save, section);
+            store.Exchange(save, SettingsStore.DefaultSection(), StringTable.CachedText4686(), ref DefaultFolder);
         }
 
         protected override void RefreshView()
@@ -1129,7 +1129,7 @@ namespace App.Dialogs
 
         /// <summary>
         /// If there are unsaved edits, OK in the confirm dialog cancels the reload. Otherwise both
-        /// documents are dropped and RefreshPage loads them again from the device.
+        /// documents are dropped and RefreshAll loads them again from the device.
         /// </summary>
         private void ReloadFromDevice()
         {
