@@ -118,8 +118,7 @@ namespace App.Dialogs
         {
             get
             {
-                ContextMenuStrip menu = new ContextMenuStrip { RenderMode = ToolStripRenderMode.System, ShowImageMargin = false, Font = FontFactory.Create(ControlSize.Normal) };
-                return menu;
+                return new ContextMenuStrip { RenderMode = ToolStripRenderMode.System, ShowImageMargin = false, Font = FontFactory.Create(ControlSize.Normal) };
             }
         }
 
