@@ -94,19 +94,19 @@ namespace App.Imaging
 		}
 
 		[CompilerGenerated]
-		public static string ColumnWidthKey()
+		public static string ColumnDeviceNameKey()
 		{
 			return StringTable.sqy();
 		}
 
 		[CompilerGenerated]
-		public static string ColumnHeightKey()
+		public static string ColumnSerialKey()
 		{
 			return StringTable.sqz();
 		}
 
 		[CompilerGenerated]
-		public static string ColumnDepthKey()
+		public static string ColumnVersionKey()
 		{
 			return StringTable.sra();
 		}
@@ -329,10 +329,10 @@ namespace App.Imaging
 			SetFieldValue(ColumnFooterKey(), AppBranding.ApplicationTitle() + StringTable.npn() + AppBranding.ApplicationVersion() + StringTable.nov());
 			if (device != null)
 			{
-				SetFieldValue(ColumnWidthKey(), device.GetSession().GetName());
-				SetFieldValue(ColumnDepthKey(), device.GetSession().GetRunningVersion());
+				SetFieldValue(ColumnDeviceNameKey(), device.GetSession().GetName());
+				SetFieldValue(ColumnVersionKey(), device.GetSession().GetRunningVersion());
 				SetFieldValue(ColumnRegionKey(), device.GetSession().hfb());
-				SetFieldValue(ColumnHeightKey(), device.GetSession().GetSerial());
+				SetFieldValue(ColumnSerialKey(), device.GetSession().GetSerial());
 				SetFieldValue(ColumnPageKey(), device.GetSession().hez());
 				SetFieldValue(ColumnNoteKey(), device.GetSession().hfc());
 				SetFieldValue(ColumnCodeKey(), device.GetSession().hfm());
@@ -406,9 +406,9 @@ namespace App.Imaging
 			ColumnDateKey(),
 			ColumnOwnerKey(),
 			ColumnStampKey(),
-			ColumnWidthKey(),
-			ColumnHeightKey(),
-			ColumnDepthKey(),
+			ColumnDeviceNameKey(),
+			ColumnSerialKey(),
+			ColumnVersionKey(),
 			ColumnPageKey(),
 			ColumnRegionKey(),
 			ColumnNoteKey(),
