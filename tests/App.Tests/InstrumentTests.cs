@@ -33,7 +33,7 @@ namespace App.Tests
                 meter.Initialize();
                 Assert.NotEmpty(meter.kcx().kce());
                 Assert.InRange(meter.GetTimestamp(), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
-                meter.SendReading(21.5);
+                meter.SendTemperature(21.5);
                 Assert.Equal(21.5, meter.GetTemperature());
                 Assert.True(0 < meter.GetHumidity());
                 meter.SendSetpoint(30);
@@ -70,8 +70,8 @@ namespace App.Tests
             {
                 valve.Initialize();
                 valve.SetEnabled(true);
-                valve.SetLevel(1.25);
-                valve.SetScaledLevel(2.5);
+                valve.SetFlow(1.25);
+                valve.SetPressure(2.5);
                 ConfigSection readings = valve.Channels().ReadAll();
                 Assert.Equal(1.25, Value(readings, StringTable.oly()));
                 Assert.Equal(2.5, Value(readings, StringTable.olz()));
@@ -86,10 +86,10 @@ namespace App.Tests
         public void ActuatorRefusesLevelsOutOfRange()
         {
             ActuatorDevice valve = new ActuatorDevice(null, string.Empty);
-            Assert.Throws<Exception>(() => valve.SetLevel(-0.1));
-            Assert.Throws<Exception>(() => valve.SetLevel(5.1));
-            Assert.Throws<Exception>(() => valve.SetScaledLevel(0.5));
-            Assert.Throws<Exception>(() => valve.SetScaledLevel(40.1));
+            Assert.Throws<Exception>(() => valve.SetFlow(-0.1));
+            Assert.Throws<Exception>(() => valve.SetFlow(5.1));
+            Assert.Throws<Exception>(() => valve.SetPressure(0.5));
+            Assert.Throws<Exception>(() => valve.SetPressure(40.1));
         }
 
         [Fact]
@@ -99,9 +99,9 @@ namespace App.Tests
             using (AnalyzerDevice analyzer = AnalyzerDevice.Create(null))
             {
                 analyzer.Initialize();
-                analyzer.SetValue(12.5);
+                analyzer.SetOffset(12.5);
                 Assert.Equal(12.5, Value(analyzer.Channels().ReadAll(), StringTable.okt()));
-                analyzer.SetValueWithMode(7.25, false);
+                analyzer.SetOffsetWithMode(7.25, false);
                 Assert.Equal(7.25, Value(analyzer.Channels().ReadAll(), StringTable.okt()));
                 analyzer.Reset();
                 ConfigSection readings = analyzer.Channels().ReadAll();

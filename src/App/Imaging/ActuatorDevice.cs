@@ -56,7 +56,7 @@ namespace App.Imaging {
         /// Accepts 0 to 5 inclusive and sends the value ×100 truncated to an integer. For example,
         /// 1.237 becomes 123.
         /// </summary>
-        public void SetLevel(double flowInSlpm) {
+        public void SetFlow(double flowInSlpm) {
             if (this.kcy())
                 return;
 
@@ -77,9 +77,9 @@ namespace App.Imaging {
 
         /// <summary>
         /// Accepts 0 or 1 to 40; values between 0 and 1 are rejected. The value ×10 is truncated,
-        /// so 2.55 is sent as 25. Unlike SetLevel, the range is checked even when kcy() holds.
+        /// so 2.55 is sent as 25. Unlike SetFlow, the range is checked even when kcy() holds.
         /// </summary>
-        public void SetScaledLevel(double pressure) {
+        public void SetPressure(double pressure) {
 
             NumberFormatInfo nfi = NumberFormatInfo.InvariantInfo;
             if (1 > pressure || pressure > 40) {

@@ -120,7 +120,7 @@ namespace App.Imaging {
         #endregion
 
 
-        public void SetValue(double offset) {
+        public void SetOffset(double offset) {
             if (kcy())
                 return;
 
@@ -128,10 +128,10 @@ namespace App.Imaging {
         }
 
         /// <summary>
-        /// Same as SetValue but lets the caller choose the flag sent as the last field; SetValue
+        /// Same as SetOffset but lets the caller choose the flag sent as the last field; SetOffset
         /// always sends the "on" flag.
         /// </summary>
-        public void SetValueWithMode(double offset, bool expensiveOffsetValue) {
+        public void SetOffsetWithMode(double offset, bool expensiveOffsetValue) {
             if (kcy())
                 return;
 

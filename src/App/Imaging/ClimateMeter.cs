@@ -74,7 +74,7 @@ namespace App.Imaging {
             return temp;
         }
 
-        public void SendReading(double degreeCelsius) {
+        public void SendTemperature(double degreeCelsius) {
             if (this.kcy())
                 return;
 
