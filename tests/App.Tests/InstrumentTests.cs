@@ -124,7 +124,7 @@ namespace App.Tests
                 Assert.Equal(200, instrument.ReadWithAltScaleMode(1));
                 Assert.Equal(200, instrument.ReadNamed(1, StringTable.svx()));
                 Assert.Equal(50, instrument.ReadBounded(1, 50));
-                Assert.Equal(3, instrument.ReadMidBounded(2, 50));
+                Assert.Equal(3, instrument.ReadAlternateBounded(2, 50));
             }
         }
 

@@ -53,25 +53,25 @@ namespace App.Imaging {
 			SendChannelCommand(App.StringTable.svl(), channel);
 			ExpectOk();
 		}
-		public double ReadAlternateChannels(int channel, int timeout = DefaultTimeoutMs) {
+		public double ReadBothChannels(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetBothChannels(channel);
 				return ReadValue(timeout);
 			}
 		}
 		public double ReadBounded(int channel, double maximum, int timeout = DefaultTimeoutMs) {
-			double value = ReadAlternateChannels(channel, timeout);
+			double value = ReadBothChannels(channel, timeout);
 			// Clamps the read value between 0 and maximum.
 			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
-		public double ReadAfterAlternate(int channel, int timeout = DefaultTimeoutMs) {
+		public double ReadAlternateChannels(int channel, int timeout = DefaultTimeoutMs) {
 			lock (syncLock) {
 				SetAlternateChannels(channel);
 				return ReadValue(timeout);
 			}
 		}
-		public double ReadMidBounded(int channel, double maximum, int timeout = DefaultTimeoutMs) {
-			double value = ReadAfterAlternate(channel, timeout);
+		public double ReadAlternateBounded(int channel, double maximum, int timeout = DefaultTimeoutMs) {
+			double value = ReadAlternateChannels(channel, timeout);
 			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
 		public void SetScaleMode(int channel, ScaleMode mode = ScaleMode.Slow) {
