@@ -168,9 +168,9 @@ namespace App.Imaging {
             command += StringTable.CachedText149() + (expensiveOffsetValue ? flagOn : flagOff);
 
             // The reply is read only to wait for the device's answer; its content is discarded.
-            string foo = string.Empty;
+            string reply = string.Empty;
 
-            this.Query(command, out foo);
+            this.Query(command, out reply);
         }
         public void SendCommand(string command) {
             string cmd = command + this.Terminator();
