@@ -183,11 +183,11 @@ namespace App.Tests
         public void PageWritesAsksToRestartAndResets()
         {
             PageEditorForm page = ShowPage();
-            Field<Control>(page, "ztbAdresseValeurs").Text = 2.5.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Field<Control>(page, "ztbScale").Text = 2.5.ToString(System.Globalization.CultureInfo.InvariantCulture);
             Call(page, "ApplyScale");
             ConfigurationHelper.PrimaryCache.Entries[2].SetTag(StringTable.CachedText38());
             Call(page, "UpdateControls");
-            Assert.True(Field<Control>(page, "fctDupliquerPoint").Enabled);
+            Assert.True(Field<Control>(page, "lnkUpload").Enabled);
             bool asked = false;
             // The question is asked with its two buttons inside the dialog.
             Answer<MessageDialog>(DialogResult.Cancel, dialog => asked = dialog.GetButtons().Count(b => b.Visible &&
@@ -233,7 +233,7 @@ namespace App.Tests
         public void PageScaleIsRoundedAndRangeCheckedAndTheOptionSet()
         {
             PageEditorForm page = ShowPage();
-            Control box = Field<Control>(page, "ztbAdresseValeurs");
+            Control box = Field<Control>(page, "ztbScale");
             Func<string, bool> scale = text => { box.Text = text; Call(page, "ApplyScale"); return !Field<Control>(page, "btnAlerteEchelle").Visible; };
             Assert.True(scale(1.25.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             Assert.Equal(1.25, ConfigurationHelper.ActiveSettings().Scale);
@@ -276,11 +276,11 @@ namespace App.Tests
 
             for (int i = 0; entries.Count < 100; i++) entries.Add(new CatalogEntry(StringTable.CachedText5() + i, StringTable.CachedText5(), 1f, 1f, null, null, null, string.Empty));
             Call(page, "UpdateControls");
-            Assert.True(Field<Control>(page, "fctPresenterVitesseDB").Enabled);
+            Assert.True(Field<Control>(page, "lnkAdd").Enabled);
             entries.Add(new CatalogEntry(StringTable.CachedText6(), StringTable.CachedText6(), 1f, 1f, null, null, null, string.Empty));
             Call(page, "UpdateControls");
-            Assert.False(Field<Control>(page, "fctPresenterVitesseDB").Enabled);
-            Assert.False(Field<Control>(page, "fctMemoriserEleve").Enabled);
+            Assert.False(Field<Control>(page, "lnkAdd").Enabled);
+            Assert.False(Field<Control>(page, "lnkImport").Enabled);
             Close(page);
         }
 

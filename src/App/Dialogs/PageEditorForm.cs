@@ -30,37 +30,37 @@ namespace App.Dialogs
         public static string TemplatePath => Path.Combine(DataFolder, StringTable.TemplateFolderName());
 
         private TableLayoutPanel tlpPage;
-        private TableLayoutPanel tlpPointsOutils;
+        private TableLayoutPanel tlpTools;
 
         // espace fonctionnel des commandes
-        private HelpLinkLabel fctDernierPoint;
-        private HelpLinkLabel fctDupliquerPoint;
-        private HelpLinkLabel fctEnvoyerListe;
-        private HelpLinkLabel fctRecupererListe;
-        private HelpLinkLabel fctSupprimerPoints;
-        private HelpLinkLabel fctAjouterPoint;
-        private HelpLinkLabel fctMemoriserEleve;
-        private HelpLinkLabel fctDemarrerEleve;
-        private HelpLinkLabel fctInverserSens;
-        private HeaderLabel fctStopperEleve;
-        private HelpLinkLabel fctInitialiserVitesseDB;
-        private HelpLinkLabel fctPresenterVitesseDB;
-        private LabelControl fctIgnorerCapteur;
+        private HelpLinkLabel lnkReload;
+        private HelpLinkLabel lnkUpload;
+        private HelpLinkLabel lnkOpen;
+        private HelpLinkLabel lnkSave;
+        private HelpLinkLabel lnkOpenFolder;
+        private HelpLinkLabel lnkChooseFolder;
+        private HelpLinkLabel lnkImport;
+        private HelpLinkLabel lnkDelete;
+        private HelpLinkLabel lnkResetDevice;
+        private HeaderLabel lblEntries;
+        private HelpLinkLabel lnkEdit;
+        private HelpLinkLabel lnkAdd;
+        private LabelControl lblHint;
 
         // espace des réglages
         private TableLayoutPanel tlpContenu;
         private LabelControl lblStatut;
         private OptionGroupBox grpOption;
         private TableLayoutPanel tlpOption;
-        private ValueTextBox ztbIntervalleValeurs;
+        private ValueTextBox ztbEntry;
         private ActionButton btnChoisirEntree;
         private LabelControl lblEntree;
-        private LabelControl operAjouterIntervalle;
-        private LabelControl lblUniteParametres;
-        private ValueTextBox ztbAdresseValeurs;
+        private LabelControl lblEntryInfo;
+        private LabelControl lblScale;
+        private ValueTextBox ztbScale;
         private CheckBoxControl chkActiver;
         private ActionButton btnAlerteEchelle;
-        private LabelControl lblSeparateur;
+        private LabelControl lblRange;
 
         // espace de la liste des entrées
         private OptionGroupBox grpListing;
@@ -81,7 +81,7 @@ namespace App.Dialogs
             this.SetToolbarVisible(false);
             this.SetToolbarVisible(false);
             this.SetToolbarVisible(false);
-            this.fctDupliquerPoint.Enabled = false;
+            this.lnkUpload.Enabled = false;
 
             this.lstPoints.SortMode = ListSortMode.ByName;
             this.lstPoints.DragDrop += OnListDragDrop;
@@ -326,41 +326,41 @@ namespace App.Dialogs
             ListViewGroup listViewGroup2 = new ListViewGroup(StringTable.ListGroupHeader(), HorizontalAlignment.Left);
 
             this.tlpPage = new TableLayoutPanel();
-            this.tlpPointsOutils = new TableLayoutPanel();
+            this.tlpTools = new TableLayoutPanel();
 
-            this.fctInverserSens = new HelpLinkLabel();
-            this.fctDernierPoint = new HelpLinkLabel();
-            this.fctDemarrerEleve = new HelpLinkLabel();
-            this.fctMemoriserEleve = new HelpLinkLabel();
-            this.fctDupliquerPoint = new HelpLinkLabel();
-            this.fctEnvoyerListe = new HelpLinkLabel();
-            this.fctRecupererListe = new HelpLinkLabel();
-            this.fctSupprimerPoints = new HelpLinkLabel();
-            this.fctAjouterPoint = new HelpLinkLabel();
-            this.fctStopperEleve = new HeaderLabel();
-            this.fctInitialiserVitesseDB = new HelpLinkLabel();
-            this.fctPresenterVitesseDB = new HelpLinkLabel();
-            this.fctIgnorerCapteur = new LabelControl();
+            this.lnkResetDevice = new HelpLinkLabel();
+            this.lnkReload = new HelpLinkLabel();
+            this.lnkDelete = new HelpLinkLabel();
+            this.lnkImport = new HelpLinkLabel();
+            this.lnkUpload = new HelpLinkLabel();
+            this.lnkOpen = new HelpLinkLabel();
+            this.lnkSave = new HelpLinkLabel();
+            this.lnkOpenFolder = new HelpLinkLabel();
+            this.lnkChooseFolder = new HelpLinkLabel();
+            this.lblEntries = new HeaderLabel();
+            this.lnkEdit = new HelpLinkLabel();
+            this.lnkAdd = new HelpLinkLabel();
+            this.lblHint = new LabelControl();
 
             this.tlpContenu = new TableLayoutPanel();
             this.lblStatut = new LabelControl();
             this.grpOption = new OptionGroupBox();
             this.tlpOption = new TableLayoutPanel();
             this.btnAlerteEchelle = new ActionButton();
-            this.ztbAdresseValeurs = new ValueTextBox();
-            this.lblUniteParametres = new LabelControl();
-            this.operAjouterIntervalle = new LabelControl();
-            this.ztbIntervalleValeurs = new ValueTextBox();
+            this.ztbScale = new ValueTextBox();
+            this.lblScale = new LabelControl();
+            this.lblEntryInfo = new LabelControl();
+            this.ztbEntry = new ValueTextBox();
             this.btnChoisirEntree = new ActionButton();
             this.lblEntree = new LabelControl();
             this.chkActiver = new CheckBoxControl();
 
             this.grpListing = new OptionGroupBox();
             this.lstPoints = new EntryListView();
-            this.lblSeparateur = new LabelControl();
+            this.lblRange = new LabelControl();
 
             this.tlpPage.SuspendLayout();
-            this.tlpPointsOutils.SuspendLayout();
+            this.tlpTools.SuspendLayout();
             this.tlpContenu.SuspendLayout();
             this.grpOption.SuspendLayout();
             this.tlpOption.SuspendLayout();
@@ -376,7 +376,7 @@ namespace App.Dialogs
             this.tlpPage.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 10F));
             this.tlpPage.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 23F));
             this.tlpPage.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 10F));
-            this.tlpPage.Controls.Add(this.tlpPointsOutils, 3, 1);
+            this.tlpPage.Controls.Add(this.tlpTools, 3, 1);
             this.tlpPage.Controls.Add(this.tlpContenu, 1, 1);
             this.tlpPage.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tlpPage.Location = new System.Drawing.Point(8, 78);
@@ -388,195 +388,195 @@ namespace App.Dialogs
             this.tlpPage.Size = new System.Drawing.Size(934, 514);
             this.tlpPage.TabIndex = 5;
 
-            // tlpPointsOutils ##############################################################################################################################
-            this.tlpPointsOutils.AutoSize = true;
-            this.tlpPointsOutils.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            this.tlpPointsOutils.ColumnCount = 1;
-            this.tlpPointsOutils.ColumnStyles.Add(new ColumnStyle());
+            // tlpTools ##############################################################################################################################
+            this.tlpTools.AutoSize = true;
+            this.tlpTools.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            this.tlpTools.ColumnCount = 1;
+            this.tlpTools.ColumnStyles.Add(new ColumnStyle());
 
-            this.tlpPointsOutils.Controls.Add(this.fctInverserSens, 0, 4);
-            this.tlpPointsOutils.Controls.Add(this.fctDernierPoint, 0, 1);
-            this.tlpPointsOutils.Controls.Add(this.fctDemarrerEleve, 0, 14);
-            this.tlpPointsOutils.Controls.Add(this.fctMemoriserEleve, 0, 11);
-            this.tlpPointsOutils.Controls.Add(this.fctDupliquerPoint, 0, 2);
-            this.tlpPointsOutils.Controls.Add(this.fctEnvoyerListe, 0, 8);
-            this.tlpPointsOutils.Controls.Add(this.fctRecupererListe, 0, 9);
-            this.tlpPointsOutils.Controls.Add(this.fctSupprimerPoints, 0, 17);
-            this.tlpPointsOutils.Controls.Add(this.fctAjouterPoint, 0, 18);
-            this.tlpPointsOutils.Controls.Add(this.fctStopperEleve, 0, 6);
-            this.tlpPointsOutils.Controls.Add(this.fctInitialiserVitesseDB, 0, 13);
-            this.tlpPointsOutils.Controls.Add(this.fctPresenterVitesseDB, 0, 12);
-            this.tlpPointsOutils.Controls.Add(this.fctIgnorerCapteur, 0, 15);
+            this.tlpTools.Controls.Add(this.lnkResetDevice, 0, 4);
+            this.tlpTools.Controls.Add(this.lnkReload, 0, 1);
+            this.tlpTools.Controls.Add(this.lnkDelete, 0, 14);
+            this.tlpTools.Controls.Add(this.lnkImport, 0, 11);
+            this.tlpTools.Controls.Add(this.lnkUpload, 0, 2);
+            this.tlpTools.Controls.Add(this.lnkOpen, 0, 8);
+            this.tlpTools.Controls.Add(this.lnkSave, 0, 9);
+            this.tlpTools.Controls.Add(this.lnkOpenFolder, 0, 17);
+            this.tlpTools.Controls.Add(this.lnkChooseFolder, 0, 18);
+            this.tlpTools.Controls.Add(this.lblEntries, 0, 6);
+            this.tlpTools.Controls.Add(this.lnkEdit, 0, 13);
+            this.tlpTools.Controls.Add(this.lnkAdd, 0, 12);
+            this.tlpTools.Controls.Add(this.lblHint, 0, 15);
 
-            this.tlpPointsOutils.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tlpPointsOutils.Location = new System.Drawing.Point(719, 23);
-            this.tlpPointsOutils.Name = StringTable.ToolsPanelName();
-            this.tlpPointsOutils.RowCount = 18;
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 10F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.RowStyles.Add(new System.Windows.Forms.RowStyle());
-            this.tlpPointsOutils.Size = new System.Drawing.Size(201, 468);
-            this.tlpPointsOutils.TabIndex = 0;
+            this.tlpTools.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tlpTools.Location = new System.Drawing.Point(719, 23);
+            this.tlpTools.Name = StringTable.ToolsPanelName();
+            this.tlpTools.RowCount = 18;
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 10F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 20F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this.tlpTools.Size = new System.Drawing.Size(201, 468);
+            this.tlpTools.TabIndex = 0;
             // 
-            // fctInverserSens
+            // lnkResetDevice
             // 
-            this.fctInverserSens.AutoSize = true;
-            this.fctInverserSens.Location = new System.Drawing.Point(3, 69);
-            this.fctInverserSens.Name = StringTable.ResetDeviceLinkName();
-            this.fctInverserSens.Size = new System.Drawing.Size(106, 17);
-            this.fctInverserSens.TabIndex = 4;
-            this.fctInverserSens.TabStop = true;
-            this.fctInverserSens.Text = StringTable.ResetDeviceText();
-            this.fctInverserSens.Click += new EventHandler(this.OnResetDeviceClick);
+            this.lnkResetDevice.AutoSize = true;
+            this.lnkResetDevice.Location = new System.Drawing.Point(3, 69);
+            this.lnkResetDevice.Name = StringTable.ResetDeviceLinkName();
+            this.lnkResetDevice.Size = new System.Drawing.Size(106, 17);
+            this.lnkResetDevice.TabIndex = 4;
+            this.lnkResetDevice.TabStop = true;
+            this.lnkResetDevice.Text = StringTable.ResetDeviceText();
+            this.lnkResetDevice.Click += new EventHandler(this.OnResetDeviceClick);
             // 
-            // fctDernierPoint
+            // lnkReload
             // 
-            this.fctDernierPoint.AutoSize = true;
-            this.fctDernierPoint.Location = new System.Drawing.Point(3, 11);
-            this.fctDernierPoint.Name = StringTable.ReloadLinkName();
-            this.fctDernierPoint.Size = new System.Drawing.Size(115, 17);
-            this.fctDernierPoint.TabIndex = 0;
-            this.fctDernierPoint.TabStop = true;
-            this.fctDernierPoint.Text = StringTable.ReloadText();
-            this.fctDernierPoint.TextSize = ControlSize.Medium;
-            this.fctDernierPoint.Click += new EventHandler(this.OnReloadClick);
+            this.lnkReload.AutoSize = true;
+            this.lnkReload.Location = new System.Drawing.Point(3, 11);
+            this.lnkReload.Name = StringTable.ReloadLinkName();
+            this.lnkReload.Size = new System.Drawing.Size(115, 17);
+            this.lnkReload.TabIndex = 0;
+            this.lnkReload.TabStop = true;
+            this.lnkReload.Text = StringTable.ReloadText();
+            this.lnkReload.TextSize = ControlSize.Medium;
+            this.lnkReload.Click += new EventHandler(this.OnReloadClick);
             // 
-            // fctDemarrerEleve
+            // lnkDelete
             // 
-            this.fctDemarrerEleve.AutoSize = true;
-            this.fctDemarrerEleve.Location = new System.Drawing.Point(3, 264);
-            this.fctDemarrerEleve.Name = StringTable.DeleteLinkName();
-            this.fctDemarrerEleve.Size = new System.Drawing.Size(159, 17);
-            this.fctDemarrerEleve.TabIndex = 6;
-            this.fctDemarrerEleve.TabStop = true;
-            this.fctDemarrerEleve.Text = StringTable.DeleteText();
-            this.fctDemarrerEleve.Click += new EventHandler(this.OnDeleteClick);
+            this.lnkDelete.AutoSize = true;
+            this.lnkDelete.Location = new System.Drawing.Point(3, 264);
+            this.lnkDelete.Name = StringTable.DeleteLinkName();
+            this.lnkDelete.Size = new System.Drawing.Size(159, 17);
+            this.lnkDelete.TabIndex = 6;
+            this.lnkDelete.TabStop = true;
+            this.lnkDelete.Text = StringTable.DeleteText();
+            this.lnkDelete.Click += new EventHandler(this.OnDeleteClick);
             // 
-            // fctMemoriserEleve
+            // lnkImport
             // 
-            this.fctMemoriserEleve.AutoSize = true;
-            this.fctMemoriserEleve.Location = new System.Drawing.Point(3, 206);
-            this.fctMemoriserEleve.Name = StringTable.ImportLinkName();
-            this.fctMemoriserEleve.Size = new System.Drawing.Size(136, 17);
-            this.fctMemoriserEleve.TabIndex = 5;
-            this.fctMemoriserEleve.TabStop = true;
-            this.fctMemoriserEleve.Text = StringTable.ImportText();
-            this.fctMemoriserEleve.Click += new System.EventHandler(this.OnImportClick);
+            this.lnkImport.AutoSize = true;
+            this.lnkImport.Location = new System.Drawing.Point(3, 206);
+            this.lnkImport.Name = StringTable.ImportLinkName();
+            this.lnkImport.Size = new System.Drawing.Size(136, 17);
+            this.lnkImport.TabIndex = 5;
+            this.lnkImport.TabStop = true;
+            this.lnkImport.Text = StringTable.ImportText();
+            this.lnkImport.Click += new System.EventHandler(this.OnImportClick);
             // 
-            // fctDupliquerPoint
+            // lnkUpload
             // 
-            this.fctDupliquerPoint.AutoSize = true;
-            this.fctDupliquerPoint.Location = new System.Drawing.Point(3, 30);
-            this.fctDupliquerPoint.Name = StringTable.UploadLinkName();
-            this.fctDupliquerPoint.Size = new System.Drawing.Size(96, 17);
-            this.fctDupliquerPoint.TabIndex = 1;
-            this.fctDupliquerPoint.TabStop = true;
-            this.fctDupliquerPoint.Text = StringTable.UploadText();
-            this.fctDupliquerPoint.TextSize = ControlSize.Medium;
-            this.fctDupliquerPoint.Click += new System.EventHandler(this.OnUploadClick);
+            this.lnkUpload.AutoSize = true;
+            this.lnkUpload.Location = new System.Drawing.Point(3, 30);
+            this.lnkUpload.Name = StringTable.UploadLinkName();
+            this.lnkUpload.Size = new System.Drawing.Size(96, 17);
+            this.lnkUpload.TabIndex = 1;
+            this.lnkUpload.TabStop = true;
+            this.lnkUpload.Text = StringTable.UploadText();
+            this.lnkUpload.TextSize = ControlSize.Medium;
+            this.lnkUpload.Click += new System.EventHandler(this.OnUploadClick);
             // 
-            // fctEnvoyerListe
+            // lnkOpen
             // 
-            this.fctEnvoyerListe.AutoSize = true;
-            this.fctEnvoyerListe.Location = new System.Drawing.Point(3, 148);
-            this.fctEnvoyerListe.Name = StringTable.OpenLinkName();
-            this.fctEnvoyerListe.Size = new System.Drawing.Size(100, 17);
-            this.fctEnvoyerListe.TabIndex = 2;
-            this.fctEnvoyerListe.TabStop = true;
-            this.fctEnvoyerListe.Text = StringTable.OpenText();
-            this.fctEnvoyerListe.Click += new System.EventHandler(this.OnOpenClick);
+            this.lnkOpen.AutoSize = true;
+            this.lnkOpen.Location = new System.Drawing.Point(3, 148);
+            this.lnkOpen.Name = StringTable.OpenLinkName();
+            this.lnkOpen.Size = new System.Drawing.Size(100, 17);
+            this.lnkOpen.TabIndex = 2;
+            this.lnkOpen.TabStop = true;
+            this.lnkOpen.Text = StringTable.OpenText();
+            this.lnkOpen.Click += new System.EventHandler(this.OnOpenClick);
             // 
-            // fctRecupererListe
+            // lnkSave
             // 
-            this.fctRecupererListe.AutoSize = true;
-            this.fctRecupererListe.Location = new System.Drawing.Point(3, 167);
-            this.fctRecupererListe.Name = StringTable.SaveLinkName();
-            this.fctRecupererListe.Size = new System.Drawing.Size(83, 17);
-            this.fctRecupererListe.TabIndex = 3;
-            this.fctRecupererListe.TabStop = true;
-            this.fctRecupererListe.Text = StringTable.SaveText();
-            this.fctRecupererListe.Click += new System.EventHandler(this.OnSaveClick);
+            this.lnkSave.AutoSize = true;
+            this.lnkSave.Location = new System.Drawing.Point(3, 167);
+            this.lnkSave.Name = StringTable.SaveLinkName();
+            this.lnkSave.Size = new System.Drawing.Size(83, 17);
+            this.lnkSave.TabIndex = 3;
+            this.lnkSave.TabStop = true;
+            this.lnkSave.Text = StringTable.SaveText();
+            this.lnkSave.Click += new System.EventHandler(this.OnSaveClick);
             // 
-            // fctSupprimerPoints
+            // lnkOpenFolder
             // 
-            this.fctSupprimerPoints.AutoSize = true;
-            this.fctSupprimerPoints.Location = new System.Drawing.Point(3, 431);
-            this.fctSupprimerPoints.Name = StringTable.OpenFolderLinkName();
-            this.fctSupprimerPoints.Size = new System.Drawing.Size(109, 17);
-            this.fctSupprimerPoints.TabIndex = 7;
-            this.fctSupprimerPoints.TabStop = true;
-            this.fctSupprimerPoints.Text = StringTable.OpenFolderText();
-            this.fctSupprimerPoints.Click += new System.EventHandler(this.OnOpenFolderClick);
+            this.lnkOpenFolder.AutoSize = true;
+            this.lnkOpenFolder.Location = new System.Drawing.Point(3, 431);
+            this.lnkOpenFolder.Name = StringTable.OpenFolderLinkName();
+            this.lnkOpenFolder.Size = new System.Drawing.Size(109, 17);
+            this.lnkOpenFolder.TabIndex = 7;
+            this.lnkOpenFolder.TabStop = true;
+            this.lnkOpenFolder.Text = StringTable.OpenFolderText();
+            this.lnkOpenFolder.Click += new System.EventHandler(this.OnOpenFolderClick);
             // 
-            // fctAjouterPoint
+            // lnkChooseFolder
             // 
-            this.fctAjouterPoint.AutoSize = true;
-            this.fctAjouterPoint.Location = new System.Drawing.Point(3, 450);
-            this.fctAjouterPoint.Name = StringTable.ChooseFolderLinkName();
-            this.fctAjouterPoint.Size = new System.Drawing.Size(95, 17);
-            this.fctAjouterPoint.TabIndex = 8;
-            this.fctAjouterPoint.TabStop = true;
-            this.fctAjouterPoint.Text = StringTable.ChooseFolderText();
-            this.fctAjouterPoint.Click += new System.EventHandler(this.OnChooseFolderClick);
+            this.lnkChooseFolder.AutoSize = true;
+            this.lnkChooseFolder.Location = new System.Drawing.Point(3, 450);
+            this.lnkChooseFolder.Name = StringTable.ChooseFolderLinkName();
+            this.lnkChooseFolder.Size = new System.Drawing.Size(95, 17);
+            this.lnkChooseFolder.TabIndex = 8;
+            this.lnkChooseFolder.TabStop = true;
+            this.lnkChooseFolder.Text = StringTable.ChooseFolderText();
+            this.lnkChooseFolder.Click += new System.EventHandler(this.OnChooseFolderClick);
             // 
-            // fctStopperEleve
+            // lblEntries
             // 
-            this.fctStopperEleve.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            this.fctStopperEleve.ForeColor = System.Drawing.Color.FromArgb(217, 215, 213);
-            this.fctStopperEleve.Location = new System.Drawing.Point(3, 110);
-            this.fctStopperEleve.Name = StringTable.EntriesHeaderName();
-            this.fctStopperEleve.Size = new System.Drawing.Size(207, 14);
-            this.fctStopperEleve.TabIndex = 5;
-            this.fctStopperEleve.Text = StringTable.EntriesHeaderText();
+            this.lblEntries.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+            this.lblEntries.ForeColor = System.Drawing.Color.FromArgb(217, 215, 213);
+            this.lblEntries.Location = new System.Drawing.Point(3, 110);
+            this.lblEntries.Name = StringTable.EntriesHeaderName();
+            this.lblEntries.Size = new System.Drawing.Size(207, 14);
+            this.lblEntries.TabIndex = 5;
+            this.lblEntries.Text = StringTable.EntriesHeaderText();
             //
-            // fctInitialiserVitesseDB
+            // lnkEdit
             //
-            this.fctInitialiserVitesseDB.AutoSize = true;
-            this.fctInitialiserVitesseDB.Location = new System.Drawing.Point(3, 245);
-            this.fctInitialiserVitesseDB.Name = StringTable.EditLinkName();
-            this.fctInitialiserVitesseDB.Size = new System.Drawing.Size(170, 17);
-            this.fctInitialiserVitesseDB.TabIndex = 5;
-            this.fctInitialiserVitesseDB.TabStop = true;
-            this.fctInitialiserVitesseDB.Text = StringTable.EditText();
-            this.fctInitialiserVitesseDB.Click += new System.EventHandler(this.OnEditClick);
+            this.lnkEdit.AutoSize = true;
+            this.lnkEdit.Location = new System.Drawing.Point(3, 245);
+            this.lnkEdit.Name = StringTable.EditLinkName();
+            this.lnkEdit.Size = new System.Drawing.Size(170, 17);
+            this.lnkEdit.TabIndex = 5;
+            this.lnkEdit.TabStop = true;
+            this.lnkEdit.Text = StringTable.EditText();
+            this.lnkEdit.Click += new System.EventHandler(this.OnEditClick);
             // 
-            // fctPresenterVitesseDB
+            // lnkAdd
             // 
-            this.fctPresenterVitesseDB.AutoSize = true;
-            this.fctPresenterVitesseDB.Location = new System.Drawing.Point(3, 225);
-            this.fctPresenterVitesseDB.Name = StringTable.AddLinkName();
-            this.fctPresenterVitesseDB.Size = new System.Drawing.Size(181, 17);
-            this.fctPresenterVitesseDB.TabIndex = 5;
-            this.fctPresenterVitesseDB.TabStop = true;
-            this.fctPresenterVitesseDB.Text = StringTable.AddText();
-            this.fctPresenterVitesseDB.Click += new System.EventHandler(this.OnAddClick);
+            this.lnkAdd.AutoSize = true;
+            this.lnkAdd.Location = new System.Drawing.Point(3, 225);
+            this.lnkAdd.Name = StringTable.AddLinkName();
+            this.lnkAdd.Size = new System.Drawing.Size(181, 17);
+            this.lnkAdd.TabIndex = 5;
+            this.lnkAdd.TabStop = true;
+            this.lnkAdd.Text = StringTable.AddText();
+            this.lnkAdd.Click += new System.EventHandler(this.OnAddClick);
             // 
-            // fctIgnorerCapteur
+            // lblHint
             // 
-            this.fctIgnorerCapteur.AutoSize = true;
-            this.fctIgnorerCapteur.Location = new System.Drawing.Point(3, 285);
-            this.fctIgnorerCapteur.Name = StringTable.HintLabelName();
-            this.fctIgnorerCapteur.Size = new System.Drawing.Size(207, 17);
-            this.fctIgnorerCapteur.TabIndex = 9;
-            this.fctIgnorerCapteur.Text = StringTable.HintText();
-            this.fctIgnorerCapteur.TextAlign = ContentAlignment.MiddleLeft;
-            this.fctIgnorerCapteur.TextKind = ContentAlignmentKind.MiddleLeft;
+            this.lblHint.AutoSize = true;
+            this.lblHint.Location = new System.Drawing.Point(3, 285);
+            this.lblHint.Name = StringTable.HintLabelName();
+            this.lblHint.Size = new System.Drawing.Size(207, 17);
+            this.lblHint.TabIndex = 9;
+            this.lblHint.Text = StringTable.HintText();
+            this.lblHint.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblHint.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // tlpContenu ##############################################################################################################################
             this.tlpContenu.AutoSize = true;
@@ -629,12 +629,12 @@ namespace App.Dialogs
             this.tlpOption.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 60F));
             this.tlpOption.ColumnStyles.Add(new ColumnStyle());
             this.tlpOption.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            this.tlpOption.Controls.Add(this.lblSeparateur, 3, 1);
+            this.tlpOption.Controls.Add(this.lblRange, 3, 1);
             this.tlpOption.Controls.Add(this.btnAlerteEchelle, 2, 1);
-            this.tlpOption.Controls.Add(this.ztbAdresseValeurs, 1, 1);
-            this.tlpOption.Controls.Add(this.lblUniteParametres, 0, 1);
-            this.tlpOption.Controls.Add(this.operAjouterIntervalle, 3, 2);
-            this.tlpOption.Controls.Add(this.ztbIntervalleValeurs, 1, 2);
+            this.tlpOption.Controls.Add(this.ztbScale, 1, 1);
+            this.tlpOption.Controls.Add(this.lblScale, 0, 1);
+            this.tlpOption.Controls.Add(this.lblEntryInfo, 3, 2);
+            this.tlpOption.Controls.Add(this.ztbEntry, 1, 2);
             this.tlpOption.Controls.Add(this.btnChoisirEntree, 2, 2);
             this.tlpOption.Controls.Add(this.lblEntree, 0, 2);
             this.tlpOption.Controls.Add(this.chkActiver, 0, 0);
@@ -659,50 +659,50 @@ namespace App.Dialogs
             this.btnAlerteEchelle.IconSize = 14F;
             this.btnAlerteEchelle.IconStyle = System.Drawing.FontStyle.Bold;
 
-            // ztbAdresseValeurs
-            this.ztbAdresseValeurs.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.ztbAdresseValeurs.AutoValidate = AutoValidate.EnablePreventFocusChange;
-            this.ztbAdresseValeurs.Location = new System.Drawing.Point(143, 30);
-            this.ztbAdresseValeurs.Margin = new System.Windows.Forms.Padding(3);
-            this.ztbAdresseValeurs.Name = StringTable.ScaleBoxName();
-            this.ztbAdresseValeurs.Size = new System.Drawing.Size(160, 24);
-            this.ztbAdresseValeurs.TabIndex = 6;
-            this.ztbAdresseValeurs.TextSize = ControlSize.Large;
-            this.ztbAdresseValeurs.Mode = TextBoxMode.Decimal;
-            this.ztbAdresseValeurs.AddCommitHandler(new EventHandler(this.OnScaleCommitted));
+            // ztbScale
+            this.ztbScale.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.ztbScale.AutoValidate = AutoValidate.EnablePreventFocusChange;
+            this.ztbScale.Location = new System.Drawing.Point(143, 30);
+            this.ztbScale.Margin = new System.Windows.Forms.Padding(3);
+            this.ztbScale.Name = StringTable.ScaleBoxName();
+            this.ztbScale.Size = new System.Drawing.Size(160, 24);
+            this.ztbScale.TabIndex = 6;
+            this.ztbScale.TextSize = ControlSize.Large;
+            this.ztbScale.Mode = TextBoxMode.Decimal;
+            this.ztbScale.AddCommitHandler(new EventHandler(this.OnScaleCommitted));
 
-            // lblUniteParametres
-            this.lblUniteParametres.AutoSize = true;
-            this.lblUniteParametres.Dock = DockStyle.Left;
-            this.lblUniteParametres.Location = new System.Drawing.Point(3, 30);
-            this.lblUniteParametres.Name = StringTable.ScaleLabelName();
-            this.lblUniteParametres.Size = new System.Drawing.Size(109, 26);
-            this.lblUniteParametres.TabIndex = 5;
-            this.lblUniteParametres.Text = StringTable.ScaleLabelText();
-            this.lblUniteParametres.TextAlign = ContentAlignment.MiddleLeft;
-            this.lblUniteParametres.TextKind = ContentAlignmentKind.MiddleLeft;
+            // lblScale
+            this.lblScale.AutoSize = true;
+            this.lblScale.Dock = DockStyle.Left;
+            this.lblScale.Location = new System.Drawing.Point(3, 30);
+            this.lblScale.Name = StringTable.ScaleLabelName();
+            this.lblScale.Size = new System.Drawing.Size(109, 26);
+            this.lblScale.TabIndex = 5;
+            this.lblScale.Text = StringTable.ScaleLabelText();
+            this.lblScale.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblScale.TextKind = ContentAlignmentKind.MiddleLeft;
 
-            // operAjouterIntervalle
-            this.operAjouterIntervalle.AutoSize = true;
-            this.operAjouterIntervalle.Dock = DockStyle.Left;
-            this.operAjouterIntervalle.Location = new System.Drawing.Point(369, 60);
-            this.operAjouterIntervalle.Name = StringTable.EntryInfoName();
-            this.operAjouterIntervalle.Size = new System.Drawing.Size(37, 26);
-            this.operAjouterIntervalle.TabIndex = 4;
-            this.operAjouterIntervalle.Text = StringTable.CachedText109();
-            this.operAjouterIntervalle.TextAlign = ContentAlignment.MiddleLeft;
-            this.operAjouterIntervalle.TextKind = ContentAlignmentKind.MiddleLeft;
+            // lblEntryInfo
+            this.lblEntryInfo.AutoSize = true;
+            this.lblEntryInfo.Dock = DockStyle.Left;
+            this.lblEntryInfo.Location = new System.Drawing.Point(369, 60);
+            this.lblEntryInfo.Name = StringTable.EntryInfoName();
+            this.lblEntryInfo.Size = new System.Drawing.Size(37, 26);
+            this.lblEntryInfo.TabIndex = 4;
+            this.lblEntryInfo.Text = StringTable.CachedText109();
+            this.lblEntryInfo.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblEntryInfo.TextKind = ContentAlignmentKind.MiddleLeft;
 
-            // ztbIntervalleValeurs
-            this.ztbIntervalleValeurs.Location = new System.Drawing.Point(143, 60);
-            this.ztbIntervalleValeurs.Margin = new System.Windows.Forms.Padding(3);
-            this.ztbIntervalleValeurs.Name = StringTable.EntryBoxName();
-            this.ztbIntervalleValeurs.Size = new System.Drawing.Size(160, 24);
-            this.ztbIntervalleValeurs.TabIndex = 2;
-            this.ztbIntervalleValeurs.TextAlignment = ContentAlignmentKind.TopLeft;
-            this.ztbIntervalleValeurs.TextSize = ControlSize.Large;
-            this.ztbIntervalleValeurs.Mode = TextBoxMode.Decimal;
-            this.ztbIntervalleValeurs.IsReadOnly = true;
+            // ztbEntry
+            this.ztbEntry.Location = new System.Drawing.Point(143, 60);
+            this.ztbEntry.Margin = new System.Windows.Forms.Padding(3);
+            this.ztbEntry.Name = StringTable.EntryBoxName();
+            this.ztbEntry.Size = new System.Drawing.Size(160, 24);
+            this.ztbEntry.TabIndex = 2;
+            this.ztbEntry.TextAlignment = ContentAlignmentKind.TopLeft;
+            this.ztbEntry.TextSize = ControlSize.Large;
+            this.ztbEntry.Mode = TextBoxMode.Decimal;
+            this.ztbEntry.IsReadOnly = true;
 
             // btnChoisirEntree
             this.btnChoisirEntree.Location = new System.Drawing.Point(309, 58);
@@ -781,16 +781,16 @@ namespace App.Dialogs
             this.lstPoints.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnListMouseClick);
             this.lstPoints.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OnListMouseDoubleClick);
 
-            // lblSeparateur
-            this.lblSeparateur.AutoSize = true;
-            this.lblSeparateur.Dock = DockStyle.Left;
-            this.lblSeparateur.Location = new System.Drawing.Point(369, 30);
-            this.lblSeparateur.Name = StringTable.RangeLabelName();
-            this.lblSeparateur.Size = new System.Drawing.Size(84, 26);
-            this.lblSeparateur.TabIndex = 9;
-            this.lblSeparateur.Text = StringTable.RangeLabelText();
-            this.lblSeparateur.TextAlign = ContentAlignment.MiddleLeft;
-            this.lblSeparateur.TextKind = ContentAlignmentKind.MiddleLeft;
+            // lblRange
+            this.lblRange.AutoSize = true;
+            this.lblRange.Dock = DockStyle.Left;
+            this.lblRange.Location = new System.Drawing.Point(369, 30);
+            this.lblRange.Name = StringTable.RangeLabelName();
+            this.lblRange.Size = new System.Drawing.Size(84, 26);
+            this.lblRange.TabIndex = 9;
+            this.lblRange.Text = StringTable.RangeLabelText();
+            this.lblRange.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblRange.TextKind = ContentAlignmentKind.MiddleLeft;
 
             // 
             // PageEditorForm
@@ -801,8 +801,8 @@ namespace App.Dialogs
             this.Controls.SetChildIndex(this.tlpPage, 0);
             this.tlpPage.ResumeLayout(false);
             this.tlpPage.PerformLayout();
-            this.tlpPointsOutils.ResumeLayout(false);
-            this.tlpPointsOutils.PerformLayout();
+            this.tlpTools.ResumeLayout(false);
+            this.tlpTools.PerformLayout();
             this.tlpContenu.ResumeLayout(false);
             this.tlpContenu.PerformLayout();
             this.grpOption.ResumeLayout(false);
@@ -898,7 +898,7 @@ namespace App.Dialogs
             try
             {
                 bool valid = true;
-                string text = ztbAdresseValeurs.Text;
+                string text = ztbScale.Text;
                 double scale;
                 // The scale is accepted only if it parses, rounded to the allowed number of
                 // decimals, and lies in the secondary range; otherwise the warning button shows
@@ -1357,11 +1357,11 @@ namespace App.Dialogs
 
             // Upload is offered only when something changed and the scale value passed validation;
             // the visible warning button marks a rejected scale.
-            fctDupliquerPoint.Enabled = modified && !btnAlerteEchelle.Visible;
-            fctDernierPoint.Enabled = connected;
-            fctEnvoyerListe.Enabled = loaded;
-            fctRecupererListe.Enabled = loaded;
-            fctInverserSens.Enabled = loaded;
+            lnkUpload.Enabled = modified && !btnAlerteEchelle.Visible;
+            lnkReload.Enabled = connected;
+            lnkOpen.Enabled = loaded;
+            lnkSave.Enabled = loaded;
+            lnkResetDevice.Enabled = loaded;
 
             bool canAdd = false;
             if (ready)
@@ -1375,8 +1375,8 @@ namespace App.Dialogs
                     settings.SetTitle(ConfigurationHelper.DefaultEntry.GetDisplay());
                     entry = ConfigurationHelper.PrimaryCache.Entries.FindByKey(settings.Title());
                 }
-                operAjouterIntervalle.Text = string.Concat(new string[] { StringTable.EntryInfoPrefix(), entry.GetDisplay(), StringTable.EntryInfoSeparator(), entry.GetFactorPpm(), StringTable.EntryInfoDetailsSeparator(), entry.GetFactorMgm3() });
-                ztbIntervalleValeurs.Text = entry.GetIdent();
+                lblEntryInfo.Text = string.Concat(new string[] { StringTable.EntryInfoPrefix(), entry.GetDisplay(), StringTable.EntryInfoSeparator(), entry.GetFactorPpm(), StringTable.EntryInfoDetailsSeparator(), entry.GetFactorMgm3() });
+                ztbEntry.Text = entry.GetIdent();
 
                 XmlItemList unused = ConfigurationHelper.PrimaryCache.FilterEntriesByValue(StringTable.CachedText38());
                 int used = ConfigurationHelper.PrimaryCache.Entries.Count - unused.Count;
@@ -1388,20 +1388,20 @@ namespace App.Dialogs
                 grpListing.Caption = string.Format(StringTable.EntryCountFormat(), count, limit);
                 // Overwritten a few lines below by the enabled flag, which also requires the page
                 // to be ready.
-                ztbAdresseValeurs.Enabled = ConfigurationHelper.ActiveSettings().Enabled;
+                ztbScale.Enabled = ConfigurationHelper.ActiveSettings().Enabled;
             }
 
-            fctMemoriserEleve.Enabled = ready && canAdd && !enabled;
-            fctPresenterVitesseDB.Enabled = ready && canAdd && !enabled;
-            fctDemarrerEleve.Enabled = ready && HasDeletableSelection && !enabled;
-            fctInitialiserVitesseDB.Enabled = ready && IsSingleEditableSelection && !enabled;
+            lnkImport.Enabled = ready && canAdd && !enabled;
+            lnkAdd.Enabled = ready && canAdd && !enabled;
+            lnkDelete.Enabled = ready && HasDeletableSelection && !enabled;
+            lnkEdit.Enabled = ready && IsSingleEditableSelection && !enabled;
             tlpContenu.Enabled = loaded;
             grpListing.Enabled = !enabled;
-            ztbIntervalleValeurs.Enabled = !enabled;
+            ztbEntry.Enabled = !enabled;
             btnChoisirEntree.Enabled = !enabled;
-            operAjouterIntervalle.Enabled = !enabled;
-            ztbAdresseValeurs.Enabled = enabled;
-            lblSeparateur.Enabled = enabled;
+            lblEntryInfo.Enabled = !enabled;
+            ztbScale.Enabled = enabled;
+            lblRange.Enabled = enabled;
         }
 
         private void RefreshList(bool refresh)
@@ -1425,11 +1425,11 @@ namespace App.Dialogs
             string format = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.ScaleDecimals);
             // The scale is shown with the invariant culture, matching the decimal separator that
             // the scale box parses.
-            ztbAdresseValeurs.Text = ConfigurationHelper.ActiveSettings().Scale.ToString(format, invariantFormat);
+            ztbScale.Text = ConfigurationHelper.ActiveSettings().Scale.ToString(format, invariantFormat);
             chkActiver.Checked = ConfigurationHelper.ActiveSettings().Enabled;
 
             Range<double> range = ConfigurationHelper.CurrentSettings().ToleranceRange;
-            lblSeparateur.Text = range.Minimum().ToString(format, invariantFormat) + StringTable.RangeSeparator() + range.Maximum().ToString(format, invariantFormat);
+            lblRange.Text = range.Minimum().ToString(format, invariantFormat) + StringTable.RangeSeparator() + range.Maximum().ToString(format, invariantFormat);
         }
 
         private void CheckConnection()
