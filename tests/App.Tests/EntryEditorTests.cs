@@ -456,12 +456,12 @@ namespace App.Tests
                 Assert.False(ok.Enabled);
                 edit("captionText", "captionBox_Leave", (StringTable.CachedText1() + StringTable.CachedText1()).Substring(0, 16));
                 Assert.True(ok.Enabled);
-                edit("acqText", "acqBox_Leave", 100.5.ToString());
+                edit("factorPpmText", "factorPpmBox_Leave", 100.5.ToString());
                 Assert.False(ok.Enabled);
-                edit("acqText", "acqBox_Leave", 0.1.ToString());
-                edit("txIntervalText", "txBox_Leave", 0.05.ToString());
+                edit("factorPpmText", "factorPpmBox_Leave", 0.1.ToString());
+                edit("factorMgm3Text", "factorMgm3Box_Leave", 0.05.ToString());
                 Assert.False(ok.Enabled);
-                edit("txIntervalText", "txBox_Leave", 100.ToString());
+                edit("factorMgm3Text", "factorMgm3Box_Leave", 100.ToString());
                 Assert.True(ok.Enabled);
                 Assert.Equal((StringTable.CachedText1() + StringTable.CachedText1()).Substring(0, 16), entry.GetIdent());
             }

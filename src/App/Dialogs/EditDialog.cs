@@ -29,20 +29,20 @@ namespace App.Dialogs
         private LabelControl captionLabel;
         private ValueTextBox nameText;
 
-        private LabelControl acqTimeLabel;
-        private LabelControl txRateLabel;
+        private LabelControl factorPpmLabel;
+        private LabelControl factorMgm3Label;
         private LabelControl switchListingLabel;
-        private ValueTextBox acqText;
-        private ValueTextBox txIntervalText;
+        private ValueTextBox factorPpmText;
+        private ValueTextBox factorMgm3Text;
 
         private ValueTextBox switchListingText;
 
-        private LabelControl acqTimeInfoLabel;
-        private LabelControl txRateInfoLabel;
+        private LabelControl factorPpmInfoLabel;
+        private LabelControl factorMgm3InfoLabel;
 
         private App.Diagnostics.ActionButton captionErrorButton;
-        private App.Diagnostics.ActionButton acqErrorButton;
-        private App.Diagnostics.ActionButton txErrorButton;
+        private App.Diagnostics.ActionButton factorPpmErrorButton;
+        private App.Diagnostics.ActionButton factorMgm3ErrorButton;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private CatalogEntry _Value;
@@ -68,8 +68,8 @@ namespace App.Dialogs
             // This replaces the "setting" key that InitializeComponent assigns, so it must come
             // after InitializeComponent.
             SettingsKey = settingsKey;
-            acqTimeInfoLabel.Text = BuildMinText();
-            txRateInfoLabel.Text = BuildMaxText();
+            factorPpmInfoLabel.Text = BuildMinText();
+            factorMgm3InfoLabel.Text = BuildMaxText();
             // Value must be set before the catalog lookup below, because the lookup uses
             // Value.GetDisplay().
             Value = original;
@@ -85,8 +85,8 @@ namespace App.Dialogs
             Value.SetSource(match?.GetSource() ?? StringTable.GetString865());
             // The error markers stay hidden until UpdateStatus finds a bad field.
             captionErrorButton.Visible = false;
-            acqErrorButton.Visible = false;
-            txErrorButton.Visible = false;
+            factorPpmErrorButton.Visible = false;
+            factorMgm3ErrorButton.Visible = false;
             // This runs after the listing is set so the read-only listing box shows the catalog
             // text rather than the text passed in.
             OverallSetValue();
@@ -124,18 +124,18 @@ namespace App.Dialogs
         }
 
 
-        private void acqBox_Leave(object sender, EventArgs e)
+        private void factorPpmBox_Leave(object sender, EventArgs e)
         {
             // The stored text has one substring replaced before it is saved. The string is saved
             // even if it does not parse. float.TryParse checks it later.
-            string text = acqText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
+            string text = factorPpmText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
             Value.SetFactorPpm(text);
         }
 
 
-        private void txBox_Leave(object sender, EventArgs e)
+        private void factorMgm3Box_Leave(object sender, EventArgs e)
         {
-            string text = txIntervalText.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
+            string text = factorMgm3Text.Text.Replace(StringTable.CachedText131(), StringTable.CachedText181());
             Value.SetFactorMgm3(text);
         }
 
@@ -164,19 +164,19 @@ namespace App.Dialogs
             captionLabel = new LabelControl();
             captionText = new ValueTextBox();
             nameText = new ValueTextBox();
-            acqTimeLabel = new LabelControl();
-            txRateLabel = new LabelControl();
+            factorPpmLabel = new LabelControl();
+            factorMgm3Label = new LabelControl();
             switchListingLabel = new LabelControl();
-            acqText = new ValueTextBox();
-            txIntervalText = new ValueTextBox();
+            factorPpmText = new ValueTextBox();
+            factorMgm3Text = new ValueTextBox();
             switchListingText = new ValueTextBox();
             captionInfoLabel = new LabelControl();
-            acqTimeInfoLabel = new LabelControl();
-            txRateInfoLabel = new LabelControl();
+            factorPpmInfoLabel = new LabelControl();
+            factorMgm3InfoLabel = new LabelControl();
             okButton = new App.Diagnostics.ActionButton();
             captionErrorButton = new App.Diagnostics.ActionButton();
-            acqErrorButton = new App.Diagnostics.ActionButton();
-            txErrorButton = new App.Diagnostics.ActionButton();
+            factorPpmErrorButton = new App.Diagnostics.ActionButton();
+            factorMgm3ErrorButton = new App.Diagnostics.ActionButton();
             mainLayout.SuspendLayout();
             SuspendLayout();
             mainLayout.ColumnCount = 8;
@@ -195,19 +195,19 @@ namespace App.Dialogs
             mainLayout.Controls.Add(captionLabel, 1, 3);
             mainLayout.Controls.Add(captionText, 2, 3);
             mainLayout.Controls.Add(nameText, 2, 2);
-            mainLayout.Controls.Add(acqTimeLabel, 1, 4);
-            mainLayout.Controls.Add(txRateLabel, 1, 5);
+            mainLayout.Controls.Add(factorPpmLabel, 1, 4);
+            mainLayout.Controls.Add(factorMgm3Label, 1, 5);
             mainLayout.Controls.Add(switchListingLabel, 1, 7);
-            mainLayout.Controls.Add(acqText, 2, 4);
-            mainLayout.Controls.Add(txIntervalText, 2, 5);
+            mainLayout.Controls.Add(factorPpmText, 2, 4);
+            mainLayout.Controls.Add(factorMgm3Text, 2, 5);
             mainLayout.Controls.Add(switchListingText, 2, 7);
             mainLayout.Controls.Add(captionInfoLabel, 4, 3);
-            mainLayout.Controls.Add(acqTimeInfoLabel, 4, 4);
-            mainLayout.Controls.Add(txRateInfoLabel, 4, 5);
+            mainLayout.Controls.Add(factorPpmInfoLabel, 4, 4);
+            mainLayout.Controls.Add(factorMgm3InfoLabel, 4, 5);
             mainLayout.Controls.Add(okButton, 6, 9);
             mainLayout.Controls.Add(captionErrorButton, 3, 3);
-            mainLayout.Controls.Add(acqErrorButton, 3, 4);
-            mainLayout.Controls.Add(txErrorButton, 3, 5);
+            mainLayout.Controls.Add(factorPpmErrorButton, 3, 4);
+            mainLayout.Controls.Add(factorMgm3ErrorButton, 3, 5);
             mainLayout.Dock = DockStyle.Fill;
             mainLayout.Location = new Point(0, 37);
             mainLayout.Name = "mainLayoutPanel";
@@ -286,22 +286,22 @@ namespace App.Dialogs
             nameText.TextSize = ControlSize.Medium;
             nameText.Mode = TextBoxMode.Standard;
             nameText.IsReadOnly = true;
-            acqTimeLabel.AutoSize = true;
-            acqTimeLabel.Location = new Point(27, 119);
-            acqTimeLabel.Name = "txLabel";
-            acqTimeLabel.Size = new Size(75, 17);
-            acqTimeLabel.TabIndex = 8;
-            acqTimeLabel.Text = StringTable.CachedText105();
-            acqTimeLabel.TextAlign = ContentAlignment.MiddleLeft;
-            acqTimeLabel.TextKind = ContentAlignmentKind.Caption;
-            txRateLabel.AutoSize = true;
-            txRateLabel.Location = new Point(27, 149);
-            txRateLabel.Name = "paraPageLabel";
-            txRateLabel.Size = new Size(88, 17);
-            txRateLabel.TabIndex = 8;
-            txRateLabel.Text = StringTable.CachedText107();
-            txRateLabel.TextAlign = ContentAlignment.MiddleLeft;
-            txRateLabel.TextKind = ContentAlignmentKind.Caption;
+            factorPpmLabel.AutoSize = true;
+            factorPpmLabel.Location = new Point(27, 119);
+            factorPpmLabel.Name = "txLabel";
+            factorPpmLabel.Size = new Size(75, 17);
+            factorPpmLabel.TabIndex = 8;
+            factorPpmLabel.Text = StringTable.CachedText105();
+            factorPpmLabel.TextAlign = ContentAlignment.MiddleLeft;
+            factorPpmLabel.TextKind = ContentAlignmentKind.Caption;
+            factorMgm3Label.AutoSize = true;
+            factorMgm3Label.Location = new Point(27, 149);
+            factorMgm3Label.Name = "paraPageLabel";
+            factorMgm3Label.Size = new Size(88, 17);
+            factorMgm3Label.TabIndex = 8;
+            factorMgm3Label.Text = StringTable.CachedText107();
+            factorMgm3Label.TextAlign = ContentAlignment.MiddleLeft;
+            factorMgm3Label.TextKind = ContentAlignmentKind.Caption;
             switchListingLabel.AutoSize = true;
             switchListingLabel.Location = new Point(27, 199);
             switchListingLabel.Name = "acqInfoLabel";
@@ -310,24 +310,24 @@ namespace App.Dialogs
             switchListingLabel.Text = StringTable.SwitchListingLabelText();
             switchListingLabel.TextAlign = ContentAlignment.MiddleLeft;
             switchListingLabel.TextKind = ContentAlignmentKind.Caption;
-            acqText.AutoValidate = AutoValidate.EnablePreventFocusChange;
-            acqText.Location = new Point(173, 119);
-            acqText.Margin = new Padding(3);
-            acqText.Name = "txBox";
-            acqText.Size = new Size(180, 24);
-            acqText.TabIndex = 1;
-            acqText.TextSize = ControlSize.Medium;
-            acqText.Mode = TextBoxMode.Standard;
-            acqText.AddCommitHandler(acqBox_Leave);
-            txIntervalText.AutoValidate = AutoValidate.EnablePreventFocusChange;
-            txIntervalText.Location = new Point(173, 149);
-            txIntervalText.Margin = new Padding(3);
-            txIntervalText.Name = StringTable.TxIntervalBoxName();
-            txIntervalText.Size = new Size(180, 24);
-            txIntervalText.TabIndex = 2;
-            txIntervalText.TextSize = ControlSize.Medium;
-            txIntervalText.Mode = TextBoxMode.Standard;
-            txIntervalText.AddCommitHandler(txBox_Leave);
+            factorPpmText.AutoValidate = AutoValidate.EnablePreventFocusChange;
+            factorPpmText.Location = new Point(173, 119);
+            factorPpmText.Margin = new Padding(3);
+            factorPpmText.Name = "txBox";
+            factorPpmText.Size = new Size(180, 24);
+            factorPpmText.TabIndex = 1;
+            factorPpmText.TextSize = ControlSize.Medium;
+            factorPpmText.Mode = TextBoxMode.Standard;
+            factorPpmText.AddCommitHandler(factorPpmBox_Leave);
+            factorMgm3Text.AutoValidate = AutoValidate.EnablePreventFocusChange;
+            factorMgm3Text.Location = new Point(173, 149);
+            factorMgm3Text.Margin = new Padding(3);
+            factorMgm3Text.Name = StringTable.TxIntervalBoxName();
+            factorMgm3Text.Size = new Size(180, 24);
+            factorMgm3Text.TabIndex = 2;
+            factorMgm3Text.TextSize = ControlSize.Medium;
+            factorMgm3Text.Mode = TextBoxMode.Standard;
+            factorMgm3Text.AddCommitHandler(factorMgm3Box_Leave);
             switchListingText.AutoScroll = true;
             switchListingText.AutoSize = true;
             mainLayout.SetColumnSpan(switchListingText, 5);
@@ -353,22 +353,22 @@ namespace App.Dialogs
             captionInfoLabel.Text = "Longer time will increase measurement accuracy.";
             captionInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
             captionInfoLabel.TextKind = ContentAlignmentKind.Caption;
-            acqTimeInfoLabel.AutoSize = true;
-            acqTimeInfoLabel.Location = new Point(399, 119);
-            acqTimeInfoLabel.Name = "txRateInfo";
-            acqTimeInfoLabel.Size = new Size(287, 17);
-            acqTimeInfoLabel.TabIndex = 11;
-            acqTimeInfoLabel.Text = "Sampling rate must be equal or less than 50 Hz.";
-            acqTimeInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
-            acqTimeInfoLabel.TextKind = ContentAlignmentKind.Caption;
-            txRateInfoLabel.AutoSize = true;
-            txRateInfoLabel.Location = new Point(399, 149);
-            txRateInfoLabel.Name = "paraPageInfo";
-            txRateInfoLabel.Size = new Size(296, 17);
-            txRateInfoLabel.TabIndex = 11;
-            txRateInfoLabel.Text = "Each line could be at most 15 characters long.";
-            txRateInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
-            txRateInfoLabel.TextKind = ContentAlignmentKind.Caption;
+            factorPpmInfoLabel.AutoSize = true;
+            factorPpmInfoLabel.Location = new Point(399, 119);
+            factorPpmInfoLabel.Name = "txRateInfo";
+            factorPpmInfoLabel.Size = new Size(287, 17);
+            factorPpmInfoLabel.TabIndex = 11;
+            factorPpmInfoLabel.Text = "Sampling rate must be equal or less than 50 Hz.";
+            factorPpmInfoLabel.TextAlign = ContentAlignment.MiddleLeft;
+            factorPpmInfoLabel.TextKind = ContentAlignmentKind.Caption;
+            factorMgm3InfoLabel.AutoSize = true;
+            factorMgm3InfoLabel.Location = new Point(399, 149);
+            factorMgm3InfoLabel.Name = "paraPageInfo";
+            factorMgm3InfoLabel.Size = new Size(296, 17);
+            factorMgm3InfoLabel.TabIndex = 11;
+            factorMgm3InfoLabel.Text = "Each line could be at most 15 characters long.";
+            factorMgm3InfoLabel.TextAlign = ContentAlignment.MiddleLeft;
+            factorMgm3InfoLabel.TextKind = ContentAlignmentKind.Caption;
             okButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             okButton.Location = new Point(717, 439);
             okButton.Margin = new Padding(3, 3, 3, 2);
@@ -378,29 +378,29 @@ namespace App.Dialogs
             okButton.Text = StringTable.OkButtonText();
             okButton.Click += Ok_Click;
             captionErrorButton.Location = new Point(359, 87);
-            captionErrorButton.Name = "acqErrorButton";
+            captionErrorButton.Name = "factorPpmErrorButton";
             captionErrorButton.Size = new Size(32, 26);
             captionErrorButton.TabIndex = 12;
             captionErrorButton.IconAlignment = ContentAlignmentKind.Warning;
             captionErrorButton.IconKind = FontFamilyKind.Symbols;
             captionErrorButton.IconSize = 14f;
             captionErrorButton.IconStyle = FontStyle.Bold;
-            acqErrorButton.Location = new Point(359, 117);
-            acqErrorButton.Name = "txErrorButton";
-            acqErrorButton.Size = new Size(32, 26);
-            acqErrorButton.TabIndex = 12;
-            acqErrorButton.IconAlignment = ContentAlignmentKind.Warning;
-            acqErrorButton.IconKind = FontFamilyKind.Symbols;
-            acqErrorButton.IconSize = 14f;
-            acqErrorButton.IconStyle = FontStyle.Bold;
-            txErrorButton.Location = new Point(359, 147);
-            txErrorButton.Name = "paraPageErrorButton";
-            txErrorButton.Size = new Size(32, 26);
-            txErrorButton.TabIndex = 12;
-            txErrorButton.IconAlignment = ContentAlignmentKind.Warning;
-            txErrorButton.IconKind = FontFamilyKind.Symbols;
-            txErrorButton.IconSize = 14f;
-            txErrorButton.IconStyle = FontStyle.Bold;
+            factorPpmErrorButton.Location = new Point(359, 117);
+            factorPpmErrorButton.Name = "factorMgm3ErrorButton";
+            factorPpmErrorButton.Size = new Size(32, 26);
+            factorPpmErrorButton.TabIndex = 12;
+            factorPpmErrorButton.IconAlignment = ContentAlignmentKind.Warning;
+            factorPpmErrorButton.IconKind = FontFamilyKind.Symbols;
+            factorPpmErrorButton.IconSize = 14f;
+            factorPpmErrorButton.IconStyle = FontStyle.Bold;
+            factorMgm3ErrorButton.Location = new Point(359, 147);
+            factorMgm3ErrorButton.Name = "paraPageErrorButton";
+            factorMgm3ErrorButton.Size = new Size(32, 26);
+            factorMgm3ErrorButton.TabIndex = 12;
+            factorMgm3ErrorButton.IconAlignment = ContentAlignmentKind.Warning;
+            factorMgm3ErrorButton.IconKind = FontFamilyKind.Symbols;
+            factorMgm3ErrorButton.IconSize = 14f;
+            factorMgm3ErrorButton.IconStyle = FontStyle.Bold;
             AutoScaleMode = AutoScaleMode.Inherit;
             ClientSize = new Size(884, 561);
             Controls.Add(mainLayout);
@@ -432,21 +432,21 @@ namespace App.Dialogs
             bool captionOkay = 16 >= Value.GetIdent().Length;
             captionErrorButton.Visible = !captionOkay;
 
-            float acq;
-            // If parsing fails, acqOkay is already false, so the range result cannot make it true.
-            bool acqOkay = float.TryParse(Value.GetFactorPpm(), out acq);
+            float ppm;
+            // If parsing fails, ppmOkay is already false, so the range result cannot make it true.
+            bool ppmOkay = float.TryParse(Value.GetFactorPpm(), out ppm);
             // Both numeric fields share the bounds 0.1 and 100 from GetMinValue and GetMaxValue.
-            acqOkay &= RangeChecker.InRange(acq, GetMinValue(), GetMaxValue());
-            acqErrorButton.Visible = !acqOkay;
+            ppmOkay &= RangeChecker.InRange(ppm, GetMinValue(), GetMaxValue());
+            factorPpmErrorButton.Visible = !ppmOkay;
 
-            float tx;
-            bool txOkay = float.TryParse(Value.GetFactorMgm3(), out tx);
-            txOkay &= RangeChecker.InRange(tx, GetMinValue(), GetMaxValue());
-            txErrorButton.Visible = !txOkay;
+            float mgm3;
+            bool mgm3Okay = float.TryParse(Value.GetFactorMgm3(), out mgm3);
+            mgm3Okay &= RangeChecker.InRange(mgm3, GetMinValue(), GetMaxValue());
+            factorMgm3ErrorButton.Visible = !mgm3Okay;
 
             flag &= captionOkay;
-            flag &= acqOkay;
-            flag &= txOkay;
+            flag &= ppmOkay;
+            flag &= mgm3Okay;
 
             // OK can be used only while all three checks pass. Cancel is not affected.
             okButton.Enabled = flag;
@@ -458,8 +458,8 @@ namespace App.Dialogs
             idText.Text = Value.GetDisplay();
             nameText.Text = Value.GetUnit();
             captionText.Text = Value.GetIdent();
-            acqText.Text = Value.GetFactorPpm();
-            txIntervalText.Text = Value.GetFactorMgm3();
+            factorPpmText.Text = Value.GetFactorPpm();
+            factorMgm3Text.Text = Value.GetFactorMgm3();
             switchListingText.Text = Value.GetSource();
         }
 
