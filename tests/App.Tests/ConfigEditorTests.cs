@@ -317,7 +317,7 @@ namespace App.Tests
             Assert.Equal(CategoryKind.SpoolRight, Document.Category());
             Assert.Equal(SerialConnectForm.DefaultBaudRates().Last(), Document.Revision());
             Assert.False(Document.Visible());
-            Assert.Equal(EncodingKind.Extended, Document.CurrentState());
+            Assert.Equal(EncodingKind.Extended, Document.Encoding());
             Assert.Equal(QualityKind.High, Document.Quality());
             Assert.True(Document.Muted() && Document.ShowHints());
             uint id = ConfigurationHelper.CurrentSettings().ChannelIds()[1];

@@ -64,8 +64,8 @@ namespace App.Dialogs
         public void SetRevision(uint v) => Set(5, v);
         public bool Visible() => bool.Parse(values[6]);
         public void SetVisible(bool v) => Set(6, v);
-        public EncodingKind CurrentState() => (EncodingKind)Number(7);
-        public void SetCurrentState(EncodingKind v) => Set(7, (int)v);
+        public EncodingKind Encoding() => (EncodingKind)Number(7);
+        public void SetEncoding(EncodingKind v) => Set(7, (int)v);
         public QualityKind Quality() => (QualityKind)Number(8);
         public void SetQuality(QualityKind v) => Set(8, (int)v);
         public bool Muted() => bool.Parse(values[9]);

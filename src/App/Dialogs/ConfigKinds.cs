@@ -24,7 +24,7 @@ namespace App.Dialogs
         public static string ToDisplayName(EncodingKind kind) => kind.ToString();
     }
 
-    public static class ModeExtensions
+    public static class QualityFormatter
     {
         public static string ToDisplayName(QualityKind kind) => kind.ToString();
     }

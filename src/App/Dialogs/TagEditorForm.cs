@@ -501,7 +501,7 @@ namespace App.Dialogs
             foreach (EncodingKind kind in new[] {EncodingKind.Standard, EncodingKind.Extended})
             {
                 var item = new ToolStripMenuItem() {Text = EncodingFormatter.ToDisplayName(kind).ToUpper(), Tag = kind};
-                item.Click += (sender, args) => ConfigurationHelper.ActiveSettings().SetCurrentState((EncodingKind) ((ToolStripMenuItem) sender).Tag);
+                item.Click += (sender, args) => ConfigurationHelper.ActiveSettings().SetEncoding((EncodingKind) ((ToolStripMenuItem) sender).Tag);
                 menu.Items.Add(item);
             }
 
@@ -569,7 +569,7 @@ namespace App.Dialogs
             var menu = CreateContextMenu();
             foreach (QualityKind kind in new[] {QualityKind.Low, QualityKind.Medium, QualityKind.High})
             {
-                var item = new ToolStripMenuItem() {Text = ModeExtensions.ToDisplayName(kind), Tag = kind};
+                var item = new ToolStripMenuItem() {Text = QualityFormatter.ToDisplayName(kind), Tag = kind};
                 item.Click += (sender, args) => ConfigurationHelper.ActiveSettings().SetQuality((QualityKind) ((ToolStripMenuItem) sender).Tag);
                 menu.Items.Add(item);
             }
@@ -995,12 +995,12 @@ namespace App.Dialogs
             categoryBox.Text = CategoryConverter.ToDisplayName(document.Category()).ToUpper();
             revisionBox.Text = string.Format(StringTable.CachedText4685(), document.Revision());
             visibleBox.Text = document.Visible() ? StringTable.CachedText4684() : StringTable.CachedText4683();
-            encodingBox.Text = EncodingFormatter.ToDisplayName(document.CurrentState()).ToUpper();
-            qualityBox.Text = ModeExtensions.ToDisplayName(document.Quality());
+            encodingBox.Text = EncodingFormatter.ToDisplayName(document.Encoding()).ToUpper();
+            qualityBox.Text = QualityFormatter.ToDisplayName(document.Quality());
 
             // The author field can only be edited in the Extended encoding. In any other state it
             // stays visible but read-only, and its stored value is kept.
-            authorBox.Enabled = EncodingKind.Extended == document.CurrentState();
+            authorBox.Enabled = EncodingKind.Extended == document.Encoding();
 
             mutedBox.Text = document.Muted() ? StringTable.CachedText4684() : StringTable.CachedText4683();
             // Width and height are stored as one integer. BoolText.Pair.Split turns it into two
