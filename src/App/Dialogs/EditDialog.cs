@@ -89,7 +89,7 @@ namespace App.Dialogs
             factorMgm3ErrorButton.Visible = false;
             // This runs after the listing is set so the read-only listing box shows the catalog
             // text rather than the text passed in.
-            OverallSetValue();
+            ShowValue();
         }
 
 
@@ -453,7 +453,7 @@ namespace App.Dialogs
         }
 
 
-        private void OverallSetValue()
+        private void ShowValue()
         {
             idText.Text = Value.GetDisplay();
             nameText.Text = Value.GetUnit();
