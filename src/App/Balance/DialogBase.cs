@@ -101,14 +101,14 @@ namespace App.Balance
         }
 
         /// <summary>Loads (save false) or saves (save true) the dialog's settings under section.</summary>
-        protected virtual void LoadSettings(SettingsStore store, bool save, string section)
+        protected virtual void SerializeSettings(SettingsStore store, bool save, string section)
         {
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            LoadSettings(AppBranding.Settings, false, SettingsKey ?? Name);
+            SerializeSettings(AppBranding.Settings, false, SettingsKey ?? Name);
             Application.Idle += OnIdle;
         }
 
@@ -121,7 +121,7 @@ namespace App.Balance
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             Application.Idle -= OnIdle;
-            LoadSettings(AppBranding.Settings, true, SettingsKey ?? Name);
+            SerializeSettings(AppBranding.Settings, true, SettingsKey ?? Name);
             base.OnFormClosed(e);
         }
 

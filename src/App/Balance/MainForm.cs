@@ -55,7 +55,7 @@ namespace App.Balance
         #region Save Workspace
 
         // Saves or restores window state, position, size and side panel visibility
-        protected virtual void RestoreWindowState(SettingsStore store, Boolean save, String name)
+        protected virtual void SerializeWindowState(SettingsStore store, Boolean save, String name)
         {
             Boolean Maximized = (WindowState == FormWindowState.Maximized);
             store.Exchange(save, name, StringTable.pir(), ref Maximized);
@@ -146,7 +146,7 @@ namespace App.Balance
             {
                 // A failure while restoring is logged and the form continues with its designer
                 // size and position.
-                RestoreWindowState(AppBranding.Settings, false, StringTable.piv());
+                SerializeWindowState(AppBranding.Settings, false, StringTable.piv());
             }
             catch (Exception ex)
             {
@@ -206,7 +206,7 @@ namespace App.Balance
             // Save the current workspace
             try
             {
-                RestoreWindowState(AppBranding.Settings, true, StringTable.piv());
+                SerializeWindowState(AppBranding.Settings, true, StringTable.piv());
             }
             catch (Exception ex)
             {

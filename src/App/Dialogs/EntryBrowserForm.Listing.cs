@@ -92,9 +92,9 @@ namespace App.Dialogs
             ShowStatus(StringTable.CachedText84());
         }
 
-        protected override void LoadSettings(SettingsStore settings, bool flag, string text)
+        protected override void SerializeSettings(SettingsStore store, bool save, string section)
         {
-            base.LoadSettings(settings, flag, text);
+            base.SerializeSettings(store, save, section);
         }
 
         /// <summary>Enable/Disable listview controls when doing long updates</summary>

@@ -4,9 +4,9 @@ namespace App.Ports
     /// Serial port selection form
     /// </summary>
     public partial class ConnectionDialog : App.Balance.DialogBase {
-        protected override void LoadSettings(App.Shared.SettingsStore store, bool save, string section)
+        protected override void SerializeSettings(App.Shared.SettingsStore store, bool save, string section)
         {
-            base.LoadSettings(store, save, section);
+            base.SerializeSettings(store, save, section);
 
             store.Exchange(save, section, App.StringTable.OptionOneKey(), optionOneRadio);
             store.Exchange(save, section, App.StringTable.OptionTwoKey(), optionTwoRadio);

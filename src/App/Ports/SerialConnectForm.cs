@@ -31,9 +31,9 @@ namespace App.Ports
 
 		private System.Windows.Forms.ProgressBar scanProgress;
 
-		protected override void LoadSettings(SettingsStore store, bool saving, string section)
+		protected override void SerializeSettings(SettingsStore store, bool saving, string section)
 		{
-			base.LoadSettings(store, saving, section);
+			base.SerializeSettings(store, saving, section);
 			// The same method both loads and saves: the current rate is read first so that a save
 			// writes it out, while a load overwrites it. SetBaudRate then refreshes the text box
 			// either way.
