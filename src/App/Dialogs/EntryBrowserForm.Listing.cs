@@ -86,7 +86,7 @@ namespace App.Dialogs
             // restored even if the list is empty.
             SetControlState(false);
             listViewSessionRows.BeginRefresh();
-            listViewSessionRows.PopulateDevices(items, scannedSessions);
+            listViewSessionRows.PopulateEntries(items, scannedSessions);
             listViewSessionRows.EndRefresh();
             SetControlState(true);
             ShowStatus(StringTable.CachedText84());

@@ -47,7 +47,7 @@ namespace App.Dialogs
             GetAllEntries.Entries.AddRange(devices);
 
             listViewSessionRows.UseProgressIndicator(false);
-            listViewSessionRows.UsePlainRows(Resources.NoDevices);
+            listViewSessionRows.SetEmptyText(Resources.NoDevices);
 
             // Populate the item collection with this configuration.
             PopulateListView(devices, true);
@@ -254,7 +254,7 @@ namespace App.Dialogs
             this.listViewSessionRows.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
             this.listViewSessionRows.UseProgressIndicator(false);
             this.listViewSessionRows.HideSelection = false;
-            this.listViewSessionRows.UsePlainRows(StringTable.CachedText89());
+            this.listViewSessionRows.SetEmptyText(StringTable.CachedText89());
             this.listViewSessionRows.Location = new System.Drawing.Point(19, 65);
             this.listViewSessionRows.Name = "listViewSessionRows";
             this.listViewSessionRows.SetSortOrder(System.Windows.Forms.SortOrder.None);

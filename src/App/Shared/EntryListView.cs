@@ -50,7 +50,7 @@ namespace App.Shared
         public void UseProgressIndicator(bool value) => progressIndicator = value;
 
         /// <summary>The text of the single row shown for an empty list.</summary>
-        public void UsePlainRows(string text) => emptyText = text;
+        public void SetEmptyText(string text) => emptyText = text;
 
         public void BeginRefresh()
         {
@@ -66,7 +66,7 @@ namespace App.Shared
         }
 
         /// <summary>Fills the rows, after clearing them when asked; sorted by name when the mode and order say so.</summary>
-        public void PopulateDevices(List<CatalogEntry> items, bool clear)
+        public void PopulateEntries(List<CatalogEntry> items, bool clear)
         {
             if (clear) Items.Clear();
             IEnumerable<CatalogEntry> rows = items;
@@ -83,7 +83,7 @@ namespace App.Shared
             if (refresh || Items.Count != entries.Count)
             {
                 BeginRefresh();
-                PopulateDevices(entries, true);
+                PopulateEntries(entries, true);
                 EndRefresh();
                 return;
             }

@@ -147,7 +147,7 @@ namespace App.Shared
             // order.
             items.Clear();
             foreach (CatalogEntry entry in sorted) items.Add(entry);
-            listView.PopulateDevices(items, true);
+            listView.PopulateEntries(items, true);
             listView.EndRefresh();
         }
     }
