@@ -745,10 +745,10 @@ namespace Core
             ConnectionSettings settings = new ConnectionSettings();
             // The hosted client is configured with auto-connect and then started, so creation
             // fails or blocks on a device that does not answer.
-            settings.Set(1000000u);
-            settings.Set(group);
-            settings.Set(GroupFlags.All);
-            settings.Set(true);
+            settings.SetBaudRate(1000000u);
+            settings.SetGroup(group);
+            settings.SetFlags(GroupFlags.All);
+            settings.SetAutoConnect(true);
 
             ComponentHost<DeviceClient> host = ComponentHost<DeviceClient>.Create(container, settings);
             host.Initialize();

@@ -54,7 +54,7 @@ namespace App.Tests
         static ConnectionSettings Naming(string endpoint, string name)
         {
             var settings = new ConnectionSettings();
-            settings.Set(name);
+            settings.SetName(name);
             AppBranding.Settings.Exchange(true, name, "0", ref endpoint);
             return settings;
         }

@@ -128,11 +128,11 @@ namespace App.Balance {
         /// </summary>
         public static ComponentHost<Device2> CreateDevices(IContainer container, Group group, uint baudRate, bool autoConnect = false, bool applyProfile = false) {
             var builder = new ConnectionSettings();
-            builder.Set(ConfigName());
-            builder.Set(baudRate);
-            builder.Set(group);
-            builder.Set(GroupFlags.Shared);
-            builder.Set(autoConnect);
+            builder.SetName(ConfigName());
+            builder.SetBaudRate(baudRate);
+            builder.SetGroup(group);
+            builder.SetFlags(GroupFlags.Shared);
+            builder.SetAutoConnect(autoConnect);
             var devices = DeviceInfo.Discover(builder);
             var host = new ComponentHost<Device2>();
             foreach (var device in devices) {
@@ -177,10 +177,10 @@ namespace App.Balance {
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName] public static ConnectionSettings BuildDefaultParams() {
             var parameters = new ConnectionSettings();
-            parameters.Set(ConfigName());
-            parameters.Set(DefaultBaudRate());
-            parameters.Set(Group.AnyGroup());
-            parameters.Set(GroupFlags.Shared);
+            parameters.SetName(ConfigName());
+            parameters.SetBaudRate(DefaultBaudRate());
+            parameters.SetGroup(Group.AnyGroup());
+            parameters.SetFlags(GroupFlags.Shared);
             return parameters;
         }
         [System.Runtime.CompilerServices.SpecialName] public DeviceSettings Settings() => this.settings;

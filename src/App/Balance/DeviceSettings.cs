@@ -66,10 +66,10 @@ namespace App.Balance {
         }
         public static ComponentHost<DeviceSettings> CreateSettingsList(IContainer container, Group group) {
             var builder = new ConnectionSettings();
-            builder.Set(SettingsName());
-            builder.Set(DefaultBaudRate());
-            builder.Set(group);
-            builder.Set(GroupFlags.Shared);
+            builder.SetName(SettingsName());
+            builder.SetBaudRate(DefaultBaudRate());
+            builder.SetGroup(group);
+            builder.SetFlags(GroupFlags.Shared);
             // Unlike Device2.CreateDevices, discovery and client creation are left to
             // ComponentHost.Create, and every client is started before registering.
             var host = ComponentHost<DeviceSettings>.Create(container, builder);
@@ -85,10 +85,10 @@ namespace App.Balance {
         [System.Runtime.CompilerServices.SpecialName] public static uint DefaultBaudRate() => 1000000;
         [System.Runtime.CompilerServices.SpecialName] public static ConnectionSettings BuildParams() {
             var parameters = new ConnectionSettings();
-            parameters.Set(SettingsName());
-            parameters.Set(DefaultBaudRate());
-            parameters.Set(Group.AnyGroup());
-            parameters.Set(GroupFlags.Shared);
+            parameters.SetName(SettingsName());
+            parameters.SetBaudRate(DefaultBaudRate());
+            parameters.SetGroup(Group.AnyGroup());
+            parameters.SetFlags(GroupFlags.Shared);
             return parameters;
         }
         [System.Runtime.CompilerServices.SpecialName] public ItemState PrimaryTable() => this.GetMemoryMap().FindItem(StringTable.CachedText575());

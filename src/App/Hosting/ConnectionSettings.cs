@@ -14,11 +14,11 @@ namespace App.Hosting
         private uint timeout = 1000;
         private bool flagOne, flagTwo;
 
-        public void Set(string name) => this.name = name;
-        public void Set(uint baudRate) => this.baudRate = baudRate;
-        public void Set(Group group) => this.group = group;
-        public void Set(GroupFlags flags) => this.flags = flags;
-        public void Set(bool autoConnect) => this.autoConnect = autoConnect;
+        public void SetName(string name) => this.name = name;
+        public void SetBaudRate(uint baudRate) => this.baudRate = baudRate;
+        public void SetGroup(Group group) => this.group = group;
+        public void SetFlags(GroupFlags flags) => this.flags = flags;
+        public void SetAutoConnect(bool autoConnect) => this.autoConnect = autoConnect;
 
         public string GetName() => name;
         public uint GetBaudRate() => baudRate;

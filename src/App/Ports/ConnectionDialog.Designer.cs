@@ -349,7 +349,7 @@ namespace App.Ports
         [global::System.Runtime.CompilerServices.SpecialName]
         public void SetBaudRate(uint rate)
         {
-            Settings().Set(rate);
+            Settings().SetBaudRate(rate);
             baudTextBox.Text = global::App.Shared.NumberFormatter.Format(rate) + App.StringTable.BaudSuffix();
         }
 

@@ -327,7 +327,7 @@ namespace App.Ports
 		[System.Runtime.CompilerServices.SpecialName]
 		public void SetBaudRate(uint baudRate)
 		{
-			GetSettings().Set(baudRate);
+			GetSettings().SetBaudRate(baudRate);
 			baudRateBox.Text = NumberFormatter.Format(baudRate) + StringTable.BaudRateSuffix();
 		}
 
