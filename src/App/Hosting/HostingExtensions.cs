@@ -59,31 +59,31 @@ namespace App.Hosting {
         [System.Runtime.CompilerServices.SpecialName] public static ProfileInfo AlternateProfile() => new ProfileInfo(StringTable.CachedText580(), StringTable.CachedText581(), StringTable.CachedText582());
         [System.Runtime.CompilerServices.SpecialName] public static ProfileInfo ExtendedProfile() => new ProfileInfo(StringTable.CachedText583(), StringTable.CachedText584(), StringTable.CachedText585());
         /// <summary>
-        /// Despite the name, this matches against Code(). Unknown values throw ArgumentException
+        /// Matches against Code(). Unknown values throw ArgumentException
         /// with the value added to the message.
         /// </summary>
-        public static ProfileInfo FindByName(string value) {
+        public static ProfileInfo FindByCode(string value) {
             if (DefaultProfile().Code() == value) return DefaultProfile();
             else if (AlternateProfile().Code() == value) return AlternateProfile();
             else if (ExtendedProfile().Code() == value) return ExtendedProfile();
             else throw new ArgumentException(StringTable.CachedText586() + value);
         }
         /// <summary>
-        /// Despite the name, this matches against Title().
+        /// Matches against Title().
         /// </summary>
-        public static ProfileInfo FindByCode(string value) {
+        public static ProfileInfo FindByTitle(string value) {
             if (DefaultProfile().Title() == value) return DefaultProfile();
             else if (AlternateProfile().Title() == value) return AlternateProfile();
             else if (ExtendedProfile().Title() == value) return ExtendedProfile();
             else throw new ArgumentException(StringTable.CachedText586() + value);
         }
         /// <summary>
-        /// Each check compares against a profile other than the one in its name: this uses
-        /// DefaultProfile, and IsDefaultKey uses ExtendedProfile.
+        /// Each check compares against the profile in its name: this uses DefaultProfile, and
+        /// IsExtendedKey uses ExtendedProfile.
         /// </summary>
-        public static bool IsExtendedKey(string value) => DefaultProfile().Key() == value;
+        public static bool IsDefaultKey(string value) => DefaultProfile().Key() == value;
         public static bool IsAlternateKey(string value) => AlternateProfile().Key() == value;
-        public static bool IsDefaultKey(string value) => ExtendedProfile().Key() == value;
+        public static bool IsExtendedKey(string value) => ExtendedProfile().Key() == value;
         public struct ProfileInfo {
             [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
             private readonly string title;
