@@ -14,7 +14,7 @@ namespace App.Model
         private string valueText;
 
         public string Name2 => name2;
-        protected void SetName(string text) => name2 = text;
+        protected void SetName2(string text) => name2 = text;
         public string Value => valueText;
         protected void SetValue(string text) => valueText = text;
         public Reading ToSettingData => new Reading(Name, Name2, Value, ReadingUnit.None);
@@ -31,7 +31,7 @@ namespace App.Model
             // The first two attributes are required; if either is missing, Value is read on null
             // and throws.
             Name = element.Attribute(StringTable.CachedText39()).Value;
-            SetName(element.Attribute(StringTable.CachedText280()).Value);
+            SetName2(element.Attribute(StringTable.CachedText280()).Value);
             // The value attribute is optional; when it is absent a default text is used, so Value
             // is never null.
             SetValue(element.Attribute(StringTable.CachedText281())?.Value ?? StringTable.CachedText84());

@@ -8,33 +8,33 @@ using Core;
 namespace App.Model
 {
     /// <summary>
-    /// Generic XML-backed list; T0 must have a constructor taking an XElement, since Load creates
+    /// Generic XML-backed list; T must have a constructor taking an XElement, since Load creates
     /// items through reflection.
     /// </summary>
-    public class XmlList<T0> : SettingBase, IEnumerable<T0>
-    where T0 : SettingBase
+    public class XmlList<T> : SettingBase, IEnumerable<T>
+    where T : SettingBase
     {
-        private readonly List<T0> items;
+        private readonly List<T> items;
         private string elementName;
 
         public XmlList(string name)
         {
-            items = new List<T0>();
+            items = new List<T>();
             // Stays unset (null) until a subclass calls SetElementName, so the base Load matches
             // no children until then.
             elementName = null;
             Name = name;
         }
-        public List<T0> Items => items;
+        public List<T> Items => items;
         public string ElementName => elementName;
         protected void SetElementName(string name) => elementName = name;
-        public IEnumerator<T0> GetEnumerator() => Items.GetEnumerator();
+        public IEnumerator<T> GetEnumerator() => Items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => ((IEnumerable)Items).GetEnumerator();
         public override void Load(XElement element)
         {
             Items.Clear();
-            // Activator throws at runtime if T0 has no public constructor accepting an XElement.
-            var loaded = element.Elements(ElementName).Select(child => (T0)Activator.CreateInstance(typeof(T0), child));
+            // Activator throws at runtime if T has no public constructor accepting an XElement.
+            var loaded = element.Elements(ElementName).Select(child => (T)Activator.CreateInstance(typeof(T), child));
             Items.AddRange(loaded);
         }
         public override XElement Save() => new XElement(Name, Items.Select(item => item.Save()));
@@ -42,12 +42,12 @@ namespace App.Model
         /// An index at or past Count returns null instead of throwing; a negative index still
         /// throws.
         /// </summary>
-        public T0 this[int index] => index < Items.Count ? Items[index] : default(T0);
-        public T0 FindByName(string name)
+        public T this[int index] => index < Items.Count ? Items[index] : default(T);
+        public T FindByName(string name)
         {
             var matches = this.Where(item => item.Name == name);
             // Returns the first item whose Name matches exactly, or null when none match.
-            return matches.Any() ? matches.First() : default(T0);
+            return matches.Any() ? matches.First() : default(T);
         }
     }
 }
