@@ -21,8 +21,7 @@ namespace App.Hosting {
     public static class FileNameParts {
         [System.Runtime.CompilerServices.SpecialName] public static string BuildFileName() {
             // Prefix, then a part, separator, the same part again, and a closing separator.
-            var fileName = $"{Prefix()}{StringTable.CachedText565()}{Separator()}{StringTable.CachedText565()}{Separator()}";
-            return fileName;
+            return $"{Prefix()}{StringTable.CachedText565()}{Separator()}{StringTable.CachedText565()}{Separator()}";
         }
         [System.Runtime.CompilerServices.SpecialName] public static string Prefix() => StringTable.CachedText566();
         [System.Runtime.CompilerServices.SpecialName] public static string Infix() => StringTable.CachedText567();
@@ -139,8 +138,7 @@ namespace App.Hosting {
         }
         public static XElement ToXmlElement(this DeviceSettings device) {
             device.GetMemoryMap().Load();
-            var element = new XElement(StringTable.CachedText592(), device.GetSession().ToXml(), device.GetTableXml(), device.GetPrimaryXml(), device.GetSecondaryXml(), device.GetAuxTableXml());
-            return element;
+            return new XElement(StringTable.CachedText592(), device.GetSession().ToXml(), device.GetTableXml(), device.GetPrimaryXml(), device.GetSecondaryXml(), device.GetAuxTableXml());
         }
         public static XElement GetTableXml(this DeviceSettings device) {
             ItemState table = device.GetMemoryMap().GetTable();

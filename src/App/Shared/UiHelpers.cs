@@ -92,10 +92,9 @@ namespace App.Shared
             if (columnIndex == 0) return;
             if (6 == columnIndex) return;
             string heading = EntryListView.Headings.GetTitles()[columnIndex];
-            NumberFormatInfo numberFormat = NumberFormatInfo.InvariantInfo;
 
             EventHandler onSort = (sender, args) =>
-                SortItems(listView, items, columnIndex, numberFormat, (bool)((ToolStripMenuItem)sender).Tag);
+                SortItems(listView, items, columnIndex, InvariantFormat, (bool)((ToolStripMenuItem)sender).Tag);
 
             ContextMenuStrip menu = new ContextMenuStrip { RenderMode = ToolStripRenderMode.System, ShowImageMargin = false, Font = FontFactory.Create(ControlSize.Normal) };
             // Tag records the direction, true for ascending, read back by the shared click
