@@ -155,8 +155,7 @@ namespace App.Dialogs
                         NumberFormatter2.Format(session.ChannelC(), StringTable.CachedText49()),
                         session.SampleCount().ToString(StringTable.CountFormat())
                     };
-                    string data_log_string = string.Join(StringTable.CachedText129(), data_point_string);
-                    writer.WriteLine(data_log_string);
+                    writer.WriteLine(string.Join(StringTable.CachedText129(), data_point_string));
                     writer.Flush();
                 }
             }
@@ -184,8 +183,7 @@ namespace App.Dialogs
 
             if (IsRunning)
             {
-                string msg = string.Format(StringTable.LoggingResumedFormat(), dev.SampleCount());
-                ShowStatus(msg);
+                ShowStatus(string.Format(StringTable.LoggingResumedFormat(), dev.SampleCount()));
                 plot.StreamAbsorb(cbPlotData.Checked);
                 plot.StreamPause(false);
             }

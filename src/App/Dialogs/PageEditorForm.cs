@@ -273,8 +273,7 @@ namespace App.Dialogs
 
             if ((hitTest.Item == null) || (hitTest.SubItem == null)) return;
 
-            ListViewItem item = hitTest.Item;
-            EditEntry(item);
+            EditEntry(hitTest.Item);
         }
 
         private void OnEditClick(object sender, EventArgs e)
@@ -932,13 +931,11 @@ namespace App.Dialogs
         {
             try
             {
-                string folder = DataFolder;
                 OpenFileDialog dialog = new OpenFileDialog();
                 dialog.AddExtension = false;
-                string filter = StringTable.FileFilterStart() + FileExtension + StringTable.FileFilterMiddle() + FileExtension;
-                dialog.Filter = filter;
+                dialog.Filter = StringTable.FileFilterStart() + FileExtension + StringTable.FileFilterMiddle() + FileExtension;
                 dialog.Title = StringTable.OpenDialogTitle();
-                dialog.InitialDirectory = folder;
+                dialog.InitialDirectory = DataFolder;
                 DialogResult answer = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != answer) return;
 
@@ -983,8 +980,7 @@ namespace App.Dialogs
                 string suggestedName = StringTable.ExportFilePrefix() + BaseForm.Device?.GetSession().GetName() + StringTable.ExportFileSeparator() + FileExtension;
                 SaveFileDialog dialog = new SaveFileDialog();
                 dialog.AddExtension = false;
-                string filter = StringTable.FileFilterStart() + FileExtension + StringTable.FileFilterMiddle() + FileExtension;
-                dialog.Filter = filter;
+                dialog.Filter = StringTable.FileFilterStart() + FileExtension + StringTable.FileFilterMiddle() + FileExtension;
                 dialog.Title = StringTable.SaveDialogTitle();
                 dialog.InitialDirectory = DataFolder;
                 dialog.FileName = suggestedName;

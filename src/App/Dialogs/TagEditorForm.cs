@@ -720,12 +720,11 @@ namespace App.Dialogs
         {
             try
             {
-                string folder = DefaultFolder;
                 var dialog = new OpenFileDialog();
                 dialog.AddExtension = false;
                 dialog.Filter = StringTable.CachedText4678();
                 dialog.Title = StringTable.CachedText4679();
-                dialog.InitialDirectory = folder;
+                dialog.InitialDirectory = DefaultFolder;
                 DialogResult result = dialog.ShowDialog(AppBranding.GetMainWindow());
                 if (DialogResult.OK != result) return;
 
@@ -988,8 +987,7 @@ namespace App.Dialogs
             string template = StringTable.CachedText4692();
             string zero = 0f.ToString(format, numberFormat);
             double factor = settings.Factor();
-            var factorText = string.Format(template, zero, factor.ToString(format, numberFormat));
-            factorBox.Text = factorText;
+            factorBox.Text = string.Format(template, zero, factor.ToString(format, numberFormat));
 
             modeBox.Text = ChannelFormatter.ToDisplayName(document.Mode()).ToUpper();
             categoryBox.Text = CategoryConverter.ToDisplayName(document.Category()).ToUpper();
@@ -1058,20 +1056,16 @@ namespace App.Dialogs
 
             string format = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.OffsetDecimals());
             var primary = ConfigurationHelper.CurrentSettings().PrimaryRange();
-            string primaryText = StringTable.CachedText4693() + primary.Minimum().ToString(format, numberFormat)
+            offsetXRange.Text = StringTable.CachedText4693() + primary.Minimum().ToString(format, numberFormat)
                                      + StringTable.CachedText4694() + primary.Maximum().ToString(format, numberFormat);
-            offsetXRange.Text = primaryText;
             var secondary = ConfigurationHelper.CurrentSettings().SecondaryRange();
-            string secondaryText = StringTable.CachedText4695() + secondary.Minimum().ToString(format, numberFormat)
+            offsetYRange.Text = StringTable.CachedText4695() + secondary.Minimum().ToString(format, numberFormat)
                                      + StringTable.CachedText4694() + secondary.Maximum().ToString(format, numberFormat);
-            offsetYRange.Text = secondaryText;
 
             var volumeFormat = ConfigurationHelper.FixedPointFormat(ConfigurationHelper.VolumeDecimals());
             var configured = ConfigurationHelper.CurrentSettings().ConfiguredRange();
-            string configuredText = StringTable.CachedText4696() + configured.Minimum().ToString(volumeFormat, numberFormat)
+            volumeRange.Text = StringTable.CachedText4696() + configured.Minimum().ToString(volumeFormat, numberFormat)
                                      + StringTable.CachedText4694() + configured.Maximum().ToString(volumeFormat, numberFormat);
-
-            volumeRange.Text = configuredText;
         }
 
         /// <summary>
