@@ -979,11 +979,11 @@ namespace App.Dialogs
             ConfigDocument document = ConfigurationHelper.ActiveSettings();
             XmlSettings settings = ConfigurationHelper.CurrentSettings();
             titleBox.Text = settings.Title();
-            // settings.Limit() is placed into the format template, so the number of decimals shown
+            // settings.Decimals() is placed into the format template, so the number of decimals shown
             // for the factor comes from the device settings. The lower bound is always a formatted
             // zero, using the invariant culture, so the decimal separator does not follow the
             // user's locale.
-            string format = string.Format(StringTable.CachedText15(), settings.Limit());
+            string format = string.Format(StringTable.CachedText15(), settings.Decimals());
             string template = StringTable.CachedText4692();
             string zero = 0f.ToString(format, numberFormat);
             double factor = settings.Factor();

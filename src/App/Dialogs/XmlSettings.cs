@@ -20,7 +20,7 @@ namespace App.Dialogs
 
         public string Title() => values[0].Value;
 
-        public int Limit() => int.Parse(values[1].Value, CultureInfo.InvariantCulture);
+        public int Decimals() => int.Parse(values[1].Value, CultureInfo.InvariantCulture);
 
         public double Factor() => Number(2);
 
