@@ -12,7 +12,7 @@ namespace Core
     public class FrameHeader
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private qb kind;
+        private FrameKind kind;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private byte firstByte;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -33,8 +33,8 @@ namespace Core
             SetFourthByte(fourth);
             SetLastByte(last);
         }
-        public qb Kind() { return kind; }
-        public void SetKind(qb value) { kind = value; }
+        public FrameKind Kind() { return kind; }
+        public void SetKind(FrameKind value) { kind = value; }
         public byte FirstByte() { return firstByte; }
         public void SetFirstByte(byte value) { firstByte = value; }
         public byte SecondByte() { return secondByte; }

@@ -6,7 +6,7 @@ namespace Core
     public class Packet
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private qb header;
+        private FrameKind header;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private byte typeByte;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -25,8 +25,8 @@ namespace Core
             for (int index = 0; index < bytes.Count - 2; index++)
                 Payload().Add(bytes[index]);
         }
-        public qb Header() { return header; }
-        public void SetHeader(qb value) { header = value; }
+        public FrameKind Header() { return header; }
+        public void SetHeader(FrameKind value) { header = value; }
         public byte TypeByte() { return typeByte; }
         public void SetTypeByte(byte value) { typeByte = value; }
         public byte SubtypeByte() { return subtypeByte; }

@@ -3,7 +3,7 @@ namespace Core
     /// <summary>
     /// Kind of a frame or packet; neither sets it, so it keeps its default.
     /// </summary>
-    public enum qb
+    public enum FrameKind
     {
     }
 }
