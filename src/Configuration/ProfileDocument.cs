@@ -30,7 +30,7 @@ namespace Configuration
         {
             EntryStore store = StoreFactory.StoreFactory.Create();
             string category = StringTable.oxd();
-            IReadOnlyList<SearchEntry> entries = store.ccg(name, null, null, null, null, null, category, null, null);
+            IReadOnlyList<SearchEntry> entries = store.Search(name, null, null, null, null, null, category, null, null);
             string message;
             // Only the first match is used when several entries share the name; no match throws.
             if (entries.Count == 0)
@@ -39,7 +39,7 @@ namespace Configuration
                 throw new Exception(message);
             }
 
-            string content = entries[0].ccd();
+            string content = entries[0].Content();
             return content;
         }
 
@@ -69,17 +69,17 @@ namespace Configuration
             if (string.IsNullOrEmpty(Key)) throw new Exception(StringTable.owe());
             EntryStore store = StoreFactory.StoreFactory.Create();
             SearchEntry entry = new SearchEntry();
-            entry.cbx(Key);
-            entry.cby(DefaultName);
-            entry.cbz(StringTable.oxh());
-            entry.cca(ProfileStore.leb());
-            entry.ccc(StringTable.oxd());
+            entry.SetKey(Key);
+            entry.SetOwner(DefaultName);
+            entry.SetKind(StringTable.oxh());
+            entry.SetAuthor(ProfileStore.leb());
+            entry.SetCategory(StringTable.oxd());
             string content = document.ToString();
             // Text substitution runs on the serialized XML before storing, so the stored content
             // can differ from document.ToString().
             content = content.Replace(StringTable.CachedText249(), StringTable.oxi());
-            entry.ccd(content);
-            store.ccg(entry);
+            entry.SetContent(content);
+            store.Save(entry);
         }
 
         public XElement FindElement(string name)

@@ -11,7 +11,7 @@ namespace Configuration
 		/// </summary>
 		public static FilterResult lea(string name, string defaultName)
 		{
-			bool stored = StoreFactory.StoreFactory.Create().ccg(name, null, null, null, null, null, App.StringTable.oxd(), null, null).Count != 0;
+			bool stored = StoreFactory.StoreFactory.Create().Search(name, null, null, null, null, null, App.StringTable.oxd(), null, null).Count != 0;
 			return new FilterResult(stored ? name : defaultName);
 		}
 

@@ -11,23 +11,23 @@ namespace Core
 		/// The stored documents that match every given filter (null matches anything): key,
 		/// owner, kind, author and category. The filters d, e, f and g are left null by every caller.
 		/// </summary>
-		public IReadOnlyList<SearchEntry> ccg(string name, string a, string b, string c, string d, string e, string category, string f, string g)
+		public IReadOnlyList<SearchEntry> Search(string name, string owner, string kind, string author, string d, string e, string category, string f, string g)
 		{
-			return ReadEntries(category).Where(x => (name == null || x.cbx() == name) && (a == null || x.cby() == a) && (b == null || x.cbz() == b) && (c == null || x.cca() == c)).ToList();
+			return ReadEntries(category).Where(x => (name == null || x.Key() == name) && (owner == null || x.Owner() == owner) && (kind == null || x.Kind() == kind) && (author == null || x.Author() == author)).ToList();
 		}
 
 		/// <summary>Saves the entry in the data folder, replacing one of the same key and category.</summary>
-		public void ccg(SearchEntry entry)
+		public void Save(SearchEntry entry)
 		{
-			List<SearchEntry> entries = ReadEntries(entry.ccc()).Where(x => x.cbx() != entry.cbx()).ToList();
+			List<SearchEntry> entries = ReadEntries(entry.Category()).Where(x => x.Key() != entry.Key()).ToList();
 			entries.Add(entry);
 			Directory.CreateDirectory(AppBranding.GetDataDirectory());
-			using (BinaryWriter writer = new BinaryWriter(File.Create(StoreFile(entry.ccc()))))
+			using (BinaryWriter writer = new BinaryWriter(File.Create(StoreFile(entry.Category()))))
 			{
 				writer.Write(entries.Count);
 				foreach (SearchEntry x in entries)
 				{
-					foreach (string text in new[] { x.cbx(), x.cby(), x.cbz(), x.cca(), x.ccc(), x.ccd() }) writer.Write(text ?? string.Empty);
+					foreach (string text in new[] { x.Key(), x.Owner(), x.Kind(), x.Author(), x.Category(), x.Content() }) writer.Write(text ?? string.Empty);
 				}
 			}
 		}
@@ -44,12 +44,12 @@ namespace Core
 				for (int i = reader.ReadInt32(); i > 0; i--)
 				{
 					SearchEntry x = new SearchEntry();
-					x.cbx(reader.ReadString());
-					x.cby(reader.ReadString());
-					x.cbz(reader.ReadString());
-					x.cca(reader.ReadString());
-					x.ccc(reader.ReadString());
-					x.ccd(reader.ReadString());
+					x.SetKey(reader.ReadString());
+					x.SetOwner(reader.ReadString());
+					x.SetKind(reader.ReadString());
+					x.SetAuthor(reader.ReadString());
+					x.SetCategory(reader.ReadString());
+					x.SetContent(reader.ReadString());
 					entries.Add(x);
 				}
 			}

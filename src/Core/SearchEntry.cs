@@ -15,28 +15,28 @@ namespace Core
 
 		private string content;
 
-		public string cbx() => key;
+		public string Key() => key;
 
-		public void cbx(string v) => key = v;
+		public void SetKey(string v) => key = v;
 
-		public string cby() => owner;
+		public string Owner() => owner;
 
-		public void cby(string v) => owner = v;
+		public void SetOwner(string v) => owner = v;
 
-		public string cbz() => kind;
+		public string Kind() => kind;
 
-		public void cbz(string v) => kind = v;
+		public void SetKind(string v) => kind = v;
 
-		public string cca() => author;
+		public string Author() => author;
 
-		public void cca(string v) => author = v;
+		public void SetAuthor(string v) => author = v;
 
-		public string ccc() => category;
+		public string Category() => category;
 
-		public void ccc(string v) => category = v;
+		public void SetCategory(string v) => category = v;
 
-		public string ccd() => content;
+		public string Content() => content;
 
-		public void ccd(string content) => this.content = content;
+		public void SetContent(string content) => this.content = content;
 	}
 }
