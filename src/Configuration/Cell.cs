@@ -4,7 +4,7 @@ namespace Configuration
 {
 	/// <summary>
 	/// One cell of a RowTable: a value (a text, or several texts shown as one line), colour,
-	/// style, width and merge span. kwv() is the cell below.
+	/// style, width and merge span. Below() is the cell below.
 	/// </summary>
 	public class Cell
 	{
@@ -35,28 +35,28 @@ namespace Configuration
 			this.column = column;
 		}
 
-		public void kwg(object value) => Value = value;
+		public void SetValue(object value) => Value = value;
 
-		public void kwg(string style) => Style = style;
+		public void SetStyle(string style) => Style = style;
 
-		public void kwg(double width) => this.width = width;
+		public void SetWidth(double width) => this.width = width;
 
-		public void kwg(Color color) => Color = color;
+		public void SetColor(Color color) => Color = color;
 
 		/// <summary>Merges this cell with the given number of further rows and columns.</summary>
-		public Cell kwg(int rows, int columns)
+		public Cell Merge(int rows, int columns)
 		{
 			Rows = rows;
 			Columns = columns;
 			return this;
 		}
 
-		public Cell kwv() => table.kxu(row + 1, column);
+		public Cell Below() => table.CellAt(row + 1, column);
 
-		public int kwl() => row;
+		public int Row() => row;
 
-		public int kwm() => column;
+		public int Column() => column;
 
-		public double kwp() => width;
+		public double Width() => width;
 	}
 }

@@ -26,26 +26,26 @@ namespace Configuration
 			name = (string)second;
 		}
 
-		public object kxu() => cells;
+		public object Cells() => cells;
 
-		public object kxw() => name;
+		public object Name() => name;
 
-		public Cell kxu(object key)
+		public Cell CellByName(object key)
 		{
 			string text = key.ToString();
 			Cell cell = cells.FirstOrDefault(c => c.Name == text);
 			if (cell == null && Grows)
 			{
-				int row = cells.Count == 0 ? 0 : cells.Max(c => c.kwl()) + 1;
-				cell = kxu(row, cells.Count(c => c.Name != null));
+				int row = cells.Count == 0 ? 0 : cells.Max(c => c.Row()) + 1;
+				cell = CellAt(row, cells.Count(c => c.Name != null));
 				cell.Name = text;
 			}
 			return cell;
 		}
 
-		public Cell kxu(int row, int column)
+		public Cell CellAt(int row, int column)
 		{
-			Cell cell = cells.FirstOrDefault(c => c.kwl() == row && c.kwm() == column);
+			Cell cell = cells.FirstOrDefault(c => c.Row() == row && c.Column() == column);
 			if (cell == null)
 			{
 				cell = new Cell(this, row, column);

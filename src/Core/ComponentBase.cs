@@ -117,7 +117,7 @@ namespace Core
 		/// <summary>A table the document lacks is added, empty, under that name.</summary>
 		public RowTable kyd(string name)
 		{
-			RowTable table = tables.FirstOrDefault(t => (string)t.kxw() == name);
+			RowTable table = tables.FirstOrDefault(t => (string)t.Name() == name);
 			if (table == null)
 			{
 				table = new RowTable(new List<Cell>(), name);
@@ -151,16 +151,16 @@ namespace Core
 						switch (reader.ReadByte())
 						{
 							case 1:
-								cell.kwg((object)reader.ReadString());
+								cell.SetValue(reader.ReadString());
 								break;
 							case 2:
-								cell.kwg((object)Enumerable.Range(0, reader.ReadInt32()).Select(i => reader.ReadString()).ToArray());
+								cell.SetValue(Enumerable.Range(0, reader.ReadInt32()).Select(i => reader.ReadString()).ToArray());
 								break;
 						}
-						cell.kwg(Color.FromArgb(reader.ReadInt32()));
-						cell.kwg(ReadText(reader));
-						cell.kwg(reader.ReadDouble());
-						cell.kwg(reader.ReadInt32(), reader.ReadInt32());
+						cell.SetColor(Color.FromArgb(reader.ReadInt32()));
+						cell.SetStyle(ReadText(reader));
+						cell.SetWidth(reader.ReadDouble());
+						cell.Merge(reader.ReadInt32(), reader.ReadInt32());
 						cells.Add(cell);
 					}
 					result.tables.Add(table);
@@ -188,13 +188,13 @@ namespace Core
 				writer.Write(tables.Count);
 				foreach (RowTable table in tables)
 				{
-					List<Cell> cells = (List<Cell>)table.kxu();
-					writer.Write((string)table.kxw());
+					List<Cell> cells = (List<Cell>)table.Cells();
+					writer.Write((string)table.Name());
 					writer.Write(cells.Count);
 					foreach (Cell cell in cells)
 					{
-						writer.Write(cell.kwl());
-						writer.Write(cell.kwm());
+						writer.Write(cell.Row());
+						writer.Write(cell.Column());
 						WriteText(writer, cell.Name);
 						if (cell.Value is string[] lines)
 						{
@@ -216,7 +216,7 @@ namespace Core
 						}
 						writer.Write(cell.Color.ToArgb());
 						WriteText(writer, cell.Style);
-						writer.Write(cell.kwp());
+						writer.Write(cell.Width());
 						writer.Write(cell.Rows);
 						writer.Write(cell.Columns);
 					}

@@ -24,18 +24,18 @@ namespace Core
 		{
 			if (currentCell == null)
 			{
-				currentCell = table.kxu(StringTable.ofy());
-				currentCell.kwg((object)section.kqw());
-				currentCell = currentCell.kwv();
-				currentCell.kwg((object)section.kqy());
-				currentCell = currentCell.kwv();
+				currentCell = table.CellByName(StringTable.ofy());
+				currentCell.SetValue(section.kqw());
+				currentCell = currentCell.Below();
+				currentCell.SetValue(section.kqy());
+				currentCell = currentCell.Below();
 				totalCell = currentCell;
-				currentCell = currentCell.kwv();
+				currentCell = currentCell.Below();
 			}
-			currentCell.kwg((object)section.kqx());
-			currentCell = currentCell.kwv();
+			currentCell.SetValue(section.kqx());
+			currentCell = currentCell.Below();
 			// Overwritten on each call, so the total cell holds the latest value.
-			totalCell.kwg((object)section.kqx());
+			totalCell.SetValue(section.kqx());
 		}
 
 		public virtual void AddRecords(params ConfigSection[] rows)
@@ -47,20 +47,20 @@ namespace Core
 			}
 			if (currentCell == null)
 			{
-				currentCell = table.kxu(StringTable.ofy());
-				currentCell.kwg((object)rows[0].kqw());
-				currentCell = currentCell.kwv();
-				currentCell.kwg((object)rows[0].kqy());
-				currentCell = currentCell.kwv();
+				currentCell = table.CellByName(StringTable.ofy());
+				currentCell.SetValue(rows[0].kqw());
+				currentCell = currentCell.Below();
+				currentCell.SetValue(rows[0].kqy());
+				currentCell = currentCell.Below();
 				totalCell = currentCell;
-				currentCell = currentCell.kwv();
+				currentCell = currentCell.Below();
 			}
 			foreach (ConfigSection row in rows)
 			{
-				currentCell.kwg((object)row.kqx());
-				currentCell = currentCell.kwv();
+				currentCell.SetValue(row.kqx());
+				currentCell = currentCell.Below();
 			}
-			totalCell.kwg((object)rows[rows.Length - 1].kqx());
+			totalCell.SetValue(rows[rows.Length - 1].kqx());
 		}
 	}
 }

@@ -54,15 +54,15 @@ namespace App.Tests
                 try
                 {
                     RowTable table = Read(report, file).kyd(StringTable.otu());
-                    Cell status = table.kxu((object)StringTable.sqw());
+                    Cell status = table.CellByName((object)StringTable.sqw());
                     Assert.Equal(StringTable.uhe(), status.Value);
                     Assert.Equal(Color.Red.ToArgb(), status.Color.ToArgb());
-                    Cell first = table.kxu((object)StringTable.uhb());
+                    Cell first = table.CellByName((object)StringTable.uhb());
                     Assert.Equal(Color.Red.ToArgb(), first.Color.ToArgb());
-                    Assert.Equal(StringTable.uhe(), table.kxu(first.kwl(), status.kwm()).Value);
-                    Cell second = ((System.Collections.Generic.List<Cell>)table.kxu()).Single(c => c.kwm() == first.kwm() && (c.Value as string)?.Contains(StringTable.CachedText568()) == true);
-                    Assert.Equal(StringTable.uhd(), table.kxu(second.kwl(), status.kwm()).Value);
-                    Assert.Equal(Color.DarkGreen.ToArgb(), table.kxu(second.kwl(), status.kwm()).Color.ToArgb());
+                    Assert.Equal(StringTable.uhe(), table.CellAt(first.Row(), status.Column()).Value);
+                    Cell second = ((System.Collections.Generic.List<Cell>)table.Cells()).Single(c => c.Column() == first.Column() && (c.Value as string)?.Contains(StringTable.CachedText568()) == true);
+                    Assert.Equal(StringTable.uhd(), table.CellAt(second.Row(), status.Column()).Value);
+                    Assert.Equal(Color.DarkGreen.ToArgb(), table.CellAt(second.Row(), status.Column()).Color.ToArgb());
                 }
                 finally { File.Delete(file); }
             }
@@ -81,7 +81,7 @@ namespace App.Tests
             string template = Path.Combine(dir, Path.GetRandomFileName());
             using (var blank = new DocumentBase(null, template))
             {
-                blank.kxf().kyd(StringTable.srl()).kxu((object)DocumentBase.ColumnTitleKey());
+                blank.kxf().kyd(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey());
             }
             string file = Path.Combine(dir, Path.GetRandomFileName());
             var section = new ConfigSection(StringTable.CachedText566(), new[] { new Reading(StringTable.CachedText567(), 3, ReadingUnit.None) });
@@ -96,23 +96,23 @@ namespace App.Tests
             doc.Dispose();
 
             RowTableCollection saved = Read(doc, file);
-            Assert.Equal(StringTable.CachedText565(), saved.kyd(StringTable.srl()).kxu((object)DocumentBase.ColumnTitleKey()).Value);
-            Cell detail = saved.kyd(StringTable.srk()).kxu((object)StringTable.ofy());
+            Assert.Equal(StringTable.CachedText565(), saved.kyd(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
+            Cell detail = saved.kyd(StringTable.srk()).CellByName((object)StringTable.ofy());
             Assert.Equal(StringTable.CachedText566(), detail.Value);
             // The two leading values, the total (the latest value), then one cell per row.
-            Cell total = detail.kwv().kwv();
+            Cell total = detail.Below().Below();
             string[] three = { NumberFormatter2.Format(3) }, five = { NumberFormatter2.Format(5) };
             Assert.Equal(five, total.Value);
-            Assert.Equal(three, total.kwv().Value);
-            Assert.Equal(five, total.kwv().kwv().Value);
-            Cell record = saved.kyd(StringTable.CachedText568()).kxu((object)StringTable.ofy()).kwv().kwv();
+            Assert.Equal(three, total.Below().Value);
+            Assert.Equal(five, total.Below().Below().Value);
+            Cell record = saved.kyd(StringTable.CachedText568()).CellByName((object)StringTable.ofy()).Below().Below();
             Assert.Equal(three, record.Value);
-            Assert.Equal(five, record.kwv().Value);
+            Assert.Equal(five, record.Below().Value);
 
             string copy = Path.Combine(dir, Path.GetRandomFileName());
             Report fromFile = DocumentBase.CreateFromFile<Report>(null, copy, file);
             Assert.Equal(copy, fromFile.kxj());
-            Assert.Equal(StringTable.CachedText565(), fromFile.kxf().kyd(StringTable.srl()).kxu((object)DocumentBase.ColumnTitleKey()).Value);
+            Assert.Equal(StringTable.CachedText565(), fromFile.kxf().kyd(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
             Assert.ThrowsAny<IOException>(() => DocumentBase.CreateFromFile<Report>(null, copy, file));
             Report fromResource = DocumentBase.CreateFromResource<Report>(null, typeof(DocumentTests), "BlankDocument", Path.Combine(dir, Path.GetRandomFileName(), Path.GetRandomFileName()));
             Assert.Empty(fromResource.kxf());

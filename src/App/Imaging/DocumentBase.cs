@@ -177,7 +177,7 @@ namespace App.Imaging
 			}
 			foreach (Cell item in FieldBindings()[key])
 			{
-				item.kwg(value);
+				item.SetValue(value);
 			}
 		}
 
@@ -197,16 +197,16 @@ namespace App.Imaging
 			Cell cell;
 			if (!recordCells.ContainsKey(key))
 			{
-				cell = kxf().kyd(key).kxu(StringTable.ofy());
-				cell.kwg(section.kqw());
-				cell = cell.kwv();
-				cell.kwg(section.kqy());
-				cell = cell.kwv();
+				cell = kxf().kyd(key).CellByName(StringTable.ofy());
+				cell.SetValue(section.kqw());
+				cell = cell.Below();
+				cell.SetValue(section.kqy());
+				cell = cell.Below();
 				recordCells.Add(key, cell);
 			}
 			Cell current = recordCells[key];
-			current.kwg(section.kqx());
-			current = current.kwv();
+			current.SetValue(section.kqx());
+			current = current.Below();
 			recordCells[key] = current;
 		}
 
@@ -224,23 +224,23 @@ namespace App.Imaging
 		{
 			if (currentRecordCell == null)
 			{
-				currentRecordCell = GetRecordTable().kxu(StringTable.ofy());
-				currentRecordCell.kwg(section.kqw());
-				currentRecordCell = currentRecordCell.kwv();
-				currentRecordCell.kwg(section.kqy());
-				currentRecordCell = currentRecordCell.kwv();
+				currentRecordCell = GetRecordTable().CellByName(StringTable.ofy());
+				currentRecordCell.SetValue(section.kqw());
+				currentRecordCell = currentRecordCell.Below();
+				currentRecordCell.SetValue(section.kqy());
+				currentRecordCell = currentRecordCell.Below();
 			}
-			currentRecordCell.kwg(section.kqx());
-			currentRecordCell = currentRecordCell.kwv();
+			currentRecordCell.SetValue(section.kqx());
+			currentRecordCell = currentRecordCell.Below();
 		}
 
 		/// <summary>
-		/// If kxu finds no cell for the key, the cursor is null and the next AddRow opens a new
+		/// If CellByName finds no cell for the key, the cursor is null and the next AddRow opens a new
 		/// row.
 		/// </summary>
 		public virtual void StartRecord(string key)
 		{
-			currentRecordCell = GetRecordTable().kxu(key);
+			currentRecordCell = GetRecordTable().CellByName(key);
 		}
 
 		[CompilerGenerated]
@@ -258,17 +258,17 @@ namespace App.Imaging
 		{
 			if (currentDetailCell == null)
 			{
-				currentDetailCell = GetDetailTable().kxu(StringTable.ofy());
-				currentDetailCell.kwg(section.kqw());
-				currentDetailCell = currentDetailCell.kwv();
-				currentDetailCell.kwg(section.kqy());
-				currentDetailCell = currentDetailCell.kwv();
+				currentDetailCell = GetDetailTable().CellByName(StringTable.ofy());
+				currentDetailCell.SetValue(section.kqw());
+				currentDetailCell = currentDetailCell.Below();
+				currentDetailCell.SetValue(section.kqy());
+				currentDetailCell = currentDetailCell.Below();
 				detailTotalCell = currentDetailCell;
-				currentDetailCell = currentDetailCell.kwv();
+				currentDetailCell = currentDetailCell.Below();
 			}
-			currentDetailCell.kwg(section.kqx());
-			currentDetailCell = currentDetailCell.kwv();
-			detailTotalCell.kwg(section.kqx());
+			currentDetailCell.SetValue(section.kqx());
+			currentDetailCell = currentDetailCell.Below();
+			detailTotalCell.SetValue(section.kqx());
 		}
 
 		public virtual void AddRows(params ConfigSection[] rows)
@@ -280,22 +280,22 @@ namespace App.Imaging
 			}
 			if (currentDetailCell == null)
 			{
-				currentDetailCell = GetDetailTable().kxu(StringTable.ofy());
+				currentDetailCell = GetDetailTable().CellByName(StringTable.ofy());
 				// Leading values come from the first row only; later rows add just their kqx()
 				// value.
-				currentDetailCell.kwg(rows[0].kqw());
-				currentDetailCell = currentDetailCell.kwv();
-				currentDetailCell.kwg(rows[0].kqy());
-				currentDetailCell = currentDetailCell.kwv();
+				currentDetailCell.SetValue(rows[0].kqw());
+				currentDetailCell = currentDetailCell.Below();
+				currentDetailCell.SetValue(rows[0].kqy());
+				currentDetailCell = currentDetailCell.Below();
 				detailTotalCell = currentDetailCell;
-				currentDetailCell = currentDetailCell.kwv();
+				currentDetailCell = currentDetailCell.Below();
 			}
 			foreach (ConfigSection row in rows)
 			{
-				currentDetailCell.kwg(row.kqx());
-				currentDetailCell = currentDetailCell.kwv();
+				currentDetailCell.SetValue(row.kqx());
+				currentDetailCell = currentDetailCell.Below();
 			}
-			detailTotalCell.kwg(rows[rows.Length - 1].kqx());
+			detailTotalCell.SetValue(rows[rows.Length - 1].kqx());
 		}
 
 		[CompilerGenerated]
@@ -476,7 +476,7 @@ namespace App.Imaging
 			{
 				foreach (string name in ColumnNames())
 				{
-					Cell cell = table.kxu(name);
+					Cell cell = table.CellByName(name);
 					if (cell == null)
 					{
 						continue;

@@ -5,10 +5,10 @@ namespace App.Imaging
 	public class TableWrapper : RowTable
 	{
 		/// <summary>
-		/// Built from the source table's kxu() and kxw() results.
+		/// Built from the source table's Cells() and Name() results.
 		/// </summary>
 		public TableWrapper(RowTable source)
-			: base(source.kxu(), source.kxw())
+			: base(source.Cells(), source.Name())
 		{
 		}
 	}

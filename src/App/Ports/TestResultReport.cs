@@ -23,7 +23,7 @@ namespace App.Ports
 
 		private RowTable ResultsTable => kxf().kyd(StringTable.otu());
 
-		private Cell StatusCell => ResultsTable.kxu(StringTable.ugz());
+		private Cell StatusCell => ResultsTable.CellByName(StringTable.ugz());
 
 		private Color AccentColor => Color.FromArgb(48, 117, 207);
 
@@ -44,8 +44,8 @@ namespace App.Ports
 		public void PopulateResults(ItemCatalog catalog)
 		{
 			RowTable table = ResultsTable;
-			Cell cell = table.kxu(StringTable.uhb());
-			Cell statusCell = table.kxu(StringTable.sqw());
+			Cell cell = table.CellByName(StringTable.uhb());
+			Cell statusCell = table.CellByName(StringTable.sqw());
 			bool failed = false;
 			Color color = Color.DimGray;
 			foreach (Item item in from x in catalog.GetItemsList()
@@ -53,52 +53,52 @@ namespace App.Ports
 				select x)
 			{
 				failed |= item.hmw();
-				cell.kwg((object)string.Format(StringTable.uhc(), item.hmi(), item.GetName()));
-				cell.kwg(item.hmw() ? Color.Red : AccentColor);
-				Cell resultCell = table.kxu(cell.kwl(), statusCell.kwm());
-				resultCell.kwg(item.hmw() ? Color.Red : Color.DarkGreen);
-				resultCell.kwg((object)(item.hmw() ? StringTable.uhe() : StringTable.uhd()));
-				cell = cell.kwv();
-				cell.kwg(color);
-				cell.kwg(new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
-				cell = cell.kwv();
-				cell.kwg(color);
-				cell.kwg(new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
-				cell = cell.kwv();
+				cell.SetValue((object)string.Format(StringTable.uhc(), item.hmi(), item.GetName()));
+				cell.SetColor(item.hmw() ? Color.Red : AccentColor);
+				Cell resultCell = table.CellAt(cell.Row(), statusCell.Column());
+				resultCell.SetColor(item.hmw() ? Color.Red : Color.DarkGreen);
+				resultCell.SetValue((object)(item.hmw() ? StringTable.uhe() : StringTable.uhd()));
+				cell = cell.Below();
+				cell.SetColor(color);
+				cell.SetValue(new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
+				cell = cell.Below();
+				cell.SetColor(color);
+				cell.SetValue(new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
+				cell = cell.Below();
 				// The failure line is written only for items whose hmw() is true, so item blocks
 				// differ in height.
 				if (item.hmw())
 				{
-					cell.kwg(Color.Red);
-					cell.kwg(new string[] { StringTable.nor(), StringTable.CachedText84(), StringTable.uhg() });
-					cell = cell.kwv();
+					cell.SetColor(Color.Red);
+					cell.SetValue(new string[] { StringTable.nor(), StringTable.CachedText84(), StringTable.uhg() });
+					cell = cell.Below();
 				}
-				cell.kwg(color);
-				cell.kwg(new string[] { StringTable.CachedText39(), StringTable.CachedText84(), item.hmn() });
-				cell = cell.kwv();
-				cell.kwg(color);
-				cell.kwg(new string[] { StringTable.uhh(), StringTable.CachedText84(), item.hmo() });
-				cell = cell.kwv();
+				cell.SetColor(color);
+				cell.SetValue(new string[] { StringTable.CachedText39(), StringTable.CachedText84(), item.hmn() });
+				cell = cell.Below();
+				cell.SetColor(color);
+				cell.SetValue(new string[] { StringTable.uhh(), StringTable.CachedText84(), item.hmo() });
+				cell = cell.Below();
 				string label = StringTable.uhi();
-				double width = cell.kwp() - 2.0;
+				double width = cell.Width() - 2.0;
 				string borderStyle = StringTable.CachedText411();
 				foreach (Item.ItemPart part in item.hmx())
 				{
-					cell.kwg(color);
-					Cell mergedCell = cell.kwg(0, 2);
-					mergedCell.kwg(color);
-					mergedCell.kwg(borderStyle);
-					mergedCell.kwg(width);
-					cell.kwg(new string[] { label, StringTable.CachedText84(), part.hnl() });
-					cell = cell.kwv();
+					cell.SetColor(color);
+					Cell mergedCell = cell.Merge(0, 2);
+					mergedCell.SetColor(color);
+					mergedCell.SetStyle(borderStyle);
+					mergedCell.SetWidth(width);
+					cell.SetValue(new string[] { label, StringTable.CachedText84(), part.hnl() });
+					cell = cell.Below();
 					// Only the first part line carries the label.
 					label = string.Empty;
 				}
 				// The extra advance leaves one empty cell between item blocks.
-				cell = cell.kwv();
+				cell = cell.Below();
 			}
-			statusCell.kwg((object)(failed ? StringTable.uhe() : StringTable.uhd()));
-			statusCell.kwg(failed ? Color.Red : Color.DarkGreen);
+			statusCell.SetValue((object)(failed ? StringTable.uhe() : StringTable.uhd()));
+			statusCell.SetColor(failed ? Color.Red : Color.DarkGreen);
 		}
 	}
 }
