@@ -51,10 +51,10 @@ namespace Configuration {
 				};
 				Owner.device.SetupInputFrame(inputs);
 				CeboMsrNet.InputFrame frame = Owner.device.ReadFrame();
-				readings?.kqs(new Reading(App.StringTable.onz(), frame.GetSingleEnded(0), App.StringTable.ooa(), default(ReadingUnit)));
-				readings?.kqs(new Reading(App.StringTable.oob(), frame.GetSingleEnded(1), App.StringTable.ooa(), default(ReadingUnit)));
-				readings?.kqs(new Reading(App.StringTable.ooc(), frame.GetSingleEnded(2), App.StringTable.ooa(), default(ReadingUnit)));
-				readings?.kqs(new Reading(App.StringTable.ood(), frame.GetSingleEnded(3), App.StringTable.ooa(), default(ReadingUnit)));
+				readings?.Set(new Reading(App.StringTable.onz(), frame.GetSingleEnded(0), App.StringTable.ooa(), default(ReadingUnit)));
+				readings?.Set(new Reading(App.StringTable.oob(), frame.GetSingleEnded(1), App.StringTable.ooa(), default(ReadingUnit)));
+				readings?.Set(new Reading(App.StringTable.ooc(), frame.GetSingleEnded(2), App.StringTable.ooa(), default(ReadingUnit)));
+				readings?.Set(new Reading(App.StringTable.ood(), frame.GetSingleEnded(3), App.StringTable.ooa(), default(ReadingUnit)));
 				// The device is reset after each sample only while the owner is marked open.
 				if (Owner.IsOpen) Owner.device?.ResetDevice();
 				succeeded = true;

@@ -31,7 +31,7 @@ namespace Configuration
         /// <summary>
         /// Sets the reading of its name: replaces the one held under that name, or adds it.
         /// </summary>
-        public void kqs(Reading reading)
+        public void Set(Reading reading)
         {
             int index = readings.FindIndex(r => r.GetName() == reading.GetName());
             if (index < 0) readings.Add(reading); else readings[index] = reading;
@@ -41,9 +41,9 @@ namespace Configuration
         /// The section as a report row: its name and its readings' names lead the row, and each
         /// record adds its readings' values.
         /// </summary>
-        public object kqw() => name;
-        public object kqy() => readings.Select(r => r.GetName()).ToArray();
-        public object kqx() => readings.Select(r => r.GetText()).ToArray();
+        public object RowName() => name;
+        public object ReadingNames() => readings.Select(r => r.GetName()).ToArray();
+        public object ReadingValues() => readings.Select(r => r.GetText()).ToArray();
 
         /// <summary>
         /// The readings whose names start with the tag, as a new section of the same name.

@@ -6,7 +6,7 @@ namespace Configuration
 	/// <summary>The child elements of one profile section.</summary>
 	public class FeatureSet : Collection<XElement>
 	{
-		public void lri(XElement element)
+		public void LoadItems(XElement element)
 		{
 			foreach (XElement child in element.Elements()) Add(child);
 		}

@@ -6,7 +6,7 @@ namespace Configuration
 	/// <summary>The child elements of one profile section.</summary>
 	public class OptionSet : Collection<XElement>
 	{
-		public void lgk(XElement element)
+		public void LoadItems(XElement element)
 		{
 			foreach (XElement child in element.Elements()) Add(child);
 		}

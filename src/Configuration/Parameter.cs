@@ -59,13 +59,13 @@ namespace Configuration
 		{
 		}
 
-		public string kty() => name;
+		public string Name() => name;
 
-		public string kuc() => unit;
+		public string Unit() => unit;
 
-		public string ktm() => minimum;
+		public string Minimum() => minimum;
 
-		public string kts() => maximum;
+		public string Maximum() => maximum;
 
 		public ParameterFlags Flags() => flags;
 	}

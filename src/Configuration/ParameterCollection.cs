@@ -9,11 +9,11 @@ namespace Configuration
 		private readonly List<ParameterList> lists = new List<ParameterList>();
 
 		/// <summary>The first list of that name, or null.</summary>
-		public ParameterList kva(string name) => lists.FirstOrDefault(l => l.Name() == name);
+		public ParameterList Find(string name) => lists.FirstOrDefault(l => l.Name() == name);
 
-		public void kvc() => lists.Clear();
+		public void Clear() => lists.Clear();
 
-		public void kux(ParameterList list) => lists.Add(list);
+		public void Add(ParameterList list) => lists.Add(list);
 
 		public IEnumerator<ParameterList> GetEnumerator() => lists.GetEnumerator();
 

@@ -24,12 +24,12 @@ namespace Configuration
 
 		public string Name() => name;
 
-		public IEnumerable<Parameter> kqs(string name) => parameters.Where(p => p.kty() == name);
+		public IEnumerable<Parameter> WithName(string name) => parameters.Where(p => p.Name() == name);
 
-		public void kqs(Parameter parameter) => parameters.Add(parameter);
+		public void Add(Parameter parameter) => parameters.Add(parameter);
 
 		/// <summary>Takes the list name from the element's name attribute and its children as parameters.</summary>
-		public void kqr(XElement element)
+		public void Load(XElement element)
 		{
 			name = element.Attribute(App.StringTable.CachedText39())?.Value ?? name;
 			parameters.AddRange(element.Elements().Select(child => new Parameter(child)));

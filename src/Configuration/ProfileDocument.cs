@@ -230,14 +230,14 @@ namespace Configuration
             // kept as inner exception.
             try
             {
-                ParameterList list = Parameters.kva(listName);
-                Parameter template = list.kqs(parameterName).First();
-                long minimum = long.Parse(template.ktm());
-                long maximum = long.Parse(template.kts());
+                ParameterList list = Parameters.Find(listName);
+                Parameter template = list.WithName(parameterName).First();
+                long minimum = long.Parse(template.Minimum());
+                long maximum = long.Parse(template.Maximum());
                 // An out-of-range value is still added, only flagged Invalid.
                 ParameterFlags flags = RangeChecker.InRange(value, minimum, maximum) ? ParameterFlags.None : ParameterFlags.Invalid;
-                Parameter parameter = new Parameter(template.kty(), value, template.kuc(), minimum, maximum, flags);
-                list.kqs(parameter);
+                Parameter parameter = new Parameter(template.Name(), value, template.Unit(), minimum, maximum, flags);
+                list.Add(parameter);
                 return parameter;
             }
             catch (Exception exception)
@@ -251,13 +251,13 @@ namespace Configuration
         {
             try
             {
-                ParameterList list = Parameters.kva(listName);
-                Parameter template = list.kqs(parameterName).First();
-                double minimum = double.Parse(template.ktm());
-                double maximum = double.Parse(template.kts());
+                ParameterList list = Parameters.Find(listName);
+                Parameter template = list.WithName(parameterName).First();
+                double minimum = double.Parse(template.Minimum());
+                double maximum = double.Parse(template.Maximum());
                 ParameterFlags flags = RangeChecker.InRange(value, minimum, maximum) ? ParameterFlags.None : ParameterFlags.Invalid;
-                Parameter parameter = new Parameter(template.kty(), value, template.kuc(), minimum, maximum, flags);
-                list.kqs(parameter);
+                Parameter parameter = new Parameter(template.Name(), value, template.Unit(), minimum, maximum, flags);
+                list.Add(parameter);
                 return parameter;
             }
             catch (Exception exception)
@@ -271,10 +271,10 @@ namespace Configuration
         {
             try
             {
-                ParameterList list = Parameters.kva(listName);
-                Parameter template = list.kqs(parameterName).First();
-                bool minimum = BoolConverter.Parse(template.ktm());
-                bool maximum = BoolConverter.Parse(template.kts());
+                ParameterList list = Parameters.Find(listName);
+                Parameter template = list.WithName(parameterName).First();
+                bool minimum = BoolConverter.Parse(template.Minimum());
+                bool maximum = BoolConverter.Parse(template.Maximum());
                 bool valid = true;
                 // Both checks must hold, so a bool value is valid only when the template's minimum
                 // and maximum are equal and the value matches both. With minimum false and maximum
@@ -282,8 +282,8 @@ namespace Configuration
                 valid &= value == minimum;
                 valid &= value == maximum;
                 ParameterFlags flags = valid ? ParameterFlags.None : ParameterFlags.Invalid;
-                Parameter parameter = new Parameter(template.kty(), value, template.kuc(), minimum, maximum, flags);
-                list.kqs(parameter);
+                Parameter parameter = new Parameter(template.Name(), value, template.Unit(), minimum, maximum, flags);
+                list.Add(parameter);
                 return parameter;
             }
             catch (Exception exception)
@@ -297,12 +297,12 @@ namespace Configuration
         {
             try
             {
-                ParameterList list = Parameters.kva(listName);
-                Parameter template = list.kqs(parameterName).First();
+                ParameterList list = Parameters.Find(listName);
+                Parameter template = list.WithName(parameterName).First();
                 // No range check applies to strings; validity is decided by the caller.
                 ParameterFlags flags = valid ? ParameterFlags.None : ParameterFlags.Invalid;
-                Parameter parameter = new Parameter(template.kty(), value, template.kuc(), flags);
-                list.kqs(parameter);
+                Parameter parameter = new Parameter(template.Name(), value, template.Unit(), flags);
+                list.Add(parameter);
                 return parameter;
             }
             catch (Exception exception)
@@ -387,21 +387,21 @@ namespace Configuration
             if (featureElement != null)
             {
                 Features.Clear();
-                Features.lri(featureElement);
+                Features.LoadItems(featureElement);
             }
 
             XElement rangeElement = root.Element(StringTable.oxw());
             if (rangeElement != null)
             {
                 Ranges.Clear();
-                Ranges.lre(rangeElement);
+                Ranges.LoadItems(rangeElement);
             }
 
             XElement optionElement = root.Element(StringTable.oxx());
             if (optionElement != null)
             {
                 Options.Clear();
-                Options.lgk(optionElement);
+                Options.LoadItems(optionElement);
             }
 
             XElement settingElement = root.Element(StringTable.oxy());
@@ -428,12 +428,12 @@ namespace Configuration
                 parameterElements = parameterSection.Elements(StringTable.nli());
                 // The collection is cleared only when the parameter section exists; each child
                 // element becomes its own list.
-                Parameters.kvc();
+                Parameters.Clear();
                 foreach (XElement element in parameterElements)
                 {
                     parameterList = new ParameterList(StringTable.nlj());
-                    parameterList.kqr(element);
-                    Parameters.kux(parameterList);
+                    parameterList.Load(element);
+                    Parameters.Add(parameterList);
                 }
             }
 
@@ -570,8 +570,8 @@ namespace Configuration
 
         public void ReplaceParameters(ParameterCollection parameters)
         {
-            Parameters.kvc();
-            foreach (ParameterList list in parameters) Parameters.kux(new ParameterList(list));
+            Parameters.Clear();
+            foreach (ParameterList list in parameters) Parameters.Add(new ParameterList(list));
         }
 
         public string GetSourceValue(string path)

@@ -25,17 +25,17 @@ namespace Core
 			if (currentCell == null)
 			{
 				currentCell = table.CellByName(StringTable.ofy());
-				currentCell.SetValue(section.kqw());
+				currentCell.SetValue(section.RowName());
 				currentCell = currentCell.Below();
-				currentCell.SetValue(section.kqy());
+				currentCell.SetValue(section.ReadingNames());
 				currentCell = currentCell.Below();
 				totalCell = currentCell;
 				currentCell = currentCell.Below();
 			}
-			currentCell.SetValue(section.kqx());
+			currentCell.SetValue(section.ReadingValues());
 			currentCell = currentCell.Below();
 			// Overwritten on each call, so the total cell holds the latest value.
-			totalCell.SetValue(section.kqx());
+			totalCell.SetValue(section.ReadingValues());
 		}
 
 		public virtual void AddRecords(params ConfigSection[] rows)
@@ -48,19 +48,19 @@ namespace Core
 			if (currentCell == null)
 			{
 				currentCell = table.CellByName(StringTable.ofy());
-				currentCell.SetValue(rows[0].kqw());
+				currentCell.SetValue(rows[0].RowName());
 				currentCell = currentCell.Below();
-				currentCell.SetValue(rows[0].kqy());
+				currentCell.SetValue(rows[0].ReadingNames());
 				currentCell = currentCell.Below();
 				totalCell = currentCell;
 				currentCell = currentCell.Below();
 			}
 			foreach (ConfigSection row in rows)
 			{
-				currentCell.SetValue(row.kqx());
+				currentCell.SetValue(row.ReadingValues());
 				currentCell = currentCell.Below();
 			}
-			totalCell.SetValue(rows[rows.Length - 1].kqx());
+			totalCell.SetValue(rows[rows.Length - 1].ReadingValues());
 		}
 	}
 }

@@ -283,11 +283,11 @@ namespace Core {
 
             // Both queries must succeed before anything is stored, so a failure leaves the
             // previous readings unchanged.
-            readings.kqs(dvMaintenanceMode_sec);
-            readings.kqs(dvSlpm);
-            readings.kqs(dvMinutesSinceCloseValve);
-            readings.kqs(dvBar);
-            readings.kqs(dvTargetSlpmAvg);
+            readings.Set(dvMaintenanceMode_sec);
+            readings.Set(dvSlpm);
+            readings.Set(dvMinutesSinceCloseValve);
+            readings.Set(dvBar);
+            readings.Set(dvTargetSlpmAvg);
 
             return readings;
 

@@ -301,8 +301,8 @@ namespace Core {
             Reading dvPressure = new Reading(StringTable.okt(), pressure, ReadingUnit.None);
             Reading dvTemperature = new Reading(StringTable.oku(), temp, ReadingUnit.None);
 
-            readings.kqs(dvPressure);
-            readings.kqs(dvTemperature);
+            readings.Set(dvPressure);
+            readings.Set(dvTemperature);
             return readings;
         }
     }

@@ -362,7 +362,7 @@ namespace Core {
             if (null == readings)
                 return;
 
-            readings.kqs(new Reading(StringTable.okw(), 0, StringTable.okx(), ReadingUnit.None));
+            readings.Set(new Reading(StringTable.okw(), 0, StringTable.okx(), ReadingUnit.None));
         }
 
         public ConfigSection ReadAll() {
@@ -372,10 +372,10 @@ namespace Core {
             // When kcy() holds, fixed placeholder values are stored (0, 20, 1013, 0) and no query
             // is sent.
             if (Device().kcy()) {
-                readings.kqs(new Reading(StringTable.oky(), 0, StringTable.okz(), ReadingUnit.None));
-                readings.kqs(new Reading(StringTable.ola(), 20, StringTable.njd(), ReadingUnit.None));
-                readings.kqs(new Reading(StringTable.olb(), 1013, StringTable.olc(), ReadingUnit.None));
-                readings.kqs(new Reading(StringTable.old(), 0, StringTable.ole(), ReadingUnit.None));
+                readings.Set(new Reading(StringTable.oky(), 0, StringTable.okz(), ReadingUnit.None));
+                readings.Set(new Reading(StringTable.ola(), 20, StringTable.njd(), ReadingUnit.None));
+                readings.Set(new Reading(StringTable.olb(), 1013, StringTable.olc(), ReadingUnit.None));
+                readings.Set(new Reading(StringTable.old(), 0, StringTable.ole(), ReadingUnit.None));
 
                 return readings;
             }
@@ -394,9 +394,9 @@ namespace Core {
             double temperature = double.Parse(strValues[1].Trim(), nfi);
             double pressure = double.Parse(strValues[2].Trim(), nfi);
 
-            readings.kqs(new Reading(StringTable.oky(), hitPoint, StringTable.okz(), ReadingUnit.None));
-            readings.kqs(new Reading(StringTable.ola(), temperature, StringTable.njd(), ReadingUnit.None));
-            readings.kqs(new Reading(StringTable.olb(), pressure, StringTable.olc(), ReadingUnit.None));
+            readings.Set(new Reading(StringTable.oky(), hitPoint, StringTable.okz(), ReadingUnit.None));
+            readings.Set(new Reading(StringTable.ola(), temperature, StringTable.njd(), ReadingUnit.None));
+            readings.Set(new Reading(StringTable.olb(), pressure, StringTable.olc(), ReadingUnit.None));
 
             // Scales the raw value to 273.15 K and 101.3 pressure units. For example, at 20 °C and
             // 101.3 the factor is about 1.0732 × 1.0 = 1.0732. A pressure of 0 gives an infinite
@@ -404,11 +404,11 @@ namespace Core {
             double ojackCorrectionFactor = ((273.15 + temperature) / 273.15) * ((1013 / 10.0) / pressure);
             double ojackPeakValue = hitPoint * ojackCorrectionFactor;
 
-            readings.kqs(new Reading(StringTable.old(), ojackPeakValue, StringTable.ole(), ReadingUnit.None));
+            readings.Set(new Reading(StringTable.old(), ojackPeakValue, StringTable.ole(), ReadingUnit.None));
 
             // Must run after the corrected value is computed, because the drift accumulates that
             // value rather than the raw one.
-            readings.kqs(AccumulateDrift(ojackPeakValue));
+            readings.Set(AccumulateDrift(ojackPeakValue));
 
             return readings;
         }

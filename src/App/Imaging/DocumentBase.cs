@@ -189,7 +189,7 @@ namespace App.Imaging
 
 		/// <summary>
 		/// Each key keeps its own cursor. The first call writes the row label and the two leading
-		/// values. Every call then appends the kqx() value and advances, so repeated calls fill the
+		/// values. Every call then appends the ReadingValues() value and advances, so repeated calls fill the
 		/// row left to right.
 		/// </summary>
 		public virtual void AddRecordEntry(string key, ConfigSection section)
@@ -198,14 +198,14 @@ namespace App.Imaging
 			if (!recordCells.ContainsKey(key))
 			{
 				cell = kxf().kyd(key).CellByName(StringTable.ofy());
-				cell.SetValue(section.kqw());
+				cell.SetValue(section.RowName());
 				cell = cell.Below();
-				cell.SetValue(section.kqy());
+				cell.SetValue(section.ReadingNames());
 				cell = cell.Below();
 				recordCells.Add(key, cell);
 			}
 			Cell current = recordCells[key];
-			current.SetValue(section.kqx());
+			current.SetValue(section.ReadingValues());
 			current = current.Below();
 			recordCells[key] = current;
 		}
@@ -225,12 +225,12 @@ namespace App.Imaging
 			if (currentRecordCell == null)
 			{
 				currentRecordCell = GetRecordTable().CellByName(StringTable.ofy());
-				currentRecordCell.SetValue(section.kqw());
+				currentRecordCell.SetValue(section.RowName());
 				currentRecordCell = currentRecordCell.Below();
-				currentRecordCell.SetValue(section.kqy());
+				currentRecordCell.SetValue(section.ReadingNames());
 				currentRecordCell = currentRecordCell.Below();
 			}
-			currentRecordCell.SetValue(section.kqx());
+			currentRecordCell.SetValue(section.ReadingValues());
 			currentRecordCell = currentRecordCell.Below();
 		}
 
@@ -259,16 +259,16 @@ namespace App.Imaging
 			if (currentDetailCell == null)
 			{
 				currentDetailCell = GetDetailTable().CellByName(StringTable.ofy());
-				currentDetailCell.SetValue(section.kqw());
+				currentDetailCell.SetValue(section.RowName());
 				currentDetailCell = currentDetailCell.Below();
-				currentDetailCell.SetValue(section.kqy());
+				currentDetailCell.SetValue(section.ReadingNames());
 				currentDetailCell = currentDetailCell.Below();
 				detailTotalCell = currentDetailCell;
 				currentDetailCell = currentDetailCell.Below();
 			}
-			currentDetailCell.SetValue(section.kqx());
+			currentDetailCell.SetValue(section.ReadingValues());
 			currentDetailCell = currentDetailCell.Below();
-			detailTotalCell.SetValue(section.kqx());
+			detailTotalCell.SetValue(section.ReadingValues());
 		}
 
 		public virtual void AddRows(params ConfigSection[] rows)
@@ -281,21 +281,21 @@ namespace App.Imaging
 			if (currentDetailCell == null)
 			{
 				currentDetailCell = GetDetailTable().CellByName(StringTable.ofy());
-				// Leading values come from the first row only; later rows add just their kqx()
+				// Leading values come from the first row only; later rows add just their ReadingValues()
 				// value.
-				currentDetailCell.SetValue(rows[0].kqw());
+				currentDetailCell.SetValue(rows[0].RowName());
 				currentDetailCell = currentDetailCell.Below();
-				currentDetailCell.SetValue(rows[0].kqy());
+				currentDetailCell.SetValue(rows[0].ReadingNames());
 				currentDetailCell = currentDetailCell.Below();
 				detailTotalCell = currentDetailCell;
 				currentDetailCell = currentDetailCell.Below();
 			}
 			foreach (ConfigSection row in rows)
 			{
-				currentDetailCell.SetValue(row.kqx());
+				currentDetailCell.SetValue(row.ReadingValues());
 				currentDetailCell = currentDetailCell.Below();
 			}
-			detailTotalCell.SetValue(rows[rows.Length - 1].kqx());
+			detailTotalCell.SetValue(rows[rows.Length - 1].ReadingValues());
 		}
 
 		[CompilerGenerated]
