@@ -54,16 +54,16 @@ namespace Core
 			}
 		}
 
-		public ComponentBase_kxh kxh() => new ComponentBase_kxh(this);
+		public DocumentReader CreateReader() => new DocumentReader(this);
 
-		/// <summary>Takes the tables read by kxh() as the document's content.</summary>
-		public void kxd(object value) => tables = (RowTableCollection)value;
+		/// <summary>Takes the tables read by CreateReader() as the document's content.</summary>
+		public void SetTables(object value) => tables = (RowTableCollection)value;
 
-		public void kxd(bool value) => firstFlag = value;
+		public void SetFirstFlag(bool value) => firstFlag = value;
 
-		public void kxe(bool value) => secondFlag = value;
+		public void SetSecondFlag(bool value) => secondFlag = value;
 
-		public RowTableCollection kxf() => tables;
+		public RowTableCollection Tables() => tables;
 
 		public string kxj() => file;
 
@@ -89,17 +89,17 @@ namespace Core
 		}
 	}
 
-	/// <summary>Reads a saved document file for kxd(object).</summary>
-	public class ComponentBase_kxh
+	/// <summary>Reads a saved document file for SetTables.</summary>
+	public class DocumentReader
 	{
 		private readonly ComponentBase owner;
 
-		internal ComponentBase_kxh(ComponentBase owner)
+		internal DocumentReader(ComponentBase owner)
 		{
 			this.owner = owner;
 		}
 
-		public object __n52971bcba71a75792dbd36ac(string fileName)
+		public object Read(string fileName)
 		{
 			owner.SetFile(fileName);
 			return RowTableCollection.Read(File.ReadAllBytes(fileName));
@@ -115,7 +115,7 @@ namespace Core
 		private readonly List<RowTable> tables = new List<RowTable>();
 
 		/// <summary>A table the document lacks is added, empty, under that name.</summary>
-		public RowTable kyd(string name)
+		public RowTable Table(string name)
 		{
 			RowTable table = tables.FirstOrDefault(t => (string)t.Name() == name);
 			if (table == null)

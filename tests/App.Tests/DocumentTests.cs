@@ -32,7 +32,7 @@ namespace App.Tests
             return client;
         }
 
-        private static RowTableCollection Read(ComponentBase document, string file) => (RowTableCollection)document.kxh().__n52971bcba71a75792dbd36ac(file);
+        private static RowTableCollection Read(ComponentBase document, string file) => (RowTableCollection)document.CreateReader().Read(file);
 
         // Job 1: one block per device item with its pass or fail colour, the overall status, saved
         // in the report folder.
@@ -53,7 +53,7 @@ namespace App.Tests
                 report.Dispose();
                 try
                 {
-                    RowTable table = Read(report, file).kyd(StringTable.otu());
+                    RowTable table = Read(report, file).Table(StringTable.otu());
                     Cell status = table.CellByName((object)StringTable.sqw());
                     Assert.Equal(StringTable.uhe(), status.Value);
                     Assert.Equal(Color.Red.ToArgb(), status.Color.ToArgb());
@@ -81,7 +81,7 @@ namespace App.Tests
             string template = Path.Combine(dir, Path.GetRandomFileName());
             using (var blank = new DocumentBase(null, template))
             {
-                blank.kxf().kyd(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey());
+                blank.Tables().Table(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey());
             }
             string file = Path.Combine(dir, Path.GetRandomFileName());
             var section = new ConfigSection(StringTable.CachedText566(), new[] { new Reading(StringTable.CachedText567(), 3, ReadingUnit.None) });
@@ -96,8 +96,8 @@ namespace App.Tests
             doc.Dispose();
 
             RowTableCollection saved = Read(doc, file);
-            Assert.Equal(StringTable.CachedText565(), saved.kyd(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
-            Cell detail = saved.kyd(StringTable.srk()).CellByName((object)StringTable.ofy());
+            Assert.Equal(StringTable.CachedText565(), saved.Table(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
+            Cell detail = saved.Table(StringTable.srk()).CellByName((object)StringTable.ofy());
             Assert.Equal(StringTable.CachedText566(), detail.Value);
             // The two leading values, the total (the latest value), then one cell per row.
             Cell total = detail.Below().Below();
@@ -105,17 +105,17 @@ namespace App.Tests
             Assert.Equal(five, total.Value);
             Assert.Equal(three, total.Below().Value);
             Assert.Equal(five, total.Below().Below().Value);
-            Cell record = saved.kyd(StringTable.CachedText568()).CellByName((object)StringTable.ofy()).Below().Below();
+            Cell record = saved.Table(StringTable.CachedText568()).CellByName((object)StringTable.ofy()).Below().Below();
             Assert.Equal(three, record.Value);
             Assert.Equal(five, record.Below().Value);
 
             string copy = Path.Combine(dir, Path.GetRandomFileName());
             Report fromFile = DocumentBase.CreateFromFile<Report>(null, copy, file);
             Assert.Equal(copy, fromFile.kxj());
-            Assert.Equal(StringTable.CachedText565(), fromFile.kxf().kyd(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
+            Assert.Equal(StringTable.CachedText565(), fromFile.Tables().Table(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
             Assert.ThrowsAny<IOException>(() => DocumentBase.CreateFromFile<Report>(null, copy, file));
             Report fromResource = DocumentBase.CreateFromResource<Report>(null, typeof(DocumentTests), "BlankDocument", Path.Combine(dir, Path.GetRandomFileName(), Path.GetRandomFileName()));
-            Assert.Empty(fromResource.kxf());
+            Assert.Empty(fromResource.Tables());
 
             Assert.False(fromFile.IsExpired(3600));
             Assert.True(fromFile.IsExpired(-60));

@@ -197,7 +197,7 @@ namespace App.Imaging
 			Cell cell;
 			if (!recordCells.ContainsKey(key))
 			{
-				cell = kxf().kyd(key).CellByName(StringTable.ofy());
+				cell = Tables().Table(key).CellByName(StringTable.ofy());
 				cell.SetValue(section.RowName());
 				cell = cell.Below();
 				cell.SetValue(section.ReadingNames());
@@ -213,7 +213,7 @@ namespace App.Imaging
 		[CompilerGenerated]
 		private RowTable GetRecordTable()
 		{
-			return kxf().kyd(StringTable.srj());
+			return Tables().Table(StringTable.srj());
 		}
 
 		/// <summary>
@@ -246,7 +246,7 @@ namespace App.Imaging
 		[CompilerGenerated]
 		private RowTable GetDetailTable()
 		{
-			return kxf().kyd(StringTable.srk());
+			return Tables().Table(StringTable.srk());
 		}
 
 		/// <summary>
@@ -301,19 +301,19 @@ namespace App.Imaging
 		[CompilerGenerated]
 		public RowTable GetSummaryTable()
 		{
-			return kxf().kyd(StringTable.srl());
+			return Tables().Table(StringTable.srl());
 		}
 
 		[CompilerGenerated]
 		public RowTable GetFooterTable()
 		{
-			return kxf().kyd(StringTable.srm());
+			return Tables().Table(StringTable.srm());
 		}
 
 		[CompilerGenerated]
 		public RowTable GetNotesTable()
 		{
-			return kxf().kyd(StringTable.srn());
+			return Tables().Table(StringTable.srn());
 		}
 
 		/// <summary>
@@ -354,7 +354,7 @@ namespace App.Imaging
 			// TDocument needs a constructor taking only an IContainer, or Activator throws
 			// MissingMethodException.
 			TDocument result = (TDocument)Activator.CreateInstance(typeof(TDocument), container);
-			result.kxd(result.kxh().__n52971bcba71a75792dbd36ac(fileName));
+			result.SetTables(result.CreateReader().Read(fileName));
 			return result;
 		}
 
@@ -373,7 +373,7 @@ namespace App.Imaging
 			// Overwrites any existing file at targetPath.
 			File.WriteAllBytes(targetPath, array);
 			TDocument result = (TDocument)Activator.CreateInstance(typeof(TDocument), container);
-			result.kxd(result.kxh().__n52971bcba71a75792dbd36ac(targetPath));
+			result.SetTables(result.CreateReader().Read(targetPath));
 			return result;
 		}
 
@@ -472,7 +472,7 @@ namespace App.Imaging
 		/// </summary>
 		private void BindFields()
 		{
-			foreach (RowTable table in kxf())
+			foreach (RowTable table in Tables())
 			{
 				foreach (string name in ColumnNames())
 				{

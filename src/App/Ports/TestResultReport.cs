@@ -17,11 +17,11 @@ namespace App.Ports
 		public TestResultReport(IContainer container, string fileName)
 			: base(container, fileName, Resources2.LoadFallbackBytes(), false)
 		{
-			kxd(false);
-			kxe(false);
+			SetFirstFlag(false);
+			SetSecondFlag(false);
 		}
 
-		private RowTable ResultsTable => kxf().kyd(StringTable.otu());
+		private RowTable ResultsTable => Tables().Table(StringTable.otu());
 
 		private Cell StatusCell => ResultsTable.CellByName(StringTable.ugz());
 
