@@ -29,24 +29,24 @@ namespace Core
         /// <summary>
         /// True when the device is simulated: every call then skips its I/O.
         /// </summary>
-        public bool kcy() => simulated;
-        public bool kcs() => null != port;
-        public string kcv() => portName;
-        public InfoSlots kcx() => info;
-        public LinePort kcu() => port;
+        public bool IsSimulated() => simulated;
+        public bool IsPortOpen() => null != port;
+        public string PortName() => portName;
+        public InfoSlots Info() => info;
+        public LinePort Port() => port;
 
-        public void __nabfbd10daf8965c8860b3582(uint baudRate) => this.baudRate = baudRate;
-        public void __nabfbd10daf8965c8860b3582(string portName) => this.portName = portName;
+        public void SetBaudRate(uint baudRate) => this.baudRate = baudRate;
+        public void SetPortName(string portName) => this.portName = portName;
 
         /// <summary>
         /// Opens the port unless it is open already.
         /// </summary>
-        public void __nabfbd10daf8965c8860b3582()
+        public void OpenPort()
         {
             if (null == port) port = new LinePort(portName, baudRate);
         }
 
-        public virtual void Initialize() => __nabfbd10daf8965c8860b3582();
+        public virtual void Initialize() => OpenPort();
         public virtual void Shutdown() => ClosePort();
 
         protected virtual void ReleaseResources(bool disposing)
@@ -72,12 +72,12 @@ namespace Core
         public class InfoSlots
         {
             private string name, description, value, identity;
-            public void kcb(string v) => name = v;
-            public string kcc() => description;
-            public void kcc(string v) => description = v;
-            public void kcd(string v) => value = v;
-            public string kce() => identity;
-            public void kce(string v) => identity = v;
+            public void SetName(string v) => name = v;
+            public string Description() => description;
+            public void SetDescription(string v) => description = v;
+            public void SetValue(string v) => value = v;
+            public string Identity() => identity;
+            public void SetIdentity(string v) => identity = v;
         }
 
         /// <summary>
@@ -109,9 +109,9 @@ namespace Core
 
             private int Available() => null != client ? client.Available : serial.BytesToRead;
 
-            public string idl() => name;
+            public string Name() => name;
 
-            public void idj(string text)
+            public void Write(string text)
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(text);
                 stream.Write(bytes, 0, bytes.Length);
@@ -120,13 +120,13 @@ namespace Core
             /// <summary>
             /// Discards the pending input and returns it as text.
             /// </summary>
-            public string idk()
+            public string ReadPending()
             {
-                __nabfbd10daf8965c8860b3582(out List<byte> pending);
+                TryRead(out List<byte> pending);
                 return null == pending ? string.Empty : Encoding.UTF8.GetString(pending.ToArray());
             }
 
-            public bool __nabfbd10daf8965c8860b3582(out List<byte> buffer)
+            public bool TryRead(out List<byte> buffer)
             {
                 buffer = null;
                 int count = Available();
@@ -137,7 +137,7 @@ namespace Core
                 return true;
             }
 
-            public bool __nabfbd10daf8965c8860b3582(out byte received)
+            public bool TryReadByte(out byte received)
             {
                 received = 0;
                 if (0 == Available()) return false;

@@ -10,9 +10,9 @@ namespace Core
             /// <summary>
             /// The port the descriptor stands for.
             /// </summary>
-            public string jec;
+            public string PortName;
         }
 
-        public static DeviceDescriptor iyt(string portName) => new DeviceDescriptor { jec = portName };
+        public static DeviceDescriptor ForPort(string portName) => new DeviceDescriptor { PortName = portName };
     }
 }

@@ -31,7 +31,7 @@ namespace App.Tests
             using (ClimateMeter meter = ClimateMeter.Create(null))
             {
                 meter.Initialize();
-                Assert.NotEmpty(meter.kcx().kce());
+                Assert.NotEmpty(meter.Info().Identity());
                 Assert.InRange(meter.GetTimestamp(), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
                 meter.SendTemperature(21.5);
                 Assert.Equal(21.5, meter.GetTemperature());
@@ -117,7 +117,7 @@ namespace App.Tests
             using (SerialInstrument instrument = SerialInstrument.Create(null))
             {
                 instrument.Initialize();
-                Assert.NotEmpty(instrument.kcx().kcc());
+                Assert.NotEmpty(instrument.Info().Description());
                 Assert.Equal(200, instrument.ReadHighFilter(1));
                 Assert.Equal(3, instrument.ReadLowFilter(2));
                 Assert.Equal(3, instrument.ReadWithScaleMode(2, SerialInstrument.ScaleMode.Fast));

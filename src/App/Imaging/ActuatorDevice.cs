@@ -30,10 +30,10 @@ namespace App.Imaging {
 
             string portName = lstPorts[0];
 
-            DeviceCatalog.DeviceDescriptor devData = DeviceCatalog.iyt(portName);
+            DeviceCatalog.DeviceDescriptor devData = DeviceCatalog.ForPort(portName);
 
             ActuatorDevice device = new ActuatorDevice(container, portName);
-            device.kcx().kcd(devData.jec);
+            device.Info().SetValue(devData.PortName);
             return device;
         }
 
@@ -42,7 +42,7 @@ namespace App.Imaging {
         /// </summary>
         public void SetEnabled(bool open) {
 
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
 
             string command = open ? StringTable.sto() : StringTable.stn();
@@ -57,7 +57,7 @@ namespace App.Imaging {
         /// 1.237 becomes 123.
         /// </summary>
         public void SetFlow(double flowInSlpm) {
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
 
             NumberFormatInfo nfi = NumberFormatInfo.InvariantInfo;
@@ -68,7 +68,7 @@ namespace App.Imaging {
             }
 
             // This check repeats the one at the top, so it never returns here.
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
             string command = string.Format(nfi, StringTable.stq(), (int)(flowInSlpm * 100));
             string response = string.Empty;
@@ -77,7 +77,7 @@ namespace App.Imaging {
 
         /// <summary>
         /// Accepts 0 or 1 to 40; values between 0 and 1 are rejected. The value ×10 is truncated,
-        /// so 2.55 is sent as 25. Unlike SetFlow, the range is checked even when kcy() holds.
+        /// so 2.55 is sent as 25. Unlike SetFlow, the range is checked even when IsSimulated() holds.
         /// </summary>
         public void SetPressure(double pressure) {
 
@@ -90,7 +90,7 @@ namespace App.Imaging {
                 }
             }
 
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
 
 
@@ -103,7 +103,7 @@ namespace App.Imaging {
 
         public void SendCommand(string command) {
             string cmd = command + this.Terminator();
-            this.kcu().idj(cmd);
+            this.Port().Write(cmd);
         }
 
         /// <summary>
@@ -126,11 +126,11 @@ namespace App.Imaging {
 
         public void Query(string command, out string response) {
             try {
-                this.kcu().idk();
+                this.Port().ReadPending();
 
                 string cmd = command + this.Terminator();
 
-                this.kcu().idj(cmd);
+                this.Port().Write(cmd);
 
                 uint timeOut = this.ReadTimeout();
                 DateTime dtNow = DateTime.Now;
@@ -143,14 +143,14 @@ namespace App.Imaging {
                 while (true) {
                     List<byte> buffer;
 
-                    if (!this.kcu().__nabfbd10daf8965c8860b3582(out buffer)) {
+                    if (!this.Port().TryRead(out buffer)) {
                         System.Threading.Thread.Sleep(1);
                         // The comparison is inverted compared with the other devices, but it gives
                         // the same effect: keep polling until the deadline has passed.
                         if (DateTime.Now < dtTimeOut)
                             continue;
 
-                        string oops = StringTable.ssx() + this.kcu().idl() + StringTable.ssy() + cmd + StringTable.ssz()
+                        string oops = StringTable.ssx() + this.Port().Name() + StringTable.ssy() + cmd + StringTable.ssz()
                           + string.Format(StringTable.oki(), lstBuff.Count);
                         throw new TimeoutException(oops);
                     }
@@ -166,8 +166,8 @@ namespace App.Imaging {
                 response = strResponse.Replace(StringTable.stt(), StringTable.CachedText84());
             } catch (TimeoutException exc) {
                 string msgErr = StringTable.sta();
-                response = this.kcu().idk();
-                string errMessage = string.Format(msgErr, this.kcv(), command, response);
+                response = this.Port().ReadPending();
+                string errMessage = string.Format(msgErr, this.PortName(), command, response);
                 throw new TimeoutException(errMessage, exc);
             }
         }
@@ -192,14 +192,14 @@ namespace App.Imaging {
             : base(container, name) {
 
             // The actuator runs at 9600 baud.
-            this.__nabfbd10daf8965c8860b3582(9600);
+            this.SetBaudRate(9600);
 
             channels = new ActuatorChannels(this);
 
-            this.kcx().kcb(StringTable.stu() + kcv());
-            this.kcx().kcc(StringTable.stv());
-            this.kcx().kcd(StringTable.CachedText84());
-            this.kcx().kce(StringTable.CachedText84());
+            this.Info().SetName(StringTable.stu() + PortName());
+            this.Info().SetDescription(StringTable.stv());
+            this.Info().SetValue(StringTable.CachedText84());
+            this.Info().SetIdentity(StringTable.CachedText84());
         }
 
 
@@ -208,7 +208,7 @@ namespace App.Imaging {
         public override void Initialize() {
 
             base.Initialize();
-            this.kcu().idk();
+            this.Port().ReadPending();
         }
         #endregion
 
@@ -229,7 +229,7 @@ namespace Core {
 
         public ConfigSection Readings() => null != readings ? readings : new ConfigSection(ReadingsName());
 
-        public string ReadingsName() => StringTable.olw() + this.Device().kcx().kce() + StringTable.npp() + this.Device().kcv();
+        public string ReadingsName() => StringTable.olw() + this.Device().Info().Identity() + StringTable.npp() + this.Device().PortName();
 
 
         public void ResetReadings() => readings = null;
@@ -239,7 +239,7 @@ namespace Core {
                 readings = new ConfigSection(ReadingsName());
             }
 
-            if (Device().kcy())
+            if (Device().IsSimulated())
                 return readings;
 
 

@@ -39,12 +39,12 @@ namespace App.Imaging {
 
             string portName = lstPorts[0];
 
-            DeviceCatalog.DeviceDescriptor devData = DeviceCatalog.iyt(portName);
+            DeviceCatalog.DeviceDescriptor devData = DeviceCatalog.ForPort(portName);
 
             AnalyzerDevice device = new AnalyzerDevice(container, portName);
             // Overwrites the empty value set by the constructor, so this must run after
             // construction.
-            device.kcx().kcd(devData.jec);
+            device.Info().SetValue(devData.PortName);
             return device;
         }
         #endregion Getter and Setter Methods
@@ -53,13 +53,13 @@ namespace App.Imaging {
         #region overridden Methods
 
         public override void Initialize() {
-            // Skips base initialisation and the port call entirely when kcy() holds, matching the
+            // Skips base initialisation and the port call entirely when IsSimulated() holds, matching the
             // early return in every command method.
-            if (kcy())
+            if (IsSimulated())
                 return;
 
             base.Initialize();
-            this.kcu().idk();
+            this.Port().ReadPending();
         }
 
         /// <summary>
@@ -87,13 +87,13 @@ namespace App.Imaging {
             : base(container, name) {
             // Passes 19200 to the base class; the other devices pass 38400 and 9600 through the
             // same call.
-            this.__nabfbd10daf8965c8860b3582(19200);
+            this.SetBaudRate(19200);
             channels = new AnalyzerChannels(this);
 
-            this.kcx().kcb(StringTable.sso() + kcv());
-            this.kcx().kcc(StringTable.ssp());
-            this.kcx().kcd(StringTable.CachedText84());
-            this.kcx().kce(StringTable.CachedText84());
+            this.Info().SetName(StringTable.sso() + PortName());
+            this.Info().SetDescription(StringTable.ssp());
+            this.Info().SetValue(StringTable.CachedText84());
+            this.Info().SetIdentity(StringTable.CachedText84());
 
         }
 
@@ -104,13 +104,13 @@ namespace App.Imaging {
         /// </summary>
         protected override void ReleaseResources(bool disposing) {
             try {
-                if (this.kcs())
+                if (this.IsPortOpen())
                 {
                     Reset();
                 }
             } catch
             {
-                Logger.Error(this.kcx().kcc() + StringTable.ssq());
+                Logger.Error(this.Info().Description() + StringTable.ssq());
             }
 
 
@@ -121,7 +121,7 @@ namespace App.Imaging {
 
 
         public void SetOffset(double offset) {
-            if (kcy())
+            if (IsSimulated())
                 return;
 
             this.WriteOffset(offset, true);
@@ -132,14 +132,14 @@ namespace App.Imaging {
         /// always sends the "on" flag.
         /// </summary>
         public void SetOffsetWithMode(double offset, bool expensiveOffsetValue) {
-            if (kcy())
+            if (IsSimulated())
                 return;
 
             this.WriteOffset(offset, expensiveOffsetValue);
         }
 
         public void Reset() {
-            if (kcy())
+            if (IsSimulated())
                 return;
 
             // Reset writes an offset of 20 with the flag off, then waits 100 ms before returning.
@@ -174,21 +174,21 @@ namespace App.Imaging {
         }
         public void SendCommand(string command) {
             string cmd = command + this.Terminator();
-            this.kcu().idj(cmd);
+            this.Port().Write(cmd);
         }
 
         /// <summary>
-        /// Clears the port via idk() before writing, then collects bytes until the text ends with
+        /// Clears the port via ReadPending() before writing, then collects bytes until the text ends with
         /// the terminator or ReadTimeout milliseconds pass. On success the terminator is removed
         /// from the returned text.
         /// </summary>
         public void Query(string command, out string response) {
             try {
-                this.kcu().idk();
+                this.Port().ReadPending();
 
                 string cmd = command + this.Terminator();
 
-                this.kcu().idj(cmd);
+                this.Port().Write(cmd);
 
                 uint timeOut = ReadTimeout();
                 DateTime dtNow = DateTime.Now;
@@ -204,10 +204,10 @@ namespace App.Imaging {
 
                     // When no data is available it sleeps 1 ms and checks the deadline, so the
                     // loop does not spin at full CPU.
-                    if (!this.kcu().__nabfbd10daf8965c8860b3582(out buffer)) {
+                    if (!this.Port().TryRead(out buffer)) {
                         System.Threading.Thread.Sleep(1);
                         if (DateTime.Now > dtTimeOut) {
-                            string oops = StringTable.ssx() + this.kcu().idl() + StringTable.ssy() + cmd + StringTable.ssz()
+                            string oops = StringTable.ssx() + this.Port().Name() + StringTable.ssy() + cmd + StringTable.ssz()
                               + string.Format(StringTable.oki(), lstBuff.Count);
 
                             throw new TimeoutException(oops);
@@ -227,8 +227,8 @@ namespace App.Imaging {
                 response = strResponse.Replace(Terminator(), StringTable.CachedText84());
             } catch (TimeoutException exc) {
                 string msgErr = StringTable.sta();
-                response = this.kcu().idk();
-                string errMessage = string.Format(msgErr, kcv(), command, response);
+                response = this.Port().ReadPending();
+                string errMessage = string.Format(msgErr, PortName(), command, response);
                 throw new TimeoutException(errMessage, exc);
             }
         }
@@ -267,7 +267,7 @@ namespace Core {
         /// </summary>
         public ConfigSection Readings() => null != readings ? readings : new ConfigSection(ReadingsName());
 
-        public string ReadingsName() => StringTable.okr() + this.Device().kcx().kce() + StringTable.npp() + this.Device().kcv();
+        public string ReadingsName() => StringTable.okr() + this.Device().Info().Identity() + StringTable.npp() + this.Device().PortName();
 
 
 
@@ -279,12 +279,12 @@ namespace Core {
                 readings = new ConfigSection(ReadingsName());
             }
 
-            // Both values default to 20 and are reported as such when kcy() holds and no query is
+            // Both values default to 20 and are reported as such when IsSimulated() holds and no query is
             // sent.
             double pressure = 20;
             double temp = 20;
 
-            if (!Device().kcy()) {
+            if (!Device().IsSimulated()) {
                 string command = StringTable.oks();
                 string response = string.Empty;
                 Device().Query(command, out response);

@@ -28,11 +28,11 @@ namespace App.Imaging {
         uint readTimeout = 1000;
 
         /// <summary>
-        /// Returns default(DateTime) when kcy() holds; otherwise parses the reply with the current
+        /// Returns default(DateTime) when IsSimulated() holds; otherwise parses the reply with the current
         /// culture, unlike the numeric readers, which use the invariant one.
         /// </summary>
         public DateTime GetTimestamp() {
-            if (this.kcy())
+            if (this.IsSimulated())
                 return default(DateTime);
 
             string command = StringTable.stb();
@@ -46,7 +46,7 @@ namespace App.Imaging {
         
         public double GetTemperature() {
 
-            if (this.kcy())
+            if (this.IsSimulated())
                 return 0;
 
             string command = StringTable.stc();
@@ -61,7 +61,7 @@ namespace App.Imaging {
 
         public double GetHumidity() {
 
-            if (this.kcy())
+            if (this.IsSimulated())
                 return 0;
 
             string command = StringTable.std();
@@ -75,7 +75,7 @@ namespace App.Imaging {
         }
 
         public void SendTemperature(double degreeCelsius) {
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
 
             NumberFormatInfo nfi = NumberFormatInfo.InvariantInfo;
@@ -86,7 +86,7 @@ namespace App.Imaging {
         }
 
         public void SendSetpoint(double degreeMax) {
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
 
             NumberFormatInfo nfi = NumberFormatInfo.InvariantInfo;
@@ -100,7 +100,7 @@ namespace App.Imaging {
         /// Uses SendCommand, which waits for a short acknowledgement rather than parsing a reply.
         /// </summary>
         public void SendCode(int seconds) {
-            if (this.kcy())
+            if (this.IsSimulated())
                 return;
 
 
@@ -121,47 +121,47 @@ namespace App.Imaging {
 
             string portName = lstPorts[0];
 
-            DeviceCatalog.DeviceDescriptor devData = DeviceCatalog.iyt(portName);
+            DeviceCatalog.DeviceDescriptor devData = DeviceCatalog.ForPort(portName);
 
             ClimateMeter device = new ClimateMeter(container, portName);
-            device.kcx().kcd(devData.jec);
+            device.Info().SetValue(devData.PortName);
             return device;
         }
         #region Configuration of the device ------------------------------------
 
         /// <summary>
         /// The first query is retried because it is the first exchange after the port opens; its
-        /// answer is stored via kce, and the second answer via kcd.
+        /// answer is stored via SetIdentity, and the second answer via SetValue.
         /// </summary>
         public override void Initialize() {
 
 
             base.Initialize();
-            this.kcu().idk();
+            this.Port().ReadPending();
 
 
             string command = StringTable.stj();
             string theAnswer;
             this.QueryWithRetry(command, out theAnswer);
-            this.kcx().kce(theAnswer);
+            this.Info().SetIdentity(theAnswer);
 
             command = StringTable.stk();
             this.Query(command, out theAnswer);
-            this.kcx().kcd(theAnswer);
+            this.Info().SetValue(theAnswer);
         }
 
         public ClimateMeter(System.ComponentModel.IContainer container, string name)
             : base(container, name) {
             // The meter runs at 38400 baud.
-            this.__nabfbd10daf8965c8860b3582(38400);
+            this.SetBaudRate(38400);
 
             channels = new ClimateChannels(this);
 
 
-            this.kcx().kcb(StringTable.stl());
-            this.kcx().kcc(StringTable.stm());
-            this.kcx().kcd(StringTable.CachedText84());
-            this.kcx().kce(StringTable.CachedText84());
+            this.Info().SetName(StringTable.stl());
+            this.Info().SetDescription(StringTable.stm());
+            this.Info().SetValue(StringTable.CachedText84());
+            this.Info().SetIdentity(StringTable.CachedText84());
 
         }
         #endregion
@@ -177,11 +177,11 @@ namespace App.Imaging {
 
             string response = string.Empty;
             try {
-                this.kcu().idk();
+                this.Port().ReadPending();
 
                 string cmd = command + this.Terminator();
 
-                this.kcu().idj(cmd);
+                this.Port().Write(cmd);
 
                 uint timeOut = this.ReadTimeout();
                 DateTime dtNow = DateTime.Now;
@@ -193,10 +193,10 @@ namespace App.Imaging {
                 while (true) {
                     List<byte> buffer;
 
-                    if (!this.kcu().__nabfbd10daf8965c8860b3582(out buffer)) {
+                    if (!this.Port().TryRead(out buffer)) {
                         System.Threading.Thread.Sleep(1);
                         if (DateTime.Now > dtTimeOut) {
-                            string oops = StringTable.ssx() + this.kcu().idl() + StringTable.ssy() + cmd + StringTable.ssz()
+                            string oops = StringTable.ssx() + this.Port().Name() + StringTable.ssy() + cmd + StringTable.ssz()
                               + string.Format(StringTable.oki(), lstBuff.Count); 
                             throw new TimeoutException(oops);
                         }
@@ -213,7 +213,7 @@ namespace App.Imaging {
 
             } catch (TimeoutException exc) {
                 string msgErr = StringTable.sta();
-                string errMessage = string.Format(msgErr, this.kcv(), command, response);
+                string errMessage = string.Format(msgErr, this.PortName(), command, response);
                 throw new TimeoutException(errMessage, exc);
             }
         }
@@ -227,11 +227,11 @@ namespace App.Imaging {
         /// </summary>
         public void Query(string command, out string response) {
             try {
-                this.kcu().idk();
+                this.Port().ReadPending();
 
                 string cmd = command + this.Terminator();
 
-                this.kcu().idj(cmd);
+                this.Port().Write(cmd);
 
                 uint timeOut = this.ReadTimeout();
                 DateTime dtNow = DateTime.Now;
@@ -242,12 +242,12 @@ namespace App.Imaging {
                 while (true) {
                     List<byte> buffer;
 
-                    if (!this.kcu().__nabfbd10daf8965c8860b3582(out buffer)) {
+                    if (!this.Port().TryRead(out buffer)) {
                         System.Threading.Thread.Sleep(1);
                         if (DateTime.Now > dtTimeOut) {
                             // This timeout message also contains the partial ASCII text, so a
                             // truncated frame can be seen in the log.
-                            string oops = StringTable.ssx() + this.kcu().idl() + StringTable.ssy() + cmd + StringTable.ssz() 
+                            string oops = StringTable.ssx() + this.Port().Name() + StringTable.ssy() + cmd + StringTable.ssz() 
                                 + string.Format(StringTable.sti(), lstBuff.Count, System.Text.Encoding.ASCII.GetString(lstBuff.ToArray()));
 
                             throw new TimeoutException(oops);
@@ -273,8 +273,8 @@ namespace App.Imaging {
 
             } catch (TimeoutException exc) {
                 string msgErr = StringTable.sta();
-                response = this.kcu().idk();
-                string errMessage = string.Format(msgErr, this.kcv(), command, response);
+                response = this.Port().ReadPending();
+                string errMessage = string.Format(msgErr, this.PortName(), command, response);
                 throw new TimeoutException(errMessage, exc);
             }
         }
@@ -346,7 +346,7 @@ namespace Core {
 
         public ConfigSection Readings() => null != readings ? readings : new ConfigSection(ReadingsName());
 
-        public string ReadingsName() => StringTable.okv() + this.Device().kcx().kce() + StringTable.npp() + this.Device().kcv();
+        public string ReadingsName() => StringTable.okv() + this.Device().Info().Identity() + StringTable.npp() + this.Device().PortName();
 
 
         public void ResetReadings() => readings = null;
@@ -369,9 +369,9 @@ namespace Core {
             if (null == readings)
                 readings = new ConfigSection(ReadingsName());
 
-            // When kcy() holds, fixed placeholder values are stored (0, 20, 1013, 0) and no query
+            // When IsSimulated() holds, fixed placeholder values are stored (0, 20, 1013, 0) and no query
             // is sent.
-            if (Device().kcy()) {
+            if (Device().IsSimulated()) {
                 readings.Set(new Reading(StringTable.oky(), 0, StringTable.okz(), ReadingUnit.None));
                 readings.Set(new Reading(StringTable.ola(), 20, StringTable.njd(), ReadingUnit.None));
                 readings.Set(new Reading(StringTable.olb(), 1013, StringTable.olc(), ReadingUnit.None));

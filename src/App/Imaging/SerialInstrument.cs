@@ -33,8 +33,8 @@ namespace App.Imaging {
 		/// samples is put into the command format; Low, Mid and High use 3, 20 and 200.
 		/// </summary>
 		private void SetFilter(int channel, int samples) {
-			// kcy() true skips all I/O, and reads then return 0.
-			if (kcy()) return;
+			// IsSimulated() true skips all I/O, and reads then return 0.
+			if (IsSimulated()) return;
 			SendChannelCommand(string.Format(App.StringTable.svh(), samples), channel);
 			ExpectOk();
 		}
@@ -42,13 +42,13 @@ namespace App.Imaging {
 		/// Sends two channel commands, then checks one acknowledgement for both.
 		/// </summary>
 		public void SetBothChannels(int channel) {
-			if (kcy()) return;
+			if (IsSimulated()) return;
 			SendChannelCommand(App.StringTable.svi(), channel);
 			SendChannelCommand(App.StringTable.svj(), channel);
 			ExpectOk();
 		}
 		public void SetAlternateChannels(int channel) {
-			if (kcy()) return;
+			if (IsSimulated()) return;
 			SendChannelCommand(App.StringTable.svk(), channel);
 			SendChannelCommand(App.StringTable.svl(), channel);
 			ExpectOk();
@@ -75,7 +75,7 @@ namespace App.Imaging {
 			return App.Diagnostics.RangeChecker.Clamp(value, 0.0, maximum);
 		}
 		public void SetScaleMode(int channel, ScaleMode mode = ScaleMode.Slow) {
-			if (kcy()) return;
+			if (IsSimulated()) return;
 			string modeName = Configuration.ScaleModeExtensions.ToCommandName(mode);
 			string first = App.StringTable.svm() + modeName + App.StringTable.svn();
 			string second = App.StringTable.svo() + modeName + App.StringTable.svp();
@@ -90,7 +90,7 @@ namespace App.Imaging {
 			}
 		}
 		public void SetAltScaleMode(int channel, ScaleMode mode = ScaleMode.Slow) {
-			if (kcy()) return;
+			if (IsSimulated()) return;
 			string modeName = Configuration.ScaleModeExtensions.ToCommandName(mode);
 			string first = App.StringTable.svq() + modeName + App.StringTable.svn();
 			string second = App.StringTable.svr() + modeName + App.StringTable.svp();
@@ -110,13 +110,13 @@ namespace App.Imaging {
 			System.Collections.Generic.List<string> ports = App.Balance.DeviceRegistry.StoredPortNames(DefaultConfigName);
 			if (ports.Count == 0) throw new System.Exception(message: App.StringTable.ssn() + DefaultConfigName);
 			string port = ports[0];
-			Core.DeviceCatalog.DeviceDescriptor descriptor = Core.DeviceCatalog.iyt(port);
+			Core.DeviceCatalog.DeviceDescriptor descriptor = Core.DeviceCatalog.ForPort(port);
 			SerialInstrument instrument = new SerialInstrument(container, port);
-			instrument.kcx().kcd(descriptor.jec);
+			instrument.Info().SetValue(descriptor.PortName);
 			return instrument;
 		}
 		public void ExpectOk() {
-			if (kcy()) return;
+			if (IsSimulated()) return;
 			Query(App.StringTable.svs(), out string reply, DefaultTimeoutMs);
 			// Succeeds when the reply contains the acknowledgement text; otherwise the reply is
 			// included in the thrown message.
@@ -128,7 +128,7 @@ namespace App.Imaging {
 			SendCommand(App.StringTable.svv());
 		}
 		public double ReadValue(int timeout = DefaultTimeoutMs) {
-			if (kcy()) return 0.0;
+			if (IsSimulated()) return 0.0;
 			Query(App.StringTable.svw(), out string reply, timeout);
 			System.Globalization.NumberFormatInfo format = System.Globalization.NumberFormatInfo.InvariantInfo;
 			// Parsed with the invariant culture, so a decimal point is read the same on any system
@@ -138,7 +138,7 @@ namespace App.Imaging {
 			return value;
 		}
 		public double ReadNamed(int channel, string name) {
-			if (kcy()) return 0.0;
+			if (IsSimulated()) return 0.0;
 			System.Collections.Generic.List<string> allowed = new System.Collections.Generic.List<string> {
 				App.StringTable.svx(),
 				App.StringTable.omj()
@@ -164,13 +164,13 @@ namespace App.Imaging {
 		}
 		public void SendCommand(string command) {
 			string text = command + Terminator;
-			kcu().idj(text);
+			Port().Write(text);
 		}
 		public void Query(string command, out string reply, int timeout = DefaultTimeoutMs) {
 			try {
 				// Clears pending input before the command so an old reply is not taken as this
 				// one.
-				kcu().idk();
+				Port().ReadPending();
 				SendCommand(command);
 				System.DateTime start = System.DateTime.Now;
 				System.DateTime deadline = start.AddMilliseconds(value: timeout);
@@ -178,12 +178,12 @@ namespace App.Imaging {
 				while (true) {
 					// Polls one byte at a time, sleeping 1 ms when nothing is waiting, until the
 					// deadline.
-					if (!kcu().__nabfbd10daf8965c8860b3582(out byte received)) {
+					if (!Port().TryReadByte(out byte received)) {
 						System.Threading.Thread.Sleep(millisecondsTimeout: 1);
 						if (System.DateTime.Now < deadline) {
 							continue;
 						}
-						throw new System.TimeoutException(message: App.StringTable.swb() + kcv() + App.StringTable.CachedText191());
+						throw new System.TimeoutException(message: App.StringTable.swb() + PortName() + App.StringTable.CachedText191());
 					}
 					buffer.Add(item: received);
 					int count = buffer.Count;
@@ -201,13 +201,13 @@ namespace App.Imaging {
 				// The terminator is removed from the returned reply.
 				reply = text.Replace(oldValue: Terminator, newValue: App.StringTable.CachedText84());
 			} catch (System.TimeoutException) {
-				string message = App.StringTable.swc() + kcu().idk();
+				string message = App.StringTable.swc() + Port().ReadPending();
 				throw new System.TimeoutException(message: message);
 			}
 		}
 		public override void Initialize() {
-			if (kcy()) return;
-			base.__nabfbd10daf8965c8860b3582();
+			if (IsSimulated()) return;
+			base.OpenPort();
 			// The first send may fail while the port settles, so its error is ignored and the
 			// command is sent again.
 			try {
@@ -218,10 +218,10 @@ namespace App.Imaging {
 			SendCommand(App.StringTable.svv());
 			string reply = string.Empty;
 			Query(App.StringTable.swe(), out reply);
-			kcx().kcc(reply);
-			kcx().kcb(App.StringTable.swf());
-			kcx().kcd(App.StringTable.CachedText84());
-			kcx().kce(App.StringTable.CachedText84());
+			Info().SetDescription(reply);
+			Info().SetName(App.StringTable.swf());
+			Info().SetValue(App.StringTable.CachedText84());
+			Info().SetIdentity(App.StringTable.CachedText84());
 		}
 		internal Configuration.Reading BuildReading(ReadingDescriptor descriptor) {
 			double value = 0.0;
@@ -233,8 +233,8 @@ namespace App.Imaging {
 		/// Sets the port name and a rate of 57600 before any command is sent.
 		/// </summary>
 		public SerialInstrument(System.ComponentModel.IContainer container, string portName) : base(container, portName) {
-			__nabfbd10daf8965c8860b3582(portName);
-			__nabfbd10daf8965c8860b3582(57600u);
+			SetPortName(portName);
+			SetBaudRate(57600u);
 		}
 		public class ReadingDescriptor {
 			public ReadingDescriptor(SerialInstrument owner, string name, string unit, double offset, double gain, string label) {
