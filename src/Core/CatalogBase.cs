@@ -9,10 +9,10 @@ namespace Core
 
         public XmlItemList Entries() => entries;
 
-        protected void hxp(string text) => title = text;
+        protected void SetTitle(string text) => title = text;
 
-        protected void hxp(XmlItemList list) => entries = list;
+        protected void SetEntries(XmlItemList list) => entries = list;
 
-        protected void hxq(string text) => note = text;
+        protected void SetNote(string text) => note = text;
     }
 }

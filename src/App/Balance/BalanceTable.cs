@@ -7,28 +7,28 @@ namespace App.Balance
   public class BalanceTable : Core.CatalogBase
   {
     /// <summary>
-    /// The constructor runs hxp with a text, then hxq with a text, then adds the rows. Every
+    /// The constructor runs SetTitle with a text, then SetNote with a text, then adds the rows. Every
     /// instance is built the same way, so two instances hold equal content.
     /// </summary>
     public BalanceTable()
     {
-      // This hxp overload takes a single string. A different hxp overload receives the row list in
+      // SetTitle takes a single string. SetEntries, not SetTitle, receives the row list in
       // AddEntries.
-      this.hxp(StringTable.sio());
-      this.hxq(StringTable.sip());
+      this.SetTitle(StringTable.sio());
+      this.SetNote(StringTable.sip());
       // The rows are added last, after both texts have been passed to the base.
       this.AddEntries();
     }
 
     /// <summary>
-    /// Builds every row in one collection and hands it to hxp in a single call. Rows are never
+    /// Builds every row in one collection and hands it to SetEntries in a single call. Rows are never
     /// added one at a time.
     /// </summary>
     private void AddEntries()
     {
       // The collection initializer calls Add once per row, in source order. The list therefore
       // holds the rows exactly as written, and moving a line changes its position in the list.
-      this.hxp(new Core.XmlItemList()
+      this.SetEntries(new Core.XmlItemList()
       {
         new Core.CatalogEntry(StringTable.qko(), StringTable.qkp(), 2.2f, 1f, StringTable.qkq(), null, null, null),
         new Core.CatalogEntry(StringTable.qku(), StringTable.qkv(), 4f, 1f, StringTable.qkw(), null, null, null),

@@ -4,7 +4,7 @@ namespace App.Balance
     /// ItemCatalog is the built-in catalog of named items for weighing. Each entry holds a name, a
     /// category, a factor, a base value of one and a further text, and the catalog carries two
     /// general texts of its own. All of the data is fixed in code, and CatalogBase receives it
-    /// through hxp and hxq.
+    /// through SetTitle, SetNote and SetEntries.
     /// </summary>
     public class ItemCatalog : Core.CatalogBase
     {
@@ -15,12 +15,12 @@ namespace App.Balance
         public ItemCatalog()
         {
             // The two general texts are set first, before any entry exists. If something the base
-            // class does on hxp or hxq depends on the entry list, it sees the list as not yet
+            // class does on SetTitle or SetNote depends on the entry list, it sees the list as not yet
             // filled at this point.
-            hxp(App.StringTable.poj());
+            SetTitle(App.StringTable.poj());
             // This must stay between the first general text and FillEntries. The constructor fixes
             // the order: the first general text, then the second, then the entries.
-            hxq(App.StringTable.pok());
+            SetNote(App.StringTable.pok());
             // The entries go in last, so by the time the constructor returns, both general texts
             // and the full list are in place. A new catalog built this way always starts with the
             // same built-in entries in the same order.
@@ -28,19 +28,19 @@ namespace App.Balance
         }
 
         /// <summary>
-        /// FillEntries builds the fixed, built-in catalog and hands it over in a single hxp call.
+        /// FillEntries builds the fixed, built-in catalog and hands it over in a single SetEntries call.
         /// It takes no input and has no branches, so every call yields the same entries. It is
         /// private and called only from the constructor here. Calling it a second time would hand
         /// over a fresh list again, and whether that replaces or adds to the first list depends on
-        /// hxp.
+        /// SetEntries.
         /// </summary>
         private void FillEntries()
         {
             // Every entry is built in one collection initializer, which calls Add once per entry,
             // top to bottom. The list therefore holds the entries in the order written here, and
             // inserting or moving an entry changes the position of every entry after it. The whole
-            // list is built before hxp is called, so hxp receives it complete, never part-filled.
-            hxp(new Core.XmlItemList() {
+            // list is built before SetEntries is called, so SetEntries receives it complete, never part-filled.
+            SetEntries(new Core.XmlItemList() {
                 new Core.CatalogEntry(App.StringTable.pol(),           App.StringTable.pom(),   1.2f,    1f,     App.StringTable.pon()),
                 new Core.CatalogEntry(App.StringTable.poo(),           App.StringTable.pom(),   4f,      1f,     App.StringTable.pop()),
                 new Core.CatalogEntry(App.StringTable.poq(),           App.StringTable.por(),   9f,      1f,     App.StringTable.pos()),

@@ -15,8 +15,8 @@ namespace App.Balance
         {
             // The title and description come from the string table, so they follow whatever the
             // table returns at construction time. They are not re-read afterwards.
-            hxp(App.StringTable.qkm());
-            hxq(App.StringTable.qkn());
+            SetTitle(App.StringTable.qkm());
+            SetNote(App.StringTable.qkn());
             // Runs last, after the catalog's own texts are set, so the entries are added to an
             // object that already has its title and description.
             LoadEntries();
@@ -31,7 +31,7 @@ namespace App.Balance
             // Each entry takes name, category, factor, multiplier and description, in that order.
             // The multiplier is 1f in every row, so an item's effective value is its factor
             // unchanged: a factor of 2.5f stays 2.5.
-            hxp(new Core.XmlItemList()
+            SetEntries(new Core.XmlItemList()
     {
         new Core.CatalogEntry(App.StringTable.qko(), App.StringTable.qkp(), 5.5f, 1f, 
             App.StringTable.qkq()),
