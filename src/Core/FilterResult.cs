@@ -10,6 +10,6 @@ namespace Core
 			this.fileName = fileName;
 		}
 
-		public string cfb() => fileName;
+		public string FileName() => fileName;
 	}
 }

@@ -31,19 +31,19 @@ namespace Core
         // The test result: the item's index orders the report; the fields after the name and the
         // description are the failed flag, four texts and then one part per field.
         private int index;
-        public int hmi() => index;
-        public bool hmw() => bool.TryParse(Field(2), out bool failed) && failed;
+        public int GetIndex() => index;
+        public bool IsFailed() => bool.TryParse(Field(2), out bool failed) && failed;
         public string hml() => Field(3);
         public string hmm() => Field(4);
         public string hmn() => Field(5);
         public string hmo() => Field(6);
-        public IEnumerable<ItemPart> hmx() => fields.Skip(7).Select(text => new ItemPart(text));
+        public IEnumerable<ItemPart> GetParts() => fields.Skip(7).Select(text => new ItemPart(text));
 
         public class ItemPart
         {
             private readonly string text;
             public ItemPart(string text) => this.text = text;
-            public string hnl() => text;
+            public string GetText() => text;
         }
     }
 }

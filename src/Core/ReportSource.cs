@@ -13,8 +13,8 @@ namespace Core
 			this.value = value;
 		}
 
-		public object lww() => label;
+		public object Label() => label;
 
-		public object lwv() => value;
+		public object Value() => value;
 	}
 }

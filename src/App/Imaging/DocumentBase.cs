@@ -339,8 +339,8 @@ namespace App.Imaging
 			}
 			if (source != null)
 			{
-				SetFieldValue(ColumnLabelKey(), source.lww());
-				SetFieldValue(ColumnValueKey(), source.lwv());
+				SetFieldValue(ColumnLabelKey(), source.Label());
+				SetFieldValue(ColumnValueKey(), source.Value());
 			}
 			SetFieldValue(ColumnSignatureKey(), Comment());
 		}

@@ -38,7 +38,7 @@ namespace App.Ports
 		}
 
 		/// <summary>
-		/// Items are written in hmi() order. Any item whose hmw() is true marks the whole report
+		/// Items are written in GetIndex() order. Any item whose IsFailed() is true marks the whole report
 		/// failed. An empty catalog leaves the status as passed.
 		/// </summary>
 		public void PopulateResults(ItemCatalog catalog)
@@ -49,15 +49,15 @@ namespace App.Ports
 			bool failed = false;
 			Color color = Color.DimGray;
 			foreach (Item item in from x in catalog.GetItemsList()
-				orderby x.hmi()
+				orderby x.GetIndex()
 				select x)
 			{
-				failed |= item.hmw();
-				cell.SetValue((object)string.Format(StringTable.uhc(), item.hmi(), item.GetName()));
-				cell.SetColor(item.hmw() ? Color.Red : AccentColor);
+				failed |= item.IsFailed();
+				cell.SetValue((object)string.Format(StringTable.uhc(), item.GetIndex(), item.GetName()));
+				cell.SetColor(item.IsFailed() ? Color.Red : AccentColor);
 				Cell resultCell = table.CellAt(cell.Row(), statusCell.Column());
-				resultCell.SetColor(item.hmw() ? Color.Red : Color.DarkGreen);
-				resultCell.SetValue((object)(item.hmw() ? StringTable.uhe() : StringTable.uhd()));
+				resultCell.SetColor(item.IsFailed() ? Color.Red : Color.DarkGreen);
+				resultCell.SetValue((object)(item.IsFailed() ? StringTable.uhe() : StringTable.uhd()));
 				cell = cell.Below();
 				cell.SetColor(color);
 				cell.SetValue(new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
@@ -65,9 +65,9 @@ namespace App.Ports
 				cell.SetColor(color);
 				cell.SetValue(new string[] { StringTable.uhf(), StringTable.CachedText84(), item.hml() + StringTable.pcp() + item.hmm() });
 				cell = cell.Below();
-				// The failure line is written only for items whose hmw() is true, so item blocks
+				// The failure line is written only for items whose IsFailed() is true, so item blocks
 				// differ in height.
-				if (item.hmw())
+				if (item.IsFailed())
 				{
 					cell.SetColor(Color.Red);
 					cell.SetValue(new string[] { StringTable.nor(), StringTable.CachedText84(), StringTable.uhg() });
@@ -82,14 +82,14 @@ namespace App.Ports
 				string label = StringTable.uhi();
 				double width = cell.Width() - 2.0;
 				string borderStyle = StringTable.CachedText411();
-				foreach (Item.ItemPart part in item.hmx())
+				foreach (Item.ItemPart part in item.GetParts())
 				{
 					cell.SetColor(color);
 					Cell mergedCell = cell.Merge(0, 2);
 					mergedCell.SetColor(color);
 					mergedCell.SetStyle(borderStyle);
 					mergedCell.SetWidth(width);
-					cell.SetValue(new string[] { label, StringTable.CachedText84(), part.hnl() });
+					cell.SetValue(new string[] { label, StringTable.CachedText84(), part.GetText() });
 					cell = cell.Below();
 					// Only the first part line carries the label.
 					label = string.Empty;
