@@ -55,8 +55,8 @@ namespace Configuration
             // The file name comes from the filter result, and the check against expectedName runs
             // only after the file is loaded, so a mismatch leaves this document holding the loaded
             // profile.
-            FilterResult result = ProfileStore.lea(name, DefaultName);
-            string fileName = result.cfb();
+            FilterResult result = ProfileStore.FindOrDefault(name, DefaultName);
+            string fileName = result.FileName();
             ApplyFile(fileName);
             if (expectedName != Name) throw new Exception(StringTable.oxf() + Name + StringTable.oxg() + expectedName + StringTable.CachedText191());
         }
@@ -72,7 +72,7 @@ namespace Configuration
             entry.SetKey(Key);
             entry.SetOwner(DefaultName);
             entry.SetKind(StringTable.oxh());
-            entry.SetAuthor(ProfileStore.leb());
+            entry.SetAuthor(ProfileStore.CurrentAuthor());
             entry.SetCategory(StringTable.oxd());
             string content = document.ToString();
             // Text substitution runs on the serialized XML before storing, so the stored content
@@ -105,7 +105,7 @@ namespace Configuration
             string content = entry.Payload();
             // Merges the profile element into the entry's text by ref; the merged text is then
             // written back to the entry.
-            XmlMerger.bni(ref content, element);
+            XmlMerger.Merge(ref content, element);
             entry.SetPayload(content);
         }
         
@@ -579,7 +579,7 @@ namespace Configuration
             // Returns null rather than throwing when the profile has no source element.
             if (SourceElement == null) return null;
 
-            return XPathHelper.lgt(SourceElement, path);
+            return XPathHelper.SelectText(SourceElement, path);
         }
 
         public void VerifyName(string name)

@@ -12,7 +12,7 @@ namespace Configuration
 		/// The text the path selects from the element: the value of the first node selected, the
 		/// result itself for a number, text or truth value, null when nothing is selected.
 		/// </summary>
-		public static string lgt(XElement element, string path)
+		public static string SelectText(XElement element, string path)
 		{
 			object result = element.XPathEvaluate(path);
 			if (!(result is IEnumerable nodes) || result is string) return Convert.ToString(result);

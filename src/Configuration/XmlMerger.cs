@@ -8,7 +8,7 @@ namespace Configuration
 		/// Merges the children of the element into the XML text: each replaces the root's first
 		/// child of the same name, or is added when the root has none.
 		/// </summary>
-		public static void bni(ref string content, XElement element)
+		public static void Merge(ref string content, XElement element)
 		{
 			XElement root = XElement.Parse(content);
 			foreach (XElement child in element.Elements())
