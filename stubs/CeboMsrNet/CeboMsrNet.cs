@@ -1,5 +1,5 @@
 // Stand-in for CeboMsrNet.dll, the .NET library of the USB data-acquisition stick, which cannot be had
-// here. It holds only the members Configuration/Device.cs and Configuration/Analogs.cs call, and models
+// here. It holds only the members Configuration/CeboDevice.cs and Configuration/AnalogReader.cs call, and models
 // one attached stick (none while the environment variable CEBOMSR_NO_STICK is set): digital port 0 reads
 // back the bits last written, as far as they are enabled as outputs; single-ended input i reads 0.5 V
 // while output bit i is on and 4.5 V while it is off, as if each output drove a relay that pulls its
