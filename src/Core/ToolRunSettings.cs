@@ -11,7 +11,7 @@ namespace Core {
     /// then runs the tool on a temp copy of the input and waits for it to exit. A non-zero exit
     /// code is raised as an exception that includes the code.
     /// </summary>
-    public static class ToolRunner2 {
+    public static class InstallerRunner {
 
         public static void RunTool(ToolRunSettings info) {
 

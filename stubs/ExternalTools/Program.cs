@@ -3,7 +3,7 @@
 // command line, whose parts it takes from App's own StringTable by reflection (App.exe or App.dll must
 // lie beside it). The device tool (Configuration.ToolRunner): with onq() it lists two devices, one line
 // each in the form DeviceEntry parses, among lines without the marker; with ons() code ohl() target ...
-// it exits 0 for a listed device's code and 2 for any other. The installer (Core.ToolRunner2): the olr()
+// it exits 0 for a listed device's code and 2 for any other. The installer (Core.InstallerRunner): the olr()
 // command line names the input copy and the output file; it appends the input to the output and exits
 // 0, or exits 1 for an empty input. The flashing tool (Core.ToolRunner): a command line starting with
 // RootArgPrefix() is written back to standard output, exit code 0. Anything else exits 3.

@@ -1,5 +1,5 @@
 // Stand-in for nanoFramework.Tools.FirmwareFlasher (the library of the ESP32 flashing tool), which NuGet
-// does not serve here. It holds only the members Core/FirmwareFlasher2.cs calls, with the library's
+// does not serve here. It holds only the members Core/Esp32Flasher.cs calls, with the library's
 // parameter names. No chip is reached: it checks what it is given and returns the exit code of the
 // first check that fails. The serial port must exist as a path (as the library requires off Windows),
 // at construction and again at each call (E4005); a CLR file and an application file, where given,

@@ -102,7 +102,7 @@ namespace App.Tests
             string port = Path.Combine(temp, "tty"), firmware = Path.Combine(temp, "a.bin");
             File.WriteAllText(port, string.Empty);
             File.WriteAllText(firmware, string.Empty);
-            using (var flasher = new FirmwareFlasher2(null, port, temp))
+            using (var flasher = new Esp32Flasher(null, port, temp))
             {
                 Assert.Equal(-1, flasher.GetLastExitCode());
                 Assert.True(flasher.UpdateFirmware(port, firmware, true));
@@ -185,7 +185,7 @@ namespace App.Tests
             AppBranding.Settings.Exchange(true, SettingsStore.DefaultSection(), StringTable.olt(), ref tool);
             try
             {
-                ToolRunner2.RunTool(input, output, true);
+                InstallerRunner.RunTool(input, output, true);
                 Assert.Equal("x", File.ReadAllText(output));
             }
             finally
@@ -193,7 +193,7 @@ namespace App.Tests
                 AppBranding.Settings.Exchange(true, SettingsStore.DefaultSection(), StringTable.olt(), ref before);
             }
 
-            void Refused(string message, ToolRunSettings settings) => Assert.Equal(message, Assert.ThrowsAny<Exception>(() => ToolRunner2.RunTool(settings)).Message);
+            void Refused(string message, ToolRunSettings settings) => Assert.Equal(message, Assert.ThrowsAny<Exception>(() => InstallerRunner.RunTool(settings)).Message);
             var info = new ToolRunSettings(tool);
             Refused(StringTable.olg(), new ToolRunSettings(missing));
             Refused(StringTable.olh(), info);

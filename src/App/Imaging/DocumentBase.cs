@@ -443,7 +443,7 @@ namespace App.Imaging
 		/// already exist.
 		/// </summary>
 		public DocumentBase(IContainer container, string fileName, bool noEncryption = false)
-			: base(container, fileName, Resources2.LoadTemplateBytes(), noEncryption)
+			: base(container, fileName, TemplateResources.LoadTemplateBytes(), noEncryption)
 		{
 			BindFields();
 		}

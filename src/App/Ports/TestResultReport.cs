@@ -15,7 +15,7 @@ namespace App.Ports
 	public class TestResultReport : DocumentBase
 	{
 		public TestResultReport(IContainer container, string fileName)
-			: base(container, fileName, Resources2.LoadFallbackBytes(), false)
+			: base(container, fileName, TemplateResources.LoadFallbackBytes(), false)
 		{
 			SetFirstFlag(false);
 			SetSecondFlag(false);

@@ -12,7 +12,7 @@ namespace Core
     /// <summary>
     /// ESP32 firmware yükleme işlemleri.
     /// </summary>
-    public class FirmwareFlasher2 : Component
+    public class Esp32Flasher : Component
     {
         /// <summary>
         /// Folder handed to the flashing library on every update and deploy call; it is set once in
@@ -124,7 +124,7 @@ namespace Core
         /// <param name="container">Bileşenin ekleneceği container.</param>
         /// <param name="port">ESP32 Seri Port.</param>
         /// <param name="folder">Firmware klasörü.</param>
-        public FirmwareFlasher2(IContainer container, string port, string folder)
+        public Esp32Flasher(IContainer container, string port, string folder)
         {
             if (container != null) container.Add((IComponent)this);
 

@@ -10,7 +10,7 @@ namespace Core
 {
 	[DebuggerNonUserCode]
 	[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
-	internal class Resources2
+	internal class TemplateResources
 	{
 		private static ResourceManager resourceMan;
 
@@ -23,7 +23,7 @@ namespace Core
 			{
 				if (resourceMan == null)
 				{
-					resourceMan = new ResourceManager("\u2001.⁍", typeof(Resources2).Assembly);
+					resourceMan = new ResourceManager("\u2001.⁍", typeof(TemplateResources).Assembly);
 				}
 				return resourceMan;
 			}
@@ -52,7 +52,7 @@ namespace Core
 			return (byte[])ResourceManager.GetObject(StringTable.ofx(), resourceCulture);
 		}
 
-		internal Resources2()
+		internal TemplateResources()
 		{
 		}
 	}
