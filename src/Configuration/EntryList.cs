@@ -13,8 +13,8 @@ namespace Configuration {
 		public int Count => GetItems.Count;
 		public System.Collections.Generic.IEnumerator<DeviceEntry> GetEnumerator() => ((System.Collections.Generic.IEnumerable<DeviceEntry>)GetItems).GetEnumerator();
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => ((System.Collections.Generic.IEnumerable<DeviceEntry>)GetItems).GetEnumerator();
-		public void Clear2() => GetItems.Clear();
-		public virtual void Add2(DeviceEntry entry) {
+		public void Clear() => GetItems.Clear();
+		public virtual void Add(DeviceEntry entry) {
 			GetItems.Add(item: entry);
 		}
 		/// <summary>
@@ -25,11 +25,11 @@ namespace Configuration {
 			DeviceEntry entry = new DeviceEntry();
 			if (entry.TryParse(line)) GetItems.Add(item: entry);
 		}
-		public bool Remove2(DeviceEntry entry) {
+		public bool Remove(DeviceEntry entry) {
 			return GetItems.Remove(item: entry);
 		}
 		public EntryList WhereName(string name = null) {
-			// Locks on this instance; Add2, Remove2 and AddParsed take no lock, so the lock only
+			// Locks on this instance; Add, Remove and AddParsed take no lock, so the lock only
 			// orders the filter calls among themselves.
 			lock (this) {
 				// A null filter returns a shallow copy holding every entry.
