@@ -126,7 +126,7 @@ namespace Core
         /// <param name="folder">Firmware klasörü.</param>
         public Esp32Flasher(IContainer container, string port, string folder)
         {
-            if (container != null) container.Add((IComponent)this);
+            if (container != null) container.Add(this);
 
             firmwareFolder = folder;
 

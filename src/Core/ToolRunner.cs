@@ -185,7 +185,7 @@ namespace Core
 
         public ToolRunner(IContainer container, string toolDirectory, string logPrefix, string logSuffix)
         {
-            if (container != null) container.Add((IComponent)this);
+            if (container != null) container.Add(this);
 
             this.toolDirectory = toolDirectory;
             this.logPrefix = logPrefix;
