@@ -99,7 +99,7 @@ namespace Configuration
         public void UpdateEntry(ref ItemState entry)
         {
             // Rejects the entry when these two values differ, before any merge is attempted.
-            if (entry.Extension() != entry.EmptyExtension()) throw new Exception(StringTable.ouh() + entry.EmptyExtension());
+            if (entry.Extension() != entry.XmlExtension()) throw new Exception(StringTable.ouh() + entry.XmlExtension());
             XElement element = FindElement(entry.BaseName());
             if (element == null) throw new Exception(StringTable.oui() + entry.BaseName() + StringTable.ouj());
             string content = entry.Payload();
@@ -563,7 +563,7 @@ namespace Configuration
             LoadFromText(other.OriginalDocument.ToString());
         }
 
-        public void SetDescription(string key)
+        public void SetKey(string key)
         {
             Key = key;
         }

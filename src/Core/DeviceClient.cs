@@ -396,7 +396,7 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeDoubles(string scpi, List<string> v, int n = 1)
+        public Message ExchangeValues(string scpi, List<string> v, int n = 1)
         {
             Message nq = new Message(scpi);
             nq.SetValues((IReadOnlyList<string>)v);
@@ -404,7 +404,7 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeDoubles(string scpi, List<bool> v, int n = 1)
+        public Message ExchangeValues(string scpi, List<bool> v, int n = 1)
         {
             Message nq = new Message(scpi);
             nq.SetValues(v);
@@ -412,7 +412,7 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeDoubles(string scpi, List<long> v, int n = 1)
+        public Message ExchangeValues(string scpi, List<long> v, int n = 1)
         {
             Message nq = new Message(scpi);
             nq.SetValues(v);
@@ -420,7 +420,7 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeDoubles(string scpi, List<double> v, int n = 1)
+        public Message ExchangeValues(string scpi, List<double> v, int n = 1)
         {
             Message nq = new Message(scpi);
             nq.SetValues(v);
@@ -473,7 +473,7 @@ namespace Core
         /// <summary>
         /// Returns the read timeout property
         /// </summary>
-        public uint GetTimeout() => GetConnection()?.GetTimeout() ?? 1000u;
+        public uint GetTimeout() => GetConnection()?.GetTimeout() ?? DefaultTimeout;
 
         /// <summary>
         /// Sets the read timeout

@@ -64,7 +64,7 @@ namespace Core
         public string Path() { return path; }
         public string Extension() { return extension; }
         public string DefaultExtension() { return StringTable.GetString1004(); }
-        public string EmptyExtension() { return StringTable.GetString1009(); }
+        public string XmlExtension() { return StringTable.GetString1009(); }
         public string DefaultKey() { return StringTable.GetString1010(); }
         public string FullName() { return fullName; }
         public string BaseName() { return baseName; }
@@ -120,7 +120,7 @@ namespace Core
                 SetContent(text);
                 // Files with this extension are handled as XML. They are stored formatted for
                 // editing, and Upload compacts them again.
-                if (EmptyExtension() == Extension())
+                if (XmlExtension() == Extension())
                     SetPayload(XmlFormatter.ToFormattedXml(text));
                 else
                     SetPayload(text);
@@ -137,7 +137,7 @@ namespace Core
             if (!HasSecondFlag())
                 throw new InvalidOperationException(StringTable.GetString1012() + Path() + StringTable.GetString1013());
             string text = Payload();
-            if (EmptyExtension() == Extension())
+            if (XmlExtension() == Extension())
                 text = XmlFormatter.ToCompactXml(text);
             // Refuses the upload when the value FirstNumber derives from the text is greater than this
             // item's version.
@@ -192,7 +192,7 @@ namespace Core
         public XDocument ParseXml()
         {
             // Only items with the XML extension can be parsed. Any other extension throws.
-            if (EmptyExtension() != Extension())
+            if (XmlExtension() != Extension())
                 throw new Exception(StringTable.GetString1020());
             return XDocument.Parse(Payload());
         }
