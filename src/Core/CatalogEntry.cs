@@ -44,18 +44,18 @@ namespace Core
             ReadXml(xml);
         }
 
-        public CatalogEntry(CatalogEntry qd)
+        public CatalogEntry(CatalogEntry other)
         {
-            SetDisplay(qd.GetDisplay());
-            SetIdent(qd.GetIdent());
-            SetFactorPpm(qd.GetFactorPpm());
-            SetFactorMgm3(qd.GetFactorMgm3());
-            SetUnit(qd.GetUnit());
-            SetSource(qd.GetSource());
+            SetDisplay(other.GetDisplay());
+            SetIdent(other.GetIdent());
+            SetFactorPpm(other.GetFactorPpm());
+            SetFactorMgm3(other.GetFactorMgm3());
+            SetUnit(other.GetUnit());
+            SetSource(other.GetSource());
             // Only the payload reference is copied, so the original and the copy share the same
             // object.
-            SetPayload(qd.GetPayload());
-            SetTag(qd.GetTag());
+            SetPayload(other.GetPayload());
+            SetTag(other.GetTag());
         }
 
         public CatalogEntry(String sDisplay, String sIdent, String sFactorPpm, String sFactorMgm3, String sSource = null, String sUnit = null, Object oPayload = null, String sTag = null)
@@ -79,35 +79,35 @@ namespace Core
         {
         }
 
-        public bool Equals(CatalogEntry somethig)
+        public bool Equals(CatalogEntry other)
         {
-            if (ReferenceEquals(somethig, null)) return false;
+            if (ReferenceEquals(other, null)) return false;
 
             bool result = true;
 
-            result &= GetDisplay() == somethig.GetDisplay();
-            result &= GetIdent() == somethig.GetIdent();
+            result &= GetDisplay() == other.GetDisplay();
+            result &= GetIdent() == other.GetIdent();
             // Factors are compared as text, so "1.0" and "1" count as different values.
-            result &= GetFactorPpm() == somethig.GetFactorPpm();
-            result &= GetFactorMgm3() == somethig.GetFactorMgm3();
+            result &= GetFactorPpm() == other.GetFactorPpm();
+            result &= GetFactorMgm3() == other.GetFactorMgm3();
 
             // Unit and tag count only when both sides have one; an empty or null value on either
             // side matches any value on the other.
-            if (!String.IsNullOrEmpty(GetUnit()) && !String.IsNullOrEmpty(somethig.GetUnit())) result &= GetUnit() == somethig.GetUnit();
-            if (!String.IsNullOrEmpty(GetTag()) && !String.IsNullOrEmpty(somethig.GetTag())) result &= GetTag() == somethig.GetTag();
+            if (!String.IsNullOrEmpty(GetUnit()) && !String.IsNullOrEmpty(other.GetUnit())) result &= GetUnit() == other.GetUnit();
+            if (!String.IsNullOrEmpty(GetTag()) && !String.IsNullOrEmpty(other.GetTag())) result &= GetTag() == other.GetTag();
             // Object == compares references, so payloads match only when both entries hold the
             // same instance or both hold null.
-            result &= GetPayload() == somethig.GetPayload();
+            result &= GetPayload() == other.GetPayload();
 
             return result;
         }
 
-        public int Compare(CatalogEntry somethig, CatalogEntry somethig2)
+        public int Compare(CatalogEntry first, CatalogEntry second)
         {
             // Entries that are not equal are ordered by Ident alone, so two entries with the same
             // Ident but different other fields still compare as 0.
-            if (somethig.Equals(somethig2)) return 0;
-            return somethig.GetIdent().CompareTo(somethig2.GetIdent());
+            if (first.Equals(second)) return 0;
+            return first.GetIdent().CompareTo(second.GetIdent());
         }
 
         public override bool Equals(Object obj)

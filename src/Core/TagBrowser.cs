@@ -56,14 +56,14 @@ namespace Core
         private void SetLastRefresh(DateTime value) => lastRefresh = value;
         public TimeSpan GetRefreshAge() => DateTime.Now - GetLastRefresh();
 
-        public ConfigSection BrowseByPrefixes(params string[] namestartswith_list)
+        public ConfigSection BrowseByPrefixes(params string[] prefixes)
         {
             // create the return value
             ConfigSection result = new ConfigSection(GetCacheKey() + StringTable.GetString1000());
 
             // filter info
             BrowseFilter filter;
-            filter.Prefixes = namestartswith_list;
+            filter.Prefixes = prefixes;
 
             // collect the device information
             if (cache == null)
@@ -71,13 +71,13 @@ namespace Core
                 cache = new ConfigSection(GetCacheKey());
 
                 // loop will read one entry at a time and interpret the result
-                int by;
+                int index;
                 // Entries are read by index until the end marker; reaching 200 without it counts
                 // as an error and the partial cache is kept.
-                for (by = 0; by < 200; by++)
+                for (index = 0; index < 200; index++)
                 {
                     // Each entry read allows three attempts.
-                    Message answer = this.GetOwner().ExchangeByName(StringTable.GetString1001() + by.ToString(), 3);
+                    Message answer = this.GetOwner().ExchangeByName(StringTable.GetString1001() + index.ToString(), 3);
 
                     // end condition
                     if (StringTable.GetString865() == answer.GetText()) break;
@@ -86,9 +86,9 @@ namespace Core
                     cache.Add(reading);
                 }
 
-                // After a break by stays below 200, so this fires only when the loop ran out
+                // After a break index stays below 200, so this fires only when the loop ran out
                 // without seeing the end marker.
-                if (!(by < 200)) throw new Exception(StringTable.GetString1002());
+                if (!(index < 200)) throw new Exception(StringTable.GetString1002());
             }
 
             // refresh the matching entries
@@ -128,13 +128,13 @@ namespace Core
             cache.SetName(GetCacheKey());
             this.SetLastRefresh(DateTime.Now);
         }
-        private static bool MatchesFilter(string name, ref BrowseFilter by)
+        private static bool MatchesFilter(string name, ref BrowseFilter filter)
         {
             // An empty prefix list means no filter at all.
-            if (by.Prefixes.Length == 0) return true;
+            if (filter.Prefixes.Length == 0) return true;
             else
             {
-                foreach (string prefix in by.Prefixes)
+                foreach (string prefix in filter.Prefixes)
                 {
                     // Prefixes use the default culture-sensitive StartsWith, so matching is
                     // case-sensitive.

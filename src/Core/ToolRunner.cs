@@ -94,14 +94,14 @@ namespace Core
         /// Runs the tool synchronously and stores its exit code; the output handlers must be set
         /// before this call to receive lines.
         /// </summary>
-        private void RunTool(string str)
+        private void RunTool(string arguments)
         {
-            using (Process pro = new Process())
+            using (Process process = new Process())
             {
-                pro.StartInfo = new ProcessStartInfo
+                process.StartInfo = new ProcessStartInfo
                 {
                     FileName = Path.Combine(toolDirectory, GetToolFileName()),
-                    Arguments = str,
+                    Arguments = arguments,
                     UseShellExecute = false,
                     RedirectStandardOutput = true,
                     RedirectStandardError = true,
@@ -110,21 +110,21 @@ namespace Core
 
                 // Handlers are attached before Start, so no early output lines are missed.
                 if (GetErrorHandler() != null)
-                    pro.ErrorDataReceived += GetErrorHandler();
+                    process.ErrorDataReceived += GetErrorHandler();
 
                 if (GetOutputHandler() != null)
-                    pro.OutputDataReceived += GetOutputHandler();
+                    process.OutputDataReceived += GetOutputHandler();
 
-                pro.Start();
+                process.Start();
                 // Both streams are read asynchronously so that a full stderr or stdout buffer
                 // cannot block the child while WaitForExit waits.
-                pro.BeginOutputReadLine();
-                pro.BeginErrorReadLine();
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
                 // WaitForExit with no timeout also waits for the redirected streams to drain, so
                 // the handlers have seen every line when the exit code is read.
-                pro.WaitForExit();
+                process.WaitForExit();
 
-                SetExitCode(pro.ExitCode);
+                SetExitCode(process.ExitCode);
             }
 
             GC.WaitForPendingFinalizers();
@@ -195,58 +195,58 @@ namespace Core
             SetExitCode(-1);
         }
 
-        /// <param name="adress">Adres değeridir</param>
-        /// <param name="hour">Adrese yazılacak dosya</param>
-        /// <param name="eCertificate">Önce silme komutunu çalıştırır</param>
-        public void WriteEntry(int adress, string hour, bool eCertificate)
+        /// <param name="address">Adres değeridir</param>
+        /// <param name="file">Adrese yazılacak dosya</param>
+        /// <param name="erase">Önce silme komutunu çalıştırır</param>
+        public void WriteEntry(int address, string file, bool erase)
         {
-            string str;
+            string arguments;
 
-            // When eCertificate is set, an erase run comes before the write, and its exit code is
+            // When erase is set, an erase run comes before the write, and its exit code is
             // overwritten by the write run.
-            if (eCertificate)
+            if (erase)
             {
-                str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.EraseArgs();
+                arguments = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.EraseArgs();
 
-                RunTool(str);
+                RunTool(arguments);
             }
             
             // The argument order is root, log prefix, baud, write command, flash mode, block size,
             // options, then the entries; the pieces are joined directly, so each fragment must
             // carry its own spacing.
-            str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.WriteArgs() + BuildFlashModeArg() + FormatBlockSize() + StringTable.WriteOptionArgs() + FormatEntry(adress, hour);
+            arguments = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.WriteArgs() + BuildFlashModeArg() + FormatBlockSize() + StringTable.WriteOptionArgs() + FormatEntry(address, file);
 
-            RunTool(str);
+            RunTool(arguments);
         }
 
-        public void WriteReport(CellSet block, bool eCertificate)
+        public void WriteReport(CellSet block, bool erase)
         {
-            string str;
+            string arguments;
 
-            if (eCertificate)
+            if (erase)
             {
-                str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.EraseArgs();
+                arguments = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.EraseArgs();
 
-                RunTool(str);
+                RunTool(arguments);
             }
 
-            str = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.WriteArgs() + BuildFlashModeArg() + FormatBlockSize() + StringTable.WriteOptionArgs();
+            arguments = BuildRootArg() + BuildLogPrefix() + FormatBaudRate() + StringTable.WriteArgs() + BuildFlashModeArg() + FormatBlockSize() + StringTable.WriteOptionArgs();
             // Four address/file pairs are written in a single tool run; cells without a label add
             // nothing.
-            str += block.First.ToDisplayText();
-            str += block.Second.ToDisplayText();
-            str += block.Third.ToDisplayText();
-            str += block.Fourth.ToDisplayText();
+            arguments += block.First.ToDisplayText();
+            arguments += block.Second.ToDisplayText();
+            arguments += block.Third.ToDisplayText();
+            arguments += block.Fourth.ToDisplayText();
 
-            RunTool(str);
+            RunTool(arguments);
         }
 
-        /// <param name="adress">Adres değeridir</param>
-        /// <param name="hour">Adrese yazılacak dosya</param>
-        public static string FormatEntry(int adress, string hour)
+        /// <param name="address">Adres değeridir</param>
+        /// <param name="file">Adrese yazılacak dosya</param>
+        public static string FormatEntry(int address, string file)
         {
             // The address is written in the same hex format that HexAddress.FormatHex uses.
-            return StringTable.EntryPrefix() + adress.ToString(StringTable.HexFormat()) + StringTable.EntrySeparator() + hour + StringTable.CachedText175();
+            return StringTable.EntryPrefix() + address.ToString(StringTable.HexFormat()) + StringTable.EntrySeparator() + file + StringTable.CachedText175();
         }
     }
 }
