@@ -94,12 +94,11 @@ namespace Configuration {
 				Reading serialReading = new Reading(App.StringTable.CachedText99(), SerialNumber, default(ReadingUnit));
 				Reading typeReading = new Reading(App.StringTable.ooe(), DeviceType, default(ReadingUnit));
 				Reading firmwareReading = new Reading(App.StringTable.nps(), FirmwareVersion, default(ReadingUnit));
-				ConfigSection section = new ConfigSection(TypeName, new Reading[] {
+				return new ConfigSection(TypeName, new Reading[] {
 					serialReading,
 					typeReading,
 					firmwareReading
 				});
-				return section;
 			}
 		}
 	}

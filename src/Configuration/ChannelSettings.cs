@@ -90,7 +90,7 @@ namespace Configuration
 			// Empty or null description and notes are left out, since XElement skips null content.
 			XElement ln = string.IsNullOrEmpty(Description()) ? null : new XElement(App.StringTable.ovo(), Description());
 			XElement ld = string.IsNullOrEmpty(Notes()) ? null : new XElement(App.StringTable.ovp(), Notes());
-			var el = new XElement(ElementName(),
+			return new XElement(ElementName(),
 				new XAttribute(App.StringTable.CachedText16(), Name()),
 				new XAttribute(App.StringTable.ovi(), Version()),
 				new XAttribute(App.StringTable.ovj(), IsEnabled().ToString().ToLower()),
@@ -98,7 +98,6 @@ namespace Configuration
 				new XAttribute(App.StringTable.ovl(), IsLocked().ToString().ToLower()),
 				new XAttribute(App.StringTable.ovm(), Edition()),
 				ln, ld);
-			return el;
 		}
 		public ChannelSettings() { }
 		public ChannelSettings(XElement el)

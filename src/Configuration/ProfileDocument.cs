@@ -39,8 +39,7 @@ namespace Configuration
                 throw new Exception(message);
             }
 
-            string content = entries[0].Content();
-            return content;
+            return entries[0].Content();
         }
 
         public void ApplyFile(string name)

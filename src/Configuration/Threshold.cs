@@ -60,12 +60,11 @@ namespace Configuration
 		{
 			// This writes through NumberFormatter2.Format, while loading uses double.Parse with
 			// invariant culture, so the text must stay readable by that parser.
-			var val = new XElement(ElementName(),
+			return new XElement(ElementName(),
 				new XAttribute(App.StringTable.ove(), Label()),
 				new XAttribute(App.StringTable.ovf(), App.Shared.NumberFormatter2.Format(LowerBound())),
 				new XAttribute(App.StringTable.ovg(), App.Shared.NumberFormatter2.Format(value))
 				);
-			return val;
 		}
 	}
 }

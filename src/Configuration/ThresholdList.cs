@@ -34,9 +34,8 @@ namespace Configuration
 		public XElement ToElement()
 		{
 			string name = Threshold.ElementName() + App.StringTable.oud();
-			XElement el = new XElement(name, 
+			return new XElement(name, 
 				from i in this select i.ToElement());
-			return el;
 		}
 
 		/// <summary>

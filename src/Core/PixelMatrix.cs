@@ -152,7 +152,7 @@ namespace Core
 		{
 			// One bit per pixel, rounded up: 10x3 is 30 bits, so 4 bytes; 128x64 is 1024 bytes. No
 			// points gives an empty list.
-			int byteCount = ((PointCount() <= 0) ? 0 : ((int)Math.Ceiling((double)(float)Width() * (double)(float)Height() / 8.0)));
+			int byteCount = ((PointCount() <= 0) ? 0 : ((int)Math.Ceiling((double)Width() * Height() / 8.0)));
 			byte[] bits = new byte[byteCount];
 			foreach (Point point in Points())
 			{
@@ -172,8 +172,7 @@ namespace Core
 		private static byte[] TrimTrailingZeros(byte[] data)
 		{
 			int zeroCount = data.Reverse().TakeWhile(value => value == 0).Count();
-			byte[] trimmed = data.Take(data.Length - zeroCount).ToArray();
-			return trimmed;
+			return data.Take(data.Length - zeroCount).ToArray();
 		}
 
 		public static PixelMatrix LoadFromFile(string path)

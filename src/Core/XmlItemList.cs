@@ -15,33 +15,32 @@ namespace Core
 		/// Each entry is rebuilt through the CatalogEntry constructor rather than sharing
 		/// references.
 		/// </summary>
-		public XmlItemList(XmlItemList qlist)
+		public XmlItemList(XmlItemList entries)
 		{
-			foreach (CatalogEntry q in qlist)
+			foreach (CatalogEntry entry in entries)
 			{
-				Add(new CatalogEntry(q));
+				Add(new CatalogEntry(entry));
 			}
 		}
 
-		public XmlItemList(IList<CatalogEntry> qlist)
+		public XmlItemList(IList<CatalogEntry> entries)
 		{
-			foreach (CatalogEntry q in qlist)
+			foreach (CatalogEntry entry in entries)
 			{
-				Add(new CatalogEntry(q));
+				Add(new CatalogEntry(entry));
 			}
 		}
 
 		public XmlItemList Clone()
 		{
-			XmlItemList q = new XmlItemList(this);
-			return q;
+			return new XmlItemList(this);
 		}
 
-		public bool ContainsKey(CatalogEntry cons)
+		public bool ContainsKey(CatalogEntry other)
 		{
-			foreach (CatalogEntry q in this)
+			foreach (CatalogEntry entry in this)
 			{
-				if (q.GetDisplay() == cons.GetDisplay())
+				if (entry.GetDisplay() == other.GetDisplay())
 					return true;
 			}
 
@@ -50,49 +49,49 @@ namespace Core
 
 		public List<XElement> ToXElements()
 		{
-			List<XElement> qlist = new List<XElement>();
-			foreach (CatalogEntry q in this)
-				qlist.Add(q.ToXml());
-			return qlist;
+			List<XElement> elements = new List<XElement>();
+			foreach (CatalogEntry entry in this)
+				elements.Add(entry.ToXml());
+			return elements;
 		}
 
 		public List<XElement> ToIndexedXElements()
 		{
-			List<XElement> qlist = new List<XElement>();
-			for (int q = 0; q < Count; q++)
+			List<XElement> elements = new List<XElement>();
+			for (int index = 0; index < Count; index++)
 			{
-				qlist.Add(base[q].ToIndexedXml(q));
+				elements.Add(base[index].ToIndexedXml(index));
 			}
 
-			return qlist;
+			return elements;
 		}
 
-		public void AddFromXElements(List<XElement> ql)
+		public void AddFromXElements(List<XElement> elements)
 		{
-			for (int q = 0; q < ql.Count; q++)
-				Add(new CatalogEntry(ql[q]));
+			for (int index = 0; index < elements.Count; index++)
+				Add(new CatalogEntry(elements[index]));
 		}
 
 		/// <summary>
 		/// Returns the first entry whose key matches, or null when none does.
 		/// </summary>
-		public CatalogEntry FindByKey(string ql)
+		public CatalogEntry FindByKey(string key)
 		{
-			foreach (CatalogEntry q in this)
+			foreach (CatalogEntry entry in this)
 			{
-				if (q.GetDisplay() == ql)
-					return q;
+				if (entry.GetDisplay() == key)
+					return entry;
 			}
 
 			return null;
 		}
 
-		public CatalogEntry FindSame(CatalogEntry ql)
+		public CatalogEntry FindSame(CatalogEntry other)
 		{
-			foreach (CatalogEntry q in this)
+			foreach (CatalogEntry entry in this)
 			{
-				if (q.Equals(ql))
-					return q;
+				if (entry.Equals(other))
+					return entry;
 			}
 
 			return null;
@@ -102,24 +101,24 @@ namespace Core
 		/// Returns -1 or 1 when the counts differ, 1 on the first positional mismatch, and
 		/// otherwise checks each entry against the first entry in the other list with the same key.
 		/// </summary>
-		public int CompareWith(XmlItemList vl)
+		public int CompareWith(XmlItemList other)
 		{
-			if (Count != vl.Count)
-				return Count < vl.Count ? -1 : 1;
+			if (Count != other.Count)
+				return Count < other.Count ? -1 : 1;
 			else
 			{
-				for (int q = 0; q < Count; q++)
+				for (int index = 0; index < Count; index++)
 				{
-					if (!base[q].Equals(vl[q]))
+					if (!base[index].Equals(other[index]))
 						return 1;
 				}
 
-				foreach (CatalogEntry q in this)
+				foreach (CatalogEntry entry in this)
 				{
-					CatalogEntry ql = vl.FindByKey(q.GetDisplay());
-					if (ql == null)
+					CatalogEntry match = other.FindByKey(entry.GetDisplay());
+					if (match == null)
 						return 1;
-					if (!q.Equals(ql))
+					if (!entry.Equals(match))
 						return 2;
 				}
 
@@ -133,9 +132,9 @@ namespace Core
 		{
 			AddRange(list);
 			// Remove all of the duplicates.
-			List<CatalogEntry> vlist = this.GroupBy(q => q.GetDisplay()).Select(q => q.First()).ToList();
+			List<CatalogEntry> unique = this.GroupBy(entry => entry.GetDisplay()).Select(group => group.First()).ToList();
 			Clear();
-			AddRange(vlist);
+			AddRange(unique);
 		}
 	}
 }
