@@ -40,7 +40,7 @@ namespace Core {
                 throw new FileNotFoundException(StringTable.olo(), info.OutputPath());
 
             string logging = StringTable.olp();
-            if (info.UseAlternateArgs())
+            if (info.LoggingEnabled())
                 logging = StringTable.olq();
 
             // The copy goes into the temp folder under the input's file name and overwrites any
@@ -89,7 +89,7 @@ namespace Core {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         string outputPath;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        bool useAlternateArgs;
+        bool loggingEnabled;
 
         /// <summary>
         /// Takes the executable path from the application settings and throws when it is null; an
@@ -104,18 +104,18 @@ namespace Core {
             this.ExecutablePath(toolBoxPath);
             this.InputPath(string.Empty);
             this.OutputPath(string.Empty);
-            this.UseAlternateArgs(false);
+            this.LoggingEnabled(false);
 
         }
         /// <summary>
-        /// Despite the parameter name, the argument becomes the executable path; input and output
+        /// The argument becomes the executable path; input and output
         /// stay empty until they are set.
         /// </summary>
-        public ToolRunSettings(string pathWindowsSystemDirectory) {
-            this.ExecutablePath(pathWindowsSystemDirectory);
+        public ToolRunSettings(string executablePath) {
+            this.ExecutablePath(executablePath);
             this.InputPath(string.Empty);
             this.OutputPath(string.Empty);
-            this.UseAlternateArgs(false);
+            this.LoggingEnabled(false);
 
         }
 
@@ -130,7 +130,7 @@ namespace Core {
         public ToolRunSettings(string pathProductMsi, string pathHarvestingPath, bool logingEnables) : this() {
             this.InputPath(pathProductMsi);
             this.OutputPath(pathHarvestingPath);
-            this.UseAlternateArgs(logingEnables);
+            this.LoggingEnabled(logingEnables);
         }
         public String ExecutablePath() { return this.executablePath; }
         public void ExecutablePath(string pathMsiExecToolbox) { this.executablePath = pathMsiExecToolbox; }
@@ -138,8 +138,8 @@ namespace Core {
         public void InputPath(string pathProductMsi) { this.inputPath = pathProductMsi; }
         public String OutputPath() { return this.outputPath; }
         public void OutputPath(string installingFolderProductMsi) { this.outputPath = installingFolderProductMsi; }
-        public bool UseAlternateArgs() { return this.useAlternateArgs; }
-        public void UseAlternateArgs(bool isLoggingEnables) { this.useAlternateArgs = isLoggingEnables; }
+        public bool LoggingEnabled() { return this.loggingEnabled; }
+        public void LoggingEnabled(bool isLoggingEnables) { this.loggingEnabled = isLoggingEnables; }
     }
 
 
