@@ -144,11 +144,11 @@ namespace Core
             {
                 // The original error is wrapped as the inner exception, logged, and rethrown, so
                 // construction fails when the tool cannot be created.
-                var _new = new Exception(StringTable.EspToolCreateError(), ex);
+                var wrapped = new Exception(StringTable.EspToolCreateError(), ex);
 
-                Logger.LogException(_new);
+                Logger.LogException(wrapped);
 
-                throw _new;
+                throw wrapped;
             }
         }
 

@@ -72,7 +72,7 @@ namespace Core
             return found;
         }
 
-        public IReadOnlyCollection<string> GetAllNames()
+        public IReadOnlyCollection<string> GetAllDescriptions()
         {
             List<string> found = new List<string>();
 

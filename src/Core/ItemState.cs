@@ -32,9 +32,9 @@ namespace Core
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly bool firstFlag = false;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly bool secondFlag = false;
+        private readonly bool writable = false;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly bool thirdFlag = false;
+        private readonly bool removable = false;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool dirty = false;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -56,8 +56,8 @@ namespace Core
             // The flags are fixed once from substrings of the base name and are readonly, so the
             // allowed actions cannot change for this instance.
             firstFlag = BaseName().Contains(StringTable.GetString1006());
-            secondFlag = BaseName().Contains(StringTable.GetString1007());
-            thirdFlag = BaseName().Contains(StringTable.GetString1008());
+            writable = BaseName().Contains(StringTable.GetString1007());
+            removable = BaseName().Contains(StringTable.GetString1008());
             this.version = version;
         }
         public DeviceClient Owner() { return owner; }
@@ -69,8 +69,8 @@ namespace Core
         public string FullName() { return fullName; }
         public string BaseName() { return baseName; }
         public bool HasFirstFlag() { return firstFlag; }
-        public bool HasSecondFlag() { return secondFlag; }
-        public bool HasThirdFlag() { return thirdFlag; }
+        public bool IsWritable() { return writable; }
+        public bool IsRemovable() { return removable; }
         public bool IsDirty() { return dirty; }
         private void SetDirty(bool value) { dirty = value; }
         public int RetryDelay() { return retryDelay; }
@@ -133,8 +133,8 @@ namespace Core
         }
         public void Upload()
         {
-            // Writing is allowed only for items whose name gave the second flag.
-            if (!HasSecondFlag())
+            // Writing is allowed only for items whose name marks them writable.
+            if (!IsWritable())
                 throw new InvalidOperationException(StringTable.GetString1012() + Path() + StringTable.GetString1013());
             string text = Payload();
             if (XmlExtension() == Extension())
@@ -170,8 +170,8 @@ namespace Core
         }
         public void Remove()
         {
-            // Removal is allowed only for items whose name gave the third flag.
-            if (!HasThirdFlag())
+            // Removal is allowed only for items whose name marks them removable.
+            if (!IsRemovable())
                 throw new InvalidOperationException(StringTable.GetString1012() + Path() + StringTable.GetString1018());
             Owner().ExchangeByName(StringTable.GetString1019() + Path(), 1);
         }
@@ -183,7 +183,7 @@ namespace Core
             string name = Path();
             return sessionText + StringTable.CachedText242() + sessionDetail + StringTable.GetString875() + name + StringTable.CachedText242() + time;
         }
-        public string GetEncodedPayload()
+        public string GetFormattedPayload()
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(Payload());

@@ -6,7 +6,7 @@ namespace Core
     public class Packet
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private FrameKind header;
+        private FrameKind kind;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private byte typeByte;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -16,7 +16,7 @@ namespace Core
         /// <summary>
         /// The last byte is the subtype, the one before it is the type, and the rest is payload in
         /// order. This needs at least two bytes, and more than 255 payload bytes throw from
-        /// ByteList.Add. Header is left at its default.
+        /// ByteList.Add. Kind is left at its default.
         /// </summary>
         public Packet(List<byte> bytes)
         {
@@ -25,8 +25,8 @@ namespace Core
             for (int index = 0; index < bytes.Count - 2; index++)
                 Payload().Add(bytes[index]);
         }
-        public FrameKind Header() { return header; }
-        public void SetHeader(FrameKind value) { header = value; }
+        public FrameKind Kind() { return kind; }
+        public void SetKind(FrameKind value) { kind = value; }
         public byte TypeByte() { return typeByte; }
         public void SetTypeByte(byte value) { typeByte = value; }
         public byte SubtypeByte() { return subtypeByte; }

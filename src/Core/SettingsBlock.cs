@@ -36,7 +36,7 @@ namespace Core
         /// The key joins the session name and port name, so each device and port gets its own
         /// config section.
         /// </summary>
-        public string BuildCommandKey() => StringTable.SettingsKeyPrefix() + GetDevice().GetSession().GetName() + StringTable.SettingsKeySeparator() + GetDevice().GetPortName();
+        public string BuildSectionKey() => StringTable.SettingsKeyPrefix() + GetDevice().GetSession().GetName() + StringTable.SettingsKeySeparator() + GetDevice().GetPortName();
 
         public ConfigSection ToConfigSection()
         {
@@ -45,7 +45,7 @@ namespace Core
             var ra3 = new Reading(StringTable.MaximumName(), GetMaximum(), StringTable.LimitUnit(), ReadingUnit.None);
             var ra4 = new Reading(StringTable.EnabledName(), IsEnabled(), ReadingUnit.None);
 
-            return new ConfigSection(BuildCommandKey(), new Reading[] { ra1, ra2, ra3, ra4 });
+            return new ConfigSection(BuildSectionKey(), new Reading[] { ra1, ra2, ra3, ra4 });
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
