@@ -23,7 +23,7 @@ namespace Core
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private string note;
         /// <summary>
-        /// SaveToFile and LoadFromFile pass this same key and name to XmlStorage.bmy, so they must
+        /// SaveToFile and LoadFromFile pass this same key and name to XmlStorage.TryLoad and Save, so they must
         /// stay paired.
         /// </summary>
         private const uint StorageKey = 637802872u;
