@@ -333,9 +333,9 @@ namespace Core
         /// <param name="v"></param>
         /// <param name="n"></param>
         /// <returns></returns>
-        public Message ExchangeInGroup(Group scpi, string v, int n = 1)
+        public Message ExchangeInGroup(Group group, string v, int n = 1)
         {
-            Message nq = new Message(scpi, v);
+            Message nq = new Message(group, v);
             this.SendWithRetry(nq, out Message reply, n);
             return reply;
         }
@@ -347,9 +347,9 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeNamedInGroup(Group scpi, string key, string v, int n = 1)
+        public Message ExchangeNamedInGroup(Group group, string key, string v, int n = 1)
         {
-            Message nq = new Message(scpi, key, v);
+            Message nq = new Message(group, key, v);
             this.SendWithRetry(nq, out Message reply, n);
             return reply;
         }
@@ -361,9 +361,9 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeFlagInGroup(Group scpi, string key, bool v, int n = 1)
+        public Message ExchangeFlagInGroup(Group group, string key, bool v, int n = 1)
         {
-            Message nq = new Message(scpi, key, v);
+            Message nq = new Message(group, key, v);
             this.SendWithRetry(nq, out Message reply, n);
             return reply;
         }
@@ -375,9 +375,9 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeLongInGroup(Group scpi, string key, long v, int n = 1)
+        public Message ExchangeLongInGroup(Group group, string key, long v, int n = 1)
         {
-            Message nq = new Message(scpi, key, v);
+            Message nq = new Message(group, key, v);
             this.SendWithRetry(nq, out Message reply, n);
             return reply;
         }
@@ -389,9 +389,9 @@ namespace Core
             return reply;
         }
 
-        public Message ExchangeDoubleInGroup(Group scpi, string key, double v, int n = 1)
+        public Message ExchangeDoubleInGroup(Group group, string key, double v, int n = 1)
         {
-            Message nq = new Message(scpi, key, v);
+            Message nq = new Message(group, key, v);
             this.SendWithRetry(nq, out Message reply, n);
             return reply;
         }

@@ -86,36 +86,36 @@ namespace Core
             // return result
             return found;
         }
-        public IReadOnlyCollection<Item> FindByName(string header)
+        public IReadOnlyCollection<Item> FindByName(string name)
         {
-            return FilterByName(this.GetItemsList(), header);
+            return FilterByName(this.GetItemsList(), name);
         }
 
-        public IReadOnlyCollection<Item> FindContaining(string type)
+        public IReadOnlyCollection<Item> FindContaining(string text)
         {
-            return FilterContaining(this.GetItemsList(), type);
+            return FilterContaining(this.GetItemsList(), text);
         }
-        public static IReadOnlyCollection<Item> FilterByName(IReadOnlyCollection<Item> list, string header)
+        public static IReadOnlyCollection<Item> FilterByName(IReadOnlyCollection<Item> list, string name)
         {
             List<Item> found = new List<Item>();
 
             foreach (var item in list)
             {
                 // Exact, case-sensitive comparison of names.
-                if (item.GetName() == header) found.Add(item);
+                if (item.GetName() == name) found.Add(item);
             }
             return found;
         }
 
-        public static IReadOnlyCollection<Item> FilterContaining(IReadOnlyCollection<Item> list, string type)
+        public static IReadOnlyCollection<Item> FilterContaining(IReadOnlyCollection<Item> list, string text)
         {
             List<Item> found = new List<Item>();
 
             foreach (var item in list)
             {
-                // Case-insensitive substring match on the description; an empty type matches every
+                // Case-insensitive substring match on the description; an empty text matches every
                 // item.
-                if (-1 != item.GetDescription().IndexOf(type, StringComparison.OrdinalIgnoreCase)) found.Add(item);
+                if (-1 != item.GetDescription().IndexOf(text, StringComparison.OrdinalIgnoreCase)) found.Add(item);
             }
             return found;
         }

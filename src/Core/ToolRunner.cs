@@ -20,10 +20,10 @@ namespace Core
 
         public HexAddress() { }
 
-        public HexAddress(int header, string text)
+        public HexAddress(int value, string label)
         {
-            SetValue(header);
-            SetLabel(text);
+            SetValue(value);
+            SetLabel(label);
         }
 
         public int GetValue() => value;
