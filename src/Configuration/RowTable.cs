@@ -20,10 +20,10 @@ namespace Configuration
 		internal bool Grows;
 
 		/// <summary>Cells (a List of Cell, shared) and the table name.</summary>
-		public RowTable(object first, object second)
+		public RowTable(object cells, object name)
 		{
-			cells = (List<Cell>)first;
-			name = (string)second;
+			this.cells = (List<Cell>)cells;
+			this.name = (string)name;
 		}
 
 		public object Cells() => cells;
