@@ -54,10 +54,10 @@ namespace App.Tests
                 try
                 {
                     RowTable table = Read(report, file).Table(StringTable.otu());
-                    Cell status = table.CellByName((object)StringTable.sqw());
+                    Cell status = table.CellByName(StringTable.sqw());
                     Assert.Equal(StringTable.uhe(), status.Value);
                     Assert.Equal(Color.Red.ToArgb(), status.Color.ToArgb());
-                    Cell first = table.CellByName((object)StringTable.uhb());
+                    Cell first = table.CellByName(StringTable.uhb());
                     Assert.Equal(Color.Red.ToArgb(), first.Color.ToArgb());
                     Assert.Equal(StringTable.uhe(), table.CellAt(first.Row(), status.Column()).Value);
                     Cell second = ((System.Collections.Generic.List<Cell>)table.Cells()).Single(c => c.Column() == first.Column() && (c.Value as string)?.Contains(StringTable.CachedText568()) == true);
@@ -81,7 +81,7 @@ namespace App.Tests
             string template = Path.Combine(dir, Path.GetRandomFileName());
             using (var blank = new DocumentBase(null, template))
             {
-                blank.Tables().Table(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey());
+                blank.Tables().Table(StringTable.srl()).CellByName(DocumentBase.ColumnTitleKey());
             }
             string file = Path.Combine(dir, Path.GetRandomFileName());
             var section = new ConfigSection(StringTable.CachedText566(), new[] { new Reading(StringTable.CachedText567(), 3, ReadingUnit.None) });
@@ -96,8 +96,8 @@ namespace App.Tests
             doc.Dispose();
 
             RowTableCollection saved = Read(doc, file);
-            Assert.Equal(StringTable.CachedText565(), saved.Table(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
-            Cell detail = saved.Table(StringTable.srk()).CellByName((object)StringTable.ofy());
+            Assert.Equal(StringTable.CachedText565(), saved.Table(StringTable.srl()).CellByName(DocumentBase.ColumnTitleKey()).Value);
+            Cell detail = saved.Table(StringTable.srk()).CellByName(StringTable.ofy());
             Assert.Equal(StringTable.CachedText566(), detail.Value);
             // The two leading values, the total (the latest value), then one cell per row.
             Cell total = detail.Below().Below();
@@ -105,14 +105,14 @@ namespace App.Tests
             Assert.Equal(five, total.Value);
             Assert.Equal(three, total.Below().Value);
             Assert.Equal(five, total.Below().Below().Value);
-            Cell record = saved.Table(StringTable.CachedText568()).CellByName((object)StringTable.ofy()).Below().Below();
+            Cell record = saved.Table(StringTable.CachedText568()).CellByName(StringTable.ofy()).Below().Below();
             Assert.Equal(three, record.Value);
             Assert.Equal(five, record.Below().Value);
 
             string copy = Path.Combine(dir, Path.GetRandomFileName());
             Report fromFile = DocumentBase.CreateFromFile<Report>(null, copy, file);
             Assert.Equal(copy, fromFile.kxj());
-            Assert.Equal(StringTable.CachedText565(), fromFile.Tables().Table(StringTable.srl()).CellByName((object)DocumentBase.ColumnTitleKey()).Value);
+            Assert.Equal(StringTable.CachedText565(), fromFile.Tables().Table(StringTable.srl()).CellByName(DocumentBase.ColumnTitleKey()).Value);
             Assert.ThrowsAny<IOException>(() => DocumentBase.CreateFromFile<Report>(null, copy, file));
             Report fromResource = DocumentBase.CreateFromResource<Report>(null, typeof(DocumentTests), "BlankDocument", Path.Combine(dir, Path.GetRandomFileName(), Path.GetRandomFileName()));
             Assert.Empty(fromResource.Tables());

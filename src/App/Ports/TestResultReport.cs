@@ -53,11 +53,11 @@ namespace App.Ports
 				select x)
 			{
 				failed |= item.IsFailed();
-				cell.SetValue((object)string.Format(StringTable.uhc(), item.GetIndex(), item.GetName()));
+				cell.SetValue(string.Format(StringTable.uhc(), item.GetIndex(), item.GetName()));
 				cell.SetColor(item.IsFailed() ? Color.Red : AccentColor);
 				Cell resultCell = table.CellAt(cell.Row(), statusCell.Column());
 				resultCell.SetColor(item.IsFailed() ? Color.Red : Color.DarkGreen);
-				resultCell.SetValue((object)(item.IsFailed() ? StringTable.uhe() : StringTable.uhd()));
+				resultCell.SetValue(item.IsFailed() ? StringTable.uhe() : StringTable.uhd());
 				cell = cell.Below();
 				cell.SetColor(color);
 				cell.SetValue(new string[] { StringTable.njy(), StringTable.CachedText84(), item.GetDescription() });
@@ -97,7 +97,7 @@ namespace App.Ports
 				// The extra advance leaves one empty cell between item blocks.
 				cell = cell.Below();
 			}
-			statusCell.SetValue((object)(failed ? StringTable.uhe() : StringTable.uhd()));
+			statusCell.SetValue(failed ? StringTable.uhe() : StringTable.uhd());
 			statusCell.SetColor(failed ? Color.Red : Color.DarkGreen);
 		}
 	}
