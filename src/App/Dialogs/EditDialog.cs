@@ -378,7 +378,7 @@ namespace App.Dialogs
             okButton.Text = StringTable.OkButtonText();
             okButton.Click += Ok_Click;
             captionErrorButton.Location = new Point(359, 87);
-            captionErrorButton.Name = "factorPpmErrorButton";
+            captionErrorButton.Name = "acqErrorButton";
             captionErrorButton.Size = new Size(32, 26);
             captionErrorButton.TabIndex = 12;
             captionErrorButton.IconAlignment = ContentAlignmentKind.Warning;
@@ -386,7 +386,7 @@ namespace App.Dialogs
             captionErrorButton.IconSize = 14f;
             captionErrorButton.IconStyle = FontStyle.Bold;
             factorPpmErrorButton.Location = new Point(359, 117);
-            factorPpmErrorButton.Name = "factorMgm3ErrorButton";
+            factorPpmErrorButton.Name = "txErrorButton";
             factorPpmErrorButton.Size = new Size(32, 26);
             factorPpmErrorButton.TabIndex = 12;
             factorPpmErrorButton.IconAlignment = ContentAlignmentKind.Warning;
