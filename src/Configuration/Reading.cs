@@ -32,7 +32,7 @@ namespace Configuration
             if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out this.value)) this.value = double.NaN;
         }
 
-        public Reading(string name, double value, string unit, ReadingUnit kind) : this(name, NumberFormatter2.Format(value), unit, kind) { }
+        public Reading(string name, double value, string unit, ReadingUnit kind) : this(name, DecimalFormatter.Format(value), unit, kind) { }
         public Reading(string name, double value, ReadingUnit kind) : this(name, value, string.Empty, kind) { }
         public Reading(string name, string value, ReadingUnit kind) : this(name, value, string.Empty, kind) { }
         public Reading(string name, bool value, ReadingUnit kind) : this(name, BoolConverter.ToText(value), string.Empty, kind)

@@ -58,12 +58,12 @@ namespace Configuration
 		}
 		public XElement ToElement()
 		{
-			// This writes through NumberFormatter2.Format, while loading uses double.Parse with
+			// This writes through DecimalFormatter.Format, while loading uses double.Parse with
 			// invariant culture, so the text must stay readable by that parser.
 			return new XElement(ElementName(),
 				new XAttribute(App.StringTable.ove(), Label()),
-				new XAttribute(App.StringTable.ovf(), App.Shared.NumberFormatter2.Format(LowerBound())),
-				new XAttribute(App.StringTable.ovg(), App.Shared.NumberFormatter2.Format(value))
+				new XAttribute(App.StringTable.ovf(), App.Shared.DecimalFormatter.Format(LowerBound())),
+				new XAttribute(App.StringTable.ovg(), App.Shared.DecimalFormatter.Format(value))
 				);
 		}
 	}

@@ -75,7 +75,7 @@ namespace Core
         /// Constructor
         /// </summary>
         public CatalogEntry(String sDisplay, String sIdent, float factorPpm, float factorMgm3, String sSource = null, String sUnit = null, Object oPayload = null, String sTag = null)
-            : this(sDisplay, sIdent, NumberFormatter2.Format(factorPpm), NumberFormatter2.Format(factorMgm3), sSource, sUnit, oPayload, sTag)
+            : this(sDisplay, sIdent, DecimalFormatter.Format(factorPpm), DecimalFormatter.Format(factorMgm3), sSource, sUnit, oPayload, sTag)
         {
         }
 

@@ -11,11 +11,11 @@ namespace Core
     public class CommandSender
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly Device2 device;
+        private readonly BalanceDevice device;
 
-        internal CommandSender(Device2 device) => this.device = device;
+        internal CommandSender(BalanceDevice device) => this.device = device;
 
-        private Device2 GetDevice() => device;
+        private BalanceDevice GetDevice() => device;
 
         /// <summary>
         /// The two direction flags are sent as flag text, not as True/False.

@@ -21,7 +21,7 @@ namespace Core
             return result;
         }
 
-        public string ToText() => string.Join(Message.ListSeparator.ToString(), values.Select(NumberFormatter2.Format));
+        public string ToText() => string.Join(Message.ListSeparator.ToString(), values.Select(DecimalFormatter.Format));
 
         public void SetOffsetBase(double value) => values[0] = value;
         public void SetOffset(double value) => values[1] = value;

@@ -18,7 +18,7 @@ namespace Core
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private bool enabled;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private readonly Device2 device;
+        private readonly BalanceDevice device;
 
         public double GetSetpoint() => setpoint;
         private void SetSetpoint(double value) => setpoint = value;
@@ -103,12 +103,12 @@ namespace Core
             }
         }
 
-        internal SettingsBlock(Device2 device)
+        internal SettingsBlock(BalanceDevice device)
         {
             this.device = device;
         }
 
-        private Device2 GetDevice() => device;
+        private BalanceDevice GetDevice() => device;
 
         /// <summary>
         /// Bütün değerleri cihazdan okur.

@@ -48,7 +48,7 @@ namespace DeviceSimulator
         {
             Assembly app = StringTable.Assembly;
             object settings = app.GetType("App.Shared.AppBranding").GetProperty("Settings").GetValue(null);
-            string section = (string)app.GetType("App.Balance.Device2").GetMethod("ConfigName").Invoke(null, null);
+            string section = (string)app.GetType("App.Balance.BalanceDevice").GetMethod("ConfigName").Invoke(null, null);
             settings.GetType().GetMethods().First(m => m.Name == "Exchange" && m.IsGenericMethod).MakeGenericMethod(typeof(string))
                 .Invoke(settings, new object[] { true, section, index.ToString(), endpoint });
         }

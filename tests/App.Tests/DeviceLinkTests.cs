@@ -22,9 +22,9 @@ namespace App.Tests
 
         public void Dispose() => device.Dispose();
 
-        private Device2 StartInstrument()
+        private BalanceDevice StartInstrument()
         {
-            var instrument = new Device2(null, Port);
+            var instrument = new BalanceDevice(null, Port);
             instrument.Start();
             return instrument;
         }
@@ -63,7 +63,7 @@ namespace App.Tests
         [Fact]
         public void InstrumentRunsItsCommandsAndKeepsWhatIsWritten()
         {
-            Device2 instrument = StartInstrument();
+            BalanceDevice instrument = StartInstrument();
             instrument.SendStart();
             Assert.Equal(1u, instrument.ReadStatusCode());
             instrument.SendStop();
@@ -86,12 +86,12 @@ namespace App.Tests
             instrument.SendReset();
             Assert.Equal(instrument.ReadDefaultConfig().ToText(), instrument.ReadConfig().ToText());
             instrument.WriteScale(2.5f);
-            Assert.Equal(NumberFormatter2.Format(2.5f), State.Values["CachedText2073"]);
+            Assert.Equal(DecimalFormatter.Format(2.5f), State.Values["CachedText2073"]);
 
             // Discovery finds the endpoint the settings store under the configuration name.
             string endpoint = Port;
-            AppBranding.Settings.Exchange(true, Device2.ConfigName(), "0", ref endpoint);
-            ComponentHost<Device2> host = Device2.CreateDevicesDefault(null, Group.DefaultGroup());
+            AppBranding.Settings.Exchange(true, BalanceDevice.ConfigName(), "0", ref endpoint);
+            ComponentHost<BalanceDevice> host = BalanceDevice.CreateDevicesDefault(null, Group.DefaultGroup());
             Assert.Equal(Port, host.Single().GetPortName());
             Assert.True(host.Single().IsOpen());
         }
@@ -99,7 +99,7 @@ namespace App.Tests
         [Fact]
         public void CalibrationConfigurationAndReportsOfTheInstrument()
         {
-            Device2 instrument = StartInstrument();
+            BalanceDevice instrument = StartInstrument();
             Assert.True(ReadingHelpers.TryApplyOffset(instrument, 2, false));
             Assert.True(ReadingHelpers.TryApplyScale(instrument, 3, true));
             Assert.Equal(new[] { "1.25", "2", "1.25", "3" }, instrument.ReadConfig().ToText().Split(','));
@@ -150,7 +150,7 @@ namespace App.Tests
         [Fact]
         public void SettingsBlockCommandSenderAndDisplay()
         {
-            Device2 instrument = StartInstrument();
+            BalanceDevice instrument = StartInstrument();
             var block = new SettingsBlock(instrument);
             block.Setpoint = 25;
             Assert.Equal(25, block.Setpoint);
@@ -190,7 +190,7 @@ namespace App.Tests
         [Fact]
         public void FilesEntriesTagsAndItemsOfTheDevice()
         {
-            Device2 instrument = StartInstrument();
+            BalanceDevice instrument = StartInstrument();
             MemoryMap map = instrument.GetMemoryMap();
             map.Load();
             Assert.Equal(9, map.Items().Count);
@@ -219,7 +219,7 @@ namespace App.Tests
         [Fact]
         public void ListsEndWithAnErrorAtTheirLimit()
         {
-            Device2 instrument = StartInstrument();
+            BalanceDevice instrument = StartInstrument();
             State.Files.AddRange(Enumerable.Range(0, 100).Select(i => new[] { i.ToString(), "1", string.Empty }));
             Assert.Throws<Exception>(() => new DirectoryReader(instrument).ScanEntries());
             State.Tags.AddRange(Enumerable.Range(0, 200).Select(i => State.Tags[0]));

@@ -101,7 +101,7 @@ namespace App.Tests
             Assert.Equal(StringTable.CachedText566(), detail.Value);
             // The two leading values, the total (the latest value), then one cell per row.
             Cell total = detail.Below().Below();
-            string[] three = { NumberFormatter2.Format(3) }, five = { NumberFormatter2.Format(5) };
+            string[] three = { DecimalFormatter.Format(3) }, five = { DecimalFormatter.Format(5) };
             Assert.Equal(five, total.Value);
             Assert.Equal(three, total.Below().Value);
             Assert.Equal(five, total.Below().Below().Value);

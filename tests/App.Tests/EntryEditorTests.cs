@@ -506,7 +506,7 @@ namespace App.Tests
             EntryBuilder all = new EntryBuilder();
             all.InitData(AppConfig.GetDefaults());
             EntryBuilder profile = all.FilterByName(Profile.AlternateProfile().Title());
-            Assert.Equal(new ItemCatalog2().Entries().Count, profile.Records().Count);
+            Assert.Equal(new AlternateItemCatalog().Entries().Count, profile.Records().Count);
 
             string path = TempFile();
             profile.SaveToFile(path, StringTable.CachedText1(), DateTime.Now);

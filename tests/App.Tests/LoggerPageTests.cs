@@ -80,7 +80,7 @@ namespace App.Tests
                 StartLogging(page);
                 Assert.Equal(Endpoint, page.ConnectionAddress);
                 PumpUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length == 1 && File.ReadAllLines(Directory.GetFiles(folder)[0]).Length >= 3, 5000);
-                Assert.Equal(NumberFormatter2.Format(2, StringTable.CachedText24()), Named<LabelControl>(page, StringTable.MainValueId()).Text);
+                Assert.Equal(DecimalFormatter.Format(2, StringTable.CachedText24()), Named<LabelControl>(page, StringTable.MainValueId()).Text);
                 Assert.True(LoggerForm.IsRunning);
                 Assert.True(BaseForm.Device.SampleCount() > 0);
                 page.StartNewSession();

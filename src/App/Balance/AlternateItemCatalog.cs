@@ -5,13 +5,13 @@ namespace App.Balance
     /// App.StringTable. Adding an item means adding one CatalogEntry row below, plus the
     /// string-table entries it refers to.
     /// </summary>
-    public class ItemCatalog2 : Core.CatalogBase
+    public class AlternateItemCatalog : Core.CatalogBase
     {
         /// <summary>
         /// Sets the catalog's own texts first and then fills its entries. A new instance therefore
         /// holds the complete list as soon as the constructor returns.
         /// </summary>
-        public ItemCatalog2()
+        public AlternateItemCatalog()
         {
             // The title and description come from the string table, so they follow whatever the
             // table returns at construction time. They are not re-read afterwards.

@@ -14,7 +14,7 @@ namespace App.Balance {
     /// companion DeviceSettings client on the same connection or device and makes
     /// DefaultSettingsBlock its active group.
     /// </summary>
-    [System.ComponentModel.ToolboxItem(false)] public class Device2 : DeviceClient {
+    [System.ComponentModel.ToolboxItem(false)] public class BalanceDevice : DeviceClient {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly DeviceSettings settings;
         [System.Runtime.CompilerServices.SpecialName] public static string[] RequiredNames() => new string[] { StringTable.CachedText2057() };
@@ -70,11 +70,11 @@ namespace App.Balance {
             this.ExchangeByName(StringTable.CachedText2072(), 1);
         }
         /// <summary>
-        /// The scale goes out as text through NumberFormatter2, so the device sees whatever format
+        /// The scale goes out as text through DecimalFormatter, so the device sees whatever format
         /// that formatter produces, not the current culture.
         /// </summary>
         public void WriteScale(float scale) {
-            this.ExchangeNamed(StringTable.CachedText2073(), NumberFormatter2.Format(scale), 1);
+            this.ExchangeNamed(StringTable.CachedText2073(), DecimalFormatter.Format(scale), 1);
         }
         public void WriteLimits(Duration limits) {
             if (limits == null) throw new ArgumentNullException(StringTable.CachedText2067());
@@ -88,18 +88,18 @@ namespace App.Balance {
         /// profile and default-settings methods that use it cannot work on an instance built this
         /// way.
         /// </summary>
-        public Device2() : base() {
+        public BalanceDevice() : base() {
         }
-        public Device2(IContainer container, string portName, uint baudRate) : base(container, portName, baudRate) {
+        public BalanceDevice(IContainer container, string portName, uint baudRate) : base(container, portName, baudRate) {
             // The settings client shares this client's connection, so both talk to the same port.
             this.settings = new DeviceSettings(container, this.GetConnection());
             this.Settings().SetActiveGroup(DefaultSettingsBlock());
         }
-        public Device2(IContainer container, string portName) : base(container, portName, DefaultBaudRate()) {
+        public BalanceDevice(IContainer container, string portName) : base(container, portName, DefaultBaudRate()) {
             this.settings = new DeviceSettings(container, this.GetConnection());
             this.Settings().SetActiveGroup(DefaultSettingsBlock());
         }
-        public Device2(IContainer container, DeviceInfo device) : base(container, device) {
+        public BalanceDevice(IContainer container, DeviceInfo device) : base(container, device) {
             this.settings = new DeviceSettings(container, device);
             this.Settings().SetActiveGroup(DefaultSettingsBlock());
         }
@@ -126,7 +126,7 @@ namespace App.Balance {
         /// device on its own port. The clients are either given the default profile or all started,
         /// then registered. If nothing is found, an empty host is still registered and returned.
         /// </summary>
-        public static ComponentHost<Device2> CreateDevices(IContainer container, Group group, uint baudRate, bool autoConnect = false, bool applyProfile = false) {
+        public static ComponentHost<BalanceDevice> CreateDevices(IContainer container, Group group, uint baudRate, bool autoConnect = false, bool applyProfile = false) {
             var builder = new ConnectionSettings();
             builder.SetName(ConfigName());
             builder.SetBaudRate(baudRate);
@@ -134,11 +134,11 @@ namespace App.Balance {
             builder.SetFlags(GroupFlags.Shared);
             builder.SetAutoConnect(autoConnect);
             var devices = DeviceInfo.Discover(builder);
-            var host = new ComponentHost<Device2>();
+            var host = new ComponentHost<BalanceDevice>();
             foreach (var device in devices) {
                 // The baud rate is read back from the builder, so it is the same value that was
                 // passed in.
-                var client = new Device2(container, device.GetPortName(), builder.GetBaudRate());
+                var client = new BalanceDevice(container, device.GetPortName(), builder.GetBaudRate());
                 host.Add(client);
                 // The active group is set after the client is added to the host.
                 // ApplyDefaultProfile below reads this group, so these calls must come before it.
@@ -152,9 +152,9 @@ namespace App.Balance {
             host.Register();
             return host;
         }
-        public static ComponentHost<Device2> CreateDevicesDefault(IContainer container, Group group, bool autoConnect = false, bool applyProfile = false) => CreateDevices(container, group, DefaultBaudRate(), autoConnect, applyProfile);
-        public static ComponentHost<Device2> CreateDevicesFlagged(IContainer container, bool autoConnect = false, bool applyProfile = false) => CreateDevicesDefault(container, Group.DefaultGroup(), autoConnect, applyProfile);
-        public static ComponentHost<Device2> CreateDevicesByBaudRate(IContainer container, uint baudRate, bool autoConnect = false, bool applyProfile = false) => CreateDevices(container, Group.DefaultGroup(), baudRate, autoConnect, applyProfile);
+        public static ComponentHost<BalanceDevice> CreateDevicesDefault(IContainer container, Group group, bool autoConnect = false, bool applyProfile = false) => CreateDevices(container, group, DefaultBaudRate(), autoConnect, applyProfile);
+        public static ComponentHost<BalanceDevice> CreateDevicesFlagged(IContainer container, bool autoConnect = false, bool applyProfile = false) => CreateDevicesDefault(container, Group.DefaultGroup(), autoConnect, applyProfile);
+        public static ComponentHost<BalanceDevice> CreateDevicesByBaudRate(IContainer container, uint baudRate, bool autoConnect = false, bool applyProfile = false) => CreateDevices(container, Group.DefaultGroup(), baudRate, autoConnect, applyProfile);
         protected virtual void ApplyDefaultSettings() {
             var group = new Group(this.GetActiveGroup().GetCode());
             group.SetIndex(1);

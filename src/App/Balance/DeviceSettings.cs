@@ -7,7 +7,7 @@ using System.ComponentModel;
 namespace App.Balance {
     using DeviceInfo = App.Hosting.DeviceInfo;
     /// <summary>
-    /// Client for the settings unit. It can run on its own or as the companion that Device2
+    /// Client for the settings unit. It can run on its own or as the companion that BalanceDevice
     /// creates.
     /// </summary>
     [System.ComponentModel.ToolboxItem(false)] public class DeviceSettings : DeviceClient {
@@ -36,7 +36,7 @@ namespace App.Balance {
             return this.ExchangeByName(StringTable.CachedText2083(), 1).GetDouble();
         }
         [System.Runtime.CompilerServices.SpecialName] public void WriteGain(double value) {
-            this.ExchangeByName(StringTable.CachedText2084() + (NumberFormatter2.Format(value)), 1);
+            this.ExchangeByName(StringTable.CachedText2084() + (DecimalFormatter.Format(value)), 1);
         }
         [System.Runtime.CompilerServices.SpecialName] public double ReadOffset() {
             // Offset uses the same command as gain but on channel 3, while gain uses channel 1.
@@ -46,7 +46,7 @@ namespace App.Balance {
         [System.Runtime.CompilerServices.SpecialName] public void WriteOffset(double value) {
             // The value is appended straight to the command text with no separator, so the format
             // must be what the device expects.
-            this.ExchangeByName(StringTable.CachedText2084() + (NumberFormatter2.Format(value)), 3);
+            this.ExchangeByName(StringTable.CachedText2084() + (DecimalFormatter.Format(value)), 3);
         }
         public double ReadPeak() {
             return this.ExchangeByName(StringTable.CachedText2085(), 1).GetDouble();
@@ -70,7 +70,7 @@ namespace App.Balance {
             builder.SetBaudRate(DefaultBaudRate());
             builder.SetGroup(group);
             builder.SetFlags(GroupFlags.Shared);
-            // Unlike Device2.CreateDevices, discovery and client creation are left to
+            // Unlike BalanceDevice.CreateDevices, discovery and client creation are left to
             // ComponentHost.Create, and every client is started before registering.
             var host = ComponentHost<DeviceSettings>.Create(container, builder);
             host.StartAll();
@@ -80,7 +80,7 @@ namespace App.Balance {
         public static ComponentHost<DeviceSettings> CreateSettingsDefault(IContainer container) => CreateSettingsList(container, Group.DefaultGroup());
         [System.Runtime.CompilerServices.SpecialName] public static string SettingsName() => StringTable.CachedText2088();
         /// <summary>
-        /// The same number Device2 passes as its baud rate.
+        /// The same number BalanceDevice passes as its baud rate.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialName] public static uint DefaultBaudRate() => 1000000;
         [System.Runtime.CompilerServices.SpecialName] public static ConnectionSettings BuildParams() {

@@ -149,10 +149,10 @@ namespace App.Dialogs
                     {
                         TimeFormatter.ForLog(now),
                         session.GetName(),
-                        NumberFormatter2.Format(session.MainValue(), StringTable.CachedText24()),
-                        NumberFormatter2.Format(session.ChannelA(), StringTable.CachedText49()),
-                        NumberFormatter2.Format(session.ChannelB(), StringTable.CachedText49()),
-                        NumberFormatter2.Format(session.ChannelC(), StringTable.CachedText49()),
+                        DecimalFormatter.Format(session.MainValue(), StringTable.CachedText24()),
+                        DecimalFormatter.Format(session.ChannelA(), StringTable.CachedText49()),
+                        DecimalFormatter.Format(session.ChannelB(), StringTable.CachedText49()),
+                        DecimalFormatter.Format(session.ChannelC(), StringTable.CachedText49()),
                         session.SampleCount().ToString(StringTable.CountFormat())
                     };
                     writer.WriteLine(string.Join(StringTable.CachedText129(), data_point_string));
@@ -189,10 +189,10 @@ namespace App.Dialogs
             }
 
             lblNameVal.Text = dev.GetName();
-            lblMainVal.Text = NumberFormatter2.Format(dev.MainValue(), StringTable.CachedText24());
-            lblChannelAVal.Text = NumberFormatter2.Format(dev.ChannelA(), StringTable.CachedText49());
-            lblChannelBVal.Text = NumberFormatter2.Format(dev.ChannelB(), StringTable.CachedText49());
-            lblChannelCVal.Text = NumberFormatter2.Format(dev.ChannelC(), StringTable.CachedText49());
+            lblMainVal.Text = DecimalFormatter.Format(dev.MainValue(), StringTable.CachedText24());
+            lblChannelAVal.Text = DecimalFormatter.Format(dev.ChannelA(), StringTable.CachedText49());
+            lblChannelBVal.Text = DecimalFormatter.Format(dev.ChannelB(), StringTable.CachedText49());
+            lblChannelCVal.Text = DecimalFormatter.Format(dev.ChannelC(), StringTable.CachedText49());
             cbPlotData.Enabled = IsRunning;
             lnkDiagnostics.Enabled = IsRunning;
         }

@@ -76,7 +76,7 @@ namespace App.Hosting
         /// <summary>
         /// The connection settings the pages' sessions are chosen with: the balance devices'.
         /// </summary>
-        public static ConnectionSettings Settings() => App.Balance.Device2.BuildDefaultParams();
+        public static ConnectionSettings Settings() => App.Balance.BalanceDevice.BuildDefaultParams();
 
         /// <summary>
         /// Reads the identity and starts counting samples anew.

@@ -181,12 +181,12 @@ namespace App.Hosting {
         /// Writes the device's default configuration back as the current one. The stop is sent only
         /// after the write succeeds.
         /// </summary>
-        public static void ResetConfig(Device2 device, bool sendStop) {
+        public static void ResetConfig(BalanceDevice device, bool sendStop) {
             var config = device.ReadDefaultConfig();
             device.WriteConfig(config);
             if (sendStop) device.SendStop();
         }
-        public static double ReadBaseline(Device2 device) {
+        public static double ReadBaseline(BalanceDevice device) {
             string tag = StringTable.CachedText593();
             var section = device.GetTagBrowser().BrowseByPrefixes().Filter(tag);
             // Exactly one item must match the tag. Zero or several items throw.
@@ -197,7 +197,7 @@ namespace App.Hosting {
         /// The baseline is read before the offset is set on the config. A write failure returns
         /// false, but a failure while reading the config or baseline still throws.
         /// </summary>
-        public static bool TryApplyOffset(Device2 device, double offset, bool sendStop) {
+        public static bool TryApplyOffset(BalanceDevice device, double offset, bool sendStop) {
             var config = device.ReadConfig();
             double baseline = ReadBaseline(device);
             config.SetOffsetBase(baseline);
@@ -208,7 +208,7 @@ namespace App.Hosting {
             if (sendStop) device.SendStop();
             return true;
         }
-        public static bool TryApplyScale(Device2 device, double scale, bool sendStop) {
+        public static bool TryApplyScale(BalanceDevice device, double scale, bool sendStop) {
             var config = device.ReadConfig();
             double baseline = ReadBaseline(device);
             config.SetScaleBase(baseline);
@@ -221,41 +221,41 @@ namespace App.Hosting {
         }
     }
     public static class DeviceCommandExtensions {
-        public static void AcknowledgeCommand(this Device2 device) {
+        public static void AcknowledgeCommand(this BalanceDevice device) {
             device.GetDeviceInfo().Send(StringTable.CachedText573(), 1);
         }
-        public static void EnsureStarted(this Device2 device) {
+        public static void EnsureStarted(this BalanceDevice device) {
             // If the device already reports the expected state, SendStart is skipped.
             if (StringTable.CachedText595() == device.GetDeviceInfo().Query(1)) return;
             device.SendStart();
         }
-        public static Duration ReadConfigBlock(this Device2 device) {
+        public static Duration ReadConfigBlock(this BalanceDevice device) {
             return Duration.Parse(device.ExchangeByName(StringTable.CachedText596(), 1).GetText());
         }
-        public static void StoreConfig(this Device2 device, Duration config, bool commit = false) {
+        public static void StoreConfig(this BalanceDevice device, Duration config, bool commit = false) {
             device.ExchangeNamed(StringTable.CachedText597(), config.ToText(), 1);
             // The commit is sent only after the store, and only when asked for.
             if (commit) device.SendCommit();
         }
-        public static void SendCommit(this Device2 device) {
+        public static void SendCommit(this BalanceDevice device) {
             device.ExchangeByName(StringTable.CachedText598(), 1);
         }
     }
     public static class DeviceDataExtensions {
-        public static ParameterCollection GetDataBag(this Device2 device) {
+        public static ParameterCollection GetDataBag(this BalanceDevice device) {
             string key = StringTable.CachedText574();
             if (device.GetLogger().GetValue(key) == null) device.GetLogger().SetValue(key, new ParameterCollection());
             return (ParameterCollection)device.GetLogger().GetValue(key);
         }
     }
     public static class ReportExtensions {
-        public static ItemState GetPrimaryTable(this Device2 device) {
+        public static ItemState GetPrimaryTable(this BalanceDevice device) {
             return device.GetMemoryMap().FindItem(StringTable.CachedText599());
         }
-        public static ItemState GetSecondaryTable(this Device2 device) {
+        public static ItemState GetSecondaryTable(this BalanceDevice device) {
             return device.GetMemoryMap().FindItem(StringTable.CachedText600());
         }
-        public static ConfigSection BuildReport(this Device2 device) {
+        public static ConfigSection BuildReport(this BalanceDevice device) {
             // The map is loaded only when there is no table yet.
             if (device.GetMemoryMap().GetTable() == null) device.GetMemoryMap().Load();
             ItemState table = device.GetMemoryMap().GetTable();

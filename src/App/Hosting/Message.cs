@@ -28,7 +28,7 @@ namespace App.Hosting
         public Message(string command, string value) : this(command) => arguments = value;
         public Message(string command, bool value) : this(command, BoolConverter.ToText(value)) { }
         public Message(string command, long value) : this(command, value.ToString(CultureInfo.InvariantCulture)) { }
-        public Message(string command, double value) : this(command, NumberFormatter2.Format(value)) { }
+        public Message(string command, double value) : this(command, DecimalFormatter.Format(value)) { }
         public Message(Group group, string value) : this(value) => this.group = group;
         public Message(Group group, string key, string value) : this(key, value) => this.group = group;
         public Message(Group group, string key, bool value) : this(key, value) => this.group = group;
@@ -42,7 +42,7 @@ namespace App.Hosting
         public void SetValues(IReadOnlyList<string> values) => arguments = string.Join(ListSeparator.ToString(), values);
         public void SetValues(IReadOnlyList<bool> values) => SetValues(values.Select(BoolConverter.ToText).ToList());
         public void SetValues(IReadOnlyList<long> values) => SetValues(values.Select(v => v.ToString(CultureInfo.InvariantCulture)).ToList());
-        public void SetValues(IReadOnlyList<double> values) => SetValues(values.Select(NumberFormatter2.Format).ToList());
+        public void SetValues(IReadOnlyList<double> values) => SetValues(values.Select(DecimalFormatter.Format).ToList());
 
         /// <summary>
         /// The text of a reply (the command of a request).

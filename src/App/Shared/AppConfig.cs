@@ -14,7 +14,7 @@ namespace App.Shared
         public static IDictionary<string, CatalogBase> GetDefaults() => new Dictionary<string, CatalogBase>
         {
             [Profile.DefaultProfile().Title()] = new App.Balance.ItemCatalog(),
-            [Profile.AlternateProfile().Title()] = new ItemCatalog2(),
+            [Profile.AlternateProfile().Title()] = new AlternateItemCatalog(),
             [Profile.ExtendedProfile().Title()] = new BalanceTable(),
         };
     }

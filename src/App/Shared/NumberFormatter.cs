@@ -14,7 +14,7 @@ namespace App.Shared
     /// Decimal numbers: the plain form goes to devices and files and reads back with the invariant
     /// culture; the form with a format string is for display.
     /// </summary>
-    public static class NumberFormatter2
+    public static class DecimalFormatter
     {
         public static string Format(double value) => value.ToString("R", CultureInfo.InvariantCulture);
         public static string Format(float value) => value.ToString("R", CultureInfo.InvariantCulture);
