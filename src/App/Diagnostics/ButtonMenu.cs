@@ -227,15 +227,15 @@ namespace App.Diagnostics
             // Lock-free add. Delegate.Combine builds a new delegate, and CompareExchange stores it
             // only if no other thread replaced the field since it was read. Otherwise the loop
             // retries with the newer value.
-            EventHandler<EventArgs> val = pressed;
-            EventHandler<EventArgs> val2;
+            EventHandler<EventArgs> current = pressed;
+            EventHandler<EventArgs> expected;
             do
             {
-                val2 = val;
-                EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Combine(val2, value);
-                val = Interlocked.CompareExchange(ref pressed, value2, val2);
+                expected = current;
+                EventHandler<EventArgs> updated = (EventHandler<EventArgs>)Delegate.Combine(expected, value);
+                current = Interlocked.CompareExchange(ref pressed, updated, expected);
             }
-            while (val != val2);
+            while (current != expected);
         }
 
         /// <summary>
@@ -245,15 +245,15 @@ namespace App.Diagnostics
         {
             // Same retry loop as AddPressed, using Delegate.Remove. Removing a handler that was
             // never added leaves the list unchanged.
-            EventHandler<EventArgs> val = pressed;
-            EventHandler<EventArgs> val2;
+            EventHandler<EventArgs> current = pressed;
+            EventHandler<EventArgs> expected;
             do
             {
-                val2 = val;
-                EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Remove(val2, value);
-                val = Interlocked.CompareExchange(ref pressed, value2, val2);
+                expected = current;
+                EventHandler<EventArgs> updated = (EventHandler<EventArgs>)Delegate.Remove(expected, value);
+                current = Interlocked.CompareExchange(ref pressed, updated, expected);
             }
-            while (val != val2);
+            while (current != expected);
         }
 
         /// <summary>
